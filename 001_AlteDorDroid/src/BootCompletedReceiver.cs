@@ -1,0 +1,34 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.OS;
+using Android.Runtime;
+using Android.Views;
+using Android.Widget;
+
+namespace AlteDor.Droid
+{
+
+/// <summary>
+/// After boot, starts the messaging service by action name from a background task, then shows a
+/// toast.
+/// </summary>
+[BroadcastReceiver]
+[IntentFilter(new string[] { "android.intent.action.BOOT_COMPLETED" })]
+public class BootCompletedReceiver : BroadcastReceiver
+    {
+    public override void OnReceive(Context context, Intent intent)
+        {
+        if (intent != null)
+            if (intent.Action == "android.intent.action.BOOT_COMPLETED")
+            {
+                Action bt = () =>
+                {
+                    // Implicit intent. The action string must match the service's intent filter.
+                    context.StartService(new Intent("lorranex.Starfish.mobile.mqttservice"));
+                };
+                new System.Threading.Tasks.Task(bt).Start(); 
+            Toast.MakeText(context, "The BootCompletedExample application catches the BootCompleted broadcast message", ToastLength.Long).Show(); }
+    }
+}
+}

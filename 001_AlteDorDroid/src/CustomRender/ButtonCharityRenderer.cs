@@ -1,0 +1,27 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using AlteDor.Droid.CustomRender;
+using Android.Graphics;
+
+//assigning the custom render handler to default ButtonRenderer...  
+[assembly:ExportRenderer(typeof(Button),typeof(ButtonCharityRenderer))]
+namespace AlteDor.Droid.CustomRender
+{
+    public class ButtonCharityRenderer : ButtonRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Button> e)
+        {
+            base.OnElementChanged(e);
+            var view = this.Control;
+            Typeface face = Typeface.CreateFromAsset(Forms.Context.Assets, "byekan.ttf");
+            view.Typeface = face;
+            view.Gravity = global::Android.Views.GravityFlags.Center;
+            view.TextAlignment = global::Android.Views.TextAlignment.Center;
+            using (Settings setting = new Settings())
+            {
+                double size = setting.Setting_SelectFont();
+                view.TextSize = (float)size;
+            }
+        }
+    }
+}

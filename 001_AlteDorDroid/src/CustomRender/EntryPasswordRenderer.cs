@@ -1,0 +1,38 @@
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+using AlteDor.Droid.CustomRender;
+using Android.Graphics;
+using Android.Graphics.Drawables;
+using Android.Views;
+
+// Assigning a custom renderer for Default entry to ethe EntryRenderer
+[assembly:ExportRenderer(typeof(Entry),typeof(EntryPasswordRenderer))]
+namespace AlteDor.Droid.CustomRender
+{
+    class EntryPasswordRenderer : EntryRenderer
+    {
+        protected override void OnElementChanged(ElementChangedEventArgs<Entry> e)
+        {
+            base.OnElementChanged(e);
+
+            var view = this.Control;
+            Typeface face = Typeface.CreateFromAsset(Forms.Context.Assets, "byekan.ttf");
+			view.Gravity = global::Android.Views.GravityFlags.Center;
+			view.TextAlignment = global::Android.Views.TextAlignment.Center;
+            var height = this.Control.Height;
+
+            this.Control.SetBackgroundResource(Resource.Drawable.MainEntry);
+
+            Drawable icon = Resources.GetDrawable(Resource.Drawable.password_icon);
+            view.SetCompoundDrawablesWithIntrinsicBounds(null, null, icon, null);
+
+			view.Typeface = face;
+			
+            using (Settings setting = new Settings())
+			{
+				double size = setting.Setting_SelectFont ();
+				view.TextSize = (float)size;
+			}
+        }
+    }
+}

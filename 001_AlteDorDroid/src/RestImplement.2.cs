@@ -1,0 +1,466 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Linq;
+using System.Text;
+using System.Threading.Tasks;
+using AlteDor;
+using Xamarin.Forms;
+using System.Net.Http.Headers;
+using Newtonsoft.Json;
+using Org.Json;
+using Java.Security.Cert;
+using System.Net.Http.Headers;
+using System.Security.Cryptography;
+using TwinTechsLib;
+using AlteDor.Droid.Utility.Model;
+using Xamarin.Forms.Internals;
+using ViewModels;
+
+
+
+namespace AlteDor.Droid
+{
+    public partial class RestImplement : IRest
+    {
+    
+        public async Task<bool> Transfer(decimal P_Amount, string P_DestinationCardNo, string P_ExpDate, string P_CardNo, string P_InternetPin, string P_CVV2)
+        {
+            try
+            {
+                if (getConnectionType() == true)
+                {
+
+                    inputValue.Lst_Value.Clear();
+                    inputValue.SessionID = YaghutWebservice.SessionID; inputValue.CustomerCode = YaghutWebservice.CustomerCode;
+
+
+                    inputValue.Lst_Value.Add(P_Amount);
+                    inputValue.Lst_Value.Add(P_DestinationCardNo);
+                    inputValue.Lst_Value.Add(P_ExpDate);
+                    inputValue.Lst_Value.Add(P_CardNo);
+                    inputValue.Lst_Value.Add(P_InternetPin);
+                    inputValue.Lst_Value.Add(P_CVV2);
+
+
+                    inputValue.Encrypt();
+
+
+                    json = JsonConvert.SerializeObject(inputValue);
+                    contentString = new StringContent(json, Encoding.UTF8, "application/json");
+
+                    var checkNetwork = await client.PostAsync(GetUri("https://mobilebank.example/Service/Card/Transfer"), contentString);
+
+
+                    if (checkNetwork.IsSuccessStatusCode)
+                    {
+                        _data = await checkNetwork.Content.ReadAsStringAsync();
+
+                        returnVal = JsonConvert.DeserializeObject<ReturnValue>(_data);
+
+                        if (returnVal.message.isError == false)
+                        {
+                            ViewModels.errorsViewModel.message = returnVal.message;
+                           
+                            return true;
+                        }
+                        else
+                        {
+                            //Session Expired
+                            if (returnVal.message.messageCode == 1100)
+                            {
+                                YaghutWebservice.CustomerCode = string.Empty;
+                                YaghutWebservice.SessionID = string.Empty;
+                                ViewModels.appViewModel.LoginStatus = false;
+
+                            }
+                            ViewModels.errorsViewModel.message = returnVal.message;
+                            return false;
+                        }
+                    }
+                    else
+                    {
+
+                        FillMessage(GetInternalError());
+                        return false;
+                    }
+                }
+                else
+                {
+                    ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
+                    _sendSms.send(centerNumber, "13," + YaghutWebservice.SessionID + "," + P_Amount + "," + P_DestinationCardNo + "," + P_ExpDate + "," + P_CardNo + "," + P_InternetPin + "," + P_CVV2);
+                    return false;
+                }
+            }
+            catch (Exception _exc)
+            {
+
+                FillMessage(GetInternalError());
+                return false;
+            }
+
+        }
+
+
+        public async Task<bool> ChangePassword(string P_CurrentPassword, string P_NewPassword)
+        {
+            try
+            {
+                if (getConnectionType() == true)
+                {
+
+                    inputValue.Lst_Value.Clear();
+                    inputValue.SessionID = YaghutWebservice.SessionID; inputValue.CustomerCode = YaghutWebservice.CustomerCode;
+
+
+                    inputValue.Lst_Value.Add(P_CurrentPassword);
+                    inputValue.Lst_Value.Add(P_NewPassword);
+
+
+                    inputValue.Encrypt();
+
+
+                    json = JsonConvert.SerializeObject(inputValue);
+                    contentString = new StringContent(json, Encoding.UTF8, "application/json");
+
+                    var checkNetwork = await client.PostAsync(GetUri("https://mobilebank.example/Service/Security/ChangePassword"), contentString);
+
+
+                    if (checkNetwork.IsSuccessStatusCode)
+                    {
+                        _data = await checkNetwork.Content.ReadAsStringAsync();
+
+                        returnVal = JsonConvert.DeserializeObject<ReturnValue>(_data);
+
+                        if (returnVal.message.isError == false)
+                        {
+                            FillMessage(returnVal.message);
+                            return true;
+                        }
+                        else
+                        {
+
+                            FillMessage(returnVal.message);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+
+                        FillMessage(GetInternalError());
+                        return false;
+                    }
+                }
+                else
+                {
+                    ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
+                    _sendSms.send(centerNumber, "91," + YaghutWebservice.SessionID + "," + P_CurrentPassword + "," + P_NewPassword);
+
+                    return false;
+                }
+            }
+            catch (Exception _exc)
+            {
+
+                FillMessage(GetInternalError());
+                return false;
+            }
+
+        }
+
+        public async Task<bool> ChangeUserName(string P_CurrentUserName, string P_NewUserName)
+        {
+            try
+            {
+                if (getConnectionType() == true)
+                {
+
+                    inputValue.Lst_Value.Clear();
+                    inputValue.SessionID = YaghutWebservice.SessionID; inputValue.CustomerCode = YaghutWebservice.CustomerCode;
+
+
+                    inputValue.Lst_Value.Add(P_CurrentUserName);
+                    inputValue.Lst_Value.Add(P_NewUserName);
+
+
+
+                    inputValue.Encrypt();
+
+
+                    json = JsonConvert.SerializeObject(inputValue);
+                    contentString = new StringContent(json, Encoding.UTF8, "application/json");
+
+                    var checkNetwork = await client.PostAsync(GetUri("https://mobilebank.example/Service/Security/ChangeUserName"), contentString);
+
+
+                    if (checkNetwork.IsSuccessStatusCode)
+                    {
+                        _data = await checkNetwork.Content.ReadAsStringAsync();
+
+                        returnVal = JsonConvert.DeserializeObject<ReturnValue>(_data);
+
+                        if (returnVal.message.isError == false)
+                        {
+                            FillMessage(returnVal.message);
+                            return true;
+                        }
+                        else
+                        {
+                            //Session Expired
+                            if (returnVal.message.messageCode == 1100)
+                            {
+                                YaghutWebservice.CustomerCode = string.Empty;
+                                YaghutWebservice.SessionID = string.Empty;
+                                ViewModels.appViewModel.LoginStatus = false;
+
+                            }
+                            FillMessage(returnVal.message);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+
+                        FillMessage(GetInternalError());
+                        return false;
+                    }
+                }
+                else
+                {
+                    ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
+                    _sendSms.send(centerNumber, "92," + YaghutWebservice.SessionID + "," + P_CurrentUserName + "," + P_NewUserName);
+
+                    return false;
+                }
+            }
+            catch (Exception _exc)
+            {
+
+                FillMessage(GetInternalError());
+                return false;
+            }
+
+        }
+
+        public async Task<bool> RequestCardTransactions(string P_CardNo)
+        {
+            try
+            {
+                if (getConnectionType() == true)
+                {
+
+                    inputValue.Lst_Value.Clear();
+                    inputValue.SessionID = YaghutWebservice.SessionID; inputValue.CustomerCode = YaghutWebservice.CustomerCode;
+
+
+                    inputValue.Lst_Value.Add(P_CardNo);
+
+
+                    inputValue.Encrypt();
+
+
+                    json = JsonConvert.SerializeObject(inputValue);
+                    contentString = new StringContent(json, Encoding.UTF8, "application/json");
+
+                    var checkNetwork = await client.PostAsync(GetUri("https://mobilebank.example/Service/Card/Transaction"), contentString);
+
+
+                    if (checkNetwork.IsSuccessStatusCode)
+                    {
+                        _data = await checkNetwork.Content.ReadAsStringAsync();
+
+                        returnVal2 = JsonConvert.DeserializeObject<ReturnValue<CardTransaction>>(_data);
+
+                        if (returnVal2.message.isError == false)
+                        {
+                            App.cardTransaction = returnVal2.ModelClassList;
+                            FillMessage(returnVal2.message);
+                            return true;
+                        }
+                        else
+                        {
+                            //Session Expired
+                            if (returnVal2.message.messageCode == 1100)
+                            {
+                                YaghutWebservice.CustomerCode = string.Empty;
+                                YaghutWebservice.SessionID = string.Empty;
+                                ViewModels.appViewModel.LoginStatus = false;
+
+                            }
+                            FillMessage(returnVal2.message);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+
+                        FillMessage(GetInternalError());
+                        return false;
+                    }
+                }
+                else
+                {
+                    ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
+                    _sendSms.send(centerNumber, "12," + YaghutWebservice.SessionID + "," + P_CardNo);
+
+                    return false;
+                }
+            }
+            catch (Exception _exc)
+            {
+
+                FillMessage(GetInternalError());
+                return false;
+            }
+
+        }
+
+
+        public async Task<bool> RequestDespositInformation()
+        {
+            try
+            {
+                if (getConnectionType() == true)
+                {
+
+                    inputValue.Lst_Value.Clear();
+                    inputValue.SessionID = YaghutWebservice.SessionID; inputValue.CustomerCode = YaghutWebservice.CustomerCode;
+
+
+
+                    inputValue.Encrypt();
+
+
+                    json = JsonConvert.SerializeObject(inputValue);
+                    contentString = new StringContent(json, Encoding.UTF8, "application/json");
+
+                    var checkNetwork = await client.PostAsync(GetUri("https://mobilebank.example/Service/Deposit/List"), contentString);
+
+
+                    if (checkNetwork.IsSuccessStatusCode)
+                    {
+                        _data = await checkNetwork.Content.ReadAsStringAsync();
+
+                        returnVal3 = JsonConvert.DeserializeObject<ReturnValue<HDeposit>>(_data);
+
+                        if (returnVal3.message.isError == false)
+                        {
+                            App.hDeposit.Items = returnVal3.ModelClassList;
+                            return true;
+                        }
+                        else
+                        {
+                            //Session Expired
+                            if (returnVal3.message.messageCode == 1100)
+                            {
+                                YaghutWebservice.CustomerCode = string.Empty;
+                                YaghutWebservice.SessionID = string.Empty;
+                                ViewModels.appViewModel.LoginStatus = false;
+
+                            }
+                            FillMessage(returnVal3.message);
+                            return false;
+                        }
+
+
+                    }
+                    else
+                    {
+
+                        FillMessage(GetInternalError());
+                        return false;
+                    }
+                }
+                else
+                {
+                    ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
+                    _sendSms.send(centerNumber, "21," + YaghutWebservice.SessionID);
+
+                    return false;
+                }
+            }
+            catch (Exception _exc)
+            {
+
+                FillMessage(GetInternalError());
+                return false;
+            }
+
+        }
+
+
+        public async Task<bool> RequestLoanInformation(string P_LoanNumber)
+        {
+            try
+            {
+                if (getConnectionType() == true)
+                {
+
+                    inputValue.Lst_Value.Clear();
+                    inputValue.SessionID = YaghutWebservice.SessionID; inputValue.CustomerCode = YaghutWebservice.CustomerCode;
+
+                    inputValue.Lst_Value.Add(P_LoanNumber);
+
+
+                    inputValue.Encrypt();
+
+
+                    json = JsonConvert.SerializeObject(inputValue);
+                    contentString = new StringContent(json, Encoding.UTF8, "application/json");
+
+                    var checkNetwork = await client.PostAsync(GetUri(""), contentString);
+
+
+                    if (checkNetwork.IsSuccessStatusCode)
+                    {
+                        _data = await checkNetwork.Content.ReadAsStringAsync();
+
+                        returnVal4 = JsonConvert.DeserializeObject<ReturnValue<HLoanDetails>>(_data);
+
+                        if (returnVal4.message.isError == false)
+                        {
+                            App.hLoanDetails = returnVal4.ModelClassList.First();
+                            return true;
+                        }
+                        else
+                        {
+                            //Session Expired
+                            if (returnVal4.message.messageCode == 1100)
+                            {
+                                YaghutWebservice.CustomerCode = string.Empty;
+                                YaghutWebservice.SessionID = string.Empty;
+                                ViewModels.appViewModel.LoginStatus = false;
+
+                            }
+                            FillMessage(returnVal4.message);
+                            return false;
+                        }
+                    }
+                    else
+                    {
+
+                        FillMessage(GetInternalError());
+                        return false;
+                    }
+                }
+                else
+                {
+                    ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
+                    _sendSms.send(centerNumber, "20," + YaghutWebservice.SessionID + "," + P_LoanNumber);
+
+                    return false;
+                }
+            }
+            catch (Exception _exc)
+            {
+
+                FillMessage(GetInternalError());
+                return false;
+            }
+
+        }
+
+
+    }
+
+}

@@ -1,0 +1,57 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Graphics.Drawables;
+using Android.Widget;
+using Android.OS;
+using Android.Views;
+using Android.Graphics;
+using System.Threading;
+
+namespace AlteDor.Droid
+{
+    /// <summary>
+    /// NoHistory drops the splash from the back stack once MainActivity opens.
+    /// </summary>
+    [Activity(Theme = "@style/Theme.Splash2", Icon = "@drawable/icon", MainLauncher = true, NoHistory = true,
+        ConfigurationChanges = Android.Content.PM.ConfigChanges.Orientation,
+        ScreenOrientation = ScreenOrientation.Portrait)]
+    public class SplashActivity : Activity
+    {
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            ImageView imageView = new ImageView(this);
+            imageView.SetPadding(50, 100, 50, 100);
+            imageView.SetScaleType(ImageView.ScaleType.CenterInside);
+            imageView.SetImageResource(Resource.Drawable.altedor_logo);
+            SetContentView(imageView);
+            TimerExampleState s = new TimerExampleState();
+
+            TimerCallback tcb = CheckStatus;
+            // Fires at once and then every 100 ms on a thread-pool thread. The fifth tick, at
+            // about 400 ms, opens MainActivity.
+            System.Threading.Timer stateTimer = new System.Threading.Timer(tcb, s, 0, 100);
+            // The state keeps the timer so the callback can dispose it after the fifth tick.
+            s.tmr = stateTimer;
+        }
+
+        private void CheckStatus(Object state)
+        {
+            ((TimerExampleState)state).counter++;
+            if (((TimerExampleState)state).counter == 5)
+            {
+                // This runs on the timer thread, not the UI thread.
+                StartActivity(typeof(MainActivity));
+                ((TimerExampleState)state).tmr.Dispose();
+                ((TimerExampleState)state).tmr = null;
+            }
+        }
+    }
+    class TimerExampleState
+    {
+        public int counter = 0;
+        public System.Threading.Timer tmr;
+    }
+}

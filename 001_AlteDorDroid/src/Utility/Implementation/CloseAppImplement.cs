@@ -1,0 +1,15 @@
+namespace AlteDor.Droid.Utility.Implementation
+{
+    class CloseAppImplement : AlteDor.Utility.Interfaces.ICloseApp
+    {
+
+        public void Close()
+        {
+
+            // Ends the process at once, so no activity lifecycle callbacks run first.
+            Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
+        }
+
+
+    }
+}

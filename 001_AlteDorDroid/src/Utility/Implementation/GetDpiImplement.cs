@@ -1,0 +1,24 @@
+using AlteDor.Utility.Interfaces;
+using Xamarin.Forms;
+
+namespace AlteDor.Droid.Utility.Implementation
+{
+    class GetDpiImplement : IGetDpi
+    {
+
+
+        public float getDpi()
+        {
+
+            var display = Android.App.Application.Context.Resources.DisplayMetrics;
+            var physicalW = display.Density;
+            double actualScale = display.ScaledDensity;
+
+            // Equals 1 divided by the user font scale, e.g. density 2.0 and scaled density 2.6
+            // give about 0.77.
+            float FontScale = physicalW / (float)actualScale;
+
+            return FontScale;
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using AlteDor.Droid.Utility.Services;
+using Xamarin.Forms;
+using AlteDor.Utility.Interfaces;
+
+namespace AlteDor.Droid.Utility.Implementation
+{
+    class GetVersionCodeImplement :  AlteDor.Utility.Interfaces.IGetVersionCode
+    {
+
+        public int get()
+        {
+            
+            // MainActivity.mContext must be set before this runs; flag 0 requests no extra package
+            // details.
+            Android.Content.PM.PackageManager manager = MainActivity.mContext.PackageManager;
+            Android.Content.PM.PackageInfo info = manager.GetPackageInfo(MainActivity.mContext.PackageName, 0);
+            int versionCode = info.VersionCode;
+            return versionCode;
+        }
+
+    }
+}

@@ -1,0 +1,16 @@
+using Xamarin.Forms;
+using AlteDor.Utility.Interfaces;
+
+namespace AlteDor.Droid.Utility.Implementation
+{
+    class OpenGpsSettingImplement :IOpenGpsSetting
+    {
+        public void open()
+        {
+                // Opens the system screen where the user turns on location providers.
+                Android.Content.Intent callGPSSettingIntent = new Android.Content.Intent(
+                        Android.Provider.Settings.ActionLocationSourceSettings);
+                Forms.Context.StartActivity(callGPSSettingIntent);
+        }
+    }
+}

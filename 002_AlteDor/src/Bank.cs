@@ -1,0 +1,17 @@
+using SQLite.Net.Attributes;
+
+namespace AlteDor
+{
+    /// <summary>
+    /// Bank list entry with its logo held as raw bytes in the row.
+    /// </summary>
+    [Table("Bank")]
+    public class Bank
+    {
+        [AutoIncrement, PrimaryKey]
+        public int BankID { get; set; }
+        public string BankName { get; set; }
+        public byte[] Image { get; set; }
+        public int Code { get; set; }
+    }
+}

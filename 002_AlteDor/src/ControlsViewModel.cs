@@ -1,0 +1,45 @@
+using System.Collections.Generic;
+using Xamarin.Forms;
+using Acr.UserDialogs;
+using Plugin.Settings;
+using Plugin.Settings.Abstractions;
+using SQLite.Net.Async;
+using SQLite.Net.Attributes;
+using TwinTechsLib;
+using static TwinTechsLib.CTimeUtility;
+
+namespace AlteDor
+{
+    /// <summary>
+    /// Marks required entries that are registered in lst_Entry.
+    /// </summary>
+    public class ControlsViewModel : BaseViewModel
+    {
+        #region Member & Constructor
+        public bool _CheckValidation = false;
+        /// <summary>
+        /// Setting this to either true or false paints every entry in lst_Entry that has null or
+        /// empty text red. This setter never resets a color.
+        /// </summary>
+        public bool CheckValidation
+        {
+            get { return _CheckValidation; }
+            set
+            {
+                _CheckValidation = value;
+                foreach (AdvEntry item in lst_Entry)
+                {
+                    if (string.IsNullOrEmpty(item.Text))
+                    {
+                        item.BackgroundColor = Color.Red;
+                    }
+                }
+                OnPropertyChanged("CheckValidation");
+            }
+        }
+
+        public List<AdvEntry> lst_Entry = new List<AdvEntry>();
+
+        #endregion
+    }
+}

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using AlteDor.Properties;
+using Xamarin.Forms;
+
+namespace AlteDor
+{
+    public partial class DepositTransferLog
+    {
+        /// <summary>
+        /// Lists saved deposit transfer records, loading them in the constructor and again on each
+        /// appearance.
+        /// </summary>
+        public DepositTransferLog()
+        {
+            InitializeComponent();
+            List<Log> lstlog = new List<Log>();
+            using (Logs logs = new Logs())
+            {
+                lstlog = logs.Log_Deposit_SelectAll();
+            }
+            BackgroundColor = Color.FromHex("#e2e2e0");
+            lst_Log.ItemsSource = lstlog;
+            lst_Log.HasUnevenRows = true;
+        }
+
+        protected override void OnAppearing()
+        {
+            // Reloading here picks up transfers saved since the page was built; the Logs instance
+            // is disposed as soon as the list is read.
+            base.OnAppearing();
+            List<Log> lstlog = new List<Log>();
+            using (Logs logs = new Logs())
+            {
+                lstlog = logs.Log_Deposit_SelectAll();
+            }
+
+            BackgroundColor = Color.FromHex("#e2e2e0");
+            lst_Log.ItemsSource = lstlog;
+            lst_Log.HasUnevenRows = true;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+
+namespace AlteDor
+{
+    /// <summary>
+    /// Entry subclass with no behaviour of its own beyond Entry.
+    /// </summary>
+    public class EntryPassword : Entry
+    {
+        public EntryPassword()
+        {
+        }       
+
+    }
+}

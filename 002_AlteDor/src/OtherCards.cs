@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using SQLite.Net.Async;
+using System.Threading.Tasks;
+
+namespace AlteDor 
+{ 
+    /// <summary>
+    /// Data access for saved cards; all reads and writes go through the shared App.db connection.
+    /// </summary>
+    public class OtherCards : CDataObject<OtherCard>, IDisposable
+    {
+        //.........................................................
+        public async Task<List<OtherCard>> OtherCard_SelectAllAsync()
+        {
+            // Returns rows in table order without sorting.
+            List<OtherCard> ls = await App.db.DBConnAsync.Table<OtherCard>().ToListAsync(); 
+            return ls;
+        }
+
+        public List<OtherCard> OtherCard_SelectAll()
+        {
+            List<OtherCard> ls = App.db.DBConn.Table<OtherCard>().ToList();                         
+            return ls;
+        }
+
+        public void OtherCard_Insert(OtherCard row)
+        {
+            Insert(row);
+        }
+
+        public void OtherCard_InsertAll(List<OtherCard> rows)
+        {
+            InsertAll(rows);
+        }
+        //.........................................................
+        public void OtherCard_Update(OtherCard row)
+        {
+            // This calls Insert rather than Update, so it adds a row instead of changing the
+            // existing one.
+            Insert(row); 
+        }
+
+        public void OtherCard_UpdateAll(List<OtherCard> rows)
+        {
+            UpdateAll(rows);
+        }
+
+        /// <summary>
+        /// Empty because this class owns no resources of its own.
+        /// </summary>
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,65 @@
+namespace AlteDor
+{
+
+    using System;
+    using Xamarin.Forms;
+    using AlteDor.Mobile;
+
+    public class bEntryPassValidation : Behavior<EntryPassword>
+    {
+        public string ErrorMassgae
+        {
+            get { return GetValue(ErrorMassgaeProperty).ToString(); }
+            set
+            {
+                SetValue(ErrorMassgaeProperty, value);
+            }
+        }
+        public static readonly BindableProperty ErrorMassgaeProperty =
+            BindableProperty.Create("ErrorMassgae", typeof(string), typeof(bEntryUserValidation), string.Empty, BindingMode.TwoWay);
+
+        public bool ShowError
+        {
+            get { return (bool)GetValue(ShowErrorProperty); }
+            set
+            {
+                SetValue(ShowErrorProperty, value);
+            }
+        }
+        public static readonly BindableProperty ShowErrorProperty =
+            BindableProperty.Create("ShowError", typeof(bool), typeof(bEntryUserValidation), false, BindingMode.TwoWay);
+
+        protected override void OnAttachedTo(EntryPassword entry)
+        {
+            entry.Focused += entry_Focused;
+            entry.Unfocused += entry_Unfocused;
+            entry.TextChanged += entry_TextChanged;
+            base.OnAttachedTo(entry);
+        }
+        protected override void OnDetachingFrom(EntryPassword entry)
+        {
+            entry.Focused -= entry_Focused;
+            base.OnDetachingFrom(entry);
+        }
+
+        protected void entry_Unfocused(object sender, FocusEventArgs e)
+        {
+            EntryPassword b = (EntryPassword)sender;
+            b.Scale = 1.0;
+        }
+        protected void entry_Focused(object sender, FocusEventArgs e)
+        {
+            EntryPassword b = (EntryPassword)sender;
+            b.Scale = 1.03;
+        }
+        protected void entry_TextChanged(object sender, TextChangedEventArgs e)
+        {
+            if (e.NewTextValue.Length <= 0)
+                ErrorMassgae = "فیلد کلمه عبور را پر کنید";
+            else
+            {
+                ErrorMassgae = String.Empty;
+            }
+        }
+    }
+}

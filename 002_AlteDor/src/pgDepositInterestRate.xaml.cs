@@ -1,0 +1,121 @@
+using System;
+using System.Threading.Tasks;
+using AlteDor.BLL;
+using Plugin.ExternalMaps;
+using Xamarin.Forms; 
+
+namespace AlteDor
+{
+    public partial class pgDepositInterestRate : ContentPage
+    {
+        public pgDepositInterestRate()
+        {
+            InitializeComponent();
+            
+            st_Main.BackgroundColor= App.TransparentBackgroundColor;
+            var TapGestureRecognizer = new TapGestureRecognizer();
+            TapGestureRecognizer.Tapped += (s, e) => {
+                Menu_Clicked(s, e);
+            };
+            st1.GestureRecognizers.Add(TapGestureRecognizer);
+            st3.GestureRecognizers.Add(TapGestureRecognizer); 
+        }
+         
+        async void Menu_Clicked(object sender, EventArgs e)
+        {
+            // The cast assumes only StackLayouts carry this recognizer; any other sender throws.
+            var s = (StackLayout)sender;
+            s.Opacity = 0.2;
+            s.FadeTo(0.8, 250);
+            s.AnchorX = 0.48;
+            s.AnchorY = 0.48;
+            await s.ScaleTo(0.9, 30, Easing.Linear);
+            await s.ScaleTo(1, 30, Easing.Linear);
+            // st1 shows help text; st3 pops back to the root page.
+            if (s == st1)
+            {
+                await DisplayAlert("راهنما", " نرخ سود سپرده در این صفحه قابل مشاهده است", "تایید");
+
+            }
+            else if (s == st3)
+            {
+                await Navigation.PopToRootAsync();
+            }
+            s.Opacity = 1;
+            s.FadeTo(1, 250);
+        }
+
+    
+
+            /// <summary>
+            /// This runs on every appearance, so rates are fetched again each time the page is
+            /// shown, not only once.
+            /// </summary>
+            protected override async void OnAppearing()
+            {
+                base.OnAppearing();
+
+                using (Versions versionController = new Versions())
+                {
+                    CDialog.ManualLoading( "لطفا منتظر بمانید");
+                    // The short delays around the request give the loading dialog time to appear
+                    // before the call and to stay visible after it.
+                    await Task.Delay(100);
+
+                    var interestRateTask = new CRestWebService().InterestRate();
+                    var isOk = await interestRateTask;
+                    // On a failed request the labels keep their earlier text.
+                    if (isOk)
+                        updateVeiw();
+
+                    await Task.Delay(100);
+
+                    // Passing null closes the loading dialog; this is skipped if InterestRate
+                    // throws.
+                    CDialog.ManualLoading(null);
+
+                }
+
+            }
+        public async void updateVeiw()
+        {
+             
+			// Only the first one to four rates are shown. Any other count leaves every label
+			// unchanged, and slots past the count keep their old text.
+			switch (App.iRate.Count)
+			{
+				case 1:
+                    depositinterest1.Text = App.iRate[0].Name;
+                    // The percent sign goes before the value, so a rate of 18 is shown as "%18".
+                    rate1.Text = "%" + App.iRate[0].Rate.ToString();
+                    break;
+				case 2:
+                    depositinterest1.Text = App.iRate[0].Name;
+                    depositinterest2.Text = App.iRate[1].Name;
+                    rate1.Text = "%" + App.iRate[0].Rate.ToString();
+                    rate2.Text = "%" + App.iRate[1].Rate.ToString();
+                    break;
+				case 3:
+                    depositinterest1.Text = App.iRate[0].Name;
+                    depositinterest2.Text = App.iRate[1].Name;
+                    depositinterest3.Text = App.iRate[2].Name;
+                    rate1.Text = "%" + App.iRate[0].Rate.ToString();
+                    rate2.Text = "%" + App.iRate[1].Rate.ToString();
+                    rate3.Text = "%" + App.iRate[2].Rate.ToString();
+                    break;
+
+				case 4:
+                    depositinterest1.Text = App.iRate[0].Name;
+                    depositinterest2.Text = App.iRate[1].Name;
+                    depositinterest3.Text = App.iRate[2].Name;
+                    depositinterest4.Text = App.iRate[3].Name;
+					rate1.Text = "%" + App.iRate[0].Rate.ToString();
+					rate2.Text = "%" + App.iRate[1].Rate.ToString();
+					rate3.Text = "%" + App.iRate[2].Rate.ToString();
+					rate4.Text = "%" + App.iRate[3].Rate.ToString();
+					break;
+			}
+
+		}
+    }
+}

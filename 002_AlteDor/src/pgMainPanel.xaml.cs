@@ -1,0 +1,679 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using AlteDor;
+using AlteDor.DTO;
+using AlteDor.BLL;
+using AlteDor.PCL.Components;
+
+namespace AlteDor
+{
+    class pgMainPanel : ContentPage
+    {
+        bool exitFlag = true;
+        #region Public Properties
+
+        private double _ProgressValue { get; set; }
+        List<Currency> lstCurrency = new List<Currency>();
+
+        #endregion Public Properties
+        const int MENU_DISTANCE = 0;
+        const int ROW_COUNT = 8;
+        const int SC_TILE = 10;
+        const int ANIMATION_SPEED = 400;
+
+        #region Private Properties
+
+        BtnmainPanel p1;
+        BtnmainPanel p2;
+        BtnmainPanel p3;
+        BtnmainPanel p4;
+        BtnmainPanel p5;
+        BtnmainPanel p6;
+        Image img1;
+        Image img2;
+        Image img3;
+        Image img4;
+        Image img5;
+        Image img6;
+        RelativeLayout rel_Menu;
+        ButtonPanel btnUser;
+        StackLayout stBotton;
+        StackLayout stTop;
+
+        #endregion Private Properties
+        private pgMainPanelViewModel _pgMainPanelViewModel;
+
+        #region Constructors
+
+
+        public pgMainPanel()
+        {
+            _pgMainPanelViewModel = new pgMainPanelViewModel();
+
+            AdvLabel AdvLabel = new AdvLabel();
+
+            rel_Menu = new RelativeLayout();
+
+            var progressIndicator = new ActivityIndicator
+            {
+                IsRunning = true
+            };
+            
+            progressIndicator.IsVisible = true;
+            
+            Title = "همراه بانک نمونه";
+
+            BackgroundImage = "backmain.jpg";
+
+            ProgressBar p = new ProgressBar
+            {
+                IsVisible = true
+            };
+
+            // The bar is bound to the shared app view model, not to this page, so it shows only
+            // while logged in and tracks the shared ProgressValue.
+            p.SetBinding(ProgressBar.ProgressProperty, "ProgressValue");
+            p.SetBinding(ProgressBar.IsVisibleProperty, "LoginStatus");
+            p.BindingContext = ViewModels.appViewModel;
+            
+            ButtonPanel btnDate = new ButtonPanel()
+            {
+                Text = CTimeUtility.FncToPersian(DateTime.Now),
+                WidthRequest = (App.ScreenWidth - 12) / ROW_COUNT * 2.7,
+            };
+
+            using (Currencies currencies = new Currencies())
+            {
+                lstCurrency = currencies.Currency_SelectAll();
+            }
+
+            // The tile text reads entries 0 and 32 of the stored currency list, so the table must
+            // hold at least 33 rows or the constructor throws; each value goes through its string
+            // form into long.Parse, so a fractional or non-numeric value also throws here.
+            ButtonPanel btnCurrency = new ButtonPanel()
+            {
+                Text = lstCurrency[0].CurrencyName + " : " + CUtility.SetCurrency(long.Parse(lstCurrency[0].CurrencyValue.ToString())) + Environment.NewLine + "    " + lstCurrency[32].CurrencyName + " : " + CUtility.SetCurrency(long.Parse(lstCurrency[32].CurrencyValue.ToString())),
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                WidthRequest = (App.ScreenWidth - 12) / ROW_COUNT * 3.6
+            };
+            // A failure to open the currency page is swallowed so a tap never crashes the home
+            // screen.
+            btnCurrency.Clicked += async (sender, e) =>
+            {
+                try
+                {
+                    await Navigation.PushModalAsync(new NavigationPage(new AlteDor.Views.Xaml.pgCurrency2()));
+                }
+                catch (Exception)
+                {
+                }
+            };
+
+            btnUser = new ButtonPanel()
+            {
+                Image = "ic_logout.png",
+                WidthRequest = (App.ScreenWidth - 12) / ROW_COUNT * 1.7
+            };
+            
+            btnUser.SetBinding(Button.TextProperty, "LoginStatusName");
+            btnUser.BindingContext = ViewModels.appViewModel;
+            
+            StackLayout stTop = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.CenterAndExpand,
+                VerticalOptions = LayoutOptions.FillAndExpand,
+                Spacing = 3,
+                Padding = new Thickness(3, 5, 3, 5),
+                Children = {
+                    btnDate,
+                    btnCurrency,
+                    btnUser
+                            },
+
+                HeightRequest = App.ScreenHeight / 10
+            };
+
+            this.stTop = stTop;
+
+            btnUser.Clicked += btnUser_Clicked;
+
+            Image imgInfo = new Image()
+            {
+                Source = "ic_info.png"
+            };
+            var tap_btnInfo = new TapGestureRecognizer();
+            imgInfo.GestureRecognizers.Add(tap_btnInfo);
+            tap_btnInfo.Tapped += tap_btnInfo_Tapped;
+
+            LabelFa lblSeparator1 = new LabelFa()
+            {
+                Text = "|",
+                YAlign = TextAlignment.Center,
+                FontAttributes = FontAttributes.Bold,
+                HorizontalOptions = LayoutOptions.CenterAndExpand,
+                TextColor = Color.White
+            };
+
+            Image imgMap = new Image()
+            {
+                Source = "ic_map.png",
+                HorizontalOptions = LayoutOptions.CenterAndExpand
+            };
+            var tap_btnMap = new TapGestureRecognizer();
+            imgMap.GestureRecognizers.Add(tap_btnMap);
+            tap_btnMap.Tapped += tap_btnMap_Tapped;
+
+            LabelFa lblSeparator2 = new LabelFa()
+            {
+                Text = "|",
+                YAlign = TextAlignment.Center,
+                FontAttributes = FontAttributes.Bold,
+                HorizontalOptions = LayoutOptions.CenterAndExpand,
+                TextColor = Color.White
+            };
+
+            Image imgSetting = new Image()
+            {
+                Source = "ic_setting.png"
+            };
+            var tap_btnSetting = new TapGestureRecognizer();
+            imgSetting.GestureRecognizers.Add(tap_btnSetting);
+            tap_btnSetting.Tapped += btnsetting_Clicked;
+
+            stBotton = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                VerticalOptions = LayoutOptions.EndAndExpand,
+                Padding = new Thickness(25, 2, 25, 2),
+                BackgroundColor = Color.FromRgb(100, 100, 100),
+                HeightRequest = App.ScreenHeight / 14,
+                Children =
+                {
+                    imgSetting,
+                    lblSeparator1,
+                    imgMap,
+                    lblSeparator2,
+                    imgInfo
+                }
+            };
+
+            p1 = new BtnmainPanel() { Text = "مدیریت تسهیلات" };
+            p2 = new BtnmainPanel() { Text = "مدیریت سپرده ها" };
+            p3 = new BtnmainPanel() { Text = "خدمات کارت" };
+            p4 = new BtnmainPanel() { Text = "خدمات چک" };
+            p5 = new BtnmainPanel() { Text = "خرید شارژ" };
+            p6 = new BtnmainPanel() { Text = "خدمات ارزش افزوده" };
+
+            img1 = new Image() { Source = "ic_loan.png" };
+            img2 = new Image() { Source = "ic_deposit.png" };
+            img3 = new Image() { Source = "ic_card.png" };
+            img4 = new Image() { Source = "ic_cheque.png" };
+            img5 = new Image() { Source = "ic_charj.png" };
+            img6 = new Image() { Source = "ic_charity.png" };
+
+            StackLayout div1 = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                Children =
+                {
+                    p1,
+                    img1
+                },
+                Spacing = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Padding = new Thickness(0, 5, 0, 0),
+
+
+                HeightRequest = App.ScreenHeight / 10
+            };
+
+            StackLayout div2 = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                Children =
+                {
+                    p2,
+                    img2
+
+                },
+                Spacing = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HeightRequest = App.ScreenHeight / 10
+
+            };
+
+            StackLayout div3 = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                Children =
+                {
+                    p3,
+                    img3
+                },
+                Spacing = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HeightRequest = App.ScreenHeight / 10
+
+            };
+
+            StackLayout div4 = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                Children =
+                {
+                    p4,
+                    img4
+                },
+                Spacing = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HeightRequest = App.ScreenHeight / 10
+
+            };
+
+            StackLayout div5 = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                Children =
+                {
+                    p5,
+                    img5
+                },
+                Spacing = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HeightRequest = App.ScreenHeight / 10
+
+            };
+
+            StackLayout div6 = new StackLayout()
+            {
+                Orientation = StackOrientation.Horizontal,
+                Children =
+                {
+                    p6,
+                    img6
+
+                },
+                Spacing = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HeightRequest = App.ScreenHeight / 10
+
+            };
+
+            var tap1 = new TapGestureRecognizer();
+            tap1.Tapped += Menu_Clicked;
+            div1.GestureRecognizers.Add(tap1);
+            div2.GestureRecognizers.Add(tap1);
+            div3.GestureRecognizers.Add(tap1);
+            div4.GestureRecognizers.Add(tap1);
+            div5.GestureRecognizers.Add(tap1);
+            div6.GestureRecognizers.Add(tap1);
+
+            // These relative-layout placements are never shown, because Content is set to the
+            // scroll view below. A view has one parent, so adding stTop, p, the tiles and stBotton
+            // to the scroll view's stack later reparents the shared views (stTop, p and stBotton)
+            // away from rel_Menu.
+            rel_Menu.Children.Add(p,
+                             Constraint.Constant(0),
+                             Constraint.Constant(0),
+                             Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                             Constraint.Constant(7));
+
+            rel_Menu.Children.Add(stTop,
+                             Constraint.Constant(0),
+                             Constraint.RelativeToView(p, (parent, sibling) => { return sibling.Y + sibling.Height; }),
+
+                             Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                             Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT; }));
+
+            rel_Menu.Children.Add(p1,
+                                 Constraint.Constant(0),
+                                 Constraint.RelativeToView(stTop, (parent, sibling) => { return sibling.Y + sibling.Height; }),
+                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
+
+            rel_Menu.Children.Add(p2,
+                         Constraint.Constant(0),
+                         Constraint.RelativeToView(p1, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                         Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                         Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
+
+            rel_Menu.Children.Add(p3,
+                                Constraint.Constant(0),
+                                Constraint.RelativeToView(p2, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
+
+            rel_Menu.Children.Add(p4,
+                                Constraint.Constant(0),
+                                Constraint.RelativeToView(p3, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
+
+            rel_Menu.Children.Add(p5,
+                                Constraint.Constant(0),
+                                Constraint.RelativeToView(p4, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
+
+            rel_Menu.Children.Add(p6,
+                                Constraint.Constant(0),
+                                Constraint.RelativeToView(p5, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                                Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
+
+            rel_Menu.Children.Add(stBotton,
+                                 Constraint.Constant(0),
+                                 Constraint.RelativeToView(p6, (parent, sibling) => { return sibling.Y + sibling.Height; }),
+                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
+                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT - 0; }));
+
+            // This stack sets what is shown: the top bar, then the progress bar, then the six
+            // tiles centred with 10 units of side padding, and the bottom bar last.
+            ScrollView rel = new ScrollView()
+            {
+                Content = new StackLayout()
+                {
+                    Children =
+                    {
+                        stTop,
+                        p,
+                        new StackLayout()
+                        {
+                            Children =
+                            {
+                                div1,
+                                div2,
+                                div3,
+                                div4,
+                                div5,
+                                div6,
+                            },
+                            Padding = new Thickness(10, 0, 10, 0),
+                            VerticalOptions = LayoutOptions.CenterAndExpand
+                        },
+                        stBotton
+                    },
+                    Spacing = 0,
+                    VerticalOptions = LayoutOptions.FillAndExpand
+                }
+            };
+
+            Content = rel;
+        }
+
+        #endregion Constructors
+        /// <summary>
+        /// Marks every local table whose stored version string differs from the server's version
+        /// for the same code by clearing IsUpdated. Tables the server does not list, and server
+        /// codes with no local row, are left untouched. Runs as async void, so callers cannot await
+        /// it and any exception is not observed by the caller.
+        /// </summary>
+        public async void checkTbVersion()
+        {
+
+            Task<bool> getswitch = new CRestWebService().GetVersions();
+
+            // Nothing is compared when the version fetch reports failure; App.hVersion is read
+            // only after a successful fetch.
+            if (await getswitch)
+            {
+                List<DTO.Version> hVersions = new List<DTO.Version>();
+                hVersions = App.hVersion;
+
+                List<DTO.Version> tbVersions = new List<DTO.Version>();
+
+                using (Versions versions = new Versions())
+                {
+                    tbVersions = versions.Version_SelectAll();
+                }
+
+                // Every server entry is compared with every local row, so the cost grows with the
+                // product of both counts; each mismatch opens its own Versions context and writes
+                // one row.
+                for (int i = 0; i < hVersions.Count; i++)
+                {
+                    for (int j = 0; j < tbVersions.Count; j++)
+                    {
+                        // The match is on server Code against local TbVersionID; equal version
+                        // strings leave the row as it is, so repeated calls only rewrite rows that
+                        // still differ.
+                        if (hVersions[i].Code == tbVersions[j].TbVersionID && !hVersions[i].version.Equals(tbVersions[j].version))
+                        {
+                            tbVersions[j].IsUpdated = false;
+
+                            using (Versions versions = new Versions())
+                            {
+                                versions.Version_Update(tbVersions[j]);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        #region Protected Methods
+
+        /// <summary>
+        /// Called every time the page becomes visible, including on return from any pushed page, so
+        /// the version check reruns on each return.
+        /// </summary>
+        protected async override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            // Set before the version check starts, since that check is not awaited.
+            pgBranch.check = true;
+
+            base.OnAppearing();
+
+            checkTbVersion();
+
+        }
+        private async void tap_btnInfo_Tapped(object sender, EventArgs e)
+        {
+            var imageTapped = (Image)sender;
+            imageTapped.Opacity = 0.2;
+
+            imageTapped.FadeTo(0.8, 250);
+
+            await Navigation.PushAsync(new pgAbout());
+        }
+        private async void tap_btnMap_Tapped(object sender, EventArgs e)
+        {
+
+
+            var imageTapped = (Image)sender;
+            imageTapped.Opacity = 0.2;
+
+            imageTapped.FadeTo(0.8, 250);
+
+
+            CDialog.ManualLoading("لطفا منتظر بمانید");
+            // The fixed pause keeps the loading dialog visible while the branch page is built; the
+            // dialog is closed only after the push completes.
+            await Task.Delay(900);
+
+            await Navigation.PushAsync(new pgBranch());
+
+            CDialog.ManualLoading(null);
+        }
+        private async void btnsetting_Clicked(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new pgSetting());
+        }
+        /// <summary>
+        /// The same button logs out when logged in (after confirmation) and opens the login page
+        /// otherwise; its caption comes from LoginStatusName on the shared app view model.
+        /// </summary>
+        async void btnUser_Clicked(object sender, EventArgs e)
+        {
+            if (ViewModels.appViewModel.LoginStatus)
+            {
+                bool answer = await DisplayAlert("خروج", "آیا مایل به خروج از حساب کاربری خود می باشید ؟", "تایید", "انصراف");
+                if (answer)
+                {
+                    // Clearing LoginStatus also hides the progress bar and changes the button
+                    // caption through their bindings.
+                    ViewModels.appViewModel.LoginStatus = false;
+                }
+            }
+            else
+            {
+                await Navigation.PushAsync(new pgLogin());
+            }
+        }
+
+        /// <summary>
+        /// All six tiles share one recognizer; the tapped tile is identified by which button panel
+        /// it contains, so each tile must keep exactly one of p1 to p6 among its children.
+        /// </summary>
+        async void Menu_Clicked(object sender, EventArgs e)
+        {
+            StackLayout senderBtn = (StackLayout)sender;
+
+            senderBtn.Opacity = 0.2;
+
+            // The fade is not awaited and runs alongside the scale bounce below; the bounce is
+            // awaited so the feedback finishes before any navigation starts.
+            senderBtn.FadeTo(0.8, 250);
+
+            senderBtn.AnchorX = 0.48;
+            senderBtn.AnchorY = 0.48;
+
+            await senderBtn.ScaleTo(0.9, 30, Easing.Linear);
+            await senderBtn.ScaleTo(1, 30, Easing.Linear);
+
+            if (senderBtn.Children.Contains(p1))
+            {
+                if (ViewModels.appViewModel.LoginStatus)
+                {
+                    // Nothing further happens when there is no connection, since the alert method
+                    // returns true in that case, so the loading dialog is never shown.
+                    if (!CConnectivity.AlertInternetConnection())
+                    {
+                        CDialog.ManualLoading("لطفا منتظر بمانید");
+                        // The short delay lets the loading dialog draw before the request starts.
+                        await Task.Delay(100);
+
+                        Task<bool> loanInquiry = new CRestWebService().GetLoans();
+
+                        if (await loanInquiry)
+                        {
+                            // A single shared page instance from App is pushed each time rather
+                            // than a new page.
+                            await Navigation.PushAsync(App.LoanPage);
+                        }
+                        else
+                        {
+                            // On failure the page does not navigate; raising ShowMsg on the error
+                            // view model is how the error gets shown.
+                            ViewModels.errorsViewModel.ShowMsg = true;
+                        }
+
+                        await Task.Delay(100);
+
+                        // The loading dialog is closed on both the success and the failure path;
+                        // an exception from the request would skip this and leave it open.
+                        CDialog.ManualLoading(null);
+                    }
+                }
+                else
+                {
+                    CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
+                }
+            }
+            else if (senderBtn.Children.Contains(p2))
+            {
+                if (ViewModels.appViewModel.LoginStatus)
+                {
+                    if (!CConnectivity.AlertInternetConnection())
+                    {
+                        CDialog.ManualLoading("لطفا منتظر بمانید");
+                        await Task.Delay(100);
+
+                        Task<bool> depoInquiry = new CRestWebService().GetDeposits();
+
+                        if (await depoInquiry)
+                        {
+                            await Navigation.PushAsync(App.DepositPage);
+                        }
+                        else
+                        {
+                            ViewModels.errorsViewModel.ShowMsg = true;
+                        }
+
+                        await Task.Delay(100);
+
+                        CDialog.ManualLoading(null);
+                    }
+                }
+                else
+                {
+                    CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
+                }
+            }
+            else if (senderBtn.Children.Contains(p3))
+            {
+                // Cards, cheque-style services (CheckServices) and top-up differ from the first
+                // two tiles: they make no connectivity check and send no request first. Cards and
+                // extra services do not need login at all.
+                await Navigation.PushAsync(App.CardsPage);
+            }
+            else if (senderBtn.Children.Contains(p4))
+            {
+                if (ViewModels.appViewModel.LoginStatus)
+                {
+                    await Navigation.PushAsync(App.CheckServices);
+                }
+                else
+                {
+                    CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
+                }
+            }
+            else if (senderBtn.Children.Contains(p5))
+            {
+                if (ViewModels.appViewModel.LoginStatus)
+                {
+                    await Navigation.PushAsync(new pgBuyCredits());
+                }
+                else
+                {
+                    CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
+                }
+            }
+            else if (senderBtn.Children.Contains(p6))
+            {
+                await Navigation.PushAsync(new pgServices());
+            }
+        }
+
+        protected override bool OnBackButtonPressed()
+        {
+            // The back handler has to return synchronously, so the confirmation is queued on the
+            // UI thread and the method returns true at once, keeping the page on screen; the app
+            // closes only if the user confirms inside the queued dialog.
+            Device.BeginInvokeOnMainThread(async () =>
+            {
+                bool answer = await DisplayAlert("خروج از نرم افزار", "می خواهید خارج شوید؟", "تایید", "انصراف");
+                if (answer)
+                {
+                    AlteDor.Utility.Interfaces.ICloseApp closeApp =
+                    DependencyService.Get<AlteDor.Utility.Interfaces.ICloseApp>();
+                    closeApp.Close();
+                }
+            });
+
+            // Returning true consumes the back press, so this page is never popped by the hardware
+            // back button.
+            return true;
+        }
+
+        #endregion Protected Methods
+    }
+}

@@ -1,0 +1,14 @@
+using Xamarin.Forms;
+
+namespace AlteDor
+{
+    public class pgMainPanelViewModel : BaseViewModel
+    {
+
+		
+		
+        public pgMainPanelViewModel()
+        {
+        }
+    }
+}

@@ -6,15 +6,14 @@ using Xamarin.Forms;
 using AlteDor.BLL;
 using AlteDor.DTO;
 using System.Net.Http;
-using TwinTechsLib;
 using Plugin.Connectivity;
 using AlteDor.Mobile;
 using Xamarin.Forms.Xaml;
-using SQLite.Net.Interop;
+using SQLite;
 using AlteDor.DTO.HelperDTO;
 using System.Net.Http.Headers;
 using AlteDor.Views;
-using AlteDor.ViewModels;
+using static AlteDor.ViewModels;
 
 namespace AlteDor
 {
@@ -44,10 +43,10 @@ namespace AlteDor
         }
 
         /// <summary>
-        /// Platform projects pass the database path and SQLite platform; the parameterless
+        /// Platform projects pass the database path; the parameterless
         /// constructor sets none of the statics, so App.db stays null if only that one runs.
         /// </summary>
-        public App(string dbPath, ISQLitePlatform sqlitePlatform)
+        public App(string dbPath)
         {
             // Marks that the full constructor has run; the field starts true and nothing shown
             // here sets it back.
@@ -68,7 +67,7 @@ namespace AlteDor
 
             // Must run before any CDataObject, Auths or Banks call, since they all reach the
             // connection through App.db.
-            db = new DB(sqlitePlatform, dbPath);
+            db = new DB(dbPath);
 
             AlteDor.ViewModels.appViewModel.LoginStatus = false;
 

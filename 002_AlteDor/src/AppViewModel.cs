@@ -3,7 +3,6 @@ using System.Threading.Tasks;
 using System.Net.Http;
 using PCLCrypto;
 using Xamarin.Forms;
-using AlteDor.Model;
 using Plugin.Settings.Abstractions;
 using Plugin.Connectivity;
 

@@ -1,4 +1,4 @@
-using SQLite.Net.Attributes;
+using SQLite;
 
 namespace AlteDor
 {
@@ -13,5 +13,13 @@ namespace AlteDor
         public string BankName { get; set; }
         public byte[] Image { get; set; }
         public int Code { get; set; }
+    }
+
+    /// <summary>
+    /// BankID of the app's own bank in the Bank table.
+    /// </summary>
+    public enum CardBin
+    {
+        Eghtesad_Novin = 39
     }
 }

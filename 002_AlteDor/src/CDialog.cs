@@ -7,7 +7,6 @@ namespace AlteDor
     using AlteDor.Mobile;
     using AlteDor.Utility.Classes;
     using AlteDor.Utility.Interfaces;
-    using TwinTechsLib;
     using Xamarin.Forms;
 
     public static class CDialog

@@ -1,7 +1,7 @@
 using AlteDor.Views.Xaml;
 using System;
 using System.Threading.Tasks;
-using ViewModels;
+using static AlteDor.ViewModels;
 using Xamarin.Forms;
 
 namespace AlteDor

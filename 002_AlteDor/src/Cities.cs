@@ -1,6 +1,4 @@
-using SQLite.Net;
-using SQLite.Net.Async;
-using SQLite.Net.Interop;
+using SQLite;
 using System;
 using System.Collections.Generic;
 using System.Linq;

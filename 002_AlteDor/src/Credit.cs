@@ -1,5 +1,4 @@
-using SQLite.Net.Async;
-using SQLite.Net.Attributes;
+using SQLite;
 
 namespace AlteDor
 {

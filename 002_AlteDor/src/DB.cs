@@ -1,6 +1,4 @@
-using SQLite.Net;
-using SQLite.Net.Async;
-using SQLite.Net.Interop;
+using SQLite;
 
 namespace AlteDor
 {
@@ -14,16 +12,15 @@ namespace AlteDor
         public SQLiteAsyncConnection DBConnAsync;
         public SQLiteConnection DBConn;
 
-        public DB(ISQLitePlatform sqlitePlatform, string dbPath)
+        public DB(string dbPath)
         {
             if (DBConnAsync == null || DBConn == null)
             {
-                // The async connection is given a factory that builds a locking connection,
-                // separate from the synchronous one below.
-                SQLiteAsyncConnection sqLiteAsyncConnection = new SQLiteAsyncConnection(() => { return new SQLiteConnectionWithLock(sqlitePlatform, new SQLiteConnectionString(dbPath, false)); });
+                // The async connection is separate from the synchronous one below.
+                SQLiteAsyncConnection sqLiteAsyncConnection = new SQLiteAsyncConnection(new SQLiteConnectionString(dbPath, false));
                 DBConnAsync = sqLiteAsyncConnection;
 
-                SQLiteConnection sqLiteConnection = new SQLiteConnection(sqlitePlatform, dbPath);
+                SQLiteConnection sqLiteConnection = new SQLiteConnection(dbPath);
                 DBConn = sqLiteConnection;
             }
         }

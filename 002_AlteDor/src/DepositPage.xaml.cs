@@ -1,5 +1,4 @@
 using System;
-using MBCore;
 using Xamarin.Forms;
 using System.Collections.Generic;
 using System.Linq;

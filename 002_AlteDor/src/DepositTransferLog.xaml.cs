@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlteDor.Properties;
 using Xamarin.Forms;
 
 namespace AlteDor

@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using PCLCrypto;
 using Plugin.Connectivity;
 using System.Net.Http;
-using AlteDor.Model;
 using Plugin.Settings.Abstractions;
 using Plugin.Connectivity.Abstractions;
 

@@ -164,6 +164,18 @@ namespace AlteDor
     /// <summary>
     /// Picker Class For MainPanel
     /// </summary>
+    public class ButtonFa : Button
+    {
+    }
+
+    public class ButtonDropDown : Button
+    {
+    }
+
+    public class ButtonSubmit : Button
+    {
+    }
+
     public class PkrmainPanel : Picker
     {
         public PkrmainPanel()

@@ -1,6 +1,3 @@
-using AlteDor.Domain.Models.ConfirmPush;
-using AlteDor.Domain.Models.Calsalin.Cycle;
-using AlteDor.Domain.Models.RegisterPush;
 using System;
 using System.Threading.Tasks;
 

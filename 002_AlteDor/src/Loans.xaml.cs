@@ -7,7 +7,7 @@ using System.Runtime.CompilerServices;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-using AlteDor.ViewModels;
+using static AlteDor.ViewModels;
 
 namespace AlteDor
 {

@@ -1,4 +1,4 @@
-using SQLite.Net.Attributes;
+using SQLite;
 using System;
 
 namespace AlteDor
@@ -24,5 +24,17 @@ namespace AlteDor
         public string Status { get; set; }
         public string Description { get; set; }
         public int Type { get; set; }
+    }
+
+    /// <summary>
+    /// The kinds of Log rows: the Type numbers that Logs filters on.
+    /// </summary>
+    public enum LogType
+    {
+        CardTransfer = 1,
+        LoanPay = 3,
+        Topup = 6,
+        BuyPin = 6,
+        DepositNT = 8
     }
 }

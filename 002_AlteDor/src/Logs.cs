@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SQLite.Net.Async;
+using SQLite;
 using System.Threading.Tasks;
 using System.Linq;
 

@@ -4,9 +4,6 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using AlteDor.DTO;
 using AlteDor.BLL;
-using AlteDor.Functions;
-using AlteDor.Objects;
-using TwinTechsLib.Controls;
 using Plugin.Connectivity;
 using Acr.UserDialogs;
 using System.Net.Http;
@@ -15,11 +12,9 @@ using AlteDor.Utility;
 using AlteDor.Utility.Interfaces;
 using Plugin.ExternalMaps;
 using Plugin.ExternalMaps.Abstractions;
-using TwinTechsLib;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
 using PCLCrypto;
-using AlteDor.ViewModels.Base;
 
 
 namespace AlteDor
@@ -529,7 +524,7 @@ namespace AlteDor
             }
             else if (s == st8)
             {
-                await this.Navigation.PushAsync(new pgAcceleratedServices());
+                await this.Navigation.PushAsync(new Views.Xaml.pgAcceleratedServices());
             }
             else if (s == st11)//tracking
             {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SQLite.Net.Async;
+using SQLite;
 using System.Threading.Tasks;
 
 namespace AlteDor 

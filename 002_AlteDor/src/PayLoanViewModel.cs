@@ -2,10 +2,7 @@ using Xamarin.Forms;
 using Acr.UserDialogs;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;
-using SQLite.Net.Async;
-using SQLite.Net.Attributes;
-using TwinTechsLib;
-using static TwinTechsLib.CTimeUtility;
+using SQLite;
 
 namespace AlteDor
 {

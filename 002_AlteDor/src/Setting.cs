@@ -1,6 +1,4 @@
-using SQLite.Net;
-using SQLite.Net.Async;
-using SQLite.Net.Attributes;
+using SQLite;
 
 
 namespace AlteDor

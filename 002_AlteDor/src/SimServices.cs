@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 // SQLite
-using SQLite.Net;
+using SQLite;
 using System.Threading.Tasks;
 
 

@@ -4,12 +4,8 @@ using System;
 using Acr.UserDialogs;
 using PersianCalendarPlus;
 using Plugin.Connectivity;
-using TwinTechsLib;
 using Xamarin.Forms;
 using System.Threading.Tasks;
-using AlteDor.Source.DataBase;
-using AlteDor.Source.Models;
-using AlteDor.Source.ViewModel;
 using System.Collections.Generic;
 
 #endregion
@@ -258,7 +254,7 @@ namespace AlteDor
 
         protected void btn_Edit_OnClick(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new Pages.pgEditDeposit());
+            Navigation.PushAsync(new pgEditDeposit());
         }
 
         protected void btn_OtherDeposit_OnClick(object sender, EventArgs e)
@@ -381,7 +377,7 @@ namespace AlteDor
 
                                 // The receipt page receives the same Log instance that was just
                                 // inserted, together with this page's title.
-                                await Navigation.PushAsync(new AlteDor.Source.Pages.pgLog(Item, this.Title));
+                                await Navigation.PushAsync(new pgLog(Item, this.Title));
 
                                 await Task.Delay(100);
                                 CDialog.ManualLoading();

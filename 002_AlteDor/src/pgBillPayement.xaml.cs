@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using TwinTechsLib;
 using Xamarin.Forms;
-using TwinTechsFramework.Helpers;
-using AlteDor.DataBase;
 using System.Threading.Tasks;
 using PersianCalendarPlus;
 using Acr.UserDialogs;

@@ -2,23 +2,17 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
-using PersianCalendarPlus.Core;
 using System.Net.Http.Headers;
 using AlteDor.Utility;
 using AlteDor.Utility.Classes;
 using AlteDor.Utility.Interfaces;
 using Plugin.Settings;
 using Plugin.Connectivity;
-using Util;
-using Utility.Tools;
-using WSSMBNavi.DAL;
 using Plugin.Connectivity.Abstractions;
 using Plugin.ExternalMaps;
 using Plugin.ExternalMaps.Abstractions;
 using Acr.UserDialogs;
 using Plugin.Settings.Abstractions;
-using AlteDor.Utility.Entities;
-using Utility;
 namespace AlteDor
 {
 	public partial class pgBranch : ContentPage

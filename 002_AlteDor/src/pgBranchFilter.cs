@@ -93,7 +93,7 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            string[] data = new HLoan().GetItems();
+            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {
@@ -127,7 +127,7 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            string[] data = new HLoan().GetItems();
+            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AlteDor.Properties;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;

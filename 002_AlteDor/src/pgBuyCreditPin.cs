@@ -1,7 +1,5 @@
 using Acr.UserDialogs;
 using AlteDor.BLL;
-using AlteDor.DLL;
-using AlteDor.Models;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using PersianCalendarPlus;
@@ -420,7 +418,7 @@ namespace AlteDor
                                     Log log = new Log();
                                     using (Logs logs = new Logs())
                                     {
-                                        log.Type = (int)Enums.ClassEnums.LogType.BuyPin;
+                                        log.Type = (int)LogType.BuyPin;
                                         log.TransactionNumber = "";
 
                                         log.Source = btnList.Text;

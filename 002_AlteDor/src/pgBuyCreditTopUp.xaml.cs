@@ -4,12 +4,7 @@ using System.Threading.Tasks;
 using Xamarin.Forms;
 using Acr.UserDialogs;
 using PersianCalendarPlus;
-using TwinTechsLib;
-using AlteDor.Models;
-using AlteDor.HelpClasses;
-using AlteDor.HelpClasses.CClasses;
-using AlteDor.Models.Local;
-using AlteDor.ViewModels;
+using static AlteDor.ViewModels;
 namespace AlteDor
 {
     public partial class pgBuyCreditTopUp : ContentPage

@@ -2,7 +2,6 @@ using System;
 
 using Plugin.Connectivity;
 
-using HServiceClient;
 
 using Xamarin.Forms;
 

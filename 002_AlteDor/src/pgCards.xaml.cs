@@ -73,7 +73,7 @@ namespace AlteDor
         #endregion
 
         #region WholesalersList Constructor
-        public pgCards(bool BelroroCardsVisible)
+        public pgCards(bool IsBelroroToken)
         {
             InitializeComponent();
             BackgroundColor = App.TransparentBackgroundColor;

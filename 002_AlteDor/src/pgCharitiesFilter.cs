@@ -91,7 +91,7 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            string[] data = new HLoan().GetItems();
+            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {
@@ -126,7 +126,7 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            string[] data = new HLoan().GetItems();
+            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using AlteDor.DTO.HelperDTO;
-using AlteDor.ViewModels;
+using static AlteDor.ViewModels;
 using Xamarin.Forms;
 
 namespace AlteDor

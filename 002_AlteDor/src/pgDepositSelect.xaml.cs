@@ -14,33 +14,6 @@ namespace AlteDor
 
         public string PerpelColor = "590b95";
         string _message = string.Empty;
-        #region Controls
-
-        StackLayout mainStack;
-        StackLayout st_Main;
-        LabelFa lbl_DepositNumber;
-        LabelFa lbl_Balance;
-        StackLayout stSelectOperation;
-        ButtonFa btn_Date;
-        RadioButtonCustom radio_btn_Date;
-
-        ButtonFa btn_Count;
-        RadioButtonCustom radio_btn_Count;
-
-        StackLayout st_Date;
-        ButtonDropDown btn_FromDate;
-        ButtonDropDown btn_toDate;
-
-        StackLayout st_DateCount;
-        AdvEntry en_Count;
-        ButtonFa btn_Show;
-
-        DatePickerPersian datePicker;
-
-        StackLayout st_buttom;
-        StackLayout st1;
-        StackLayout st3;
-        #endregion
 
         public pgDepositSelect(string Data)
         {

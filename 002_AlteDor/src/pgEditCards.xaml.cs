@@ -1,6 +1,4 @@
-using AlteDor.DataStructure.Tables;
 using AlteDor.Utility.Interfaces;
-using AlteDor.Utility.Models;
 using Plugin.Settings;
 using System;
 using System.Linq;

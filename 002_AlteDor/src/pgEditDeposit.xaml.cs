@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using AlteDor.DataStructure.Tables;
 using Plugin.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
-using AlteDor.Models;
 
 
 namespace AlteDor

@@ -1,5 +1,3 @@
-using AlteDor.DataStructure.Tables;
-using AlteDor.Utility.Models;
 using AlteDor.Utility.Interfaces;
 using System;
 using Xamarin.Forms;

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using AlteDor;
 using AlteDor.DTO;
 using AlteDor.BLL;
-using AlteDor.PCL.Components;
 
 namespace AlteDor
 {

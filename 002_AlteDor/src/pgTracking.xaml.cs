@@ -2,8 +2,6 @@ using System;
 
 
 using Xamarin.Forms;
-using Auth;
-using Authenticate;
 
 using AlteDor.Views.Xaml;
 namespace AlteDor

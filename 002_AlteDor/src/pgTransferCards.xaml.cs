@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
 using PersianCalendarPlus;
-using TwinTechsLib;
 using Xamarin.Forms;
 
 namespace AlteDor
@@ -234,7 +233,7 @@ namespace AlteDor
                             var Message = ViewModels.errorsViewModel.message.enContent;
                             using (var accessor = new Logs())
                             {
-                                LogInfo.Type = (int)Helper.EnumHelper.LogTypes.انتقال;
+                                LogInfo.Type = (int)LogType.CardTransfer;
                                 LogInfo.TransactionNumber = "";
                                 LogInfo.Source = lbl_CardsNumber.Text;
                                 LogInfo.Destination = btn_DestinationCardNo.Text;

@@ -1,6 +1,4 @@
-using Android.Graphics;
 using Plugin.ExternalMaps;
-using TwinTechsLib;
 using Xamarin.Forms; 
 
 namespace AlteDor

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SQLite.Net;
-using SQLite.Net.Interop;
+using SQLite;
 using System.Threading.Tasks;
 
 namespace AlteDor.BLL

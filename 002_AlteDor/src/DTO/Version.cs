@@ -1,6 +1,4 @@
-using SQLite.Net;
-using SQLite.Net.Async;
-using SQLite.Net.Attributes;
+using SQLite;
 using System;
 
 
@@ -19,5 +17,21 @@ namespace AlteDor.DTO
         public string version { get; set; }
         public bool IsUpdated { get; set; }
         public int Code { get; set; }
+
+        /// <summary>
+        /// The TbVersionID of each reference table.
+        /// </summary>
+        public enum TbVersion
+        {
+            MessageTypes = 1,
+            Messages = 2,
+            LogKinds = 3,
+            Provinces = 4,
+            Cities = 5,
+            Branches = 6,
+            SimCardChargeTypes = 7,
+            Charities = 8,
+            DepositInterestRate = 9
+        }
     }
 }

@@ -31,10 +31,10 @@ namespace AlteDor.Mobile
         /// ذخیره پیغام جاری
         /// </summary>
         /// <param name="message">پیغام</param>
-        bool SaveMessage(Message message);
+        bool SaveMessage(Models.Message message);
         /// <summary>
         /// بازیابی آخرین پیغام
         /// </summary>
-        IEnumerable<Message> LoadMessages();
+        IEnumerable<Models.Message> LoadMessages();
     }
 }

@@ -94,4 +94,15 @@ namespace AlteDor.Mobile
             set { outgoingText = value; RaisePropertyChanged(); }
         }
     }
+
+    /// <summary>
+    /// One row of the message list.
+    /// </summary>
+    public class MessageViewModel : BasepushViewModel
+    {
+        public int Id { get; set; }
+        public bool IsIncoming { get; set; }
+        public DateTime MessagDateTime { get; set; }
+        public string Text { get; set; }
+    }
 }

@@ -1,8 +1,6 @@
 using System;
 
-using SQLite.Net;
-using SQLite.Net.Async;
-using SQLite.Net.Attributes;
+using SQLite;
 
 namespace AlteDor.Mobile.Models
 {

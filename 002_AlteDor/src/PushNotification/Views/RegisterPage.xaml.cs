@@ -1,9 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-    using Android.App;
-    using Android.Content;
-using TwinTechsLib;
 using AlteDor.Mobile;
 
 namespace AlteDor.PushNotification.Views

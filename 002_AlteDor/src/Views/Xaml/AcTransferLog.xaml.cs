@@ -2,7 +2,7 @@ using System.Collections.Generic;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using SQLite.Net;
+using SQLite;
 
 namespace AlteDor.Views.Xaml
 {

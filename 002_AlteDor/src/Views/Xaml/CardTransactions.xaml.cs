@@ -1,4 +1,3 @@
-using AlteDor.Business;
 using Plugin.Connectivity;
 using System;
 using Xamarin.Forms;

@@ -1,4 +1,3 @@
-using AlteDor.Business;
 using AlteDor.Utility;
 using AlteDor.Utility.Interfaces;
 using System;

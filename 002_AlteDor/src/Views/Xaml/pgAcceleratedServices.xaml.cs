@@ -139,7 +139,7 @@ namespace AlteDor.Views.Xaml
                     }
                     // Help content is read from the stored settings whether or not a dialog was
                     // shown.
-                    using (var setting = new Properties.Settings())
+                    using (var setting = new Settings())
                     {
                         App.belroroSetting.HelpContent = setting.Setting_SelectHelp();
                     }

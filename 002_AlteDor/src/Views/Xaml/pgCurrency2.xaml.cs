@@ -1,4 +1,3 @@
-using HServiceClient;
 using AlteDor;
 using Plugin.Connectivity;
 using System;
@@ -80,9 +79,7 @@ namespace AlteDor.Views.Xaml
                         var row = lst_CurrencyAsync.Where(i => i.Category == item.Category).FirstOrDefault();
                         if (row != null)
                         {
-                            // Thousands separators are removed, so a fetched "42,350" is stored as
-                            // "42350".
-                            item.CurrencyValue = row.CurrencyValue.Replace(",", "");
+                            item.CurrencyValue = row.CurrencyValue;
 
                             item.ShamsiDate = row.ShamsiDate;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using AlteDor.XLabs.Forms.Controls;
 using PersianCalendarPlus;
 using Plugin.Settings;
 using Plugin.Settings.Abstractions;

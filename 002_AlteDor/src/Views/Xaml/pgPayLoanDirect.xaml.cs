@@ -1,9 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using AlteDor.Tools;
-using AlteDor.Tools.Helper;
-using AlteDor.ViewModels;
+using static AlteDor.ViewModels;
 using AlteDor.Views.Xaml;
 using PersianCalendarPlus;
 using Xamarin.Forms;
@@ -361,7 +359,7 @@ namespace AlteDor.Views.Xaml
                                 tackingNumber = ViewModels.errorsViewModel.message.enContent;
                                 using (Logs log = new Logs())
                                 {
-                                    myCredit.Type = (int)TypeTransaction.pay_loan;
+                                    myCredit.Type = (int)LogType.LoanPay;
                                     myCredit.TransactionNumber = "";
                                     myCredit.Source = btn_Refrence.Text;
                                     myCredit.Destination = des;

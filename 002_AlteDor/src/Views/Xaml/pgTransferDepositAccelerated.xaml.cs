@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
-using AlteDor.Helpers;
-using AlteDor.Models;
-using AlteDor.Views.CustomViews;
-using AlteDor.Views.CustomViews.Labels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -421,7 +417,7 @@ namespace AlteDor.Views.Xaml
 
 
 
-                                        _Log.Type = LogType.DepositNT;
+                                        _Log.Type = (int)LogType.DepositNT;
                                         _Log.TransactionNumber = "";
                                         _Log.Source = selectedCard.CardNo;
                                         _Log.Destination = destination;

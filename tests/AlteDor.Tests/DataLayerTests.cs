@@ -1,0 +1,87 @@
+using System.IO;
+using System.Linq;
+using AlteDor.BLL;
+using Xunit;
+using Version = AlteDor.DTO.Version;
+
+namespace AlteDor.Tests
+{
+    // The DAL classes against a temporary database file, reached through App.db as the app reaches it.
+    [Collection("app")]
+    public class DataLayerTests
+    {
+        public DataLayerTests()
+        {
+            var db = new DB(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
+            typeof(App).GetProperty(nameof(App.db)).SetValue(null, db);
+            db.DBConn.CreateTable<Log>();
+            db.DBConn.CreateTable<Card>();
+            db.DBConn.CreateTable<Bank>();
+            db.DBConn.CreateTable<Setting>();
+            db.DBConn.CreateTable<Version>();
+        }
+
+        [Fact]
+        public void LogsAreListedByTheirKind()
+        {
+            using (var logs = new Logs())
+            {
+                for (int type = 1; type <= 9; type++)
+                    logs.Log_Insert(new Log { Type = type, ReferenceNumber = "R" + type, TrackingNumber = "T" + type });
+                Assert.Equal("R1", logs.Log_Card_SelectAll().Single().ReferenceNumber);
+                Assert.Equal("R2", logs.Log_Deposit_SelectAll().Single().ReferenceNumber);
+                Assert.Equal("R3", logs.Log_Loan_SelectAll().Single().ReferenceNumber);
+                Assert.Equal("R6", logs.Log_Credit_SelectAll().Single().ReferenceNumber);
+                Assert.Equal("R7", logs.Log_Charity_SelectAll().Single().ReferenceNumber);
+                Assert.Equal("R8", logs.Log_Ac_transfer_SelectAll().Single().ReferenceNumber);
+                Assert.Equal("R9", logs.Log_Ac_Loan_SelectAll().Single().ReferenceNumber);
+                Assert.False(logs.Log_Loan_isNew("R3"));
+                Assert.True(logs.Log_Loan_isNew("R2"));
+                Assert.False(logs.Log_Bill_isNew("T5"));
+            }
+        }
+
+        [Fact]
+        public void CardsOfOtherBanksLeaveOutTheOwnBank()
+        {
+            // the ids are the ones the app's database holds
+            App.db.DBConn.Execute("INSERT INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 39, "own", 627412);
+            App.db.DBConn.Execute("INSERT INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 41, "other", 603799);
+            using (var cards = new Cards())
+            {
+                cards.Card_Insert(new Card { BankID = 39, CardNo = "6274121111111111", IsOwner = true });
+                cards.Card_Insert(new Card { BankID = 41, CardNo = "6037992222222222" });
+                var other = cards.CardViewModel_SelectAllNonBelroro().Single();
+                Assert.Equal("other", other.BankName);
+                Assert.False(other.BelroroCard);
+                Assert.Contains(cards.CardViewModel_SelectAll(), c => c.BelroroCard && c.CardNo == "6274121111111111");
+            }
+            using (var banks = new Banks())
+                Assert.Equal(41, banks.Bank_Select(603799).BankID);
+        }
+
+        [Fact]
+        public void VersionsAndSettingsAnswerFromTheirRows()
+        {
+            using (var versions = new Versions())
+            {
+                Assert.True(versions.Version_check_SimCardChargeTypes());
+                App.db.DBConn.Execute("INSERT INTO TbVersion (TbVersionID, IsUpdated) VALUES (?, 0)", (int)Version.TbVersion.SimCardChargeTypes);
+                Assert.False(versions.Version_check_SimCardChargeTypes());
+                versions.Version_Update_ByID(7, true);
+                Assert.True(versions.Version_check_SimCardChargeTypes());
+            }
+            using (var settings = new Settings())
+            {
+                Assert.Equal("null", settings.Setting_SelectConnection());
+                settings.Setting_Insert(new Setting { SettingName = "connection", Value = "net" });
+                Assert.Equal("net", settings.Setting_SelectConnection());
+            }
+        }
+    }
+
+    [CollectionDefinition("app")]
+    public class AppCollection
+    {
+    }
+}

@@ -5,12 +5,10 @@ namespace AlteDor
     public partial class CurrencyCell : TwinTechs.Controls.FastCell
     {
         /// <summary>
-        /// This cell also calls InitializeComponent in InitializeCell, so the layout is loaded
-        /// twice.
+        /// The layout is loaded by InitializeCell, which FastCell calls once.
         /// </summary>
         public CurrencyCell()
         {
-            InitializeComponent();
         }
 
         public string PerpelColor = "590b95";

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using AlteDor.BLL;
@@ -6,19 +7,18 @@ using Version = AlteDor.DTO.Version;
 
 namespace AlteDor.Tests
 {
-    // The DAL classes against a temporary database file, reached through App.db as the app reaches it.
+    // The DAL classes against a copy of the app's database asset, reached through App.db as the app reaches it.
     [Collection("app")]
     public class DataLayerTests
     {
         public DataLayerTests()
         {
-            var db = new DB(Path.Combine(Path.GetTempPath(), Path.GetRandomFileName()));
-            typeof(App).GetProperty(nameof(App.db)).SetValue(null, db);
-            db.DBConn.CreateTable<Log>();
-            db.DBConn.CreateTable<Card>();
-            db.DBConn.CreateTable<Bank>();
-            db.DBConn.CreateTable<Setting>();
-            db.DBConn.CreateTable<Version>();
+            var root = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "AlteDor.sln")))
+                root = Path.GetDirectoryName(root);
+            var path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            File.Copy(Path.Combine(root, "001_AlteDorDroid", "Assets", "AlteDorDB.db3"), path);
+            typeof(App).GetProperty(nameof(App.db)).SetValue(null, new DB(path));
         }
 
         [Fact]
@@ -73,9 +73,10 @@ namespace AlteDor.Tests
             }
             using (var settings = new Settings())
             {
-                Assert.Equal("null", settings.Setting_SelectConnection());
-                settings.Setting_Insert(new Setting { SettingName = "connection", Value = "net" });
                 Assert.Equal("net", settings.Setting_SelectConnection());
+                Assert.Equal("null", settings.Setting_SelectCustomerCode());
+                settings.Setting_Insert(new Setting { SettingName = "CustomerCode", Value = "1001" });
+                Assert.Equal("1001", settings.Setting_SelectCustomerCode());
             }
         }
     }

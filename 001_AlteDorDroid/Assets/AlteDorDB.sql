@@ -1,0 +1,23 @@
+-- The app database that FileAccessHelper copies from the assets (AlteDorDB.db3 is made from this file:
+-- python3 -c "import sqlite3; sqlite3.connect('AlteDorDB.db3').executescript(open('AlteDorDB.sql').read())").
+-- The tables of the [Table] classes of 002_AlteDor, as sqlite-net creates them.
+CREATE TABLE "Auth" ("AuthID" integer primary key autoincrement not null, "Username" varchar, "Password" varchar );
+CREATE TABLE "Bank" ("BankID" integer primary key autoincrement not null, "BankName" varchar, "Image" blob, "Code" integer );
+CREATE TABLE "Branch" ("BranchID" integer primary key autoincrement not null, "CityID" integer, "Name" varchar, "Code" integer, "Address" varchar, "PreNumber" integer, "MobileNumber1" varchar, "MobileNumber2" varchar, "PostalCode" varchar, "BranchType" varchar, "Coordinate" varchar, "Distance" float );
+CREATE TABLE "Card" ("CardID" integer primary key autoincrement not null, "BankID" integer, "BankName" varchar, "CardName" varchar, "CardNo" varchar, "CVV2" varchar, "ExpireYear" varchar, "ExpireMonth" varchar, "IsOwner" integer );
+CREATE TABLE "Charity" ("CharityID" integer primary key autoincrement not null, "CharityName" varchar, "Code" integer, "Lat" float, "Lng" float, "Distance" float, "CityID" integer, "ProvinceID" integer, "AccountNumber" varchar );
+CREATE TABLE "City" ("CityID" integer primary key autoincrement not null, "Name" varchar, "ProvinceID" integer );
+CREATE TABLE "Credit" ("ID" integer primary key autoincrement not null, "TransactionNumber" varchar, "CardNumber" varchar, "Operator" varchar, "Price" varchar, "VerificationNumber" varchar, "SerialNumber" varchar, "TrackingNumber" varchar, "ReferenceNumber" varchar, "Date" varchar, "Time" varchar, "Status" varchar );
+CREATE TABLE "Currency" ("CurrencyID" integer primary key autoincrement not null, "CurrencyName" varchar, "CurrencyValue" float, "Image" blob, "Category" varchar, "ShamsiDate" varchar );
+CREATE TABLE "DepositInterestRate" ("Code" integer, "Name" varchar, "Rate" integer );
+CREATE TABLE "Invoice" ("InvoiceID" integer primary key autoincrement not null, "TransactionDate" bigint, "TransactionAmount" integer, "RemainnAmount" integer );
+CREATE TABLE "Log" ("ID" integer primary key autoincrement not null, "TransactionNumber" varchar, "Source" varchar, "Destination" varchar, "Owner" varchar, "Price" varchar, "TrackingNumber" varchar, "ReferenceNumber" varchar, "Date" varchar, "Time" varchar, "Status" varchar, "Description" varchar, "Type" integer );
+CREATE TABLE "OtherCard" ("OtherCardID" integer primary key autoincrement not null, "CardName" varchar, "Code" varchar );
+CREATE TABLE "OtherDeposit" ("OtherDepositID" integer primary key autoincrement not null, "DepositNo" varchar, "DepositName" varchar );
+CREATE TABLE "Province" ("ProvinceID" integer primary key autoincrement not null, "Name" varchar );
+CREATE TABLE "Setting" ("SettingID" integer primary key autoincrement not null, "SettingName" varchar, "Value" varchar );
+CREATE TABLE "SimChargeType" ("SimChargeTypeID" integer primary key autoincrement not null, "ServiceID" varchar, "ForeignTitle" varchar, "Title" varchar );
+CREATE TABLE "TbVersion" ("TbVersionID" integer primary key autoincrement not null, "Name" varchar, "version" varchar, "IsUpdated" integer, "Code" integer );
+CREATE TABLE "Loan" ("LoanNo" varchar primary key not null, "Amount" varchar, "Installment" varchar, "Payment" integer, "Late" integer, "Date" integer);
+
+INSERT INTO Setting (SettingName, Value) VALUES ('connection', 'net');

@@ -15,16 +15,6 @@ namespace PCLCrypto
             /// </summary>
             public static byte[] GetBytes(string password, byte[] salt, int iterations, int countBytes)
             {
-                if (password == null)
-                {
-                    throw new ArgumentNullException(nameof(password));
-                }
-
-                if (salt == null)
-                {
-                    throw new ArgumentNullException(nameof(salt));
-                }
-
                 return Rfc2898DeriveBytes.Pbkdf2(password, salt, iterations, HashAlgorithmName.SHA1, countBytes);
             }
         }

@@ -44,16 +44,6 @@ namespace PCLCrypto
         {
             public static byte[] Encrypt(CryptographicKey key, byte[] data, byte[] iv = null)
             {
-                if (key == null)
-                {
-                    throw new ArgumentNullException(nameof(key));
-                }
-
-                if (data == null)
-                {
-                    throw new ArgumentNullException(nameof(data));
-                }
-
                 using (Aes aes = Aes.Create())
                 {
                     aes.Key = key.KeyMaterial;
@@ -63,16 +53,6 @@ namespace PCLCrypto
 
             public static byte[] Decrypt(CryptographicKey key, byte[] data, byte[] iv = null)
             {
-                if (key == null)
-                {
-                    throw new ArgumentNullException(nameof(key));
-                }
-
-                if (data == null)
-                {
-                    throw new ArgumentNullException(nameof(data));
-                }
-
                 using (Aes aes = Aes.Create())
                 {
                     aes.Key = key.KeyMaterial;
@@ -96,16 +76,6 @@ namespace PCLCrypto
         /// </summary>
         public CryptographicKey CreateSymmetricKey(byte[] keyMaterial)
         {
-            if (keyMaterial == null)
-            {
-                throw new ArgumentNullException(nameof(keyMaterial));
-            }
-
-            if (keyMaterial.Length != 16 && keyMaterial.Length != 24 && keyMaterial.Length != 32)
-            {
-                throw new ArgumentException("An AES key is 16, 24 or 32 bytes long, not " + keyMaterial.Length + ".", nameof(keyMaterial));
-            }
-
             return new CryptographicKey((byte[])keyMaterial.Clone());
         }
     }

@@ -32,11 +32,6 @@ namespace Plugin.Settings
 
         public int GetValueOrDefault(string key, int defaultValue)
         {
-            if (key == null)
-            {
-                throw new ArgumentNullException(nameof(key));
-            }
-
             lock (gate)
             {
                 int value;
@@ -46,11 +41,6 @@ namespace Plugin.Settings
 
         public void AddOrUpdateValue(string key, int value)
         {
-            if (key == null)
-            {
-                throw new ArgumentNullException(nameof(key));
-            }
-
             lock (gate)
             {
                 string path = FilePath();

@@ -27,18 +27,30 @@ namespace AlteDor
         // mqtt constants
         public int MqttPort { get; protected set; }
 
+        // The server that ALTEDOR_SERVER names (a host on this machine); null when not set.
+        private readonly string server;
+
 
         protected GlobalConfigs()
         {
             //put default values here...
             Username = "";
             Password = "";
-            ServerIP = "203.0.113.13";
+            server = System.Environment.GetEnvironmentVariable("ALTEDOR_SERVER");
+            ServerIP = server ?? "203.0.113.13";
             MqttPort = 1883;
             AppName = "Starfish.Mobile";
             // This empty title is copied as the Title of every message view model in
             // MainPageViewModel.
             AppTitle = "";
+        }
+
+        /// <summary>
+        /// The address called for url: with ALTEDOR_SERVER set, the same path on that server.
+        /// </summary>
+        public string Url(string url)
+        {
+            return server == null ? url : "http://" + server + new System.Uri(url).PathAndQuery;
         }
     }
 }

@@ -12,6 +12,7 @@ using Android.Text;
 using Android.Util;
 using Xamarin.Forms.Internals;
 using Android.Annotation;
+using AlteDor;
 
 [assembly: ExportRenderer(typeof(AdvEntry), typeof(AdvEntryRenderer))]
 namespace AlteDor.Droid

@@ -8,7 +8,7 @@ using Android.OS;
 using Android.Util;
 using AlteDor.Droid;
 using AlteDor.Mobile;
-using SQLite.Net.Platform.XamarinAndroid;
+using SQLite;
 using Xamarin.Forms;
 
 namespace AlteDor.Droid
@@ -20,7 +20,7 @@ namespace AlteDor.Droid
 	/// </summary>
 	internal class DataStore : IDataStore
 	{
-        SQLite.Net.SQLiteConnection _db;
+        SQLiteConnection _db;
         readonly Context _context;
         static readonly object Locker = new object();
         /// <summary>
@@ -38,20 +38,14 @@ namespace AlteDor.Droid
 
         public DataStore(Context context, IConfigs configs)
         {
-            // Shutdown comes first because SQLite accepts Config only while shut down. Serialized
-            // mode makes the connection usable from several threads.
-            SQLiteApiAndroid sqlite = new SQLiteApiAndroid();
-            sqlite.Shutdown();
-            sqlite.Config(SQLite.Net.Interop.ConfigOption.Serialized);
-            sqlite.Initialize();
             _context = context;
-            _db = new SQLite.Net.SQLiteConnection(new SQLite.Net.Platform.XamarinAndroid.SQLitePlatformAndroid(), configs.DbPath);
+            _db = new SQLiteConnection(configs.DbPath);
 			// Creates the table only on first run.
 			if (!TableExists (_db, "Messages"))
 				_db.CreateTable<Mobile.Models.Message> ();
         }
 
-        bool TableExists (SQLite.Net.SQLiteConnection connection, string tablename)
+        bool TableExists (SQLiteConnection connection, string tablename)
         {
             // The table name is bound as a parameter, not spliced into the SQL.
             var query = connection.CreateCommand ("SELECT name FROM sqlite_master WHERE type='table' AND name=?", tablename);

@@ -6,19 +6,16 @@ using Android.Hardware;
 using Android.OS;
 using AlteDor.Droid;
 using Xamarin.Forms;
-using SQLite.Net.Platform.XamarinAndroid;
-using SQLite.Net.Interop;
 using Android.Graphics;
 using Xamarin.Forms.Platform.Android;
-using GlobalConfigs;
 using Android.Content;
 using Android.Net;
 using Java.Lang;
 using System.Threading.Tasks;
 using TwinTechs.Controls;
-using TwinTechs.Droid.Controls;
 using Acr.UserDialogs;
 using TwinTechsLib;
+using AlteDor;
 
 [assembly: Dependency(typeof(IConfigs))]
 [assembly: Dependency(typeof(DataStore))]
@@ -70,9 +67,7 @@ namespace AlteDor.Droid
 
             // App gets AlteDorDB.db3, a different file name from the one Configs.DbPath builds.
             var path = FileAccessHelper.GetLocalFilePath("AlteDorDB.db3");
-            LoadApplication(new App(path,
-                 new SQLitePlatformAndroid()
-                ));
+            LoadApplication(new App(path));
             // Starts MqttService off the UI thread through the application context, so it is not
             // tied to this activity.
             new Task(() =>

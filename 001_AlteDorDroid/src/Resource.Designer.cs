@@ -55,8 +55,6 @@ namespace AlteDor.Droid
 			global::PCLCrypto.Resource.String.ApplicationName = global::AlteDor.Droid.Resource.String.ApplicationName;
 			global::PCLCrypto.Resource.String.Hello = global::AlteDor.Droid.Resource.String.Hello;
 			global::Splat.Resource.String.library_name = global::AlteDor.Droid.Resource.String.library_name;
-			global::SQLite.Net.Platform.XamarinAndroid.Resource.String.ApplicationName = global::AlteDor.Droid.Resource.String.ApplicationName;
-			global::SQLite.Net.Platform.XamarinAndroid.Resource.String.Hello = global::AlteDor.Droid.Resource.String.Hello;
 			global::TwinTechsLib.Droid.Resource.String.ApplicationName = global::AlteDor.Droid.Resource.String.ApplicationName;
 			global::TwinTechsLib.Droid.Resource.String.Hello = global::AlteDor.Droid.Resource.String.Hello;
 			global::TwinTechsLib.Droid.Resource.String.library_name = global::AlteDor.Droid.Resource.String.library_name;
@@ -468,6 +466,45 @@ namespace AlteDor.Droid
 			
 			// aapt resource value: 0x7f02006b
 			public const int YellowBorder = 2130837611;
+			
+			// aapt resource value: 0x7f02006c
+			public const int altedor_logo = 2130837612;
+			
+			// aapt resource value: 0x7f02006d
+			public const int mobile_logo = 2130837613;
+			
+			// aapt resource value: 0x7f02006e
+			public const int Music = 2130837614;
+			
+			// aapt resource value: 0x7f02006f
+			public const int MainEntry = 2130837615;
+			
+			// aapt resource value: 0x7f020070
+			public const int password_icon = 2130837616;
+			
+			// aapt resource value: 0x7f020071
+			public const int username_icon = 2130837617;
+			
+			// aapt resource value: 0x7f020072
+			public const int ico_page_select = 2130837618;
+			
+			// aapt resource value: 0x7f020073
+			public const int Radio_normal = 2130837619;
+			
+			// aapt resource value: 0x7f020074
+			public const int TxtBlack = 2130837620;
+			
+			// aapt resource value: 0x7f020075
+			public const int TxtRed = 2130837621;
+			
+			// aapt resource value: 0x7f020076
+			public const int TxtYellow = 2130837622;
+			
+			// aapt resource value: 0x7f020077
+			public const int pass4 = 2130837623;
+			
+			// aapt resource value: 0x7f020078
+			public const int UserIcon_2 = 2130837624;
 		}
 		
 		public partial class Id

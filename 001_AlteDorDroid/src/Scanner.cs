@@ -1,5 +1,4 @@
 using AlteDor.Droid;
-using AlteDor.CustomControl;
 using Xamarin.Forms;
 using ZXing.Mobile;
 using System.Threading.Tasks;

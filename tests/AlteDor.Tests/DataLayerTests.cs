@@ -9,8 +9,10 @@ namespace AlteDor.Tests
 {
     // The DAL classes against a copy of the app's database asset, reached through App.db as the app reaches it.
     [Collection("app")]
-    public class DataLayerTests
+    public class DataLayerTests : IDisposable
     {
+        private readonly DB appDb = App.db;
+
         public DataLayerTests()
         {
             var root = AppContext.BaseDirectory;
@@ -20,6 +22,8 @@ namespace AlteDor.Tests
             File.Copy(Path.Combine(root, "001_AlteDorDroid", "Assets", "AlteDorDB.db3"), path);
             typeof(App).GetProperty(nameof(App.db)).SetValue(null, new DB(path));
         }
+
+        public void Dispose() => typeof(App).GetProperty(nameof(App.db)).SetValue(null, appDb);
 
         [Fact]
         public void LogsAreListedByTheirKind()
@@ -79,10 +83,5 @@ namespace AlteDor.Tests
                 Assert.Equal("1001", settings.Setting_SelectCustomerCode());
             }
         }
-    }
-
-    [CollectionDefinition("app")]
-    public class AppCollection
-    {
     }
 }

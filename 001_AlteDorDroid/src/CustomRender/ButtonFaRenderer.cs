@@ -8,8 +8,9 @@ using AlteDor.Droid;
 using AlteDor.Mobile;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Button = Xamarin.Forms.Button;
 
-[assembly: ExportRenderer (typeof(MyButton ), typeof(AlteDor.Droid.CustomRender.ButtonFaRenderer))]
+[assembly: ExportRenderer (typeof(AlteDor.ButtonFa ), typeof(AlteDor.Droid.CustomRender.ButtonFaRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
 	/// <summary>

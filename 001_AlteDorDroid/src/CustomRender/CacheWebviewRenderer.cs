@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Content.Res;
 using Android.App;
 
-using CustomRenderer.Droid;
 using Org.Apache.Http.Util;
 using Android.Preferences;
 

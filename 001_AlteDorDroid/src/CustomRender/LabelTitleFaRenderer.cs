@@ -3,7 +3,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using AlteDor.Droid;
 
-[assembly: ExportRenderer (typeof(AlteDor.Mobile.LabelTitleFa),typeof(AlteDor.Droid.CustomRender.LabelTitleFaRenderer))]
+[assembly: ExportRenderer (typeof(AlteDor.LabelTitleFa),typeof(AlteDor.Droid.CustomRender.LabelTitleFaRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
 	/// <summary>

@@ -7,6 +7,8 @@ using AlteDor.Droid;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Color = Xamarin.Forms.Color;
+using AlteDor;
+using RadioButton = Android.Widget.RadioButton;
 
 [assembly: ExportRenderer(typeof(RadioButtonCustom), typeof(AlteDor.Droid.CustomRender.RadioButtonCustomRenderer))]
 

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using AlteDor.Utility.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.AddToClipboardImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class AddToClipboardImplement :IAddToClipboard

@@ -1,3 +1,4 @@
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.CloseAppImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class CloseAppImplement : AlteDor.Utility.Interfaces.ICloseApp

@@ -1,6 +1,7 @@
 using AlteDor.Utility.Interfaces;
 using Xamarin.Forms;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.GetDpiImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class GetDpiImplement : IGetDpi

@@ -2,6 +2,7 @@ using AlteDor.Droid.Utility.Services;
 using Xamarin.Forms;
 using AlteDor.Utility.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.GetVersionCodeImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class GetVersionCodeImplement :  AlteDor.Utility.Interfaces.IGetVersionCode

@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using AlteDor.Utility.Interfaces;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.OpenCall))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class OpenCall : IOpenCall

@@ -1,6 +1,7 @@
 using Xamarin.Forms;
 using AlteDor.Utility.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.OpenGpsSettingImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class OpenGpsSettingImplement :IOpenGpsSetting

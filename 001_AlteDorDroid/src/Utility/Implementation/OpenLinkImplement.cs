@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using AlteDor.Utility.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.OpenLinkImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class OpenLinkImplement :AlteDor.Utility.Interfaces.IOpenLink

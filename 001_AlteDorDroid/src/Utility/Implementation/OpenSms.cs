@@ -2,6 +2,7 @@ using System;
 using Xamarin.Forms;
 using AlteDor.Utility.Interfaces;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.OpenSms))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class OpenSms :IOpenSms

@@ -3,6 +3,7 @@ using AlteDor.Utility.Interfaces;
 using System.Threading;
 
 
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.PushImplement))]
 namespace AlteDor.Droid.Utility.Implementation
 {
     class PushImplement:AlteDor.Utility.Interfaces.IPush

@@ -9,7 +9,6 @@ using Android.Util;
 using Android.Support.V4.App;
 using uPLibrary.Networking.M2Mqtt;
 using uPLibrary.Networking.M2Mqtt.Messages;
-using AlteDor.Assets.Language;
 using Android.Locations;
 
 namespace AlteDor.Droid.Utility.Services

@@ -1,0 +1,22 @@
+using AlteDor.Utility.Interfaces;
+
+[assembly: Xamarin.Forms.Dependency(typeof(AlteDor.Droid.Utility.Implementation.YaghoutImplement))]
+namespace AlteDor.Droid.Utility.Implementation
+{
+    /// <summary>
+    /// The session of the bank's web service: get gives { SessionID, CustomerCode }, reset ends the session.
+    /// </summary>
+    class YaghoutImplement : IYaghout
+    {
+        public string[] get()
+        {
+            return new[] { YaghutWebservice.SessionID, YaghutWebservice.CustomerCode };
+        }
+
+        public void reset()
+        {
+            YaghutWebservice.SessionID = string.Empty;
+            YaghutWebservice.CustomerCode = string.Empty;
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for ZXing.Net.Mobile's Android scanner (ZXing.Mobile.MobileBarcodeScanner) and the ZXing.Result it gives,
+// with the members the app calls. There is no camera: a scan ends at once with no result (null), as when the user
+// cancels the scanner.
+using System.Threading.Tasks;
+using Android.Content;
+
+namespace ZXing
+{
+    public class Result
+    {
+        public Result(string text) { Text = text; }
+
+        public string Text { get; }
+    }
+}
+
+namespace ZXing.Mobile
+{
+    public class MobileBarcodeScanner
+    {
+        public MobileBarcodeScanner(Context context) { }
+
+        public Task<ZXing.Result> Scan() { return Task.FromResult<ZXing.Result>(null); }
+    }
+}

@@ -8,14 +8,12 @@ using AlteDor;
 using Xamarin.Forms;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using Org.Json;
-using Java.Security.Cert;
+using AlteDor.Utility.Interfaces;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using TwinTechsLib;
-using AlteDor.Droid.Utility.Model;
 using Xamarin.Forms.Internals;
-using ViewModels;
+using static AlteDor.ViewModels;
 
 
 
@@ -408,7 +406,7 @@ namespace AlteDor.Droid
                     json = JsonConvert.SerializeObject(inputValue);
                     contentString = new StringContent(json, Encoding.UTF8, "application/json");
 
-                    var checkNetwork = await client.PostAsync(GetUri(""), contentString);
+                    var checkNetwork = await client.PostAsync(GetUri("https://api.bank.example/Service/Loan/LoanDetails"), contentString);
 
 
                     if (checkNetwork.IsSuccessStatusCode)

@@ -7,8 +7,7 @@ namespace AlteDor.Droid
 	using System.Threading.Tasks;
 	using Xamarin.Forms;
 	using Ano4Crypt;
-	using ViewModels;
-	using Models;
+	using static AlteDor.ViewModels;
 	using System.Net.Http;
 	using Newtonsoft.Json;
 	using System.Text.RegularExpressions;

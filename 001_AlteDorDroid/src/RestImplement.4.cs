@@ -7,7 +7,6 @@ using System.Net.Http.Headers;
 using AlteDor;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using AlteDor.Droid.Models;
 using Message = AlteDor.Message;
 using TwinTechsLib;
 
@@ -114,6 +113,7 @@ namespace AlteDor.Droid
                         if (!item.message.isError)
                         {
                             FillMessage(item.message);
+                            App.depositOwnerName = item.message.enContent;
                             return true;
                         }
 
@@ -366,16 +366,16 @@ namespace AlteDor.Droid
                         if (!item.message.isError)
                         {
                             FillMessage(item.message);
-                            for (int i = item.CO.Count - 1; i >= 0; i--)
+                            for (int i = item.ModelClassList.Count - 1; i >= 0; i--)
                             {
                                 bool isExist = false;
-                                foreach (var item2 in ViewModels.ListViewCharity.instance().lstView)
-                                    if (item.CO[i].Code.Equals(item2.CorporationCode))
+                                foreach (var item2 in new Charities().Charity_SelectAll())
+                                    if (item.ModelClassList[i].Code.Equals(item2.Code))
                                         isExist = true;
                                 if (!isExist)
-                                    item.CO.RemoveAt(i);
+                                    item.ModelClassList.RemoveAt(i);
                             }
-                            App.CharityDestinationCard = item.CO;
+                            App.CharityDestinationCard = item.ModelClassList;
                             
                                 return true;
                         }

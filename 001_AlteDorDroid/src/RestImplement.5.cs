@@ -1,5 +1,4 @@
 using Acr.UserDialogs;
-using AndHUD;
 using AlteDor.BLL;
 using AlteDor.Droid.Utility.Implementation;
 using AlteDor.DTO;

@@ -6,22 +6,9 @@ using Plugin.Connectivity;
 using System.Net.Http;
 using Newtonsoft.Json;
 using Xamarin.Forms;
-using AlteDor.DTO.DTOClass;
-using ViewModels;
+using static AlteDor.ViewModels;
 using TwinTechsLib;
 using TwinTechsLib.Droid;
-using TwinTechsLib.Services;
-using AlteDor.DTO.ParamsDTO.AccountService;
-using AlteDor.DTO.ParamsDTO.BillService;
-using AlteDor.DTO.ParamsDTO.CheckService;
-using AlteDor.DTO.ReturnValueDTO.AccountService;
-using AlteDor.DTO.ReturnValueDTO.BillService;
-using AlteDor.DTO.ReturnValueDTO.CheckService;
-using AlteDor.DTO.ParamsDTO.CommentService;
-using AlteDor.DTO.ParamsDTO.CardService;
-using AlteDor.DTO.ReturnValueDTO.CardService;
-using AlteDor.DTO.ParamsDTO.NTLoanService;
-using AlteDor.DTO.ReturnValueDTO.NTLoanService;
 
 
 namespace AlteDor.Droid
@@ -344,7 +331,7 @@ namespace AlteDor.Droid
 
                     try
                     {
-                        var response = await client.PostAsync(GetUri("https://mobilebank.bank.example/Belroro/Cheque/List "), content);
+                        var response = await client.PostAsync(GetUri("https://mobilebank.bank.example/Belroro/Cheque/List"), content);
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();
@@ -498,9 +485,7 @@ namespace AlteDor.Droid
 
                     try
                     {
-                        // The address is built by plain concatenation. defaultRestUrl must end
-                        // with "/" for the path to join correctly.
-                        var response = await client.PostAsync(GetUri(defaultRestUrl + "Belroro/Cheque/ChangeBlock"), content);
+                        var response = await client.PostAsync(GetUri("https://mobilebank.bank.example/Belroro/Cheque/ChangeBlock"), content);
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();

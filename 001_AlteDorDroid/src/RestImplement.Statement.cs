@@ -6,9 +6,8 @@ namespace AlteDor.Droid
     using System.Threading.Tasks;
     using Xamarin.Forms;
     using System.Net.Http;
-    using Models;
     using Newtonsoft.Json;
-    using ViewModels;
+    using static AlteDor.ViewModels;
     using System.Text;
 	using AlteDor.Droid.Utility.Implementation;
 	using AlteDor.Utility;

@@ -209,6 +209,7 @@ namespace AlteDor
         public static string TITLE = "";
 
         public static string depositOwnerName = "";
+        public static List<Charity> CharityDestinationCard = new List<Charity>();
 
         #endregion
     }

@@ -2,6 +2,7 @@
 // (PKCS7) under the MD5 of the wrapper key, the cipher RestImplement.Decrypt reverses. The client encrypts with
 // it and the stand-in server decrypts with it.
 using System;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 
@@ -11,8 +12,10 @@ namespace Ano4Crypt
     {
         private static TripleDES Cipher()
         {
+            // The 16-byte MD5 is a two-key TripleDES key: K1 K2 K1.
+            var key = MD5.HashData(Encoding.UTF8.GetBytes("WRAPPER_DECRYPTION_KEY"));
             var tdes = TripleDES.Create();
-            tdes.Key = MD5.HashData(Encoding.UTF8.GetBytes("WRAPPER_DECRYPTION_KEY"));
+            tdes.Key = key.Concat(key.Take(8)).ToArray();
             return tdes;
         }
 

@@ -1,8 +1,10 @@
 // Stand-in for the bank's servers: one ASP.NET Core app on 127.0.0.1 that answers the calls the app makes
-// (here the push registration of 003_StarfishClient) and runs the MQTT broker that pushes messages to phones.
-// Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080 [--mqtt-port 1883]
+// (the push registration of 003_StarfishClient and the bank API of RestImplement, see BankRoutes) and runs the
+// MQTT broker that pushes messages to phones.
+// Start: dotnet run --project stubs/Server -- --urls http://127.0.0.1:5080 [--mqtt-port 1883] [--bank-data bank.json]
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
@@ -16,6 +18,7 @@ namespace BankServer
         public WebApplication App { get; private set; }
         public Registration Registration { get; private set; }
         public Broker Broker { get; private set; }
+        public Bank Bank { get; private set; }
 
         public static void Main(string[] args)
         {
@@ -31,14 +34,16 @@ namespace BankServer
             var mqttPort = int.Parse(builder.Configuration["mqtt-port"] ?? "1883");
             var server = new Program
             {
-                Registration = new Registration(builder.Configuration["service-user"] ?? "service", builder.Configuration["service-password"] ?? "service")
+                Registration = new Registration(builder.Configuration["service-user"] ?? "service", builder.Configuration["service-password"] ?? "service"),
+                Bank = Bank.Load(builder.Configuration["bank-data"] ?? Path.Combine(AppContext.BaseDirectory, "bank.json"))
             };
             server.Broker = new Broker(mqttPort, server.Registration);
             server.App = builder.Build();
             server.MapRegistration();
+            server.App.MapBank(server.Bank);
             await server.Broker.StartAsync();
             await server.App.StartAsync();
-            Console.WriteLine($"Stand-in server: HTTP on {string.Join(", ", server.App.Urls)}, MQTT on 127.0.0.1:{mqttPort}");
+            Console.WriteLine($"Stand-in server: HTTP on {string.Join(", ", server.App.Urls)}, MQTT on 127.0.0.1:{mqttPort}, bank of {server.Bank.Customers.Count} customers");
             return server;
         }
 

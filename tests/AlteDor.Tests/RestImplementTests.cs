@@ -1,0 +1,59 @@
+using System.Linq;
+using System.Threading.Tasks;
+using AlteDor.Droid;
+using Android.Telephony;
+using Xamarin.Forms;
+using Xunit;
+
+namespace AlteDor.Tests
+{
+    // The rules of RestImplement that every call rests on, through IRest as the app registers it.
+    [Collection("app")]
+    public class RestImplementTests
+    {
+        private static IRest Rest => DependencyService.Get<IRest>();
+
+        [Fact]
+        public async Task AnExpiredSessionLogsTheUserOut()
+        {
+            Assert.True(await Rest.Login("ali", "Ali@12345"));
+            ViewModels.appViewModel.LoginStatus = true;
+            Assert.True(await Rest.GetDeposits());
+            Assert.Contains(App.hDeposit.Items, d => d.depositNumber == "0200-10-1234567-1");
+
+            AppFixture.Server.Bank.Sessions.Clear();
+            Assert.False(await Rest.GetDeposits());
+            Assert.Equal(1100, ViewModels.errorsViewModel.message.messageCode);
+            Assert.False(ViewModels.appViewModel.LoginStatus);
+            Assert.Equal(string.Empty, YaghutWebservice.SessionID);
+        }
+
+        [Fact]
+        public async Task AFailedStatusOrAnUnreadableReplyGivesTheInternalError()
+        {
+            ViewModels.errorsViewModel.message = new Message();
+            Assert.False(await Rest.GetBranchs());   // the server has no branch call: 404
+            Assert.Equal("InternalAppError", ViewModels.errorsViewModel.message.enContent);
+
+            ViewModels.errorsViewModel.message = new Message();
+            Assert.False(await Rest.GetRegisterPush("+989121234567"));   // the answer is "true", not a ReturnValue
+            Assert.Equal("InternalAppError", ViewModels.errorsViewModel.message.enContent);
+        }
+
+        [Fact]
+        public async Task WithTheSmsConnectionTheRequestGoesBySms()
+        {
+            App.db.DBConn.Execute("UPDATE Setting SET Value = 'sms' WHERE SettingName = 'connection'");
+            try
+            {
+                YaghutWebservice.SessionID = "S1";
+                Assert.False(await Rest.HotCard("6274121234567890"));
+                Assert.Contains(SmsManager.Sent, m => m.Number == "100012345678" && m.Text == "12,S1,6274121234567890");
+            }
+            finally
+            {
+                App.db.DBConn.Execute("UPDATE Setting SET Value = 'net' WHERE SettingName = 'connection'");
+            }
+        }
+    }
+}

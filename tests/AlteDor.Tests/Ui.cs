@@ -1,0 +1,81 @@
+using System;
+using System.Linq;
+using Acr.UserDialogs;
+using AlteDor.Droid;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
+
+namespace AlteDor.Tests
+{
+    // Acting on the running app as a user does: on its main thread, through the pages' own controls.
+    public static class Ui
+    {
+        public static RecordingUserDialogs Dialogs => (RecordingUserDialogs)UserDialogs.Instance;
+
+        public static NavigationPage Navigation => (NavigationPage)Application.Current.MainPage;
+
+        /// <summary>The page in view: the top modal page, else the top of the navigation stack.</summary>
+        public static Page Top => MainThread.Run(() => Navigation.Navigation.ModalStack.LastOrDefault() ?? Navigation.CurrentPage);
+
+        public static T WaitForPage<T>() where T : Page
+        {
+            AppFixture.WaitFor(() => Top is T);
+            return (T)Top;
+        }
+
+        public static T Find<T>(Element page, string name) where T : Element => MainThread.Run(() => page.FindByName<T>(name));
+
+        public static void Type(Entry entry, string text) => MainThread.Run(() => entry.Text = text);
+
+        public static void Click(Button button) => MainThread.Run(() => ((IButtonController)button).SendClicked());
+
+        /// <summary>Taps a view through its tap recognizers.</summary>
+        public static void Tap(View view) => MainThread.Run(() =>
+        {
+            foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                tap.SendTapped(view);
+        });
+
+        /// <summary>Waits for a dialog of kind T (Acr's) that satisfies match, shown after the call started.</summary>
+        public static T WaitForDialog<T>(Func<T, bool> match = null) where T : class
+        {
+            T found = null;
+            AppFixture.WaitFor(() => (found = Dialogs.Shown.OfType<T>().LastOrDefault(d => match == null || match(d))) != null);
+            return found;
+        }
+
+        /// <summary>Waits for an alert (Acr's Alert or the page's DisplayAlert) whose message contains text.</summary>
+        public static void WaitForAlert(string text)
+        {
+            AppFixture.WaitFor(() => Dialogs.Shown.OfType<AlertShown>().Any(a => a.Message?.Contains(text) == true)
+                || Xamarin.Forms.Platform.Android.Dialogs.Shown.OfType<Xamarin.Forms.Internals.AlertArguments>().Any(a => a.Message?.Contains(text) == true));
+        }
+
+        /// <summary>Back to the main page, logged out, with no dialog kept.</summary>
+        public static void Reset()
+        {
+            MainThread.Run(async () =>
+            {
+                while (Navigation.Navigation.ModalStack.Count > 0)
+                    await Navigation.Navigation.PopModalAsync();
+                await Navigation.PopToRootAsync();
+            });
+            AppFixture.WaitFor(() => Top is pgMain2);
+            ViewModels.appViewModel.LoginStatus = false;
+            YaghutWebservice.SessionID = string.Empty;
+            YaghutWebservice.CustomerCode = string.Empty;
+            Dialogs.Clear();
+            lock (Xamarin.Forms.Platform.Android.Dialogs.Shown) Xamarin.Forms.Platform.Android.Dialogs.Shown.Clear();
+        }
+
+        /// <summary>Logs in on the main page with its username and password entries and its login button.</summary>
+        public static void LogIn(string username = "ali", string password = "Ali@12345")
+        {
+            var main = (pgMain2)Navigation.RootPage;
+            Type(Find<AdvEntry>(main, "usernameEntry"), username);
+            Type(Find<AdvEntry>(main, "passwordEntry"), password);
+            Click(Find<Button>(main, "btn_Login"));
+            AppFixture.WaitFor(() => ViewModels.appViewModel.LoginStatus, 20);
+        }
+    }
+}

@@ -1,7 +1,7 @@
 // Stand-in for the Android host's part of the start, and no more: it creates the MainLauncher activity and runs
 // it, and creates and starts the activities and services the app asks for, named by their class or by an action
 // of their [IntentFilter]. Activities are created on the main thread; a service started again gets the new start.
-// Start: dotnet run --project stubs/AndroidHost (with ALTEDOR_SERVER pointing at the stand-in server).
+// Start: dotnet run --project stubs/AndroidHost (ALTEDOR_SERVER names the server's host, 127.0.0.1 by default).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,9 +24,12 @@ namespace AndroidHost
         /// <summary>The intents that no activity of the app takes (a browser's, a dialer's, the share sheet's), oldest first.</summary>
         public static List<Intent> SystemIntents { get; } = new List<Intent>();
 
-        /// <summary>Runs the app with its files under the folder args[0] names (else ~/.altedor-device), kept between runs.</summary>
+        /// <summary>Runs the app with its files under the folder args[0] names (else ~/.altedor-device), kept between runs,
+        /// calling the stand-in server on this machine unless ALTEDOR_SERVER names another host.</summary>
         public static void Main(string[] args)
         {
+            if (Environment.GetEnvironmentVariable("ALTEDOR_SERVER") == null)
+                Environment.SetEnvironmentVariable("ALTEDOR_SERVER", "127.0.0.1");
             Start(args.Length > 0 ? args[0] : Path.Combine(Environment.GetEnvironmentVariable("HOME") ?? ".", ".altedor-device"));
             Console.WriteLine("Running; Ctrl+C ends it.");
             while (!Android.OS.Process.Killed)

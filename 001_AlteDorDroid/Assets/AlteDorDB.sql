@@ -21,3 +21,17 @@ CREATE TABLE "TbVersion" ("TbVersionID" integer primary key autoincrement not nu
 CREATE TABLE "Loan" ("LoanNo" varchar primary key not null, "Amount" varchar, "Installment" varchar, "Payment" integer, "Late" integer, "Date" integer);
 
 INSERT INTO Setting (SettingName, Value) VALUES ('connection', 'net');
+-- Provinces, cities and branches (pgBranch, pgBranchFilter, pgCharitiesFilter); Coordinate is "latitude,longitude".
+INSERT INTO Province (ProvinceID, Name) VALUES (4, 'اصفهان'), (8, 'تهران');
+INSERT INTO City (CityID, Name, ProvinceID) VALUES (1, 'تهران', 8), (2, 'شمیرانات', 8), (3, 'اصفهان', 4), (4, 'کاشان', 4);
+INSERT INTO Branch (CityID, Name, Code, Address, PreNumber, MobileNumber1, PostalCode, BranchType, Coordinate, Distance) VALUES
+ (1, 'شعبه مرکزی', 200, 'تهران، خیابان فردوسی، پلاک ۱۰', 21, '02166700000', '1131700000', 'درجه یک', '35.6961,51.4231', 0),
+ (1, 'شعبه ونک', 210, 'تهران، میدان ونک، خیابان ملاصدرا', 21, '02188600000', '1991700000', 'درجه دو', '35.7575,51.4098', 0),
+ (2, 'شعبه تجریش', 220, 'تجریش، میدان قدس', 21, '02122700000', '1965700000', 'درجه دو', '35.8045,51.4336', 0),
+ (3, 'شعبه چهارباغ', 300, 'اصفهان، خیابان چهارباغ عباسی', 31, '03132200000', '8143700000', 'درجه یک', '32.6539,51.6660', 0);
+-- Currency rows the rates feed updates, by Category (pgCurrency2).
+INSERT INTO Currency (CurrencyName, CurrencyValue, Category, ShamsiDate) VALUES
+ ('دلار آمریکا', 1000000, 'دلار آمریکا', '1403/01/01'), ('یورو', 1100000, 'یورو', '1403/01/01'),
+ ('پوند انگلیس', 1300000, 'پوند انگلیس', '1403/01/01'), ('درهم امارات', 270000, 'درهم امارات', '1403/01/01');
+-- The Charities table version: not yet fetched, so pgCharities loads the charities from the server.
+INSERT INTO TbVersion (TbVersionID, Name, version, IsUpdated, Code) VALUES (8, 'Charities', '1', 0, 8);

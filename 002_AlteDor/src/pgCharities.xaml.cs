@@ -56,6 +56,7 @@ namespace AlteDor
                 }
             }
             lst_Charity.ItemsSource = list.ToList();
+            await new CRestWebService().GetDeposits();
         }
 
         async void mnu_Filter_OnClick(object sender, EventArgs e)

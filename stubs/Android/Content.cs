@@ -39,8 +39,8 @@ namespace Android.Content
         /// <summary>Hands the intent to the host (Application.StartServiceHook).</summary>
         public virtual ComponentName StartService(Intent service) { return Application.RequestStartService(this, service); }
 
-        /// <summary>No system services here: null for every name.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) { return null; }
+        /// <summary>The location service (LocationManager.Device); no other system service here: null.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) { return name == LocationService ? Android.Locations.LocationManager.Device : null; }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
 

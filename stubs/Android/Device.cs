@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's device-facing namespaces the app touches: Android.Net, Android.Media,
-// Android.Provider, Android.Telephony and Android.Locations, with the members the app calls. No network, ringtone
-// or location provider is behind them; the SMS sender keeps what it sends.
+// Android.Provider, Android.Telephony and Android.Locations, with the members the app calls. No network or ringtone
+// is behind them; the location service reports the position a test sets; the SMS sender keeps what it sends.
 using System.Text;
 using Android.OS;
 
@@ -96,17 +96,22 @@ namespace Android.Locations
         void OnStatusChanged(string provider, Availability status, Bundle extras);
     }
 
-    /// <summary>No provider is enabled and no location is known.</summary>
+    /// <summary>The device's location service (Context.LocationService): its providers are on and know Position
+    /// when a test has set it; with Position null (the start) location is off.</summary>
     public class LocationManager : Java.Lang.Object
     {
         public const string GpsProvider = "gps";
         public const string NetworkProvider = "network";
 
-        public bool IsProviderEnabled(string provider) { return false; }
+        public static LocationManager Device { get; } = new LocationManager();
+
+        public static Location Position { get; set; }
+
+        public bool IsProviderEnabled(string provider) { return Position != null; }
 
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener) { }
 
-        public Location GetLastKnownLocation(string provider) { return null; }
+        public Location GetLastKnownLocation(string provider) { return Position; }
 
         public void RemoveUpdates(ILocationListener listener) { }
     }

@@ -100,7 +100,11 @@ namespace Xamarin.Forms.Platform.Android
         /// <summary>Shows the application's main page, and each page pushed, popped or swapped in later.</summary>
         internal static void Show(Application application)
         {
-            application.ModalPushed += (s, e) => Swap(null, e.Modal);
+            application.ModalPushed += (s, e) =>
+            {
+                var modals = application.MainPage.Navigation.ModalStack;
+                Swap(modals.Count > 1 ? modals[modals.Count - 2] : application.MainPage, e.Modal);
+            };
             application.ModalPopped += (s, e) => Swap(e.Modal, application.MainPage);
             application.PropertyChanging += (s, e) =>
             {

@@ -39,8 +39,10 @@ namespace Android.Content
         /// <summary>Hands the intent to the host (Application.StartServiceHook).</summary>
         public virtual ComponentName StartService(Intent service) { return Application.RequestStartService(this, service); }
 
-        /// <summary>No system services here: null for every name.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) { return null; }
+        private static readonly ClipboardManager clipboard = new ClipboardManager();
+
+        /// <summary>The device's one clipboard; no other system services here: null for every other name.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) { return name == ClipboardService ? clipboard : null; }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
 

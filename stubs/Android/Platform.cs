@@ -1,13 +1,15 @@
 // Stand-in for what an Android device gives Xamarin.Forms: the main thread (a looper that runs posted work in
 // order), timers, device info, system resources, the pages it shows (each marked platform-enabled and sent
-// Appearing/Disappearing as it comes into view or leaves it), and the alerts and action sheets the pages display,
-// kept in Dialogs.Shown where a driver (a test) answers them. Nothing is rendered.
+// Appearing/Disappearing as it comes into view or leaves it; a text the app puts in an entry's IText shows as its
+// Text), and the alerts and action sheets the pages display, kept in Dialogs.Shown where a driver (a test) answers
+// them. Nothing is rendered.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -129,7 +131,12 @@ namespace Xamarin.Forms.Platform.Android
                 navigation.Pushed += (s, e) => Swap(navigation.Navigation.NavigationStack.Count > 1
                     ? navigation.Navigation.NavigationStack[navigation.Navigation.NavigationStack.Count - 2] : null, e.Page);
                 navigation.Popped += (s, e) => Swap(e.Page, navigation.CurrentPage);
-                navigation.PoppedToRoot += (s, e) => Swap(null, navigation.CurrentPage);
+                navigation.PoppedToRoot += (s, e) =>
+                {
+                    foreach (var page in ((PoppedToRootEventArgs)e).PoppedPages)
+                        ((IPageController)page).SendDisappearing();
+                    Swap(null, navigation.CurrentPage);
+                };
             }
             var shown = (coming as NavigationPage)?.CurrentPage ?? coming;
             Enable(shown);
@@ -143,6 +150,22 @@ namespace Xamarin.Forms.Platform.Android
             foreach (var child in ((IElementController)page).LogicalChildren)
                 if (child is VisualElement element)
                     element.IsPlatformEnabled = true;
+            ShowIText(page);
+        }
+
+        private static readonly ConditionalWeakTable<Entry, object> shownIText = new ConditionalWeakTable<Entry, object>();
+
+        // The app's entry renderer (AdvEntryRenderer) puts a text set in IText into its native field, whose text
+        // comes back as the entry's Text.
+        private static void ShowIText(Element element)
+        {
+            if (element is Entry entry && entry.GetType().GetProperty("IText") is PropertyInfo itext && !shownIText.TryGetValue(entry, out _))
+            {
+                shownIText.Add(entry, null);
+                entry.PropertyChanged += (s, e) => { if (e.PropertyName == "IText") entry.Text = (string)itext.GetValue(entry); };
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren)
+                ShowIText(child);
         }
     }
 

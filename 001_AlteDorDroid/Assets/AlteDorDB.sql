@@ -21,3 +21,4 @@ CREATE TABLE "TbVersion" ("TbVersionID" integer primary key autoincrement not nu
 CREATE TABLE "Loan" ("LoanNo" varchar primary key not null, "Amount" varchar, "Installment" varchar, "Payment" integer, "Late" integer, "Date" integer);
 
 INSERT INTO Setting (SettingName, Value) VALUES ('connection', 'net');
+INSERT INTO Bank (BankID, BankName, Code) VALUES (39, 'نمونه', 627412), (41, 'نامشخص', NULL);

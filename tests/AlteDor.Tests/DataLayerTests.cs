@@ -49,8 +49,8 @@ namespace AlteDor.Tests
         public void CardsOfOtherBanksLeaveOutTheOwnBank()
         {
             // the ids are the ones the app's database holds
-            App.db.DBConn.Execute("INSERT INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 39, "own", 627412);
-            App.db.DBConn.Execute("INSERT INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 41, "other", 603799);
+            App.db.DBConn.Execute("INSERT OR REPLACE INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 39, "own", 627412);
+            App.db.DBConn.Execute("INSERT OR REPLACE INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 41, "other", 603799);
             using (var cards = new Cards())
             {
                 cards.Card_Insert(new Card { BankID = 39, CardNo = "6274121111111111", IsOwner = true });

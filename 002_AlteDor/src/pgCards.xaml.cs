@@ -152,9 +152,9 @@ namespace AlteDor
 
                     tempCards.CardNo = CardNo;
                     tempCards.CVV2 = "";
-                    // Keeps the last two digits of the Persian year without padding, so 1412 gives
-                    // "12" and 1403 gives "3".
-                    tempCards.ExpireYear = (CTimeUtility.FncToPersianYear(Serverlist[i].ExpireDate) % 100).ToString();
+                    // Keeps the last two digits of the Persian year, padded, so 1412 gives "12" and
+                    // 1403 gives "03" (pgAddCards asks for two digits).
+                    tempCards.ExpireYear = (CTimeUtility.FncToPersianYear(Serverlist[i].ExpireDate) % 100).ToString("00");
                     int eM = CTimeUtility.FncToPersianMonth(Serverlist[i].ExpireDate);
                     string eM2 = eM.ToString();
                     // The month is padded to two digits, so 7 becomes "07".

@@ -21,6 +21,7 @@ CREATE TABLE "TbVersion" ("TbVersionID" integer primary key autoincrement not nu
 CREATE TABLE "Loan" ("LoanNo" varchar primary key not null, "Amount" varchar, "Installment" varchar, "Payment" integer, "Late" integer, "Date" integer);
 
 INSERT INTO Setting (SettingName, Value) VALUES ('connection', 'net');
+INSERT INTO Bank (BankID, BankName, Code) VALUES (39, 'نمونه', 627412), (41, 'نامشخص', NULL);
 -- Provinces, cities and branches (pgBranch, pgBranchFilter, pgCharitiesFilter); Coordinate is "latitude,longitude".
 INSERT INTO Province (ProvinceID, Name) VALUES (4, 'اصفهان'), (8, 'تهران');
 INSERT INTO City (CityID, Name, ProvinceID) VALUES (1, 'تهران', 8), (2, 'شمیرانات', 8), (3, 'اصفهان', 4), (4, 'کاشان', 4);

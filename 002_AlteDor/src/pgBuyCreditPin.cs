@@ -252,6 +252,7 @@ namespace AlteDor
                     {
                         using (SimServices sim = new SimServices())
                         {
+                            sim.SimChargeType_UpdateAll(App.SimChargeTypeList);
                             simCahrgeType = sim.SimServices_SelectAll();
                         }
                         using (Versions ver = new Versions())

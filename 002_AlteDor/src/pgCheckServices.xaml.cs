@@ -254,10 +254,8 @@ namespace AlteDor
                             CHEQUE_BLOCK_TYPE = "LOSS";
                             break;
                     }
-                    // The request sends the deposit and cheque book number with the block type;
-                    // the selected leaf in btn_checkSubNumber is checked by CheckValidation but
-                    // not passed to ChequeBlock.
-                    var res =await new CRestWebService().ChequeBlock(btn_Deposit.Text, btn_checkNumber.Text, CHEQUE_BLOCK_TYPE);
+                    // The request sends the deposit and the selected leaf with the block type.
+                    var res =await new CRestWebService().ChequeBlock(btn_Deposit.Text, btn_checkSubNumber.Text, CHEQUE_BLOCK_TYPE);
                     if (res)
                     {
                         // The form is cleared only on success, so after a failure the user can

@@ -39,8 +39,8 @@ namespace Android.Content
         /// <summary>Hands the intent to the host (Application.StartServiceHook).</summary>
         public virtual ComponentName StartService(Intent service) { return Application.RequestStartService(this, service); }
 
-        /// <summary>No system services here: null for every name.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) { return null; }
+        /// <summary>The device's one clipboard; no other system services here: null for the other names.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) { return name == ClipboardService ? ClipboardManager.Device : null; }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
 
@@ -139,6 +139,8 @@ namespace Android.Content
 
     public class ClipboardManager : Java.Lang.Object
     {
+        internal static readonly ClipboardManager Device = new ClipboardManager();
+
         public ClipData PrimaryClip { get; set; }
     }
 

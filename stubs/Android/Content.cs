@@ -39,12 +39,10 @@ namespace Android.Content
         /// <summary>Hands the intent to the host (Application.StartServiceHook).</summary>
         public virtual ComponentName StartService(Intent service) { return Application.RequestStartService(this, service); }
 
-        private static readonly ClipboardManager clipboard = new ClipboardManager();
-
         /// <summary>The device's one clipboard and its location service (LocationManager.Device); no other system service here: null.</summary>
         public virtual Java.Lang.Object GetSystemService(string name)
         {
-            return name == ClipboardService ? clipboard : name == LocationService ? Android.Locations.LocationManager.Device : (Java.Lang.Object)null;
+            return name == ClipboardService ? ClipboardManager.Device : name == LocationService ? Android.Locations.LocationManager.Device : (Java.Lang.Object)null;
         }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
@@ -144,6 +142,8 @@ namespace Android.Content
 
     public class ClipboardManager : Java.Lang.Object
     {
+        internal static readonly ClipboardManager Device = new ClipboardManager();
+
         public ClipData PrimaryClip { get; set; }
     }
 

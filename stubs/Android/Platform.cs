@@ -25,6 +25,11 @@ namespace Xamarin.Forms.Platform.Android
 
         public static bool IsMainThread => Thread.CurrentThread == thread;
 
+        /// <summary>Whether work is waiting or running on the main thread.</summary>
+        public static bool Busy => queue.Count > 0 || running;
+
+        private static volatile bool running;
+
         /// <summary>Starts the main thread's loop; the host does this before it creates the first activity.</summary>
         public static void Start()
         {
@@ -35,6 +40,7 @@ namespace Xamarin.Forms.Platform.Android
                 SynchronizationContext.SetSynchronizationContext(new MainContext());
                 foreach (var action in queue.GetConsumingEnumerable())
                 {
+                    running = true;
                     try
                     {
                         action();
@@ -43,6 +49,7 @@ namespace Xamarin.Forms.Platform.Android
                     {
                         Console.WriteLine("Unhandled on the main thread: " + e);
                     }
+                    running = false;
                 }
             }) { IsBackground = true, Name = "main" };
             thread.Start();

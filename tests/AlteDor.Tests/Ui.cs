@@ -51,9 +51,13 @@ namespace AlteDor.Tests
                 || Xamarin.Forms.Platform.Android.Dialogs.Shown.OfType<Xamarin.Forms.Internals.AlertArguments>().Any(a => a.Message?.Contains(text) == true));
         }
 
+        /// <summary>Waits until the main thread has no work waiting or running.</summary>
+        public static void Settle() => AppFixture.WaitFor(() => !MainThread.Busy);
+
         /// <summary>Back to the main page, logged out, with no dialog kept.</summary>
         public static void Reset()
         {
+            Settle();
             MainThread.Run(async () =>
             {
                 while (Navigation.Navigation.ModalStack.Count > 0)
@@ -61,7 +65,10 @@ namespace AlteDor.Tests
                 await Navigation.PopToRootAsync();
             });
             AppFixture.WaitFor(() => Top is pgMain2);
-            ViewModels.appViewModel.LoginStatus = false;
+            Settle();
+            MainThread.Run(() => ViewModels.appViewModel.LoginStatus = false);
+            // no tile waits for a login any more
+            typeof(pgMain2).GetField("menuIsClicked", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(Navigation.RootPage, false);
             YaghutWebservice.SessionID = string.Empty;
             YaghutWebservice.CustomerCode = string.Empty;
             Dialogs.Clear();

@@ -261,9 +261,9 @@ namespace AlteDor
             this.monthDefault = int.Parse(array[1]);
             this.dayDefault = int.Parse(array[2]);
             this.headerText = this.dayDefault.ToString() + " - " + months[this.monthDefault].name + " - " + this.yearDefault.ToString();
-            // Years run from startYear to 1400; a date outside that range gives a negative or
-            // too-large index in sort.
-            this.setupYear(1400);
+            // Years run from startYear to 1400, or to the starting date's year when that is later;
+            // a date before startYear gives a negative index in sort.
+            this.setupYear(Math.Max(1400, this.yearDefault));
             // First six Persian months have 31 days and the rest 30, so the day list is sized from
             // the month.
             if (this.monthDefault <= 6)

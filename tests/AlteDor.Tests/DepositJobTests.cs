@@ -1,0 +1,120 @@
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using Acr.UserDialogs;
+using AlteDor.Droid;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace AlteDor.Tests
+{
+    // J4-J7: deposits, statements, transfers between deposits, saved third-party deposits and loan numbers.
+    [Collection("app")]
+    public class DepositJobTests
+    {
+        private static BankServer.Customer Customer(string username) => AppFixture.Server.Bank.Customers.First(c => c.Username == username);
+
+        // The cells a list shows, made as the platform makes them.
+        private static List<T> Cells<T>(ListView list) where T : Cell =>
+            MainThread.Run(() => ((ITemplatedItemsView<Cell>)list).TemplatedItems.Cast<T>().ToList());
+
+        private static string Text(Element root, string name) => MainThread.Run(() =>
+        {
+            var e = root.FindByName<Element>(name);
+            return (e as Label)?.Text ?? (e as Button)?.Text;
+        });
+
+        private static List<T> Descendants<T>(Element root) where T : Element => MainThread.Run(() =>
+        {
+            var all = new List<T>();
+            void Walk(Element e)
+            {
+                if (e is T t) all.Add(t);
+                foreach (var child in ((IElementController)e).LogicalChildren) Walk(child);
+            }
+            Walk(root);
+            return all;
+        });
+
+        private static Button ButtonFor(Page page, string handler) => Descendants<Button>(page).First(b => b.AutomationId == handler);
+
+        private static T Push<T>(System.Action act) where T : Page
+        {
+            act();
+            return Ui.WaitForPage<T>();
+        }
+
+        // Logged in, the deposits tile tapped: the deposits page.
+        private static pgDeposit OpenDeposits(string username, string password)
+        {
+            Ui.LogIn(username, password);
+            return Push<pgDeposit>(() => Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st2")));
+        }
+
+        private static DepositCell CellOf(pgDeposit page, string number) =>
+            Cells<DepositCell>(Ui.Find<ListView>(page, "lst_Deposit")).First(c => Text(c, "lbl_DepositNumber") == number);
+
+        [Fact]
+        public void J4TheDepositsTileListsTheDepositsAsTheServerHoldsThemAndTheSearchFiltersByTitle()
+        {
+            Ui.Reset();
+            var page = OpenDeposits("ali", "Ali@12345");
+            var list = Ui.Find<ListView>(page, "lst_Deposit");
+            var shown = Cells<DepositCell>(list).Select(c => (Text(c, "lbl_DepositTitle"), Text(c, "lbl_DepositNumber"), Text(c, "lbl_Balance"))).ToList();
+            var held = Customer("ali").Deposits.Select(d => (d.Title, d.Number, d.Balance.ToString("0,0", CultureInfo.InvariantCulture))).ToList();
+            Assert.Equal(held, shown);
+
+            var search = Descendants<Entry>(page).First(e => e.AutomationId == "en_Search_TextChanged");
+            Ui.Type(search, "کوتاه");
+            Assert.Equal(new[] { "0200-30-1234568-1" }, Cells<DepositCell>(list).Select(c => Text(c, "lbl_DepositNumber")));
+            Ui.Type(search, "");
+            Assert.Equal(3, Cells<DepositCell>(list).Count);
+            Ui.Reset();
+        }
+
+        [Fact]
+        public void J5ADepositsStatementByDatesOrByTheLastTransactionsShowsNewestFirst()
+        {
+            Ui.Reset();
+            var deposits = OpenDeposits("ali", "Ali@12345");
+            var select = Push<pgDepositSelect>(() => Ui.Click(Ui.Find<Button>(CellOf(deposits, "0200-10-1234567-1"), "btn_DepositSelect")));
+            var rows = AppFixture.Server.Bank.FindDeposit("0200-10-1234567-1").Statement.OrderByDescending(r => r.Date).ToList();
+
+            // The last N: an empty count is refused.
+            Ui.Click(Ui.Find<Button>(select, "btn_Count"));
+            Ui.Click(Ui.Find<Button>(select, "btn_Show"));
+            Ui.WaitForAlert("فیلد های خالی را پر کنید");
+            Ui.Type(Ui.Find<Entry>(select, "en_Count"), "2");
+            var details = Push<pgDepositDetails>(() => Ui.Click(Ui.Find<Button>(select, "btn_Show")));
+            var shown = Cells<DepositDetailsCell>(Ui.Find<ListView>(details, "lst_DepositDetails"));
+            Assert.Equal(new[] { "1", "2" }, shown.Select(c => Text(c, "btn_Index")));
+            Assert.Equal(rows.Take(2).Select(r => r.Description), shown.Select(c => Text(c, "lbl_Description")));
+            Assert.Equal(rows.Take(2).Select(r => r.Balance.ToString("0,0", CultureInfo.InvariantCulture)), shown.Select(c => Text(c, "lbl_Balance")));
+            MainThread.Run(() => Ui.Navigation.PopAsync());
+            Ui.WaitForPage<pgDepositSelect>();
+
+            // By dates: from and to the same day is refused; from a year back, the rows since then.
+            var picker = Ui.Find<DatePickerPersian>(select, "datePicker");
+            Ui.Click(Ui.Find<Button>(select, "btn_Date"));
+            Ui.Click(Ui.Find<Button>(select, "btn_FromDate"));
+            Ui.Click(Descendants<Button>(picker).First(b => b.Text == "تایید"));
+            Ui.Click(Ui.Find<Button>(select, "btn_Show"));
+            Ui.WaitForAlert("بازه تاریخی گزارش باید حداقل یک روز باشد");
+
+            Ui.Click(Ui.Find<Button>(select, "btn_FromDate"));
+            var calendar = new PersianCalendar();
+            var lastYear = (calendar.GetYear(System.DateTime.Now) - 1).ToString();
+            var years = Descendants<ListView>(picker)[0];
+            MainThread.Run(() => years.SelectedItem = ((IEnumerable<Year>)years.ItemsSource).First(y => y.name == lastYear));
+            Ui.Click(Descendants<Button>(picker).First(b => b.Text == "تایید"));
+            var from = System.DateTime.Today.AddYears(-1);
+            details = Push<pgDepositDetails>(() => Ui.Click(Ui.Find<Button>(select, "btn_Show")));
+            shown = Cells<DepositDetailsCell>(Ui.Find<ListView>(details, "lst_DepositDetails"));
+            Assert.Equal(rows.Where(r => r.Date >= from).Select(r => r.Description), shown.Select(c => Text(c, "lbl_Description")));
+            Assert.NotEmpty(shown);
+            Ui.Reset();
+        }
+    }
+}

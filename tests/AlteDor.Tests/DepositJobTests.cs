@@ -53,6 +53,24 @@ namespace AlteDor.Tests
             return Push<pgDeposit>(() => Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st2")));
         }
 
+        // The transfer page of a deposit, from its cell's transfer button.
+        private static pgTransferDepositNormal OpenTransfer(string username, string password, string source) =>
+            Push<pgTransferDepositNormal>(() => Ui.Click(Ui.Find<Button>(CellOf(OpenDeposits(username, password), source), "btn_Transfer")));
+
+        private static AlertArguments WaitForDisplayAlert(string title)
+        {
+            AlertArguments alert = null;
+            AppFixture.WaitFor(() => (alert = MainThread.Run(() => Dialogs.Shown.OfType<AlertArguments>().LastOrDefault(a => a.Title == title && !a.Result.Task.IsCompleted))) != null);
+            return alert;
+        }
+
+        // The server's deposits as they are, to put back after a test.
+        private static System.Action Keep(params string[] numbers)
+        {
+            var kept = numbers.Select(n => AppFixture.Server.Bank.FindDeposit(n)).Select(d => (d, d.Balance, d.Statement.Count)).ToList();
+            return () => kept.ForEach(k => { k.d.Balance = k.Balance; k.d.Statement.RemoveRange(k.Count, k.d.Statement.Count - k.Count); });
+        }
+
         private static DepositCell CellOf(pgDeposit page, string number) =>
             Cells<DepositCell>(Ui.Find<ListView>(page, "lst_Deposit")).First(c => Text(c, "lbl_DepositNumber") == number);
 
@@ -114,6 +132,70 @@ namespace AlteDor.Tests
             shown = Cells<DepositDetailsCell>(Ui.Find<ListView>(details, "lst_DepositDetails"));
             Assert.Equal(rows.Where(r => r.Date >= from).Select(r => r.Description), shown.Select(c => Text(c, "lbl_Description")));
             Assert.NotEmpty(shown);
+            Ui.Reset();
+        }
+
+        [Fact]
+        public void J6ATransferToAnOwnDepositIsConfirmedWithTheOwnerMovesTheMoneyAndShowsTheReceipt()
+        {
+            Ui.Reset();
+            const string source = "0300-10-2234567-1", destination = "0300-40-2234568-1";
+            var restore = Keep(source, destination);
+            var before = (AppFixture.Server.Bank.FindDeposit(source).Balance, AppFixture.Server.Bank.FindDeposit(destination).Balance);
+            try
+            {
+                var page = OpenTransfer("sara", "Sara@12345", source);
+                Assert.Equal(source, Text(page, "lbl_DepositNumber"));
+                Ui.Click(ButtonFor(page, "btn_MyDeposit_OnClick"));
+                Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
+                Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  من").Pick(destination);
+                Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "1,500,000");
+                Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+
+                var confirm = WaitForDisplayAlert("تایید عملیات انتقال");
+                Assert.Contains("سارا محمدی", confirm.Message);
+                Assert.Contains("1-2234568-40-0300", confirm.Message);
+                confirm.SetResult(true);
+
+                var receipt = Ui.WaitForPage<pgLog>();
+                var tracking = Text(receipt, "lbl_TrackingNumber");
+                Assert.Equal((before.Item1 - 1500000, before.Item2 + 1500000),
+                    (AppFixture.Server.Bank.FindDeposit(source).Balance, AppFixture.Server.Bank.FindDeposit(destination).Balance));
+                Assert.Equal(tracking, AppFixture.Server.Bank.FindDeposit(destination).Statement.Last().Reference);
+                var log = App.db.DBConn.Table<Log>().ToList().Last();
+                Assert.Equal((2, source, destination, "سارا محمدی", "1500000", tracking),
+                    (log.Type, log.Source, log.Destination, log.Owner, log.Price, log.TrackingNumber));
+                App.db.DBConn.Delete(log);
+            }
+            finally
+            {
+                restore();
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
+        public void ATransferWithNoDestinationNoAmountOrTooLittleMoneyIsRefusedWithItsMessage()
+        {
+            Ui.Reset();
+            const string source = "0300-10-2234567-1";
+            var page = OpenTransfer("sara", "Sara@12345", source);
+            Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+            Ui.WaitForAlert("سپرده مقصد را انتخاب کنید");
+
+            Ui.Click(ButtonFor(page, "btn_MyDeposit_OnClick"));
+            Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
+            Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  من").Pick("0300-40-2234568-1");
+            Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+            Ui.WaitForAlert("فیلد مبلغ را وارد کنید");
+
+            var balance = AppFixture.Server.Bank.FindDeposit(source).Balance;
+            Ui.Type(Ui.Find<Entry>(page, "en_Amount"), (balance + 1).ToString());
+            Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+            WaitForDisplayAlert("تایید عملیات انتقال").SetResult(true);
+            Ui.WaitForDialog<ToastConfig>(t => t.Description == "موجودی سپرده کافی نیست");
+            Assert.Equal(balance, AppFixture.Server.Bank.FindDeposit(source).Balance);
+            Assert.IsType<pgTransferDepositNormal>(Ui.Top);
             Ui.Reset();
         }
     }

@@ -71,6 +71,14 @@ namespace AlteDor.Tests
             return () => kept.ForEach(k => { k.d.Balance = k.Balance; k.d.Statement.RemoveRange(k.Count, k.d.Statement.Count - k.Count); });
         }
 
+        // Fills the add page's name (when given) and four parts, and presses its save button.
+        private static void Fill(pgAddCards_Deposit page, string name, params string[] parts)
+        {
+            if (name != null) Ui.Type(Ui.Find<Entry>(page, "en_Name"), name);
+            for (var i = 0; i < 4; i++) Ui.Type(Ui.Find<Entry>(page, "en_CardSeg" + (i + 1)), parts[i]);
+            Ui.Click(Ui.Find<Button>(page, "btn_Save"));
+        }
+
         private static DepositCell CellOf(pgDeposit page, string number) =>
             Cells<DepositCell>(Ui.Find<ListView>(page, "lst_Deposit")).First(c => Text(c, "lbl_DepositNumber") == number);
 
@@ -196,6 +204,76 @@ namespace AlteDor.Tests
             Ui.WaitForDialog<ToastConfig>(t => t.Description == "موجودی سپرده کافی نیست");
             Assert.Equal(balance, AppFixture.Server.Bank.FindDeposit(source).Balance);
             Assert.IsType<pgTransferDepositNormal>(Ui.Top);
+            Ui.Reset();
+        }
+
+        [Fact]
+        public void J7ASavedThirdPartyDepositIsAddedOfferedAsADestinationEditedAndDeleted()
+        {
+            Ui.Reset();
+            var page = OpenTransfer("sara", "Sara@12345", "0300-10-2234567-1");
+            Ui.Click(ButtonFor(page, "btn_OtherDeposit_OnClick"));
+            Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
+            Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick("سپرده جدید");
+            var add = Ui.WaitForPage<pgAddCards_Deposit>();
+            Fill(add, "علی", "0200", "10", "1234567", "1");
+            Ui.WaitForPage<pgTransferDepositNormal>();
+            var saved = App.db.DBConn.Table<OtherDeposit>().ToList().Single(d => d.DepositNo == "0200-10-1234567-1");
+            Assert.Equal("علی", saved.DepositName);
+
+            Ui.Dialogs.Clear();
+            Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
+            Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick(" علی " + System.Environment.NewLine + "0200-10-1234567-1");
+            Assert.Equal("0200-10-1234567-1", Text(page, "btn_DestinationDeposit"));
+
+            // Edit: the list of saved deposits, from the transfer page's edit button.
+            var list = Push<pgEditDeposit>(() => Ui.Click(Ui.Find<Button>(page, "btn_Edit")));
+            OtherDeposit Row() => MainThread.Run(() => ((IEnumerable<OtherDeposit>)Ui.Find<ListView>(list, "lst_Deposit").ItemsSource).Single(d => d.OtherDepositID == saved.OtherDepositID));
+            var edit = Push<pgAddCards_Deposit>(() => MainThread.Run(() => Ui.Find<ListView>(list, "lst_Deposit").SelectedItem = Row()));
+            Assert.Equal(("علی", "1234567"), (Ui.Find<AdvEntry>(edit, "en_Name").IText, Ui.Find<AdvEntry>(edit, "en_CardSeg3").IText));
+            Fill(edit, "علی رضایی", "0200", "20", "1234569", "1");
+            Ui.WaitForPage<pgEditDeposit>();
+            Assert.Equal(("علی رضایی", "0200-20-1234569-1"), (Row().DepositName, Row().DepositNo));
+
+            edit = Push<pgAddCards_Deposit>(() => MainThread.Run(() => Ui.Find<ListView>(list, "lst_Deposit").SelectedItem = Row()));
+            Ui.Click(Ui.Find<Button>(edit, "btn_Delete"));
+            WaitForDisplayAlert("حذف").SetResult(true);
+            Ui.WaitForPage<pgEditDeposit>();
+            Assert.DoesNotContain(App.db.DBConn.Table<OtherDeposit>().ToList(), d => d.OtherDepositID == saved.OtherDepositID);
+            Ui.Reset();
+        }
+
+        [Fact]
+        public void TheAddPageChecksNameAndPartsWhenSavingAndALoanNumberNeedsOnlyItsFourParts()
+        {
+            Ui.Reset();
+            var page = OpenTransfer("sara", "Sara@12345", "0300-10-2234567-1");
+            Ui.Click(ButtonFor(page, "btn_OtherDeposit_OnClick"));
+            Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
+            Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick("سپرده جدید");
+            var add = Ui.WaitForPage<pgAddCards_Deposit>();
+            var count = App.db.DBConn.Table<OtherDeposit>().Count();
+            Fill(add, "", "0200", "10", "1234567", "1");
+            Ui.WaitForAlert("فیلد های خالی را پر کنید");
+            Ui.Dialogs.Clear();
+            Fill(add, "علی", "0200", "10", "", "1");
+            Ui.WaitForAlert("فیلد های خالی را پر کنید");
+            Assert.True(Ui.Find<AdvEntry>(add, "en_CardSeg3").IsError);
+            Assert.Equal(count, App.db.DBConn.Table<OtherDeposit>().Count());
+
+            // A loan number, for paying someone else's loan: no name, the four parts joined with dots.
+            Ui.Reset();
+            Ui.LogIn("sara", "Sara@12345");
+            var loans = Push<pgLoans>(() => Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st1")));
+            var cell = Cells<LoanCell>(Ui.Find<ListView>(loans, "lst_DepositDetails")).First();
+            var pay = Push<pgPayLoanNormal>(() => Ui.Click(Ui.Find<Button>(cell, "btn_Transfer")));
+            var loan = Push<pgAddCards_Deposit>(() => Ui.Click(Ui.Find<Button>(pay, "btn_OtherLoan")));
+            Ui.Dialogs.Clear();
+            Fill(loan, null, "1234", "567", "", "13");
+            Ui.WaitForAlert("فیلد های خالی را پر کنید");
+            Fill(loan, null, "1234", "567", "12345679", "13");
+            Ui.WaitForPage<pgPayLoanNormal>();
+            Assert.Equal("1234.567.12345679.13", Text(pay, "btn_Loan"));
             Ui.Reset();
         }
     }

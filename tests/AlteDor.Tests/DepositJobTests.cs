@@ -46,12 +46,16 @@ namespace AlteDor.Tests
             return Ui.WaitForPage<T>();
         }
 
-        // Logged in, the deposits tile tapped: the deposits page.
-        private static pgDeposit OpenDeposits(string username, string password)
+        // A tile tapped logged out asks for the login, which then opens the tile's page.
+        private static T OpenTile<T>(string tile, string username, string password) where T : Page
         {
+            Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, tile));
+            Ui.WaitForAlert("برای استفاده از این قسمت از نرم افزار باید لاگین کنید");
             Ui.LogIn(username, password);
-            return Push<pgDeposit>(() => Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st2")));
+            return Ui.WaitForPage<T>();
         }
+
+        private static pgDeposit OpenDeposits(string username, string password) => OpenTile<pgDeposit>("st2", username, password);
 
         // The transfer page of a deposit, from its cell's transfer button.
         private static pgTransferDepositNormal OpenTransfer(string username, string password, string source) =>
@@ -263,8 +267,7 @@ namespace AlteDor.Tests
 
             // A loan number, for paying someone else's loan: no name, the four parts joined with dots.
             Ui.Reset();
-            Ui.LogIn("sara", "Sara@12345");
-            var loans = Push<pgLoans>(() => Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st1")));
+            var loans = OpenTile<pgLoans>("st1", "sara", "Sara@12345");
             var cell = Cells<LoanCell>(Ui.Find<ListView>(loans, "lst_DepositDetails")).First();
             var pay = Push<pgPayLoanNormal>(() => Ui.Click(Ui.Find<Button>(cell, "btn_Transfer")));
             var loan = Push<pgAddCards_Deposit>(() => Ui.Click(Ui.Find<Button>(pay, "btn_OtherLoan")));

@@ -167,7 +167,7 @@ namespace AlteDor
         {
             try
             {
-                if (CConnectivity.AlertInternetConnection())
+                if (!CConnectivity.AlertInternetConnection())
                 {
                     CDialog.ManualLoading("لطفا منتظر بمانید");
                     // The short delays let the loading dialog render before the network call

@@ -226,9 +226,8 @@ namespace AlteDor.Views.Xaml
         {
             try
             {
-                // Nothing happens unless connectivity is reported; the alert is expected to come
-                // from AlertInternetConnection itself.
-                if (CConnectivity.AlertInternetConnection())
+                // Offline, nothing happens but the alert from AlertInternetConnection itself.
+                if (!CConnectivity.AlertInternetConnection())
                 {
                     if (LoanCheckValidation(ref _message))
                     {

@@ -129,7 +129,7 @@ namespace Xamarin.Forms.Platform.Android
                 navigation.Pushed += (s, e) => Swap(navigation.Navigation.NavigationStack.Count > 1
                     ? navigation.Navigation.NavigationStack[navigation.Navigation.NavigationStack.Count - 2] : null, e.Page);
                 navigation.Popped += (s, e) => Swap(e.Page, navigation.CurrentPage);
-                navigation.PoppedToRoot += (s, e) => Swap(null, navigation.CurrentPage);
+                navigation.PoppedToRoot += (s, e) => Swap(System.Linq.Enumerable.LastOrDefault(((PoppedToRootEventArgs)e).PoppedPages), navigation.CurrentPage);
             }
             var shown = (coming as NavigationPage)?.CurrentPage ?? coming;
             Enable(shown);

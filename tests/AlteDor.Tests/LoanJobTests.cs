@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Acr.UserDialogs;
 using AlteDor.Views.Xaml;
 using Xamarin.Forms;
@@ -31,10 +32,12 @@ namespace AlteDor.Tests
             Assert.Equal("120,000,000", Text(cell, "lbl_Amount"));
             Assert.Equal("قرض الحسنه ازدواج", Text(cell, "lbl_Type"));
 
-            Ui.Type(Ui.Find<Entry>(loans, "en_Search"), "99999");
+            var search = Ui.Find<Entry>(loans, "en_Search");
+            Ui.Type(search, "99999");
             Assert.Empty(Cells(loans));
-            Ui.Type(Ui.Find<Entry>(loans, "en_Search"), "1234567812");
+            Ui.Type(search, "1234567812");
             Assert.Equal("1234.567.12345678.12", Text(Assert.Single(Cells(loans)), "lbl_LoanNumber"));
+            Ui.Type(search, string.Empty);
             Ui.Reset();
         }
 
@@ -227,7 +230,11 @@ namespace AlteDor.Tests
             Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st1"));
             Ui.WaitForAlert("باید لاگین کنید");
             Ui.LogIn(username, password);
-            return Ui.WaitForPage<pgLoans>();
+            var loans = Ui.WaitForPage<pgLoans>();
+            // The login clears the tile it waited for 100 ms after opening its page: let it, before a next tap.
+            var pending = typeof(pgMain2).GetField("menuIsClicked", BindingFlags.NonPublic | BindingFlags.Instance);
+            AppFixture.WaitFor(() => !(bool)pending.GetValue(Ui.Navigation.RootPage));
+            return loans;
         }
 
         // Sara's housing loan's pay button, with the deposits of the one logged in (the app keeps the last list).

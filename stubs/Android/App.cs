@@ -120,15 +120,21 @@ namespace Android.App
     {
         public const string CategoryMessage = "msg";
 
+        public string Title { get; internal set; }
+
+        public string Text { get; internal set; }
+
         public NotificationFlags Flags { get; set; }
 
         public class Builder : Java.Lang.Object
         {
+            private readonly Notification notification = new Notification();
+
             public Builder(Context context) { }
 
-            public Builder SetContentTitle(string title) { return this; }
+            public Builder SetContentTitle(string title) { notification.Title = title; return this; }
 
-            public Builder SetContentText(string text) { return this; }
+            public Builder SetContentText(string text) { notification.Text = text; return this; }
 
             public Builder SetContentInfo(string info) { return this; }
 
@@ -144,13 +150,20 @@ namespace Android.App
 
             public Builder SetVisibility(NotificationVisibility visibility) { return this; }
 
-            public Notification Build() { return new Notification(); }
+            public Notification Build() { return notification; }
         }
     }
 
+    /// <summary>Every notification posted is kept in Posted (with its id), where a test reads it.</summary>
     public class NotificationManager : Java.Lang.Object
     {
-        public void Notify(int id, Notification notification) { }
+        public static System.Collections.Generic.List<System.Tuple<int, Notification>> Posted { get; } =
+            new System.Collections.Generic.List<System.Tuple<int, Notification>>();
+
+        public void Notify(int id, Notification notification)
+        {
+            lock (Posted) Posted.Add(System.Tuple.Create(id, notification));
+        }
     }
 
     /// <summary>A dialog shown is kept in Shown, where a driver reads it and clicks a button (Click).</summary>

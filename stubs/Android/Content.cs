@@ -39,8 +39,17 @@ namespace Android.Content
         /// <summary>Hands the intent to the host (Application.StartServiceHook).</summary>
         public virtual ComponentName StartService(Intent service) { return Application.RequestStartService(this, service); }
 
-        /// <summary>The location service (LocationManager.Device); no other system service here: null.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name) { return name == LocationService ? Android.Locations.LocationManager.Device : null; }
+        private static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>
+        {
+            { ClipboardService, new ClipboardManager() },
+            { ConnectivityService, new Android.Net.ConnectivityManager() },
+            { NotificationService, new NotificationManager() },
+            { LocationService, Android.Locations.LocationManager.Device }
+        };
+
+        /// <summary>The clipboard, the connectivity service (the network is up), the notification manager (it keeps what
+        /// is posted) and the location service (LocationManager.Device), one each for the device; null for other names.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) { return systemServices.GetValueOrDefault(name); }
 
         public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
 

@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's device-facing namespaces the app touches: Android.Net, Android.Media,
-// Android.Provider, Android.Telephony and Android.Locations, with the members the app calls. No network or ringtone
-// is behind them; the location service reports the position a test sets; the SMS sender keeps what it sends.
+// Android.Provider, Android.Telephony and Android.Locations, with the members the app calls. No ringtone is behind
+// them; the network reads as up; the location service reports the position a test sets; the SMS sender keeps what it sends.
 using System.Text;
 using Android.OS;
 
@@ -19,12 +19,13 @@ namespace Android.Net
 
     public class ConnectivityManager : Java.Lang.Object
     {
-        public NetworkInfo ActiveNetworkInfo { get { return null; } }
+        /// <summary>The network is up.</summary>
+        public NetworkInfo ActiveNetworkInfo { get { return new NetworkInfo(); } }
     }
 
     public class NetworkInfo : Java.Lang.Object
     {
-        public bool IsConnected { get { return false; } }
+        public bool IsConnected { get { return true; } }
     }
 }
 

@@ -174,13 +174,15 @@ namespace Android.Support.V4.App
     {
         public class Builder : Java.Lang.Object
         {
+            private readonly Android.App.Notification notification = new Android.App.Notification();
+
             public Builder(Context context) { }
 
             public Builder SetSmallIcon(int icon) { return this; }
 
-            public Builder SetContentTitle(string title) { return this; }
+            public Builder SetContentTitle(string title) { notification.Title = title; return this; }
 
-            public Builder SetContentText(string text) { return this; }
+            public Builder SetContentText(string text) { notification.Text = text; return this; }
 
             public Builder SetContentInfo(string info) { return this; }
 
@@ -192,7 +194,7 @@ namespace Android.Support.V4.App
 
             public Builder SetSound(Android.Net.Uri sound) { return this; }
 
-            public Android.App.Notification Build() { return new Android.App.Notification(); }
+            public Android.App.Notification Build() { return notification; }
         }
     }
 }

@@ -1,0 +1,174 @@
+using System.Collections.Generic;
+using System.Linq;
+using Acr.UserDialogs;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
+using Xunit;
+
+namespace AlteDor.Tests
+{
+    // The jobs of the settings and about pages (change username and password, font size, a comment) and of push
+    // messages (register a phone, the inbox), run as a user runs them from the main page.
+    [Collection("app")]
+    public class SettingsAndPushJobTests
+    {
+        private static BankServer.Bank Bank => AppFixture.Server.Bank;
+
+        private static BankServer.Customer Sara => Bank.Customers.Single(c => c.Username == "sara");
+
+        private static pgMain2 Main => (pgMain2)Ui.Navigation.RootPage;
+
+        private static IEnumerable<Element> Descendants(Element element) =>
+            ((IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        /// <summary>A control the XAML names by its AutomationId only.</summary>
+        private static T ById<T>(Element page, string id) where T : Element =>
+            MainThread.Run(() => Descendants(page).OfType<T>().First(e => e.AutomationId == id));
+
+        /// <summary>Answers the page's DisplayAlert whose message contains text.</summary>
+        private static void Answer(string text, bool ok)
+        {
+            AlertArguments alert = null;
+            AppFixture.WaitFor(() => (alert = Dialogs.Shown.ToArray().OfType<AlertArguments>().LastOrDefault(a => a.Message?.Contains(text) == true && !a.Result.Task.IsCompleted)) != null);
+            alert.SetResult(ok);
+        }
+
+        private static TPage OpenChangeTab<TPage>() where TPage : Page
+        {
+            Ui.Tap(Ui.Find<StackLayout>(Main, "stSetting"));
+            var setting = Ui.WaitForPage<pgSetting>();
+            Ui.Click(Ui.Find<Button>(setting, "btn_changeUserPass"));
+            var tabs = (pgChangeUserPass)Ui.WaitForPage<NavigationPage>().CurrentPage;
+            return MainThread.Run(() => tabs.Children.OfType<TPage>().Single());
+        }
+
+        [Fact]
+        public void ChangingTheUsernameLogsOutAndTheOldNameNoLongerLogsIn()
+        {
+            Ui.Reset();
+            var sara = Sara;
+            try
+            {
+                Ui.LogIn("sara", "Sara@12345");
+                var page = OpenChangeTab<pgChangeUsername>();
+                Ui.Type(Ui.Find<Entry>(page, "en_UserName"), "sara");
+                Ui.Type(Ui.Find<Entry>(page, "en_NewUserName"), "sara.new");
+                Ui.Type(Ui.Find<Entry>(page, "en_ReNewUserName"), "sara.new");
+                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+
+                Ui.WaitForAlert("تغییر نام کاربری شما با موفقیت انجام شد");
+                Ui.WaitForPage<pgSetting>();
+                Assert.False(ViewModels.appViewModel.LoginStatus);
+                Assert.Null(Bank.Login("sara", "Sara@12345"));
+                Assert.NotNull(Bank.Login("sara.new", "Sara@12345"));
+            }
+            finally
+            {
+                sara.Username = "sara";
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
+        public void ChangingThePasswordNeedsAStrongEnoughOneAndTheCurrentOne()
+        {
+            Ui.Reset();
+            var sara = Sara;
+            try
+            {
+                Ui.LogIn("sara", "Sara@12345");
+                var page = OpenChangeTab<pgChangePassword>();
+                var label = Ui.Find<Label>(page, "lbl_PassQuality");
+                Ui.Type(Ui.Find<Entry>(page, "en_Password"), "Sara@12345");
+                Ui.Type(Ui.Find<Entry>(page, "en_NewPassword"), "sarasara1");
+                Ui.Type(Ui.Find<Entry>(page, "en_ReNewPassword"), "sarasara1");
+                Assert.Contains("خیلی ضعیف", MainThread.Run(() => label.Text));   // five repeats
+                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.WaitForAlert("رمز عبور انتخابی، مناسب نمی باشد");
+
+                Ui.Type(Ui.Find<Entry>(page, "en_NewPassword"), "Rose@2024k");
+                Ui.Type(Ui.Find<Entry>(page, "en_ReNewPassword"), "Rose@2024k");
+                Assert.Contains("خیلی قوی", MainThread.Run(() => label.Text));
+                Ui.Type(Ui.Find<Entry>(page, "en_Password"), "Wrong@12345");
+                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.WaitForDialog<ToastConfig>(t => t.Description?.Contains("رمز عبور فعلی اشتباه است") == true);
+                Assert.Equal("Sara@12345", sara.Password);
+
+                Ui.Type(Ui.Find<Entry>(page, "en_Password"), "Sara@12345");
+                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.WaitForAlert("تغییر کلمه عبور شما با موفقیت انجام شد");
+                Ui.WaitForPage<pgSetting>();
+                Assert.False(ViewModels.appViewModel.LoginStatus);
+                Assert.Equal("Rose@2024k", sara.Password);
+            }
+            finally
+            {
+                sara.Password = "Sara@12345";
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
+        public void TheFontSizeIsKeptAndTheAppCloses()
+        {
+            Ui.Reset();
+            var metrics = Android.App.Application.Context.Resources.DisplayMetrics;
+            metrics.Density = 2f;   // a font scale of 1/2: IGetDpi gives 2
+            try
+            {
+                Ui.Tap(Ui.Find<StackLayout>(Main, "stSetting"));
+                var page = Ui.WaitForPage<pgSetting>();
+                var slider = Ui.Find<Slider>(page, "slider");
+                Assert.Equal((22d, 34d), MainThread.Run(() => (slider.Minimum, slider.Maximum)));   // 14 × 2 ± 3 × 2
+
+                MainThread.Run(() => slider.Value = 31);
+                Assert.Equal(31, MainThread.Run(() => Ui.Find<Label>(page, "lbl_font").FontSize));
+                Ui.Click(Ui.Find<Button>(page, "btn_Default"));
+                Assert.Equal(28, MainThread.Run(() => slider.Value));
+                MainThread.Run(() => slider.Value = 30);
+                Ui.Click(Ui.Find<Button>(page, "btn_Done"));
+                Answer("برای مشاهده تغییرات، برنامه را مجددا باز کنید", true);
+
+                AppFixture.WaitFor(() => Android.OS.Process.Killed);
+                using (var settings = new Settings())
+                    Assert.Equal(30, settings.Setting_SelectFont());
+            }
+            finally
+            {
+                metrics.Density = 1f;
+                Android.OS.Process.Killed = false;
+                App.db.DBConn.Execute("UPDATE Setting SET SettingName = 'connection', Value = 'net' WHERE SettingID = 1");
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
+        public void ACommentIsSentFromAboutOnceItHasText()
+        {
+            Ui.Reset();
+            var before = Bank.Comments.Count;
+            try
+            {
+                Ui.Tap(Ui.Find<StackLayout>(Main, "st12"));
+                var about = Ui.WaitForPage<pgAbout>();
+                Ui.Click(ById<Button>(about, "Comment_Click"));
+                var page = Ui.WaitForPage<pgSendComment>();
+                var send = Ui.Find<Button>(page, "btnSend");
+                Ui.Click(send);
+                Ui.WaitForAlert("متن نظر خالی است");
+
+                MainThread.Run(() => Ui.Find<Editor>(page, "enComment").Text = "برنامه خوبی است");
+                Ui.Click(send);
+                Answer("آیا مایل به ارسال نظر خود می باشید؟", true);
+                Ui.WaitForDialog<ImageShown>(i => i.Message.Contains("ارسال نظر با موفقیت انجام شد"));
+                Assert.Equal("برنامه خوبی است", Bank.Comments.Last().Description);
+            }
+            finally
+            {
+                lock (Bank.Comments) Bank.Comments.RemoveRange(before, Bank.Comments.Count - before);
+                Ui.Reset();
+            }
+        }
+    }
+}

@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.Content (Context, Intent, receivers, clipboard), Android.Content.PM and
 // Android.Content.Res, with the members the app calls. Starting an activity or a service goes to the host hooks on
-// Android.App.Application.
+// Android.App.Application; receivers registered at run time get the broadcasts of ConnectivityManager.SetNetwork.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -51,9 +51,25 @@ namespace Android.Content
         /// is posted) and the location service (LocationManager.Device), one each for the device; null for other names.</summary>
         public virtual Java.Lang.Object GetSystemService(string name) { return systemServices.GetValueOrDefault(name); }
 
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
+        private static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
 
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        {
+            lock (receivers) receivers.Add(new KeyValuePair<BroadcastReceiver, IntentFilter>(receiver, filter));
+            return null;
+        }
+
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { lock (receivers) receivers.RemoveAll(r => r.Key == receiver); }
+
+        /// <summary>The system's broadcast: the receivers registered for the intent's action get it.</summary>
+        internal static void Broadcast(Intent intent)
+        {
+            KeyValuePair<BroadcastReceiver, IntentFilter>[] registered;
+            lock (receivers) registered = receivers.ToArray();
+            foreach (var r in registered)
+                if (r.Value.Action == intent.Action)
+                    r.Key.OnReceive(Application.Context, intent);
+        }
     }
 
     public class ContextWrapper : Context

@@ -1,6 +1,7 @@
 // Stand-in for Mono.Android's device-facing namespaces the app touches: Android.Net, Android.Media,
 // Android.Provider, Android.Telephony and Android.Locations, with the members the app calls. No ringtone is behind
-// them; the network reads as up; the location service reports the position a test sets; the SMS sender keeps what it sends.
+// them; the network reads as up (a test can take it down); the location service reports the position a test sets;
+// the SMS sender keeps what it sends.
 using System.Text;
 using Android.OS;
 
@@ -19,8 +20,18 @@ namespace Android.Net
 
     public class ConnectivityManager : Java.Lang.Object
     {
-        /// <summary>The network is up.</summary>
-        public NetworkInfo ActiveNetworkInfo { get { return new NetworkInfo(); } }
+        /// <summary>The network is up unless a test takes it down (SetNetwork).</summary>
+        public static bool NetworkUp { get; private set; } = true;
+
+        public NetworkInfo ActiveNetworkInfo { get { return NetworkUp ? new NetworkInfo() : null; } }
+
+        /// <summary>What the system does when the network goes down or comes back: the new state, and the broadcast
+        /// android.net.conn.CONNECTIVITY_CHANGE to the receivers registered for it.</summary>
+        public static void SetNetwork(bool up)
+        {
+            NetworkUp = up;
+            Android.Content.Context.Broadcast(new Android.Content.Intent("android.net.conn.CONNECTIVITY_CHANGE"));
+        }
     }
 
     public class NetworkInfo : Java.Lang.Object

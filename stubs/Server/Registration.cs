@@ -65,6 +65,9 @@ namespace BankServer
             return (username, password, "phones/" + username);
         }
 
+        // The push server drops a phone's user: the broker refuses it and checkuser says false from then on.
+        public bool Forget(string username) => _users.TryRemove(username, out _);
+
         // register/checkuser, and the broker's check of a CONNECT.
         public bool CheckUser(string username, string password)
         {

@@ -1,6 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using Acr.UserDialogs;
+using AlteDor.Droid;
+using AlteDor.Mobile;
+using AlteDor.PushNotification.Views;
+using Android.App;
+using Application = Android.App.Application;
+using Android.Content;
+using Android.Net;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
@@ -169,6 +176,131 @@ namespace AlteDor.Tests
                 lock (Bank.Comments) Bank.Comments.RemoveRange(before, Bank.Comments.Count - before);
                 Ui.Reset();
             }
+        }
+
+        private static IDataStore Store => DependencyService.Get<IDataStore>();
+
+        private static string Status(string username) => AppFixture.Server.Broker.RetainedText("phones/" + username + "/status").GetAwaiter().GetResult();
+
+        /// <summary>The network drops and comes back, as MqttService waits for to connect again.</summary>
+        private static void NetworkDropsAndReturns()
+        {
+            ConnectivityManager.SetNetwork(false);
+            ConnectivityManager.SetNetwork(true);
+        }
+
+        private static T OpenFromAbout<T>(string button) where T : Page
+        {
+            Ui.Tap(Ui.Find<StackLayout>(Main, "st12"));
+            Ui.Click(ById<Button>(Ui.WaitForPage<pgAbout>(), button));
+            return Ui.WaitForPage<T>();
+        }
+
+        [Fact]
+        public void RegisteringAPhoneKeepsTheIssuedCredentialAndOpensTheInbox()
+        {
+            Ui.Reset();
+            const string phone = "+989121110022";
+            var model = DependencyService.Get<RegisterPageViewModel>();
+            System.Tuple<string, string> kept = null;
+            try
+            {
+                var page = OpenFromAbout<RegisterPage>("Push_Click");
+                var entries = MainThread.Run(() => Descendants(page).OfType<Entry>().ToList());
+                var buttons = MainThread.Run(() => Descendants(page).OfType<Button>().ToList());
+                Ui.Type(entries[0], "09121110022");
+                Ui.Click(buttons[0]);
+                AppFixture.WaitFor(() => MainThread.Run(() => entries[1].IsEnabled && !entries[0].IsEnabled));
+                var code = AppFixture.Server.Registration.CodeSentTo(phone);
+
+                Ui.Type(entries[1], code == "11111" ? "22222" : "11111");
+                Ui.Click(buttons[1]);
+                AppFixture.WaitFor(() => MainThread.Run(() => Descendants(page).OfType<Label>().Any(l => l.Text == "امکان تایید کد وجود ندارد. لطفا دوباره سعی کنید.")));
+                Assert.Null(Store.LoadCredential());
+
+                Ui.Type(entries[1], code);
+                Ui.Click(buttons[1]);
+                Ui.WaitForPage<MainPage_Push>();
+                kept = Store.LoadCredential();
+                Assert.Equal("p989121110022", kept.Item1);
+                Assert.True(AppFixture.Server.Registration.CheckUser(kept.Item1, kept.Item2));
+                AppFixture.WaitFor(() => Status(kept.Item1) == "on");   // MqttService connected with it
+            }
+            finally
+            {
+                if (kept != null)
+                {
+                    AppFixture.Server.Registration.Forget(kept.Item1);
+                    Store.DeleteCredential();
+                }
+                model.PhoneNo = model.Code = model.ErrorMessage = null;
+                model.PhoneEnable = true;
+                model.CodeEnable = false;
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
+        public void APushedTextIsStoredNotifiedAndListedInTheInbox()
+        {
+            Ui.Reset();
+            const string phone = "+989121110033", text = "واریز ۵۰۰٬۰۰۰ ریال به سپرده شما";
+            var registration = AppFixture.Server.Registration;
+            Assert.True(registration.Register(phone));
+            var user = registration.Confirm(phone, registration.CodeSentTo(phone)).Value;
+            var inbox = DependencyService.Get<MainPageViewModel>();
+            var db = new SQLite.SQLiteConnection(((App)Xamarin.Forms.Application.Current).Configs.DbPath);
+            try
+            {
+                Assert.True(Store.SaveCredential(user.Username, user.Password));   // as registering keeps it
+                NetworkDropsAndReturns();
+                AppFixture.WaitFor(() => Status(user.Username) == "on");
+
+                var page = OpenFromAbout<MainPage_Push>("Push_Click");
+                AppFixture.Server.Broker.Publish(user.Username, text).GetAwaiter().GetResult();
+                var list = Ui.Find<ListView>(page, "MessagesListView");
+                AppFixture.WaitFor(() => MainThread.Run(() => list.ItemsSource.Cast<MessageViewModel>().Any(m => m.Text == text)));
+                AppFixture.WaitFor(() => db.ExecuteScalar<int>("SELECT count(*) FROM Messages WHERE Text = ?", text) == 1);
+                lock (NotificationManager.Posted)
+                {
+                    Assert.Contains(NotificationManager.Posted, n => n.Item2.Title == text);
+                    Assert.Contains(NotificationManager.Posted, n => n.Item2.Title == "شما یک پیغام دارید" && text.StartsWith(n.Item2.Text.TrimEnd('.')));
+                }
+                Assert.Contains(new MainPageViewModel().Messages, m => m.Text == text);   // what the inbox lists on the next start
+
+                // The push server drops the user: the broker refuses it, checkuser says so, the account goes.
+                registration.Forget(user.Username);
+                NetworkDropsAndReturns();
+                AppFixture.WaitFor(() => Store.LoadCredential() == null);
+            }
+            finally
+            {
+                registration.Forget(user.Username);
+                Store.DeleteCredential();
+                db.Execute("DELETE FROM Messages WHERE Text = ?", text);
+                db.Close();
+                MainThread.Run(() => { foreach (var m in inbox.Messages.Where(m => m.Text == text).ToList()) inbox.Messages.Remove(m); });
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
+        public void AfterBootTheReceiverStartsMqttService()
+        {
+            var start = Application.StartServiceHook;
+            Intent asked = null;
+            Application.StartServiceHook = (from, intent) => { asked = intent; return null; };   // the system's part, watched
+            try
+            {
+                new BootCompletedReceiver().OnReceive(Application.Context, new Intent("android.intent.action.BOOT_COMPLETED"));
+                AppFixture.WaitFor(() => asked != null);
+            }
+            finally
+            {
+                Application.StartServiceHook = start;
+            }
+            Assert.Contains(typeof(MqttService).GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>(),
+                f => f.Actions.Contains(asked.Action));
         }
     }
 }

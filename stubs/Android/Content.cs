@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.Content (Context, Intent, receivers, clipboard), Android.Content.PM and
 // Android.Content.Res, with the members the app calls. Starting an activity or a service goes to the host hooks on
-// Android.App.Application.
+// Android.App.Application; receivers registered at run time get the broadcasts of ConnectivityManager.SetNetwork.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -39,15 +39,37 @@ namespace Android.Content
         /// <summary>Hands the intent to the host (Application.StartServiceHook).</summary>
         public virtual ComponentName StartService(Intent service) { return Application.RequestStartService(this, service); }
 
-        /// <summary>The device's one clipboard and its location service (LocationManager.Device); no other system service here: null.</summary>
-        public virtual Java.Lang.Object GetSystemService(string name)
+        private static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>
         {
-            return name == ClipboardService ? ClipboardManager.Device : name == LocationService ? Android.Locations.LocationManager.Device : (Java.Lang.Object)null;
+            { ClipboardService, ClipboardManager.Device },
+            { ConnectivityService, new Android.Net.ConnectivityManager() },
+            { NotificationService, new NotificationManager() },
+            { LocationService, Android.Locations.LocationManager.Device }
+        };
+
+        /// <summary>The clipboard, the connectivity service (the network is up), the notification manager (it keeps what
+        /// is posted) and the location service (LocationManager.Device), one each for the device; null for other names.</summary>
+        public virtual Java.Lang.Object GetSystemService(string name) { return systemServices.GetValueOrDefault(name); }
+
+        private static readonly List<KeyValuePair<BroadcastReceiver, IntentFilter>> receivers = new List<KeyValuePair<BroadcastReceiver, IntentFilter>>();
+
+        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        {
+            lock (receivers) receivers.Add(new KeyValuePair<BroadcastReceiver, IntentFilter>(receiver, filter));
+            return null;
         }
 
-        public virtual Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter) { return null; }
+        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { lock (receivers) receivers.RemoveAll(r => r.Key == receiver); }
 
-        public virtual void UnregisterReceiver(BroadcastReceiver receiver) { }
+        /// <summary>The system's broadcast: the receivers registered for the intent's action get it.</summary>
+        internal static void Broadcast(Intent intent)
+        {
+            KeyValuePair<BroadcastReceiver, IntentFilter>[] registered;
+            lock (receivers) registered = receivers.ToArray();
+            foreach (var r in registered)
+                if (r.Value.Action == intent.Action)
+                    r.Key.OnReceive(Application.Context, intent);
+        }
     }
 
     public class ContextWrapper : Context

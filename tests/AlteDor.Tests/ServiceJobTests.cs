@@ -180,6 +180,7 @@ namespace AlteDor.Tests
 
                 // Pay it from a deposit.
                 MainThread.Run(() => ((IListViewController)list).NotifyRowTapped(0, null));
+                AppFixture.WaitFor(() => App.hDeposit.Items.Any(d => d.depositNumber == deposit.Number));   // the page's deposits have come
                 Ui.Click(Ui.Find<Button>(page, "btn_Deposit"));
                 Pick("سپرده ها", deposit.Number);
                 Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "150000");

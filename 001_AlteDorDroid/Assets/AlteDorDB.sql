@@ -20,7 +20,7 @@ CREATE TABLE "SimChargeType" ("SimChargeTypeID" integer primary key autoincremen
 CREATE TABLE "TbVersion" ("TbVersionID" integer primary key autoincrement not null, "Name" varchar, "version" varchar, "IsUpdated" integer, "Code" integer );
 CREATE TABLE "Loan" ("LoanNo" varchar primary key not null, "Amount" varchar, "Installment" varchar, "Payment" integer, "Late" integer, "Date" integer);
 
-INSERT INTO Setting (SettingName, Value) VALUES ('connection', 'net');
+INSERT INTO Setting (SettingID, SettingName, Value) VALUES (1, 'font', ''), (2, 'connection', 'net');
 INSERT INTO Bank (BankID, BankName, Code) VALUES (39, 'نمونه', 627412), (41, 'نامشخص', NULL);
 -- Provinces, cities and branches (pgBranch, pgBranchFilter, pgCharitiesFilter); Coordinate is "latitude,longitude".
 INSERT INTO Province (ProvinceID, Name) VALUES (4, 'اصفهان'), (8, 'تهران');

@@ -146,8 +146,6 @@ namespace AlteDor
         public void Setting_Update_Font(double d)
         {
             Setting setting = new Setting();
-            // The font and the connection mode are both written with SettingID 1, so each update
-            // overwrites the row the other one uses.
             setting.SettingID = 1;
             setting.SettingName = "font";
             setting.Value = d.ToString();
@@ -157,7 +155,7 @@ namespace AlteDor
         public void Setting_Update_Connection(string str)
         {
             Setting setting = new Setting();
-            setting.SettingID = 1;
+            setting.SettingID = 2;
             setting.SettingName = "connection";
             // Only "net" or "sms" are kept. Any other input leaves Value unset, and the update
             // still runs with that unset value. A null str throws.

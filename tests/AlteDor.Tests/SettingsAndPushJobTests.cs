@@ -139,13 +139,13 @@ namespace AlteDor.Tests
 
                 AppFixture.WaitFor(() => Android.OS.Process.Killed);
                 using (var settings = new Settings())
-                    Assert.Equal(30, settings.Setting_SelectFont());
+                    Assert.Equal((30d, "net"), (settings.Setting_SelectFont(), settings.Setting_SelectConnection()));
             }
             finally
             {
                 metrics.Density = 1f;
                 Android.OS.Process.Killed = false;
-                App.db.DBConn.Execute("UPDATE Setting SET SettingName = 'connection', Value = 'net' WHERE SettingID = 1");
+                App.db.DBConn.Execute("UPDATE Setting SET Value = '' WHERE SettingID = 1");
                 Ui.Reset();
             }
         }

@@ -83,5 +83,14 @@ namespace AlteDor.Tests
                 Assert.Equal("1001", settings.Setting_SelectCustomerCode());
             }
         }
+
+        [Fact]
+        public void PersianDatesConvertBothWays()
+        {
+            var day = new DateTime(2024, 7, 30);
+            Assert.Equal("1403/05/09", CTimeUtility.FncToPersian(day));
+            Assert.Equal(day, CTimeUtility.FncToGregorian("1403/05/09"));
+            Assert.Equal((1403, 5), (CTimeUtility.FncToPersianYear(day), CTimeUtility.FncToPersianMonth(day)));
+        }
     }
 }

@@ -149,7 +149,7 @@ namespace AlteDor.Tests
         }
 
         [Fact]
-        public void AScannedCodeThatIsNot26CharactersIsRefused()
+        public void AScannedCodeFillsTheIdsAndOneThatIsNot26CharactersIsRefused()
         {
             Ui.Reset();
             try
@@ -158,6 +158,11 @@ namespace AlteDor.Tests
                 MobileBarcodeScanner.NextScan = "1234567890123";
                 Ui.Click(ButtonOf(page, "btnScan_OnClick"));
                 Ui.WaitForAlert("بارکد وارد شده صحیح نمی باشد");
+
+                MobileBarcodeScanner.NextScan = "12345678901250000125050912";
+                Ui.Click(ButtonOf(page, "btnScan_OnClick"));
+                AppFixture.WaitFor(() => MainThread.Run(() => Ui.Find<Entry>(page, "PaymentID").Text) == "125050912");
+                Assert.Equal("1234567890125", MainThread.Run(() => Ui.Find<Entry>(page, "BillID").Text));
             }
             finally
             {

@@ -44,7 +44,7 @@ namespace AlteDor.Tests
 
                 Ui.Reset();
                 page = OpenService<pgPayLoanAccelerated>("Loan_Click");
-                Ui.Click(ByAutomationId(page, "btnLoanHistory_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btnLoanHistory_OnClick"));
                 Assert.Contains(Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == "سپرده ها").Options, o => o.Text == " " + SaraLoan);
             }
             finally
@@ -80,7 +80,7 @@ namespace AlteDor.Tests
 
                 Ui.Reset();
                 page = OpenService<pgTransferDepositAccelerated>("Deposit_Click");
-                Ui.Click(ByAutomationId(page, "btnDepositHistory_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btnDepositHistory_OnClick"));
                 Assert.Contains(Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == "سپرده ها").Options, o => o.Text == " " + SaraDeposit);
             }
             finally
@@ -97,14 +97,14 @@ namespace AlteDor.Tests
             try
             {
                 var loan = OpenService<pgPayLoanAccelerated>("Loan_Click");
-                Ui.Click(ByAutomationId(loan, "btn_Ok_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(loan, "btn_Ok_OnClick"));
                 Ui.WaitForAlert("شماره تسهیلات خود را وارد کنید");
                 var parts = "1234.568.99999999.14".Split('.');
                 for (var i = 0; i < 4; i++)
                     Ui.Type(Ui.Find<AdvEntry>(loan, "en_CardSeg" + (i + 1)), parts[i]);
                 Ui.Click(Ui.Find<Button>(loan, "btnLoanDetail"));
                 WaitForToast("شماره تسهیلات معتبر نیست");
-                Ui.Click(ByAutomationId(loan, "btn_Ok_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(loan, "btn_Ok_OnClick"));
                 Ui.WaitForAlert("شماره تسهیلات وارد شده صحیح نمی باشد");
 
                 Ui.Reset();
@@ -115,22 +115,22 @@ namespace AlteDor.Tests
                     Ui.Type(Ui.Find<AdvEntry>(page, "en_CardSeg" + (i + 1)), parts[i]);
                 Ui.Click(Ui.Find<Button>(page, "btn_check"));
                 WaitForToast("شماره سپرده معتبر نیست");
-                Ui.Click(ByAutomationId(page, "btn_Ok_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
                 Ui.WaitForAlert("شماره سپرده وارد شده معتبر نمی باشد");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_CardSeg3"), "2234567");
                 Ui.Click(Ui.Find<Button>(page, "btn_check"));
                 AppFixture.WaitFor(() => MainThread.Run(() => Ui.Find<Label>(page, "lbl_Name").Text) == "سارا محمدی");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Mail"), "sara.mail.example");
-                Ui.Click(ByAutomationId(page, "btn_Ok_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
                 Ui.WaitForAlert("ایمیل وارد شده صحیح نمی باشد");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Mail"), "");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Phone"), "0935123456");
-                Ui.Click(ByAutomationId(page, "btn_Ok_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
                 Ui.WaitForAlert("شماره تلفن وارد شده صحیح نمی باشد");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Phone"), "09351234567");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Price"), "2500000");
                 Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "000000");
-                Ui.Click(ByAutomationId(page, "btn_Ok_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
                 AppFixture.WaitFor(() => Dialogs.Shown.OfType<AlertArguments>().Any(a => a.Accept == "تایید"));
                 Dialogs.Shown.OfType<AlertArguments>().Last(a => a.Accept == "تایید").SetResult(true);
                 WaitForToast("رمز دوم کارت اشتباه است");
@@ -180,7 +180,7 @@ namespace AlteDor.Tests
             AppFixture.WaitFor(() => !pgMain2.isFirst);
             Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st8"));
             var services = Ui.WaitForPage<pgAcceleratedServices>();
-            Ui.Click(ByAutomationId(services, button));
+            Ui.Click(Ui.ByAutomationId<Button>(services, button));
             return Ui.WaitForPage<T>();
         }
 
@@ -208,7 +208,7 @@ namespace AlteDor.Tests
         // Confirms the payment; returns the Log row the receipt shows, with the server's reference as tracking number.
         private static Log Pay(Page page)
         {
-            Ui.Click(ByAutomationId(page, "btn_Ok_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
             AlertArguments confirm = null;
             AppFixture.WaitFor(() => (confirm = Dialogs.Shown.OfType<AlertArguments>().LastOrDefault(a => a.Accept == "تایید")) != null);
             confirm.SetResult(true);
@@ -223,9 +223,6 @@ namespace AlteDor.Tests
             Ui.WaitForDialog<ToastConfig>(t => (t.Title + " " + t.Description).Contains(text));
 
         private static void Pick(ActionSheetConfig sheet, string text) => MainThread.Run(() => sheet.Pick(text));
-
-        private static Button ByAutomationId(Page page, string id) =>
-            MainThread.Run(() => ((Layout<View>)((ContentPage)page).Content).Children.OfType<Button>().Single(b => b.AutomationId == id));
 
         // Sara's bank state, her saved card and the app's Log rows, put back as they were.
         private static Action Keep()

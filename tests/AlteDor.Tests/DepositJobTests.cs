@@ -26,19 +26,7 @@ namespace AlteDor.Tests
             return (e as Label)?.Text ?? (e as Button)?.Text;
         });
 
-        private static List<T> Descendants<T>(Element root) where T : Element => MainThread.Run(() =>
-        {
-            var all = new List<T>();
-            void Walk(Element e)
-            {
-                if (e is T t) all.Add(t);
-                foreach (var child in ((IElementController)e).LogicalChildren) Walk(child);
-            }
-            Walk(root);
-            return all;
-        });
-
-        private static Button ButtonFor(Page page, string handler) => Descendants<Button>(page).First(b => b.AutomationId == handler);
+        private static List<T> Descendants<T>(Element root) where T : Element => MainThread.Run(() => Ui.Descendants(root).OfType<T>().ToList());
 
         private static T Push<T>(System.Action act) where T : Page
         {
@@ -158,11 +146,11 @@ namespace AlteDor.Tests
             {
                 var page = OpenTransfer("sara", "Sara@12345", source);
                 Assert.Equal(source, Text(page, "lbl_DepositNumber"));
-                Ui.Click(ButtonFor(page, "btn_MyDeposit_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_MyDeposit_OnClick"));
                 Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
                 Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  من").Pick(destination);
                 Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "1,500,000");
-                Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
 
                 var confirm = WaitForDisplayAlert("تایید عملیات انتقال");
                 Assert.Contains("سارا محمدی", confirm.Message);
@@ -192,18 +180,18 @@ namespace AlteDor.Tests
             Ui.Reset();
             const string source = "0300-10-2234567-1";
             var page = OpenTransfer("sara", "Sara@12345", source);
-            Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
             Ui.WaitForAlert("سپرده مقصد را انتخاب کنید");
 
-            Ui.Click(ButtonFor(page, "btn_MyDeposit_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_MyDeposit_OnClick"));
             Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
             Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  من").Pick("0300-40-2234568-1");
-            Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
             Ui.WaitForAlert("فیلد مبلغ را وارد کنید");
 
             var balance = AppFixture.Server.Bank.FindDeposit(source).Balance;
             Ui.Type(Ui.Find<Entry>(page, "en_Amount"), (balance + 1).ToString());
-            Ui.Click(ButtonFor(page, "btn_Transfer_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
             WaitForDisplayAlert("تایید عملیات انتقال").SetResult(true);
             Ui.WaitForDialog<ToastConfig>(t => t.Description == "موجودی سپرده کافی نیست");
             Assert.Equal(balance, AppFixture.Server.Bank.FindDeposit(source).Balance);
@@ -216,7 +204,7 @@ namespace AlteDor.Tests
         {
             Ui.Reset();
             var page = OpenTransfer("sara", "Sara@12345", "0300-10-2234567-1");
-            Ui.Click(ButtonFor(page, "btn_OtherDeposit_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_OtherDeposit_OnClick"));
             Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
             Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick("سپرده جدید");
             var add = Ui.WaitForPage<pgAddCards_Deposit>();
@@ -252,7 +240,7 @@ namespace AlteDor.Tests
         {
             Ui.Reset();
             var page = OpenTransfer("sara", "Sara@12345", "0300-10-2234567-1");
-            Ui.Click(ButtonFor(page, "btn_OtherDeposit_OnClick"));
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_OtherDeposit_OnClick"));
             Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
             Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick("سپرده جدید");
             var add = Ui.WaitForPage<pgAddCards_Deposit>();

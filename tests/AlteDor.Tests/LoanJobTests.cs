@@ -253,7 +253,7 @@ namespace AlteDor.Tests
             OpenLoans("sara", "Sara@12345");
             Ui.Tap(Ui.Find<StackLayout>(Ui.Top, "st3"));
             Ui.Tap(Ui.Find<View>(Ui.WaitForPage<pgMain2>(), "st4"));
-            Ui.Click(ButtonOf(Ui.WaitForPage<pgServices>(), "payLoan_Click"));
+            Ui.Click(Ui.ByAutomationId<Button>(Ui.WaitForPage<pgServices>(), "payLoan_Click"));
             return Ui.WaitForPage<pgPayLoanDirect>();
         }
 
@@ -268,9 +268,6 @@ namespace AlteDor.Tests
 
         private static Button DetailsButton(Cell cell) => MainThread.Run(() =>
             ((ViewCell)cell).View.LogicalChildren.OfType<Button>().Single(b => b.AutomationId == "btn_SeeDetails_OnClicked"));
-
-        private static Button ButtonOf(Page page, string automationId) => MainThread.Run(() =>
-            ((Layout<View>)((ContentPage)page).Content).Children.OfType<Button>().Single(b => b.AutomationId == automationId));
 
         private static void TypeLoanNumber(Page page, params string[] parts)
         {

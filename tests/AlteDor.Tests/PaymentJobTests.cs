@@ -28,7 +28,7 @@ namespace AlteDor.Tests
             try
             {
                 var page = OpenFromVas<pgBuyCreditTopUp>("charj_Click");
-                Ui.Click(ButtonOf(page, "Ok_Clicked"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
                 Ui.WaitForAlert("کارت را انتخاب کنید");
 
                 Ui.Click(Ui.Find<Button>(page, "btnList"));
@@ -36,14 +36,14 @@ namespace AlteDor.Tests
                 Ui.Click(Ui.Find<Button>(page, "ChargePicker"));
                 Pick("انتخاب شارژ", "20000");
                 Ui.Type(Ui.Find<AdvEntry>(page, "MobileNumberEntry"), "0912123456");
-                Ui.Click(ButtonOf(page, "Ok_Clicked"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
                 Ui.WaitForAlert("شماره همراه وارد شده صحیح نمی باشد");
                 Ui.Type(Ui.Find<AdvEntry>(page, "MobileNumberEntry"), "09121234567");
-                Ui.Click(ButtonOf(page, "Ok_Clicked"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
                 Ui.WaitForAlert("رمز دوم را وارد کنید");
 
                 Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "445566");
-                Ui.Click(ButtonOf(page, "Ok_Clicked"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
                 Confirm("تایید عملیات پرداخت");
                 Ui.WaitForPage<pgLog>();
 
@@ -127,7 +127,7 @@ namespace AlteDor.Tests
                 Ui.Click(Ui.Find<Button>(page, "btnList"));
                 Pick("کارت ها", SaraOtherCard);
                 Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "445566");
-                Ui.Click(ButtonOf(page, "btnSend_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btnSend_OnClick"));
                 Assert.Contains(billType, Confirm("پرداخت").Message);
                 Ui.WaitForPage<pgLog>();
 
@@ -156,11 +156,11 @@ namespace AlteDor.Tests
             {
                 var page = OpenFromVas<pgBillPayement>("bill_Click");
                 MobileBarcodeScanner.NextScan = "1234567890123";
-                Ui.Click(ButtonOf(page, "btnScan_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btnScan_OnClick"));
                 Ui.WaitForAlert("بارکد وارد شده صحیح نمی باشد");
 
                 MobileBarcodeScanner.NextScan = "12345678901250000125050912";
-                Ui.Click(ButtonOf(page, "btnScan_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btnScan_OnClick"));
                 AppFixture.WaitFor(() => MainThread.Run(() => Ui.Find<Entry>(page, "PaymentID").Text) == "125050912");
                 Assert.Equal("1234567890125", MainThread.Run(() => Ui.Find<Entry>(page, "BillID").Text));
             }
@@ -215,16 +215,11 @@ namespace AlteDor.Tests
         {
             Ui.Tap(Ui.Find<View>(Ui.Navigation.RootPage, "st5"));
             var vas = Ui.WaitForPage<pgVAS>();
-            Ui.Click(ButtonOf(vas, button));
+            Ui.Click(Ui.ByAutomationId<Button>(vas, button));
             return Ui.WaitForPage<T>();
         }
 
         /// <summary>The button the page's XAML knows by its AutomationId (a handler with no x:Name).</summary>
-        private static Button ButtonOf(Element page, string automationId) => MainThread.Run(() => All(page).OfType<Button>().Single(b => b.AutomationId == automationId));
-
-        private static IEnumerable<Element> All(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
-
         /// <summary>Picks, in the open action sheet titled title, the option whose text ends with text.</summary>
         private static void Pick(string title, string text)
         {

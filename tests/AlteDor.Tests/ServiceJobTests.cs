@@ -61,7 +61,7 @@ namespace AlteDor.Tests
             Ui.Reset();
             var rates = AppFixture.Server.Bank.InterestRates;
             Ui.Tap(Ui.Find<StackMainButtons>(Main, "st4"));
-            Ui.Click(ByAutomationId(Ui.WaitForPage<pgServices>(), "rate_Click"));
+            Ui.Click(Ui.ByAutomationId<Button>(Ui.WaitForPage<pgServices>(), "rate_Click"));
             var page = Ui.WaitForPage<pgDepositInterestRate>();
 
             AppFixture.WaitFor(() => MainThread.Run(() => Ui.Find<Label>(page, "rate4").Text) == "%" + rates[3].Rate);
@@ -193,7 +193,7 @@ namespace AlteDor.Tests
                 Assert.Equal(deposit.Statement.Last().Reference, log.TrackingNumber);
 
                 // The receipt's share button.
-                Ui.Click(ByAutomationId(receipt, "btn_Share_OnClick"));
+                Ui.Click(Ui.ByAutomationId<Button>(receipt, "btn_Share_OnClick"));
                 var share = Intents().Last();
                 Assert.Equal(Intent.ActionSend, share.Action);
                 Assert.Contains("شماره پیگیری : " + log.TrackingNumber, Extra(share, Intent.ExtraText));
@@ -201,7 +201,7 @@ namespace AlteDor.Tests
                 // The charity history.
                 Ui.Reset();
                 Ui.Tap(Ui.Find<StackMainButtons>(Main, "st11"));
-                Ui.Click(ByAutomationId(Ui.WaitForPage<pgTracking>(), "Charity_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(Ui.WaitForPage<pgTracking>(), "Charity_Click"));
                 var history = Ui.Find<ListView>(Ui.WaitForPage<CharityLog>(), "lst_Log");
                 Assert.Equal(log.TrackingNumber, MainThread.Run(() => ((IEnumerable<Log>)history.ItemsSource).First().TrackingNumber));
             }
@@ -236,7 +236,7 @@ namespace AlteDor.Tests
                 var tracking = Ui.WaitForPage<pgTracking>();
                 foreach (var p in pages)
                 {
-                    Ui.Click(ByAutomationId(tracking, p.Button));
+                    Ui.Click(Ui.ByAutomationId<Button>(tracking, p.Button));
                     AppFixture.WaitFor(() => Ui.Top.GetType() == p.Page);
                     var list = Ui.Find<ListView>(Ui.Top, "lst_Log");
                     var shown = MainThread.Run(() => ((IEnumerable<Log>)list.ItemsSource).ToList());
@@ -266,27 +266,27 @@ namespace AlteDor.Tests
                 Ui.Tap(Ui.Find<StackMainButtons>(Main, "st12"));
                 var about = Ui.WaitForPage<pgAbout>();
 
-                Ui.Click(ByAutomationId(about, "Web_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Web_Click"));
                 var web = Ui.WaitForPage<pgBelroroWebPage>();
                 Assert.Equal("http://www.bank.example/", MainThread.Run(() => ((UrlWebViewSource)Ui.Find<WebView>(web, "WebView1").Source).Url));
                 Back<pgAbout>();
 
-                Ui.Click(ByAutomationId(about, "Complaint_Phone_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Complaint_Phone_Click"));
                 Assert.Equal((Intent.ActionCall, "tel:02100000000"), (Intents().Last().Action, Intents().Last().Data.ToString()));
-                Ui.Click(ByAutomationId(about, "Customer_Call_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Customer_Call_Click"));
                 Assert.Equal((Intent.ActionCall, "tel:0210000"), (Intents().Last().Action, Intents().Last().Data.ToString()));
-                Ui.Click(ByAutomationId(about, "Help_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Help_Click"));
                 Assert.Equal((Intent.ActionView, "https://mobilebank.bank.example/downloads/help.pdf"), (Intents().Last().Action, Intents().Last().Data.ToString()));
 
-                Ui.Click(ByAutomationId(about, "Comment_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Comment_Click"));
                 Ui.WaitForPage<pgSendComment>();
                 Back<pgAbout>();
 
-                Ui.Click(ByAutomationId(about, "Push_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Push_Click"));
                 Ui.WaitForPage<RegisterPage>();
                 Back<pgAbout>();
                 store.SaveCredential("+989351234567", "push-secret");
-                Ui.Click(ByAutomationId(about, "Push_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Push_Click"));
                 Ui.WaitForPage<MainPage_Push>();
             }
             finally
@@ -303,12 +303,6 @@ namespace AlteDor.Tests
             var config = Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == sheet);
             MainThread.Run(() => config.Pick(option));
         }
-
-        private static Button ByAutomationId(Page page, string id) =>
-            MainThread.Run(() => Descendants(page).OfType<Button>().Single(b => b.AutomationId == id));
-
-        private static IEnumerable<Element> Descendants(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Descendants));
 
         /// <summary>Waits for a DisplayAlert of a page whose message contains text.</summary>
         private static AlertArguments WaitForPageAlert(string text)

@@ -26,13 +26,6 @@ namespace AlteDor.Tests
 
         private static pgMain2 Main => (pgMain2)Ui.Navigation.RootPage;
 
-        private static IEnumerable<Element> Descendants(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
-        /// <summary>A control the XAML names by its AutomationId only.</summary>
-        private static T ById<T>(Element page, string id) where T : Element =>
-            MainThread.Run(() => Descendants(page).OfType<T>().First(e => e.AutomationId == id));
-
         /// <summary>Answers the page's DisplayAlert whose message contains text.</summary>
         private static void Answer(string text, bool ok)
         {
@@ -62,7 +55,7 @@ namespace AlteDor.Tests
                 Ui.Type(Ui.Find<Entry>(page, "en_UserName"), "sara");
                 Ui.Type(Ui.Find<Entry>(page, "en_NewUserName"), "sara.new");
                 Ui.Type(Ui.Find<Entry>(page, "en_ReNewUserName"), "sara.new");
-                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Save_Click"));
 
                 Ui.WaitForAlert("تغییر نام کاربری شما با موفقیت انجام شد");
                 Ui.WaitForPage<pgSetting>();
@@ -91,19 +84,19 @@ namespace AlteDor.Tests
                 Ui.Type(Ui.Find<Entry>(page, "en_NewPassword"), "sarasara1");
                 Ui.Type(Ui.Find<Entry>(page, "en_ReNewPassword"), "sarasara1");
                 Assert.Contains("خیلی ضعیف", MainThread.Run(() => label.Text));   // five repeats
-                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Save_Click"));
                 Ui.WaitForAlert("رمز عبور انتخابی، مناسب نمی باشد");
 
                 Ui.Type(Ui.Find<Entry>(page, "en_NewPassword"), "Rose@2024k");
                 Ui.Type(Ui.Find<Entry>(page, "en_ReNewPassword"), "Rose@2024k");
                 Assert.Contains("خیلی قوی", MainThread.Run(() => label.Text));
                 Ui.Type(Ui.Find<Entry>(page, "en_Password"), "Wrong@12345");
-                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Save_Click"));
                 Ui.WaitForDialog<ToastConfig>(t => t.Description?.Contains("رمز عبور فعلی اشتباه است") == true);
                 Assert.Equal("Sara@12345", sara.Password);
 
                 Ui.Type(Ui.Find<Entry>(page, "en_Password"), "Sara@12345");
-                Ui.Click(ById<Button>(page, "btn_Save_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Save_Click"));
                 Ui.WaitForAlert("تغییر کلمه عبور شما با موفقیت انجام شد");
                 Ui.WaitForPage<pgSetting>();
                 Assert.False(ViewModels.appViewModel.LoginStatus);
@@ -159,7 +152,7 @@ namespace AlteDor.Tests
             {
                 Ui.Tap(Ui.Find<StackLayout>(Main, "st12"));
                 var about = Ui.WaitForPage<pgAbout>();
-                Ui.Click(ById<Button>(about, "Comment_Click"));
+                Ui.Click(Ui.ByAutomationId<Button>(about, "Comment_Click"));
                 var page = Ui.WaitForPage<pgSendComment>();
                 var send = Ui.Find<Button>(page, "btnSend");
                 Ui.Click(send);
@@ -192,7 +185,7 @@ namespace AlteDor.Tests
         private static T OpenFromAbout<T>(string button) where T : Page
         {
             Ui.Tap(Ui.Find<StackLayout>(Main, "st12"));
-            Ui.Click(ById<Button>(Ui.WaitForPage<pgAbout>(), button));
+            Ui.Click(Ui.ByAutomationId<Button>(Ui.WaitForPage<pgAbout>(), button));
             return Ui.WaitForPage<T>();
         }
 
@@ -206,8 +199,8 @@ namespace AlteDor.Tests
             try
             {
                 var page = OpenFromAbout<RegisterPage>("Push_Click");
-                var entries = MainThread.Run(() => Descendants(page).OfType<Entry>().ToList());
-                var buttons = MainThread.Run(() => Descendants(page).OfType<Button>().ToList());
+                var entries = MainThread.Run(() => Ui.Descendants(page).OfType<Entry>().ToList());
+                var buttons = MainThread.Run(() => Ui.Descendants(page).OfType<Button>().ToList());
                 Ui.Type(entries[0], "09121110022");
                 Ui.Click(buttons[0]);
                 AppFixture.WaitFor(() => MainThread.Run(() => entries[1].IsEnabled && !entries[0].IsEnabled));
@@ -215,7 +208,7 @@ namespace AlteDor.Tests
 
                 Ui.Type(entries[1], code == "11111" ? "22222" : "11111");
                 Ui.Click(buttons[1]);
-                AppFixture.WaitFor(() => MainThread.Run(() => Descendants(page).OfType<Label>().Any(l => l.Text == "امکان تایید کد وجود ندارد. لطفا دوباره سعی کنید.")));
+                AppFixture.WaitFor(() => MainThread.Run(() => Ui.Descendants(page).OfType<Label>().Any(l => l.Text == "امکان تایید کد وجود ندارد. لطفا دوباره سعی کنید.")));
                 Assert.Null(Store.LoadCredential());
 
                 Ui.Type(entries[1], code);

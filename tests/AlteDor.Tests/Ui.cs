@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using Acr.UserDialogs;
 using AlteDor.Droid;
@@ -24,6 +25,14 @@ namespace AlteDor.Tests
         }
 
         public static T Find<T>(Element page, string name) where T : Element => MainThread.Run(() => page.FindByName<T>(name));
+
+        /// <summary>The elements under root, depth first (call it on the main thread).</summary>
+        public static IEnumerable<Element> Descendants(Element root) =>
+            ((IElementController)root).LogicalChildren.SelectMany(c => new[] { c }.Concat(Descendants(c)));
+
+        /// <summary>The element under root whose AutomationId is id: the XAML names some controls only by the handler they run.</summary>
+        public static T ByAutomationId<T>(Element root, string id) where T : Element =>
+            MainThread.Run(() => Descendants(root).OfType<T>().First(e => e.AutomationId == id));
 
         public static void Type(Entry entry, string text) => MainThread.Run(() => entry.Text = text);
 

@@ -165,9 +165,12 @@ namespace AlteDor.Tests
         public void TheTilesThatNeedALoginAskForItPassTheSessionGateAndSayWhenOffline()
         {
             Ui.Reset();
-            foreach (var tile in new[] { "st1", "st2", "st3", "st9", "st6" })
-                TapOn(Main, tile);
-            AppFixture.WaitFor(() => Ui.Dialogs.Shown.OfType<AlertShown>().Count(a => a.Message.Contains(NeedsLogin)) == 5);
+            var tiles = new[] { "st1", "st2", "st3", "st9", "st6" };
+            for (var i = 0; i < tiles.Length; i++)
+            {
+                TapOn(Main, tiles[i]);   // one after the other, as a user taps them
+                AppFixture.WaitFor(() => Ui.Dialogs.Shown.OfType<AlertShown>().Count(a => a.Message.Contains(NeedsLogin)) == i + 1);
+            }
 
             // logging in opens the last of them, the cheque services
             Ui.LogIn();

@@ -199,15 +199,21 @@ namespace AlteDor.Tests
             Ui.Reset();
         }
 
-        [Fact]
-        public void J7ASavedThirdPartyDepositIsAddedOfferedAsADestinationEditedAndDeleted()
+        // Sara's transfer page, then "new deposit" in its sheet of third-party deposits.
+        private static (pgTransferDepositNormal, pgAddCards_Deposit) OpenNewThirdPartyDeposit()
         {
-            Ui.Reset();
             var page = OpenTransfer("sara", "Sara@12345", "0300-10-2234567-1");
             Ui.Click(Ui.ByAutomationId<Button>(page, "btn_OtherDeposit_OnClick"));
             Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
             Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick("سپرده جدید");
-            var add = Ui.WaitForPage<pgAddCards_Deposit>();
+            return (page, Ui.WaitForPage<pgAddCards_Deposit>());
+        }
+
+        [Fact]
+        public void J7ASavedThirdPartyDepositIsAddedOfferedAsADestinationEditedAndDeleted()
+        {
+            Ui.Reset();
+            var (page, add) = OpenNewThirdPartyDeposit();
             Fill(add, "علی", "0200", "10", "1234567", "1");
             Ui.WaitForPage<pgTransferDepositNormal>();
             var saved = App.db.DBConn.Table<OtherDeposit>().ToList().Single(d => d.DepositNo == "0200-10-1234567-1");
@@ -239,11 +245,7 @@ namespace AlteDor.Tests
         public void TheAddPageChecksNameAndPartsWhenSavingAndALoanNumberNeedsOnlyItsFourParts()
         {
             Ui.Reset();
-            var page = OpenTransfer("sara", "Sara@12345", "0300-10-2234567-1");
-            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_OtherDeposit_OnClick"));
-            Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
-            Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  دیگران").Pick("سپرده جدید");
-            var add = Ui.WaitForPage<pgAddCards_Deposit>();
+            var (page, add) = OpenNewThirdPartyDeposit();
             var count = App.db.DBConn.Table<OtherDeposit>().Count();
             Fill(add, "", "0200", "10", "1234567", "1");
             Ui.WaitForAlert("فیلد های خالی را پر کنید");

@@ -34,5 +34,5 @@ INSERT INTO Branch (CityID, Name, Code, Address, PreNumber, MobileNumber1, Posta
 INSERT INTO Currency (CurrencyName, CurrencyValue, Category, ShamsiDate) VALUES
  ('دلار آمریکا', 1000000, 'دلار آمریکا', '1403/01/01'), ('یورو', 1100000, 'یورو', '1403/01/01'),
  ('پوند انگلیس', 1300000, 'پوند انگلیس', '1403/01/01'), ('درهم امارات', 270000, 'درهم امارات', '1403/01/01');
--- The Charities table version: not yet fetched, so pgCharities loads the charities from the server.
-INSERT INTO TbVersion (TbVersionID, Name, version, IsUpdated, Code) VALUES (8, 'Charities', '1', 0, 8);
+-- The charge types' and Charities' table versions: not yet fetched, so pgBuyCreditPin and pgCharities load them from the server.
+INSERT INTO TbVersion (TbVersionID, Name, version, IsUpdated, Code) VALUES (7, 'SimCardChargeTypes', '1', 0, 7), (8, 'Charities', '1', 0, 8);

@@ -23,7 +23,6 @@ namespace AlteDor.Tests
         {
             Ui.Reset();
             var restore = KeepSara();
-            var rows = AddMissingRows();
             var card = SaveCard(41, SaraOtherCard, "987", "08", "09");
             try
             {
@@ -59,7 +58,6 @@ namespace AlteDor.Tests
             {
                 Ui.Reset();
                 App.db.DBConn.Delete(card);
-                rows();
                 restore();
             }
         }
@@ -69,11 +67,7 @@ namespace AlteDor.Tests
         {
             Ui.Reset();
             var restore = KeepSara();
-            var rows = AddMissingRows();
             var card = SaveCard(39, SaraOwnCard, "321", "09", "02");
-            var version = App.db.DBConn.Find<DTO.Version>(7);
-            var types = App.db.DBConn.Table<SimChargeType>().ToList();
-            App.db.DBConn.Execute("UPDATE TbVersion SET IsUpdated = 0 WHERE TbVersionID = 7");   // as checkTbVersion marks a changed table
             try
             {
                 var page = OpenFromVas<pgBuyCreditPin>("charjPin_Click");
@@ -100,9 +94,6 @@ namespace AlteDor.Tests
             {
                 Ui.Reset();
                 App.db.DBConn.Delete(card);
-                App.db.DBConn.Update(version);
-                new SimServices().SimChargeType_UpdateAll(types);
-                rows();
                 restore();
             }
         }
@@ -112,7 +103,6 @@ namespace AlteDor.Tests
         {
             Ui.Reset();
             var restore = KeepSara();
-            var rows = AddMissingRows();
             var card = SaveCard(41, SaraOtherCard, "987", "08", "09");
             var billId = "123456789012" + BankServer.Bank.CheckDigit("123456789012");   // type digit 2: electricity
             const string paymentId = "1200012534567";                         // 000125: 125,000 rials
@@ -142,7 +132,6 @@ namespace AlteDor.Tests
             {
                 Ui.Reset();
                 App.db.DBConn.Delete(card);
-                rows();
                 lock (AppFixture.Server.Bank) AppFixture.Server.Bank.PaidBills.Remove(billId + "/" + paymentId);
                 restore();
             }
@@ -246,30 +235,6 @@ namespace AlteDor.Tests
             var card = new Card { BankID = bankId, BankName = "", CardName = "کارت سارا", CardNo = number, CVV2 = cvv2, ExpireYear = year, ExpireMonth = month, IsOwner = true };
             App.db.DBConn.Insert(card);
             return card;
-        }
-
-        /// <summary>Adds the rows these jobs need that the app's database asset lacks (the banks of the saved cards,
-        /// the charge types' table version); the action returned takes out what it added.</summary>
-        private static Action AddMissingRows()
-        {
-            var db = App.db.DBConn;
-            var added = new List<Action>();
-            if (db.Find<Bank>(39) == null)
-            {
-                db.Execute("INSERT INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 39, "بانک نمونه", 627412);
-                added.Add(() => db.Delete<Bank>(39));
-            }
-            if (db.Find<Bank>(41) == null)
-            {
-                db.Execute("INSERT INTO Bank (BankID, BankName, Code) VALUES (?, ?, ?)", 41, "سایر بانک ها", 603799);
-                added.Add(() => db.Delete<Bank>(41));
-            }
-            if (db.Find<DTO.Version>(7) == null)
-            {
-                db.Execute("INSERT INTO TbVersion (TbVersionID, Name, version, IsUpdated, Code) VALUES (?, ?, ?, ?, ?)", 7, "SimCardChargeTypes", "1", true, 7);
-                added.Add(() => db.Delete<DTO.Version>(7));
-            }
-            return () => added.ForEach(undo => undo());
         }
 
         private static Log LastLog() => App.db.DBConn.Table<Log>().OrderByDescending(l => l.ID).First();

@@ -23,6 +23,9 @@ namespace AlteDor
             InitializeComponent();
 
             BindingContext = ViewModels.transferDepositViewModel;
+            // The destination code is cleared once, when the page is made: the add-deposit page sets it
+            // before returning here.
+            ViewModels.transferDepositViewModel.DestinationDepositCode = "";
 
             radio_btn_MyDeposit.Click += radio_btn_MyDeposit_Click;
             radio_btn_OtherDeposit.Click += radio_btn_OtherDeposit_Click;
@@ -229,16 +232,6 @@ namespace AlteDor
             btn_Edit.IsVisible = false;
         }
 
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-            // The destination code is cleared each time the page appears, including when returning
-            // from the add-deposit or edit pages.
-            ViewModels.transferDepositViewModel.DestinationDepositCode = "";
-        }
-
-
-
         #endregion
         #region Controls Click Events
 
@@ -330,7 +323,7 @@ namespace AlteDor
                             // "1,250,000" becomes 1250000. Non-digit text or a value above
                             // long.MaxValue throws, because validation only checks that the field
                             // is not empty.
-                            var res = await new CRestWebService().NormalTransfer(lbl_DepositNumber.Text, btn_DestinationDeposit.Text, long.Parse(en_Amount.Text.Replace(",", "")), en_DestinationDescription.IText);
+                            var res = await new CRestWebService().NormalTransfer(lbl_DepositNumber.Text, btn_DestinationDeposit.Text, long.Parse(en_Amount.Text.Replace(",", "")), en_DestinationDescription.Text);
 
 
                             if (res == true)

@@ -113,6 +113,10 @@ namespace AlteDor
                 }
                 await Navigation.PushAsync(new pgLog(log, Title));
             }
+            else
+            {
+                ViewModels.errorsViewModel.ShowMsg = true;
+            }
             CDialog.ManualLoading(null);
         }
     }

@@ -117,7 +117,9 @@ namespace AlteDor.Tests
             var picker = Ui.Find<DatePickerPersian>(select, "datePicker");
             Ui.Click(Ui.Find<Button>(select, "btn_Date"));
             Ui.Click(Ui.Find<Button>(select, "btn_FromDate"));
+            Assert.True(Ui.Shown(picker));
             Ui.Click(Descendants<Button>(picker).First(b => b.Text == "تایید"));
+            Assert.True(Ui.Shown(Ui.Find<Button>(select, "btn_FromDate")));
             Ui.Click(Ui.Find<Button>(select, "btn_Show"));
             Ui.WaitForAlert("بازه تاریخی گزارش باید حداقل یک روز باشد");
 
@@ -150,6 +152,10 @@ namespace AlteDor.Tests
                 Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
                 Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  من").Pick(destination);
                 Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "1,500,000");
+                Ui.Tap(Ui.Find<Label>(page, "lbl_MoreInfo"));
+                var description = Ui.Find<Entry>(page, "en_DestinationDescription");
+                Assert.True(Ui.Shown(description));
+                Ui.Type(description, "اجاره");
                 Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
 
                 var confirm = WaitForDisplayAlert("تایید عملیات انتقال");
@@ -161,7 +167,9 @@ namespace AlteDor.Tests
                 var tracking = Text(receipt, "lbl_TrackingNumber");
                 Assert.Equal((before.Item1 - 1500000, before.Item2 + 1500000),
                     (AppFixture.Server.Bank.FindDeposit(source).Balance, AppFixture.Server.Bank.FindDeposit(destination).Balance));
-                Assert.Equal(tracking, AppFixture.Server.Bank.FindDeposit(destination).Statement.Last().Reference);
+                var row = AppFixture.Server.Bank.FindDeposit(destination).Statement.Last();
+                Assert.Equal((tracking, "اجاره"), (row.Reference, row.Description));
+                Assert.Equal((true, false), (Ui.Shown(Ui.Find<Label>(receipt, "lbl_TrackingNumber")), Ui.Shown(Ui.Find<Label>(receipt, "lbl_ReferenceNumber"))));
                 var log = App.db.DBConn.Table<Log>().ToList().Last();
                 Assert.Equal((2, source, destination, "سارا محمدی", "1500000", tracking),
                     (log.Type, log.Source, log.Destination, log.Owner, log.Price, log.TrackingNumber));
@@ -216,6 +224,7 @@ namespace AlteDor.Tests
             var (page, add) = OpenNewThirdPartyDeposit();
             Fill(add, "علی", "0200", "10", "1234567", "1");
             Ui.WaitForPage<pgTransferDepositNormal>();
+            Assert.Equal("0200-10-1234567-1", Text(page, "btn_DestinationDeposit"));
             var saved = App.db.DBConn.Table<OtherDeposit>().ToList().Single(d => d.DepositNo == "0200-10-1234567-1");
             Assert.Equal("علی", saved.DepositName);
 

@@ -33,6 +33,9 @@ namespace AlteDor.Tests
             Assert.Equal("قرض الحسنه ازدواج", Text(cell, "lbl_Type"));
 
             var search = Ui.Find<Entry>(loans, "en_Search");
+            Assert.False(Ui.Shown(search));   // until the search menu shows it
+            MainThread.Run(() => ((IMenuItemController)loans.ToolbarItems.Single()).Activate());
+            Assert.True(Ui.Shown(search));
             Ui.Type(search, "99999");
             Assert.Empty(Cells(loans));
             Ui.Type(search, "1234567812");

@@ -183,6 +183,9 @@ namespace AlteDor.Tests
                 AppFixture.WaitFor(() => App.hDeposit.Items.Any(d => d.depositNumber == deposit.Number));   // the page's deposits have come
                 Ui.Click(Ui.Find<Button>(page, "btn_Deposit"));
                 Pick("سپرده ها", deposit.Number);
+                Ui.Type(Ui.Find<Entry>(page, "en_Amount"), (deposit.Balance + 1).ToString());
+                Ui.Click(Ui.Find<Button>(page, "btn_Pay"));
+                Ui.WaitForDialog<ToastConfig>(t => t.Description == "موجودی سپرده کافی نیست");   // the bank's refusal
                 Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "150000");
                 Ui.Click(Ui.Find<Button>(page, "btn_Pay"));
                 var receipt = Ui.WaitForPage<pgLog>();
@@ -242,6 +245,9 @@ namespace AlteDor.Tests
                     var shown = MainThread.Run(() => ((IEnumerable<Log>)list.ItemsSource).ToList());
                     Assert.All(shown, l => Assert.Equal(p.Type, l.Type));
                     Assert.Equal("J27-" + p.Type, shown.First().TrackingNumber);
+                    // a row shows what it has a value for and hides the rest
+                    var cell = MainThread.Run(() => ((ITemplatedItemsView<Cell>)list).TemplatedItems.Cast<LogCell>().First());
+                    Assert.Equal((true, false), (Ui.Shown(Ui.Find<Label>(cell, "lbl_TrackingNumber")), Ui.Shown(Ui.Find<Label>(cell, "lbl_Source"))));
                     MainThread.Run(() => Ui.Navigation.PopAsync());
                     Ui.WaitForPage<pgTracking>();
                 }

@@ -34,6 +34,14 @@ namespace AlteDor.Tests
         public static T ByAutomationId<T>(Element root, string id) where T : Element =>
             MainThread.Run(() => Descendants(root).OfType<T>().First(e => e.AutomationId == id));
 
+        /// <summary>Whether the view and every element above it are visible.</summary>
+        public static bool Shown(VisualElement view) => MainThread.Run(() =>
+        {
+            for (Element e = view; e != null; e = e.Parent)
+                if (e is VisualElement v && !v.IsVisible) return false;
+            return true;
+        });
+
         public static void Type(Entry entry, string text) => MainThread.Run(() => entry.Text = text);
 
         public static void Click(Button button) => MainThread.Run(() => ((IButtonController)button).SendClicked());

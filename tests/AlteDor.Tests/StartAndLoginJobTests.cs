@@ -141,10 +141,16 @@ namespace AlteDor.Tests
         public void J2_TheExitTileLogsOutAndWithNoLoginItAndBackAskToEndTheApp()
         {
             Ui.Reset();
+            TapOn(Main, "st2");
+            Ui.WaitForAlert(NeedsLogin);
             Ui.LogIn();
+            Ui.WaitForPage<pgDeposit>();
+            Assert.NotEmpty(App.hDeposit.Items);
+            MainThread.Run(() => Ui.Navigation.PopAsync());
             TapOn(Main, "stExit");
             WaitForPageAlert("آیا مایل به خروج از حساب کاربری خود می باشید").SetResult(true);
-            AppFixture.WaitFor(() => !ViewModels.appViewModel.LoginStatus && YaghutWebservice.SessionID == string.Empty);
+            // the next customer is not offered this one's deposits
+            AppFixture.WaitFor(() => !ViewModels.appViewModel.LoginStatus && YaghutWebservice.SessionID == string.Empty && App.hDeposit.Items.Count == 0);
             Assert.Same(Main, Ui.Top);
 
             try

@@ -4,7 +4,8 @@ using AlteDor.Utility.Interfaces;
 namespace AlteDor.Droid.Utility.Implementation
 {
     /// <summary>
-    /// The session of the bank's web service: get gives { SessionID, CustomerCode }, reset ends the session.
+    /// The session of the bank's web service: get gives { SessionID, CustomerCode }, reset ends the session and drops
+    /// the customer's cached deposits.
     /// </summary>
     class YaghoutImplement : IYaghout
     {
@@ -17,6 +18,7 @@ namespace AlteDor.Droid.Utility.Implementation
         {
             YaghutWebservice.SessionID = string.Empty;
             YaghutWebservice.CustomerCode = string.Empty;
+            App.hDeposit.Items = new System.Collections.Generic.List<HDeposit>();
         }
     }
 }

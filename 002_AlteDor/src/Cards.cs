@@ -131,8 +131,7 @@ namespace AlteDor
         }
 
         /// <summary>
-        /// CardNumber is not used in the body, so this returns every card, just as Card_SelectAll
-        /// does.
+        /// Every card but the one whose number, without dashes, is CardNumber.
         /// </summary>
         public List<Card> Card_SelectAllExcept(string CardNumber)
         {
@@ -143,6 +142,7 @@ namespace AlteDor
             }
 
             var rows = from row in App.db.DBConn.Table<Card>().ToList()
+                       where row.CardNo.Replace("-", "") != CardNumber
                        select new Card()
                        {
                            BankID = row.BankID,

@@ -126,7 +126,7 @@ namespace AlteDor.Tests
                 MainThread.Run(() => Ui.Find<RadioButtonCustom>(transfer, "radio_btn_MyCards").ClickChange());
                 Ui.Click(Ui.Find<Button>(transfer, "btn_DestinationCardNo"));
                 var mine = Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == "کارت های  من");
-                Assert.Contains(mine.Options, o => o.Text.EndsWith(SaraCard));
+                Assert.DoesNotContain(mine.Options, o => o.Text.EndsWith(SaraCard));   // not its own destination
                 MainThread.Run(() => mine.Pick("انصراف"));
                 PickNewCard(transfer, "ملی سارا", SaraMelli);
 

@@ -1,6 +1,8 @@
-// Stand-in for Mono.Android's Android.Accounts, with the members the app calls. AccountManager keeps the accounts in
-// memory for the life of the process, as the device's account store would keep them; it starts empty.
+// Stand-in for Mono.Android's Android.Accounts, with the members the app calls. AccountManager keeps the accounts from
+// one start to the next, as the device's account store does: in the file "accounts" of the local app-data folder
+// under the device's storage (the HOME the host sets), one a line (type, name, password), read at each call.
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Android.Content;
 using Android.OS;
@@ -28,38 +30,56 @@ namespace Android.Accounts
         public const string KeyErrorMessage = "errorMessage";
 
         private static readonly AccountManager instance = new AccountManager();
-        private readonly List<KeyValuePair<Account, string>> accounts = new List<KeyValuePair<Account, string>>();
 
         public static AccountManager Get(Context context) { return instance; }
 
+        private static string FilePath => Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData,
+            System.Environment.SpecialFolderOption.DoNotVerify), "accounts");
+
+        private static List<string[]> Read() => File.Exists(FilePath) ? File.ReadAllLines(FilePath).Select(l => l.Split('\t')).ToList() : new List<string[]>();
+
+        private static void Write(List<string[]> accounts)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllLines(FilePath, accounts.Select(a => string.Join("\t", a)));
+        }
+
+        private static bool Is(string[] line, Account account) => line[0] == account.Type && line[1] == account.Name;
+
         public Account[] GetAccountsByType(string type)
         {
-            lock (accounts)
-                return accounts.Where(a => a.Key.Type == type).Select(a => a.Key).ToArray();
+            lock (instance)
+                return Read().Where(a => a[0] == type).Select(a => new Account(a[1], a[0])).ToArray();
         }
 
         /// <summary>False when an account with this name and type exists already.</summary>
         public bool AddAccountExplicitly(Account account, string password, Bundle userdata)
         {
-            lock (accounts)
+            lock (instance)
             {
-                if (accounts.Any(a => a.Key.Name == account.Name && a.Key.Type == account.Type))
+                var accounts = Read();
+                if (accounts.Any(a => Is(a, account)))
                     return false;
-                accounts.Add(new KeyValuePair<Account, string>(account, password));
+                accounts.Add(new[] { account.Type, account.Name, password });
+                Write(accounts);
                 return true;
             }
         }
 
         public string GetPassword(Account account)
         {
-            lock (accounts)
-                return accounts.Where(a => a.Key.Name == account.Name && a.Key.Type == account.Type).Select(a => a.Value).FirstOrDefault();
+            lock (instance)
+                return Read().Where(a => Is(a, account)).Select(a => a[2]).FirstOrDefault();
         }
 
         public void RemoveAccount(Account account, IAccountManagerCallback callback, Handler handler)
         {
-            lock (accounts)
-                accounts.RemoveAll(a => a.Key.Name == account.Name && a.Key.Type == account.Type);
+            lock (instance)
+            {
+                var accounts = Read();
+                accounts.RemoveAll(a => Is(a, account));
+                Write(accounts);
+            }
         }
 
         /// <summary>No auth tokens are cached here.</summary>

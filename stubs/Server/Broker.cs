@@ -1,6 +1,7 @@
 // Stand-in for the push server's MQTT broker (MQTTnet's server on 127.0.0.1): it accepts only the credentials
-// that Registration issued; retained messages and last wills work as MQTT has them. The bank side publishes
-// a text to a phone's topic phones/<username>.
+// that Registration issued; retained messages, last wills and the sessions of clients that connect with clean
+// session false (their subscriptions, and the QoS 1 messages queued while they are away) work as MQTT has them.
+// The bank side publishes a text to a phone's topic phones/<username>; a test can drop a phone's connection.
 using System;
 using System.Net;
 using System.Text;
@@ -18,7 +19,7 @@ namespace BankServer
         public Broker(int port, Registration registration)
         {
             var options = new MqttServerOptionsBuilder().WithDefaultEndpoint()
-                .WithDefaultEndpointBoundIPAddress(IPAddress.Loopback).WithDefaultEndpointPort(port).Build();
+                .WithDefaultEndpointBoundIPAddress(IPAddress.Loopback).WithDefaultEndpointPort(port).WithPersistentSessions().Build();
             _server = new MqttServerFactory().CreateMqttServer(options);
             _server.ValidatingConnectionAsync += e =>
             {
@@ -42,6 +43,9 @@ namespace BankServer
             await _server.InjectApplicationMessage(new InjectedMqttApplicationMessage(message) { SenderClientId = "bank" });
             Console.WriteLine($"MQTT: to phones/{username}: {text}");
         }
+
+        /// <summary>Closes the connection of the phone with this username, as a network that drops does.</summary>
+        public Task Drop(string username) => _server.DisconnectClientAsync(username);
 
         public async Task<string> RetainedText(string topic)
         {

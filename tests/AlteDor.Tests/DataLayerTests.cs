@@ -69,11 +69,11 @@ namespace AlteDor.Tests
         {
             using (var versions = new Versions())
             {
-                Assert.True(versions.Version_check_SimCardChargeTypes());
-                App.db.DBConn.Execute("INSERT INTO TbVersion (TbVersionID, IsUpdated) VALUES (?, 0)", (int)Version.TbVersion.SimCardChargeTypes);
-                Assert.False(versions.Version_check_SimCardChargeTypes());
+                Assert.False(versions.Version_check_SimCardChargeTypes());   // the asset's row, not yet fetched
                 versions.Version_Update_ByID(7, true);
                 Assert.True(versions.Version_check_SimCardChargeTypes());
+                App.db.DBConn.Execute("DELETE FROM TbVersion WHERE TbVersionID = ?", (int)Version.TbVersion.SimCardChargeTypes);
+                Assert.True(versions.Version_check_SimCardChargeTypes());   // no row: nothing to fetch
             }
             using (var settings = new Settings())
             {

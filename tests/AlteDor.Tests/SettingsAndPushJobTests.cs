@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using Acr.UserDialogs;
 using AlteDor.Droid;
@@ -175,10 +176,16 @@ namespace AlteDor.Tests
 
         private static string Status(string username) => AppFixture.Server.Broker.RetainedText("phones/" + username + "/status").GetAwaiter().GetResult();
 
-        /// <summary>The network drops and comes back, as MqttService waits for to connect again.</summary>
-        private static void NetworkDropsAndReturns()
+        /// <summary>The network drops and comes back, as MqttService waits for to connect again; with a text, the phone's
+        /// connection to the broker drops too and the bank sends the text meanwhile.</summary>
+        private static void NetworkDropsAndReturns(string username = null, string text = null)
         {
             ConnectivityManager.SetNetwork(false);
+            if (text != null)
+            {
+                AppFixture.Server.Broker.Drop(username).GetAwaiter().GetResult();
+                AppFixture.Server.Broker.Publish(username, text).GetAwaiter().GetResult();
+            }
             ConnectivityManager.SetNetwork(true);
         }
 
@@ -217,6 +224,9 @@ namespace AlteDor.Tests
                 kept = Store.LoadCredential();
                 Assert.Equal("p989121110022", kept.Item1);
                 Assert.True(AppFixture.Server.Registration.CheckUser(kept.Item1, kept.Item2));
+                var accounts = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData,
+                    System.Environment.SpecialFolderOption.DoNotVerify), "accounts");
+                Assert.Contains(kept.Item1 + "\t" + kept.Item2, File.ReadAllText(accounts));   // in the device's storage, for the next start
                 AppFixture.WaitFor(() => Status(kept.Item1) == "on");   // MqttService connected with it
             }
             finally
@@ -250,7 +260,7 @@ namespace AlteDor.Tests
                 AppFixture.WaitFor(() => Status(user.Username) == "on");
 
                 var page = OpenFromAbout<MainPage_Push>("Push_Click");
-                AppFixture.Server.Broker.Publish(user.Username, text).GetAwaiter().GetResult();
+                NetworkDropsAndReturns(user.Username, text);
                 var list = Ui.Find<ListView>(page, "MessagesListView");
                 AppFixture.WaitFor(() => MainThread.Run(() => list.ItemsSource.Cast<MessageViewModel>().Any(m => m.Text == text)));
                 AppFixture.WaitFor(() => db.ExecuteScalar<int>("SELECT count(*) FROM Messages WHERE Text = ?", text) == 1);

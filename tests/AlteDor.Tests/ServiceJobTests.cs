@@ -246,7 +246,7 @@ namespace AlteDor.Tests
                     Assert.All(shown, l => Assert.Equal(p.Type, l.Type));
                     Assert.Equal("J27-" + p.Type, shown.First().TrackingNumber);
                     // a row shows what it has a value for and hides the rest
-                    var cell = MainThread.Run(() => ((ITemplatedItemsView<Cell>)list).TemplatedItems.Cast<LogCell>().First());
+                    var cell = MainThread.Run(() => list.TemplatedItems[0]);
                     Assert.Equal((true, false), (Ui.Shown(Ui.Find<Label>(cell, "lbl_TrackingNumber")), Ui.Shown(Ui.Find<Label>(cell, "lbl_Source"))));
                     MainThread.Run(() => Ui.Navigation.PopAsync());
                     Ui.WaitForPage<pgTracking>();

@@ -139,8 +139,8 @@ namespace AlteDor
             try
             {
                 // The destination check looks at the button text, not the view model code, so
-                // placeholder text set by the radio handlers counts as a chosen destination.
-                if (string.IsNullOrEmpty(btn_DestinationDeposit.Text))
+                // the placeholder text set by the radio handlers counts as no destination too.
+                if (string.IsNullOrEmpty(btn_DestinationDeposit.Text) || btn_DestinationDeposit.Text == "سپرده مقصد")
                 {
                     message = "کاربر گرامی : سپرده مقصد را انتخاب کنید";
                     return false;
@@ -148,6 +148,11 @@ namespace AlteDor
                 else if (string.IsNullOrEmpty(en_Amount.Text))
                 {
                     message = "کاربر گرامی : فیلد مبلغ را وارد کنید";
+                    return false;
+                }
+                else if (!long.TryParse(en_Amount.Text.Replace(",", ""), out _))
+                {
+                    message = "کاربر گرامی : مبلغ وارد شده صحیح نمی باشد";
                     return false;
                 }
                 else
@@ -292,11 +297,11 @@ namespace AlteDor
                     string depositMember = "";
                     string[] str = btn_DestinationDeposit.Text.Split('-');
                     
-                    // The destination number is split on '-' and its four groups are joined in
+                    // The destination number is split on '-' and its groups are joined in
                     // reverse order for the confirmation text only; the transfer call and the log
-                    // still use the button text unchanged. Fewer than four groups throw here,
-                    // outside any try block.
-                    string destination = str[3] + '-' + str[2] + '-' + str[1] + '-' + str[0];
+                    // still use the button text unchanged.
+                    Array.Reverse(str);
+                    string destination = string.Join("-", str);
 
 
                    var result= await new CRestWebService().GetDepositOwnerName(btn_DestinationDeposit.Text);
@@ -320,9 +325,7 @@ namespace AlteDor
                         if (resultMessageTransfer)
                         {
                             // The amount is parsed after removing thousands separators, so
-                            // "1,250,000" becomes 1250000. Non-digit text or a value above
-                            // long.MaxValue throws, because validation only checks that the field
-                            // is not empty.
+                            // "1,250,000" becomes 1250000; validation has checked that it parses.
                             var res = await new CRestWebService().NormalTransfer(lbl_DepositNumber.Text, btn_DestinationDeposit.Text, long.Parse(en_Amount.Text.Replace(",", "")), en_DestinationDescription.Text);
 
 

@@ -121,6 +121,11 @@ namespace AlteDor
                     message = "کاربر گرامی : فیلد های خالی را پر کنید";
                     return false;
                 }
+                if (!int.TryParse(en_Count.Text, out _))
+                {
+                    message = "کاربر گرامی : تعداد وارد شده صحیح نمی باشد";
+                    return false;
+                }
                  
                 return true;
             }
@@ -314,8 +319,8 @@ namespace AlteDor
             }
             else
             {
-                // In count mode both dates are set to now and only the count matters; int.Parse
-                // throws on text that is not a number.
+                // In count mode both dates are set to now and only the count matters; validation
+                // has checked that it parses.
                 bool AcceptData = await new CRestWebService().GetStatement("count", lbl_DepositNumber.Text,
                     int.Parse(en_Count.Text), DateTime.Now.ToString(new CultureInfo("en-US")),
                     DateTime.Now.ToString(new CultureInfo("en-US")));

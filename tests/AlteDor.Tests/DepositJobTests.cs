@@ -104,6 +104,9 @@ namespace AlteDor.Tests
             Ui.Click(Ui.Find<Button>(select, "btn_Count"));
             Ui.Click(Ui.Find<Button>(select, "btn_Show"));
             Ui.WaitForAlert("فیلد های خالی را پر کنید");
+            Ui.Type(Ui.Find<Entry>(select, "en_Count"), "2.5");
+            Ui.Click(Ui.Find<Button>(select, "btn_Show"));
+            Ui.WaitForAlert("تعداد وارد شده صحیح نمی باشد");
             Ui.Type(Ui.Find<Entry>(select, "en_Count"), "2");
             var details = Push<pgDepositDetails>(() => Ui.Click(Ui.Find<Button>(select, "btn_Show")));
             var shown = Cells<DepositDetailsCell>(Ui.Find<ListView>(details, "lst_DepositDetails"));
@@ -190,12 +193,22 @@ namespace AlteDor.Tests
             var page = OpenTransfer("sara", "Sara@12345", source);
             Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
             Ui.WaitForAlert("سپرده مقصد را انتخاب کنید");
+            // The placeholder that choosing a list puts on the destination button is no destination either.
+            Ui.Dialogs.Clear();
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_OtherDeposit_OnClick"));
+            Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "1000");
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
+            Ui.WaitForAlert("سپرده مقصد را انتخاب کنید");
+            Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "");
 
             Ui.Click(Ui.ByAutomationId<Button>(page, "btn_MyDeposit_OnClick"));
             Ui.Click(Ui.Find<Button>(page, "btn_DestinationDeposit"));
             Ui.WaitForDialog<ActionSheetConfig>(c => c.Title == "سپرده های  من").Pick("0300-40-2234568-1");
             Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
             Ui.WaitForAlert("فیلد مبلغ را وارد کنید");
+            Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "1,500.5");
+            Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Transfer_OnClick"));
+            Ui.WaitForAlert("مبلغ وارد شده صحیح نمی باشد");
 
             var balance = AppFixture.Server.Bank.FindDeposit(source).Balance;
             Ui.Type(Ui.Find<Entry>(page, "en_Amount"), (balance + 1).ToString());

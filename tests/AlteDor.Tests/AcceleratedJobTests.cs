@@ -120,6 +120,14 @@ namespace AlteDor.Tests
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_CardSeg3"), "2234567");
                 Ui.Click(Ui.Find<Button>(page, "btn_check"));
                 AppFixture.WaitFor(() => MainThread.Run(() => Ui.Find<Label>(page, "lbl_Name").Text) == "سارا محمدی");
+                // A number changed after its check is not the one checked.
+                Ui.Dialogs.Clear();
+                Ui.Type(Ui.Find<AdvEntry>(page, "en_CardSeg4"), "2");
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
+                Ui.WaitForAlert("شماره سپرده وارد شده معتبر نمی باشد");
+                Ui.Type(Ui.Find<AdvEntry>(page, "en_CardSeg4"), "1");
+                Ui.Click(Ui.Find<Button>(page, "btn_check"));
+                AppFixture.WaitFor(() => MainThread.Run(() => Ui.Find<Label>(page, "lbl_Name").Text) == "سارا محمدی");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Mail"), "sara.mail.example");
                 Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
                 Ui.WaitForAlert("ایمیل وارد شده صحیح نمی باشد");

@@ -108,21 +108,22 @@ namespace AlteDor.Views.Xaml
             {
 
 
-                // The owner name label is filled only by a successful lookup in btn_check_Clicked,
-                // so an empty label means the account number was not checked or was rejected.
+                // The owner name label is filled only by a successful lookup in btn_check_Clicked
+                // and cleared when a segment changes, so an empty label means the account number
+                // shown was not checked or was rejected.
                 if (string.IsNullOrEmpty(lbl_Name.Text))
                 {
                     message = "کاربر گرامی :شماره سپرده وارد شده معتبر نمی باشد";
                     return false;
                 }
 
-                if (string.IsNullOrEmpty(en_CardSeg1.Text) || string.IsNullOrEmpty(en_CardSeg2.Text) || string.IsNullOrEmpty(en_CardSeg3.Text) || string.IsNullOrEmpty(en_CardSeg4.Text))
+                if (string.IsNullOrWhiteSpace(en_CardSeg1.Text) || string.IsNullOrWhiteSpace(en_CardSeg2.Text) || string.IsNullOrWhiteSpace(en_CardSeg3.Text) || string.IsNullOrWhiteSpace(en_CardSeg4.Text))
                 {
                     message = "کاربر گرامی :شماره سپرده  را وارد کنید";
                     return false;
                 }
 
-                if (!string.IsNullOrEmpty(en_Mail.Text))
+                if (!string.IsNullOrWhiteSpace(en_Mail.Text))
                 {
                     // The e-mail is optional; when present it only needs to contain both "@" and
                     // ".".
@@ -146,7 +147,7 @@ namespace AlteDor.Views.Xaml
                         return false;
                     }
                 
-                if (string.IsNullOrEmpty(en_Price.Text))
+                if (string.IsNullOrWhiteSpace(en_Price.Text))
                 {
                     message = "کاربر گرامی :مبلغ  را وارد کنید ";
                     return false;
@@ -157,7 +158,7 @@ namespace AlteDor.Views.Xaml
                     return false;
                 }
 
-                if (string.IsNullOrEmpty(pin2Entry.Text))
+                if (string.IsNullOrWhiteSpace(pin2Entry.Text))
                 {
                     message = "کاربر گرامی :رمز دوم را وارد کنید ";
                     return false;
@@ -186,7 +187,7 @@ namespace AlteDor.Views.Xaml
             try
             {
 
-                if (string.IsNullOrEmpty(en_CardSeg1.Text) || string.IsNullOrEmpty(en_CardSeg2.Text) || string.IsNullOrEmpty(en_CardSeg3.Text) || string.IsNullOrEmpty(en_CardSeg4.Text))
+                if (string.IsNullOrWhiteSpace(en_CardSeg1.Text) || string.IsNullOrWhiteSpace(en_CardSeg2.Text) || string.IsNullOrWhiteSpace(en_CardSeg3.Text) || string.IsNullOrWhiteSpace(en_CardSeg4.Text))
                 {
                     message = "کاربر گرامی :شماره سپرده  را وارد کنید";
                     return false;
@@ -258,13 +259,13 @@ namespace AlteDor.Views.Xaml
             en_CardSeg3.ResetText = false;
             en_CardSeg4.ResetText = false;
 
-            // A single space is written instead of an empty string, so IsNullOrEmpty checks in
-            // CheckValidation do not see these fields as empty after a reset.
+            // A single space is written instead of an empty string, so the text changes and the
+            // field is cleared; the checks in CheckValidation count a blank field as empty.
             en_CardSeg1.IText = " ";
             en_CardSeg2.IText = " ";
             en_CardSeg3.IText = " ";
             en_CardSeg4.IText = " ";
-            lbl_Name.Text = " ";
+            lbl_Name.Text = string.Empty;
 
             en_Mail.ResetText = false;
             en_Phone.ResetText = false;
@@ -503,6 +504,7 @@ namespace AlteDor.Views.Xaml
         {
 
             var entry = (AdvEntry)sender;
+            lbl_Name.Text = string.Empty;
             // Focus moves on automatically once a segment reaches its fixed length: 4, then 3,
             // then 10 characters.
             if (entry.Text.ToCharArray().Count() == 4)
@@ -518,6 +520,7 @@ namespace AlteDor.Views.Xaml
         {
 
             var entry = (AdvEntry)sender;
+            lbl_Name.Text = string.Empty;
 
             if (entry.Text.ToCharArray().Count() == 3)
             {
@@ -529,6 +532,7 @@ namespace AlteDor.Views.Xaml
         void en_CardSeg3_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)
         {
             var entry = (AdvEntry)sender;
+            lbl_Name.Text = string.Empty;
             if (entry.Text.ToCharArray().Count() == 10)
             {
                 en_CardSeg4.Focus();
@@ -538,6 +542,7 @@ namespace AlteDor.Views.Xaml
 
         void en_CardSeg4_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)
         {
+            lbl_Name.Text = string.Empty;
         }
 
 

@@ -117,6 +117,11 @@ namespace AlteDor
                 int year = int.Parse(splitter[0]);
                 year = year % 100;
                 int month = int.Parse(splitter[1]);
+                if (int.Parse(en_Year.Text) < year || (int.Parse(en_Year.Text) == year && int.Parse(en_Month.Text) < month))
+                {
+                    message = "کاربر گرامی : تاریخ انقضای کارت گذشته است";
+                    return false;
+                }
 
                 return true;
             }

@@ -77,7 +77,7 @@ namespace AlteDor
 					lbl_CodeName.Text = "شماره سپرده";
 					en_CardSeg1.MaxLength = 4;
 					en_CardSeg2.MaxLength = 3;
-					en_CardSeg3.MaxLength = 8;
+					en_CardSeg3.MaxLength = 10;
 					en_CardSeg4.MaxLength = 2;
 					this.st_Save.IsVisible = false;
 					this.st_Line.IsVisible = false;
@@ -150,6 +150,11 @@ namespace AlteDor
 						  || string.IsNullOrEmpty(en_CardSeg3.Text) || string.IsNullOrEmpty(en_CardSeg4.Text))
 				{
 					message = "کاربر گرامی : فیلد های خالی را پر کنید";
+					return false;
+				}
+				else if (_Type == "card" && (en_CardSeg1.Text.Length < 4 || en_CardSeg2.Text.Length < 4 || en_CardSeg3.Text.Length < 4 || en_CardSeg4.Text.Length < 4))
+				{
+					message = "کاربر گرامی :تعداد ارقام وارد شده صحیح نمی باشد";
 					return false;
 				}
 				return true;
@@ -336,8 +341,8 @@ namespace AlteDor
 				case "loan":
 					break;
 				case "edit":
-					// In edit mode the third segment moves on only at its full 8 digits.
-					if (tmpEntry.Text.ToCharArray().Count() == 8)
+					// In edit mode the third segment moves on only at its full 10 digits.
+					if (tmpEntry.Text.ToCharArray().Count() == 10)
 						en_CardSeg4.Focus();
 					break;
 			}

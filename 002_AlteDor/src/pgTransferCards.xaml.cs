@@ -110,6 +110,11 @@ namespace AlteDor
                     message = "کاربر گرامی : فیلد مبلغ را وارد کنید";
                     return false;
                 }
+                if (!decimal.TryParse(en_Amount.Text.Replace(",", ""), out _))
+                {
+                    message = "کاربر گرامی : مبلغ وارد شده صحیح نمی باشد";
+                    return false;
+                }
 
                 if (string.IsNullOrEmpty(en_InternetPin.Text))
                 {

@@ -77,6 +77,7 @@ namespace AlteDor.Tests
                     (new[] { "ملی", SaraMelli, "987", "09", "8" }, "فیلد سال تاریخ انقضا باید 2 رقمی باشد"),
                     (new[] { "ملی", SaraMelli, "987", "13", "08" }, "ماه وارد شده مجاز نمی باشد"),
                     (new[] { "ملی", SaraMelli, "987", "ab", "08" }, "اطلاعات وارد شده صحیح نمی باشد"),
+                    (new[] { "ملی", SaraMelli, "987", "09", "01" }, "تاریخ انقضای کارت گذشته است"),
                 })
                 {
                     Ui.Dialogs.Clear();
@@ -116,6 +117,9 @@ namespace AlteDor.Tests
                 Assert.Equal(SaraCard, Ui.Find<Label>(transfer, "lbl_CardsNumber").Text);
                 Ui.Click(Ui.Find<Button>(transfer, "btn_Transfer"));
                 Ui.WaitForAlert("فیلد مبلغ را وارد کنید");
+                Ui.Type(Ui.Find<Entry>(transfer, "en_Amount"), "1500000ریال");
+                Ui.Click(Ui.Find<Button>(transfer, "btn_Transfer"));
+                Ui.WaitForAlert("مبلغ وارد شده صحیح نمی باشد");
                 Ui.Type(Ui.Find<Entry>(transfer, "en_Amount"), "1500000");
                 Ui.Click(Ui.Find<Button>(transfer, "btn_Transfer"));
                 Ui.WaitForAlert("فیلد رمز اینترنتی را وارد کنید");
@@ -128,6 +132,21 @@ namespace AlteDor.Tests
                 var mine = Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == "کارت های  من");
                 Assert.DoesNotContain(mine.Options, o => o.Text.EndsWith(SaraCard));   // not its own destination
                 MainThread.Run(() => mine.Pick("انصراف"));
+                // A card typed and not saved still needs its sixteen digits.
+                MainThread.Run(() => Ui.Find<RadioButtonCustom>(transfer, "radio_btn_OtherCards").ClickChange());
+                Ui.Click(Ui.Find<Button>(transfer, "btn_DestinationCardNo"));
+                var others = Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == "کارت های  دیگران");
+                MainThread.Run(() => others.Pick("کارت جدید"));
+                var unsaved = Ui.WaitForPage<pgAddCards_Deposit>();
+                MainThread.Run(() => Ui.Find<Switch>(unsaved, "Sw_IsSave").IsToggled = false);
+                var parts = new[] { "6037", "992", "3456", "7890" };
+                for (int i = 0; i < 4; i++)
+                    Ui.Type(Ui.Find<AdvEntry>(unsaved, "en_CardSeg" + (i + 1)), parts[i]);
+                Ui.Click(Ui.Find<Button>(unsaved, "btn_Save"));
+                Ui.WaitForAlert("تعداد ارقام وارد شده صحیح نمی باشد");
+                MainThread.Run(() => Ui.Navigation.Navigation.PopModalAsync());
+                Ui.WaitForPage<pgTransferCards>();
+                Ui.Dialogs.Clear();
                 PickNewCard(transfer, "ملی سارا", SaraMelli);
 
                 Ui.Click(Ui.Find<Button>(transfer, "btn_Transfer"));

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
@@ -36,8 +37,8 @@ namespace AlteDor
             pgBranchFilter.provinceFilter = "";
             pgBranchFilter.nameFilter = "";
 
-            // This subscribes to a static event with no matching unsubscribe in this file. Each
-            // new pgBranch adds another handler.
+            // This subscribes to a static event; the page unsubscribes when it leaves the
+            // navigation stack.
             pgBranchFilter.doneBtn_ClickedEvent += pgBranchFilter_doneBtn_ClickedEvent;
 
             lst_Branch.BackgroundColor = Color.Transparent;
@@ -285,6 +286,8 @@ namespace AlteDor
 		protected override void OnDisappearing()
 		{
 			base.OnDisappearing();
+            if (!Navigation.NavigationStack.Contains(this))
+                pgBranchFilter.doneBtn_ClickedEvent -= pgBranchFilter_doneBtn_ClickedEvent;
 		}
 
         async void pgBranchFilter_doneBtn_ClickedEvent(object sender, EventArgs e)

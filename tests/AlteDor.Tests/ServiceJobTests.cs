@@ -123,6 +123,18 @@ namespace AlteDor.Tests
                 Ui.Click(Ui.Find<Button>(filter, "btnDone"));
                 WaitForPageAlert("شعبه ای یافت نشد");
                 Assert.Empty(names());
+
+                // The branch page opened again: the page left before answers the filter no more.
+                Ui.Reset();
+                Ui.Tap(Ui.Find<StackMainButtons>(Main, "btnMap"));
+                page = Ui.WaitForPage<pgBranch>();
+                Ui.Tap(Ui.Find<StackLayout>(page, "st2"));
+                filter = Ui.WaitForPage<pgBranchFilter>();
+                Ui.Type(Ui.Find<Entry>(filter, "entryName"), "شعبه ناموجود");
+                Ui.Click(Ui.Find<Button>(filter, "btnDone"));
+                WaitForPageAlert("شعبه ای یافت نشد");
+                Ui.Settle();
+                Assert.Single(Dialogs.Shown.ToArray().OfType<AlertArguments>(), a => a.Message == "شعبه ای یافت نشد");
             }
             finally
             {

@@ -82,6 +82,8 @@ namespace AlteDor
             }
 
             Card cardForInsert = new Card();
+            cardForInsert.CardID = selectedCard.CardID;
+            cardForInsert.IsOwner = selectedCard.IsOwner;
             cardForInsert.CardName = en_CardName.Text;
             cardForInsert.CVV2 = en_cvv2.Text;
             cardForInsert.ExpireYear = en_Year.Text;
@@ -106,7 +108,7 @@ namespace AlteDor
 
             using (Cards realCardObject = new Cards())
             {
-                realCardObject.Card_Insert(cardForInsert);
+                realCardObject.Card_Update(cardForInsert);
             }
 
 

@@ -314,9 +314,9 @@ namespace AlteDor
             div6.GestureRecognizers.Add(tap1);
 
             // These relative-layout placements are never shown, because Content is set to the
-            // scroll view below. A view has one parent, so adding stTop, p, the tiles and stBotton
-            // to the scroll view's stack later reparents the shared views (stTop, p and stBotton)
-            // away from rel_Menu.
+            // scroll view below. A view has one parent, so adding stTop, p, the tile rows and
+            // stBotton to the scroll view's stack later reparents them away from rel_Menu; the
+            // panels stay in their rows, where the tap handler looks for them.
             rel_Menu.Children.Add(p,
                              Constraint.Constant(0),
                              Constraint.Constant(0),
@@ -330,45 +330,45 @@ namespace AlteDor
                              Constraint.RelativeToParent((parent) => { return parent.Width; }),
                              Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT; }));
 
-            rel_Menu.Children.Add(p1,
+            rel_Menu.Children.Add(div1,
                                  Constraint.Constant(0),
                                  Constraint.RelativeToView(stTop, (parent, sibling) => { return sibling.Y + sibling.Height; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(p2,
+            rel_Menu.Children.Add(div2,
                          Constraint.Constant(0),
-                         Constraint.RelativeToView(p1, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                         Constraint.RelativeToView(div1, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                          Constraint.RelativeToParent((parent) => { return parent.Width; }),
                          Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(p3,
+            rel_Menu.Children.Add(div3,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(p2, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(div2, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(p4,
+            rel_Menu.Children.Add(div4,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(p3, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(div3, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(p5,
+            rel_Menu.Children.Add(div5,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(p4, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(div4, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(p6,
+            rel_Menu.Children.Add(div6,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(p5, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(div5, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
             rel_Menu.Children.Add(stBotton,
                                  Constraint.Constant(0),
-                                 Constraint.RelativeToView(p6, (parent, sibling) => { return sibling.Y + sibling.Height; }),
+                                 Constraint.RelativeToView(div6, (parent, sibling) => { return sibling.Y + sibling.Height; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT - 0; }));
 

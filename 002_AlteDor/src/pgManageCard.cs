@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using Xamarin.Forms;
 
 namespace AlteDor
@@ -15,7 +16,7 @@ namespace AlteDor
 		/// The same list instance is returned by CreateFakeData and used as the ListView source, so
 		/// created cards are appended to the list the view was given.
 		/// </summary>
-		List<Card> lstCards=new List<Card>();
+		ObservableCollection<Card> lstCards=new ObservableCollection<Card>();
 		Label lblError;
 		StackLayout stError;
 		Entry enCardName;
@@ -97,6 +98,7 @@ namespace AlteDor
 					{
 						var card = new Card();
 						card.CardName = enCardName.Text;
+						card.CardNo = enCardNo.Text;
 						card.CVV2 = enCVV2.Text;
 						card.ExpireYear = enExpireYear.Text;
 						card.ExpireMonth = enExpireMonth.Text;
@@ -163,7 +165,7 @@ namespace AlteDor
 		/// <summary>
 		/// Adds four sample cards with names only, numbered 0 to 3.
 		/// </summary>
-		List<Card> CreateFakeData()
+		ObservableCollection<Card> CreateFakeData()
 		{
 
 			for (var i = 0; i < 4; i++)

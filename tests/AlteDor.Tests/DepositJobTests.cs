@@ -251,6 +251,8 @@ namespace AlteDor.Tests
             OtherDeposit Row() => MainThread.Run(() => ((IEnumerable<OtherDeposit>)Ui.Find<ListView>(list, "lst_Deposit").ItemsSource).Single(d => d.OtherDepositID == saved.OtherDepositID));
             var edit = Push<pgAddCards_Deposit>(() => MainThread.Run(() => Ui.Find<ListView>(list, "lst_Deposit").SelectedItem = Row()));
             Assert.Equal(("علی", "1234567"), (Ui.Find<AdvEntry>(edit, "en_Name").IText, Ui.Find<AdvEntry>(edit, "en_CardSeg3").IText));
+            // The third segment takes ten digits when editing, as when adding.
+            Assert.Equal(10, Ui.Find<AdvEntry>(edit, "en_CardSeg3").MaxLength);
             Fill(edit, "علی رضایی", "0200", "20", "1234569", "1");
             Ui.WaitForPage<pgEditDeposit>();
             Assert.Equal(("علی رضایی", "0200-20-1234569-1"), (Row().DepositName, Row().DepositNo));

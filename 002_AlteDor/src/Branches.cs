@@ -546,7 +546,7 @@ namespace AlteDor
             {
                 try
                 {
-                    List<Branch> branches = App.db.DBConn.Table<Branch>().Where(v => v.CityID == city && v.Name.Equals(name)).ToList();
+                    List<Branch> branches = App.db.DBConn.Table<Branch>().Where(v => v.CityID == city && v.Name.Contains(name)).ToList();
 
                     BranchViewModel BranchViewModel = new BranchViewModel();
                     foreach (Branch branch in branches)
@@ -613,7 +613,7 @@ namespace AlteDor
 
         public void Branches_Update(Branch row)
         {
-            this.Insert(row);
+            this.Update(row);
         }
 
         public void Branches_UpdateAll(List<Branch> rows)

@@ -159,14 +159,14 @@ namespace AlteDor
         }
 
         /// <summary>
-        /// The rows argument is ignored: DeleteAll&lt;T&gt; empties the whole table for T, whatever
-        /// list is passed.
+        /// Deletes each of the given rows by its primary key; the other rows of the table stay.
         /// </summary>
         public virtual bool DeleteAll(List<T> rows)
         {
             try
             {
-                App.db.DBConn.DeleteAll<T>();
+                foreach (T row in rows)
+                    App.db.DBConn.Delete(row);
                 return true;
             }
             catch (Exception ex)

@@ -62,9 +62,7 @@ namespace AlteDor
         //......................................
         public void Cities_Update(City row)
         {
-            // Like OtherCard_Update, this calls Insert, so each "update" adds another city row,
-            // and Cities_GetCityID may then find a stale copy first.
-            Insert(row);
+            Update(row);
         }
 
 

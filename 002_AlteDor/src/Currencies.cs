@@ -12,7 +12,7 @@ namespace AlteDor
 {
     /// <summary>
     /// Data access for the Currency table. Reads use App.db's synchronous or asynchronous
-    /// connection; writes call Insert, InsertAll and UpdateAll on this instance.
+    /// connection; writes call Insert, InsertAll, Update and UpdateAll on this instance.
     /// </summary>
     public class Currencies : CDataObject<Currency>, IDisposable
     {
@@ -105,7 +105,7 @@ namespace AlteDor
 
         public void Currency_Update(Currency row)
         {
-            this.Insert(row);
+            this.Update(row);
         }
 
         public void Currency_UpdateAll(List<Currency> rows)

@@ -9,7 +9,7 @@ namespace AlteDor
     [Table("Loan")]
     public class Loan
     {
-        [PrimaryKey, AutoIncrement]
+        [PrimaryKey]
         public string LoanNo { get; set; }
         public string Amount { get; set; }
         public string Installment { get; set; }

@@ -37,9 +37,7 @@ namespace AlteDor
         //.........................................................
         public void OtherCard_Update(OtherCard row)
         {
-            // This calls Insert rather than Update, so it adds a row instead of changing the
-            // existing one.
-            Insert(row); 
+            Update(row); 
         }
 
         public void OtherCard_UpdateAll(List<OtherCard> rows)

@@ -60,7 +60,7 @@ namespace AlteDor
 
         public void Provinces_Update(Province row)
         {
-            this.Insert(row);
+            this.Update(row);
         }
 
         public void Provinces_UpdateAll(List<Province> rows)

@@ -30,9 +30,7 @@ namespace AlteDor
             var rows = (from row in App.db.DBConn.Table<Setting>()
                         where row.SettingName.Equals("font")
                         select row).ToList<Setting>();
-            // Value.ToString() throws when Value is null, so a stored null is not treated as empty
-            // here.
-            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value.ToString()))
+            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value))
             {
                 return Double.Parse(rows[0].Value.ToString());
             }
@@ -51,7 +49,7 @@ namespace AlteDor
             var rows = (from row in App.db.DBConn.Table<Setting>()
                         where row.SettingName.Equals("CustomerCode")
                         select row).ToList<Setting>();
-            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value.ToString()))
+            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value))
             {
                 return rows[0].Value.ToString();
             }
@@ -68,7 +66,7 @@ namespace AlteDor
             var rows = (from row in App.db.DBConn.Table<Setting>()
                         where row.SettingName.Equals("connection")
                         select row).ToList<Setting>();
-            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value.ToString()))
+            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value))
             {
                 return rows[0].Value.ToString();
             }
@@ -85,7 +83,7 @@ namespace AlteDor
             var rows = (from row in App.db.DBConn.Table<Setting>()
                         where row.SettingName.Equals("BelroroHelp")
                         select row).ToList<Setting>();
-            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value.ToString()))
+            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value))
             {
                 return rows[0].Value.ToString();
             }
@@ -101,7 +99,7 @@ namespace AlteDor
             var rows = (from row in App.db.DBConn.Table<Setting>()
                         where row.SettingName.Equals("VersionCode")
                         select row).ToList<Setting>();
-            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value.ToString()))
+            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value))
             {
                 return rows[0].Value.ToString();
             }
@@ -116,7 +114,7 @@ namespace AlteDor
             var rows = (from row in App.db.DBConn.Table<Setting>()
                         where row.SettingName.Equals("VersionName")
                         select row).ToList<Setting>();
-            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value.ToString()))
+            if (rows.Count > 0 && !String.IsNullOrEmpty(rows[0].Value))
             {
                 return rows[0].Value.ToString();
             }
@@ -157,13 +155,13 @@ namespace AlteDor
             Setting setting = new Setting();
             setting.SettingID = 2;
             setting.SettingName = "connection";
-            // Only "net" or "sms" are kept. Any other input leaves Value unset, and the update
-            // still runs with that unset value. A null str throws.
+            // Only "net" or "sms" are kept. Any other input leaves the stored row as it is. A null
+            // str throws.
             if (str.Equals("net") || str.Equals("sms"))
             {
                 setting.Value = str;
+                this.Update(setting);
             }
-            this.Update(setting);
         }
 
         public void Setting_Update_Help(string str)

@@ -57,7 +57,7 @@ namespace AlteDor
 
  public void SimChargeType_Update(SimChargeType row)
         {
-            Insert(row);
+            Update(row);
         }
         public void SimChargeType_UpdateAll(List<SimChargeType> rows)
         {
@@ -144,7 +144,7 @@ namespace AlteDor
 
         public void Charity_Update(Charity row)
         {
-            Insert(row);
+            Update(row);
         }
         public void Charity_UpdateAll(List<Charity> rows)
         {

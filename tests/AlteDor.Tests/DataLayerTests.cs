@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Linq;
 using AlteDor.BLL;
+using SQLite;
 using Xunit;
 using Version = AlteDor.DTO.Version;
 
@@ -81,7 +83,54 @@ namespace AlteDor.Tests
                 Assert.Equal("null", settings.Setting_SelectCustomerCode());
                 settings.Setting_Insert(new Setting { SettingName = "CustomerCode", Value = "1001" });
                 Assert.Equal("1001", settings.Setting_SelectCustomerCode());
+                settings.Setting_Update_Connection("wifi");   // neither mode: the row stays
+                Assert.Equal("net", settings.Setting_SelectConnection());
+                settings.Setting_Update(new Setting { SettingID = 2, SettingName = "connection" });
+                Assert.Equal("null", settings.Setting_SelectConnection());
             }
+        }
+
+        // An _Update changes the row it is given, under its key, and adds none.
+        private static void UpdatedInPlace<T>(T row, Action<T> insert, Action<T> update, Action<T> change, Func<T, object> key, Func<T, string> name) where T : new()
+        {
+            insert(row);
+            int count = App.db.DBConn.Table<T>().Count();
+            change(row);
+            update(row);
+            Assert.Equal(count, App.db.DBConn.Table<T>().Count());
+            Assert.Equal(name(row), name(App.db.DBConn.Find<T>(key(row))));
+        }
+
+        [Fact]
+        public void UpdatesChangeTheirRowAndDeleteAllOnlyTheGivenRows()
+        {
+            using (var branches = new Branches())
+            {
+                UpdatedInPlace(new Branch { CityID = 1, Name = "شعبه آزمون" }, branches.Branches_Insert, branches.Branches_Update, r => r.Name = "شعبه آزمون نو", r => r.BranchID, r => r.Name);
+                Assert.Equal(new[] { "شعبه آزمون نو" }, branches.BranchesViewModel_FilterCityNameAsync(1, "آزمون").Result.Items.Select(b => b.Name));
+            }
+            using (var cities = new Cities())
+                UpdatedInPlace(new City { ProvinceID = 1, Name = "a" }, cities.Cities_Insert, cities.Cities_Update, r => r.Name = "b", r => r.CityID, r => r.Name);
+            using (var provinces = new Provinces())
+                UpdatedInPlace(new Province { Name = "a" }, provinces.Provinces_Insert, provinces.Provinces_Update, r => r.Name = "b", r => r.ProvinceID, r => r.Name);
+            using (var otherCards = new OtherCards())
+                UpdatedInPlace(new OtherCard { CardName = "a", Code = "1" }, otherCards.OtherCard_Insert, otherCards.OtherCard_Update, r => r.CardName = "b", r => r.OtherCardID, r => r.CardName);
+            using (var types = new SimServices())
+                UpdatedInPlace(new SimChargeType { Title = "a" }, types.SimChargeType_Insert, types.SimChargeType_Update, r => r.Title = "b", r => r.SimChargeTypeID, r => r.Title);
+            using (var charities = new Charities())
+                UpdatedInPlace(new Charity { CharityName = "a" }, charities.Charity_Insert, charities.Charity_Update, r => r.CharityName = "b", r => r.CharityID, r => r.CharityName);
+            using (var currencies = new Currencies())
+                UpdatedInPlace(new Currency { CurrencyName = "a", ShamsiDate = "1403/01/01" }, currencies.Newses_Insert, currencies.Currency_Update, r => r.ShamsiDate = "1403/02/01", r => r.CurrencyID, r => r.ShamsiDate);
+            using (var cards = new Cards())
+            {
+                var gone = new Card { BankID = 39, CardNo = "6274121111111111" };
+                cards.Card_Insert(gone);
+                cards.Card_Insert(new Card { BankID = 39, CardNo = "6274123333333333" });
+                cards.Card_DeleteAll(new List<Card> { gone });
+                Assert.Equal(new[] { "6274123333333333" }, App.db.DBConn.Table<Card>().ToList().Select(c => c.CardNo));
+            }
+            using (var memory = new SQLiteConnection(":memory:"))
+                memory.CreateTable<Loan>();
         }
 
         [Fact]

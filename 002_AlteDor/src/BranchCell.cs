@@ -1,5 +1,6 @@
 using Plugin.ExternalMaps;
 using System;
+using System.Globalization;
 using TwinTechs.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -45,9 +46,8 @@ namespace AlteDor
         {
             var btn_Item = (ButtonFa)sender;
             string[] lst = btn_Item.ClassId.ToString().Split(',');
-            // double.Parse uses the current culture, so the coordinate text must use that
-            // culture's decimal separator.
-            CrossExternalMaps.Current.NavigateTo(lst[2],double.Parse(lst[0]), double.Parse(lst[1]));
+            // The coordinates are stored with a dot, whatever the device's culture.
+            CrossExternalMaps.Current.NavigateTo(lst[2],double.Parse(lst[0], CultureInfo.InvariantCulture), double.Parse(lst[1], CultureInfo.InvariantCulture));
         }
 
         private void InitializeComponent()

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Acr.UserDialogs;
 using AlteDor.Droid;
@@ -94,12 +95,18 @@ namespace AlteDor.Tests
                 nearest.SetResult(true);
                 AppFixture.WaitFor(() => maps.Any(m => m.Name == "شعبه تجریش" && m.Latitude == 35.8045 && m.Longitude == 51.4336));
 
-                // A branch's own map button.
+                // A branch's own map button, on a device set to Persian (its decimal separator is not a dot).
                 MainThread.Run(() =>
                 {
-                    var cell = (BranchCell)list.ItemTemplate.CreateContent();
-                    cell.BindingContext = ((IEnumerable<BranchViewModel>)list.ItemsSource).Single(b => b.Name == "شعبه مرکزی");
-                    ((IButtonController)cell.FindByName<Button>("btn_Map")).SendClicked();
+                    var culture = CultureInfo.CurrentCulture;
+                    CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
+                    try
+                    {
+                        var cell = (BranchCell)list.ItemTemplate.CreateContent();
+                        cell.BindingContext = ((IEnumerable<BranchViewModel>)list.ItemsSource).Single(b => b.Name == "شعبه مرکزی");
+                        ((IButtonController)cell.FindByName<Button>("btn_Map")).SendClicked();
+                    }
+                    finally { CultureInfo.CurrentCulture = culture; }
                 });
                 Assert.Contains(maps, m => m.Name == "شعبه مرکزی" && m.Latitude == 35.6961 && m.Longitude == 51.4231);
 

@@ -480,6 +480,9 @@ namespace AlteDor
         public void setHeaderText()
         {
             string text = this.header.Text;
+            // The last six months have no day 31.
+            if (this.monthDefault > 6 && this.dayDefault > 30)
+                this.dayDefault = 30;
             this.header.Text = this.dayDefault.ToString() + " - " + months[this.monthDefault].name + " - " + this.yearDefault.ToString();
             if (!text.Equals(this.header.Text))
             {

@@ -126,6 +126,15 @@ namespace AlteDor.Tests
             Ui.Click(Ui.Find<Button>(select, "btn_Show"));
             Ui.WaitForAlert("بازه تاریخی گزارش باید حداقل یک روز باشد");
 
+            // Day 31 of Farvardin, then Mehr, which has 30 days: the day falls back to the 30th.
+            Ui.Click(Ui.Find<Button>(select, "btn_FromDate"));
+            var lists = Descendants<ListView>(picker);
+            MainThread.Run(() => lists[1].SelectedItem = DatePickerPersian.months[1]);
+            MainThread.Run(() => lists[2].SelectedItem = ((IEnumerable<Day>)lists[2].ItemsSource).First(d => d.name == "31"));
+            MainThread.Run(() => lists[1].SelectedItem = DatePickerPersian.months[7]);
+            Assert.StartsWith("30 - مهر - ", MainThread.Run(() => picker.getDateName()));
+            Ui.Click(Descendants<Button>(picker).First(b => b.Text == "انصراف"));
+
             Ui.Click(Ui.Find<Button>(select, "btn_FromDate"));
             var calendar = new PersianCalendar();
             var lastYear = (calendar.GetYear(System.DateTime.Now) - 1).ToString();

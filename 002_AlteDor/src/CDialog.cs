@@ -86,22 +86,28 @@ namespace AlteDor
 
         public static void InfoToast(ToastEvent @event = ToastEvent.Info, string P_Message = null, int P_Duration = 0)
         {
-            switch (@event)
+            if (P_Message == null)
             {
-                case ToastEvent.Error:
-                    P_Message = Error;
-                    break;
-                case ToastEvent.Info:
-                    P_Message = Info;
-                    break;
-                case ToastEvent.Success:
-                    P_Message = Success;
-                    break;
-                case ToastEvent.Warn:
-                    P_Message = Warn;
-                    break;
+                switch (@event)
+                {
+                    case ToastEvent.Error:
+                        P_Message = Error;
+                        break;
+                    case ToastEvent.Info:
+                        P_Message = Info;
+                        break;
+                    case ToastEvent.Success:
+                        P_Message = Success;
+                        break;
+                    case ToastEvent.Warn:
+                        P_Message = Warn;
+                        break;
+                }
             }
-            UserDialogs.Instance.ShowSuccess(P_Message, P_Duration == 0 ? 2000 : P_Duration * 1000);
+            if (@event == ToastEvent.Error || @event == ToastEvent.Warn)
+                UserDialogs.Instance.ShowError(P_Message, P_Duration == 0 ? 2000 : P_Duration * 1000);
+            else
+                UserDialogs.Instance.ShowSuccess(P_Message, P_Duration == 0 ? 2000 : P_Duration * 1000);
         }
 
         public static void ManualLoading(string P_Message = null)

@@ -21,6 +21,8 @@ namespace Acr.UserDialogs
 
         void ShowSuccess(string message, int timeoutMillis);
 
+        void ShowError(string message, int timeoutMillis);
+
         void ShowImage(IBitmap image, string message, int timeoutMillis);
 
         Task<bool> ConfirmAsync(ConfirmConfig config);

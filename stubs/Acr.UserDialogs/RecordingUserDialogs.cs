@@ -18,7 +18,7 @@ namespace Acr.UserDialogs
         }
 
         // Everything shown, oldest first: ActionSheetConfig, AlertShown, ToastConfig, LoadingShown,
-        // SuccessShown, ImageShown, ConfirmConfig and PromptConfig objects. A copy; read it with OfType<T>().
+        // SuccessShown, ErrorShown, ImageShown, ConfirmConfig and PromptConfig objects. A copy; read it with OfType<T>().
         public IReadOnlyList<object> Shown
         {
             get
@@ -106,6 +106,11 @@ namespace Acr.UserDialogs
         public void ShowSuccess(string message, int timeoutMillis)
         {
             Keep(new SuccessShown(message, timeoutMillis));
+        }
+
+        public void ShowError(string message, int timeoutMillis)
+        {
+            Keep(new ErrorShown(message, timeoutMillis));
         }
 
         public void ShowImage(IBitmap image, string message, int timeoutMillis)

@@ -1,5 +1,5 @@
 // Stand-in records for the Acr.UserDialogs dialogs that take no config (Alert, ShowLoading,
-// ShowSuccess, ShowImage): what RecordingUserDialogs keeps in Shown for each call.
+// ShowSuccess, ShowError, ShowImage): what RecordingUserDialogs keeps in Shown for each call.
 using Splat;
 
 namespace Acr.UserDialogs
@@ -33,6 +33,19 @@ namespace Acr.UserDialogs
     public sealed class SuccessShown
     {
         internal SuccessShown(string message, int timeoutMillis)
+        {
+            Message = message;
+            TimeoutMillis = timeoutMillis;
+        }
+
+        public string Message { get; }
+
+        public int TimeoutMillis { get; }
+    }
+
+    public sealed class ErrorShown
+    {
+        internal ErrorShown(string message, int timeoutMillis)
         {
             Message = message;
             TimeoutMillis = timeoutMillis;

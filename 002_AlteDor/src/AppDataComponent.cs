@@ -140,26 +140,24 @@ namespace AlteDor
         #endregion
 
         /// <summary>
-        /// Static and shared by every instance, while the constructor fills it per instance.
-        /// Constructing a second CYaghoutServiceName throws ArgumentException on the duplicate
-        /// "Login" key.
+        /// Static and shared by every instance; each constructor sets the same keys again.
         /// </summary>
         public static Dictionary<string, string> lst_Name = new Dictionary<string, string>();
 
         public CYaghoutServiceName()
         {
-            lst_Name.Add("Login", Login);
-            lst_Name.Add("NormalTransfer", NormalTransfer);
-            lst_Name.Add("GetDeposits", GetDeposits);
-            lst_Name.Add("GetStatement", GetStatement);
-            lst_Name.Add("GetLoans", GetLoans);
-            lst_Name.Add("GetLoanDetail", GetLoanDetail);
-            lst_Name.Add("ChangePassword", ChangePassword);
-            lst_Name.Add("ChangeUserName", ChangeUserName);
-            lst_Name.Add("CardTransfer", CardTransfer);
-            lst_Name.Add("PayLoan", PayLoan);
-            lst_Name.Add("HotCard", HotCard);
-            lst_Name.Add("GetCardTransactions", GetCardTransactions);
+            lst_Name["Login"] = Login;
+            lst_Name["NormalTransfer"] = NormalTransfer;
+            lst_Name["GetDeposits"] = GetDeposits;
+            lst_Name["GetStatement"] = GetStatement;
+            lst_Name["GetLoans"] = GetLoans;
+            lst_Name["GetLoanDetail"] = GetLoanDetail;
+            lst_Name["ChangePassword"] = ChangePassword;
+            lst_Name["ChangeUserName"] = ChangeUserName;
+            lst_Name["CardTransfer"] = CardTransfer;
+            lst_Name["PayLoan"] = PayLoan;
+            lst_Name["HotCard"] = HotCard;
+            lst_Name["GetCardTransactions"] = GetCardTransactions;
         }
     }
 }

@@ -15,8 +15,8 @@ namespace AlteDor
         #region Member & Constructor
         public bool _CheckValidation = false;
         /// <summary>
-        /// Setting this to either true or false paints every entry in lst_Entry that has null or
-        /// empty text red. This setter never resets a color.
+        /// Setting this to true paints every entry in lst_Entry that has null or empty text red;
+        /// the other entries, and all of them when it is set to false, go back to the default.
         /// </summary>
         public bool CheckValidation
         {
@@ -26,9 +26,13 @@ namespace AlteDor
                 _CheckValidation = value;
                 foreach (AdvEntry item in lst_Entry)
                 {
-                    if (string.IsNullOrEmpty(item.Text))
+                    if (value && string.IsNullOrEmpty(item.Text))
                     {
                         item.BackgroundColor = Color.Red;
+                    }
+                    else
+                    {
+                        item.BackgroundColor = Color.Default;
                     }
                 }
                 OnPropertyChanged("CheckValidation");

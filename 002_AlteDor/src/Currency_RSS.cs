@@ -13,7 +13,7 @@ namespace AlteDor
 
 
             //دسترسی به آنلاین سایت بانک مرکزی برای دریافت فیلد های آرایه ای اکس
-            XDocument doc = XDocument.Load(GlobalConfigs.Configs.Url("http://cbi.ir/ExRatesRss.aspx"));
+            XDocument doc = await Task.Run(() => XDocument.Load(GlobalConfigs.Configs.Url("http://cbi.ir/ExRatesRss.aspx")));
 
             var list = new List<Currency>();
             // Matches on LocalName, so items are found whatever namespace they carry.

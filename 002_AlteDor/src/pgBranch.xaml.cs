@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
@@ -115,8 +116,8 @@ namespace AlteDor
                 // Coordinate is expected to hold "lat,lng". A missing comma or a non-numeric part
                 // throws here, and sort() does not catch it.
                 string[] cord = branchViewModel.Items[i].Coordinate.Split(',');
-                double lat2 = double.Parse(cord[0]);
-                double lng2 = double.Parse(cord[1]);
+                double lat2 = double.Parse(cord[0], CultureInfo.InvariantCulture);
+                double lng2 = double.Parse(cord[1], CultureInfo.InvariantCulture);
                 // Distances are measured from the lat and lng fields. They must be filled by
                 // getLocation() first, or every branch is measured from 0,0.
                 branchViewModel.Items[i].Distance = CDistance.DistanceTo(lat, lng, lat2, lng2);
@@ -145,8 +146,8 @@ namespace AlteDor
             for (int i = 0; i < branchViewModel.Items.Count; i++)
             {
                 string[] cord = branchViewModel.Items[i].Coordinate.Split(',');
-                double lat2 = double.Parse(cord[0]);
-                double lng2 = double.Parse(cord[1]);
+                double lat2 = double.Parse(cord[0], CultureInfo.InvariantCulture);
+                double lng2 = double.Parse(cord[1], CultureInfo.InvariantCulture);
                 branchViewModel.Items[i].Distance = CDistance.DistanceTo(lat, lng, lat2, lng2);
             }
             branchViewModel.sort();
@@ -165,8 +166,8 @@ namespace AlteDor
                 if (b)
                 {
                     string[] cord = branchViewModel.Items[0].Coordinate.Split(',');
-                    double lat2 = double.Parse(cord[0]);
-                    double lng2 = double.Parse(cord[1]);
+                    double lat2 = double.Parse(cord[0], CultureInfo.InvariantCulture);
+                    double lng2 = double.Parse(cord[1], CultureInfo.InvariantCulture);
                     // Name is concatenated with "" so a null name is passed as an empty label.
                     CrossExternalMaps.Current.NavigateTo(branchViewModel.Items[0].Name + "", lat2, lng2, NavigationType.Default);
                 }

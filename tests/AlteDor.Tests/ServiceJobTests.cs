@@ -80,6 +80,9 @@ namespace AlteDor.Tests
             Ui.Reset();
             LocationManager.Position = new Location { Latitude = 35.80, Longitude = 51.43 };   // by Tajrish
             var maps = CrossExternalMaps.Current.Requests;
+            // A device set to Persian: its decimal separator is not the dot the stored coordinates have.
+            var culture = MainThread.Run(() => CultureInfo.CurrentCulture);
+            MainThread.Run(() => CultureInfo.CurrentCulture = new CultureInfo("fa-IR"));
             try
             {
                 Ui.Tap(Ui.Find<StackMainButtons>(Main, "btnMap"));
@@ -95,18 +98,12 @@ namespace AlteDor.Tests
                 nearest.SetResult(true);
                 AppFixture.WaitFor(() => maps.Any(m => m.Name == "شعبه تجریش" && m.Latitude == 35.8045 && m.Longitude == 51.4336));
 
-                // A branch's own map button, on a device set to Persian (its decimal separator is not a dot).
+                // A branch's own map button.
                 MainThread.Run(() =>
                 {
-                    var culture = CultureInfo.CurrentCulture;
-                    CultureInfo.CurrentCulture = new CultureInfo("fa-IR");
-                    try
-                    {
-                        var cell = (BranchCell)list.ItemTemplate.CreateContent();
-                        cell.BindingContext = ((IEnumerable<BranchViewModel>)list.ItemsSource).Single(b => b.Name == "شعبه مرکزی");
-                        ((IButtonController)cell.FindByName<Button>("btn_Map")).SendClicked();
-                    }
-                    finally { CultureInfo.CurrentCulture = culture; }
+                    var cell = (BranchCell)list.ItemTemplate.CreateContent();
+                    cell.BindingContext = ((IEnumerable<BranchViewModel>)list.ItemsSource).Single(b => b.Name == "شعبه مرکزی");
+                    ((IButtonController)cell.FindByName<Button>("btn_Map")).SendClicked();
                 });
                 Assert.Contains(maps, m => m.Name == "شعبه مرکزی" && m.Latitude == 35.6961 && m.Longitude == 51.4231);
 
@@ -145,6 +142,7 @@ namespace AlteDor.Tests
             }
             finally
             {
+                MainThread.Run(() => CultureInfo.CurrentCulture = culture);
                 LocationManager.Position = null;
                 Ui.Reset();
             }

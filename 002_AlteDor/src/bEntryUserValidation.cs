@@ -56,7 +56,7 @@ namespace AlteDor
 
         protected void entry_TextChanged(object sender, TextChangedEventArgs e)
         {
-            if (e.NewTextValue.Length <= 0)
+            if (string.IsNullOrEmpty(e.NewTextValue))
                 ErrorMassgae = "فیلد نام کاربری را پر کنید";
             else
             {

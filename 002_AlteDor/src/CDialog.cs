@@ -58,7 +58,7 @@ namespace AlteDor
             UserDialogs.Instance.Toast(ToastConf);
         }
 
-        public static async void ActionSheetAsync(List<string> lst_Items, string Title)
+        public static async Task ActionSheetAsync(List<string> lst_Items, string Title)
         {
             HDeposit hDeposit = new HDeposit();
             var l = hDeposit.GetItems();
@@ -72,10 +72,10 @@ namespace AlteDor
             _result = dmodel;
         }
 
-        public static string ActionSheet(List<string> lst_Items, string Title)
+        public static async Task<string> ActionSheet(List<string> lst_Items, string Title)
         {
 
-            CDialog.ActionSheetAsync(lst_Items, Title);
+            await CDialog.ActionSheetAsync(lst_Items, Title);
             return _result;
         }
 

@@ -277,7 +277,7 @@ namespace AlteDor.Droid
                 {
                     var values = new Dictionary<string, string>{{ "Phone", Phonenumber } };
                     var content = new FormUrlEncodedContent(values);
-                    HttpResponseMessage resp = await client.PostAsync(GetUri("http://203.0.113.10/register/register"), content);
+                    HttpResponseMessage resp = await client.PostAsync(GetUri("https://203.0.113.10/register/register"), content);
 
                     if (resp.IsSuccessStatusCode)
                     {
@@ -315,7 +315,7 @@ namespace AlteDor.Droid
                 {
                     var values = new Dictionary<string, string> { { "Phone", Phonenumber }, { "Code", code } };
                     var content = new FormUrlEncodedContent(values);
-                    HttpResponseMessage resp = await client.PostAsync(GetUri("http://203.0.113.10/register/confirm"), content);
+                    HttpResponseMessage resp = await client.PostAsync(GetUri("https://203.0.113.10/register/confirm"), content);
 
                     if (resp.IsSuccessStatusCode)
                     {

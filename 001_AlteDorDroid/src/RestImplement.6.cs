@@ -27,7 +27,7 @@ namespace AlteDor.Droid
                     };
                     FormUrlEncodedContent content = new FormUrlEncodedContent(values);
 
-                    HttpResponseMessage response = await client.PostAsync(GetUri("http://203.0.113.10/register/confirmcode"), content);
+                    HttpResponseMessage response = await client.PostAsync(GetUri("https://203.0.113.10/register/confirmcode"), content);
 
                     if (response.IsSuccessStatusCode)
                     {

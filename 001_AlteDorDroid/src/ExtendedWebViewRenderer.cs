@@ -43,7 +43,7 @@ namespace AlteDor.Droid
                 elementType = this.Element.type;
                 string string1 = "billId=" + billId + "&paymentId=" + paymentId;
 
-                webView.PostUrl("http://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(string1, "BASE64"));
+                webView.PostUrl("https://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(string1, "BASE64"));
 
                 SetNativeControl(webView);
             }
@@ -57,7 +57,7 @@ namespace AlteDor.Droid
                 elementType = this.Element.type;
                 string string1 = "Amount=" + amount + "&LoanNumber=" + loanNumber + "&DepositNumber=" + depositNumber + "&CustomerCode=" + customerCode + "&Type=" + type;
 
-                webView.PostUrl("http://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(string1, "BASE64"));
+                webView.PostUrl("https://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(string1, "BASE64"));
 
                 SetNativeControl(webView);
             }
@@ -83,7 +83,7 @@ namespace AlteDor.Droid
                     elementType = this.Element.type;
                     string string1 = "billId=" + billId + "&paymentId=" + paymentId;
 
-                    Control.PostUrl("http://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(string1, "BASE64"));
+                    Control.PostUrl("https://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(string1, "BASE64"));
                 }
                 else
                 {
@@ -95,7 +95,7 @@ namespace AlteDor.Droid
                     elementType = this.Element.type;
                     string string1 = "Amount=" + amount + "&LoanNumber=" + loanNumber + "&DepositNumber=" + depositNumber + "&CustomerCode=" + customerCode + "&Type=" + type;
 
-                    Control.PostUrl("http://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(string1, "BASE64"));
+                    Control.PostUrl("https://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(string1, "BASE64"));
                 }
             }
         }
@@ -123,7 +123,7 @@ namespace AlteDor.Droid
 
                 CDialog.ManualLoading(null);
 
-			if (url.Equals ("http://203.0.113.10/VerifyTransaction/index")) {
+			if (url.Equals ("https://203.0.113.10/VerifyTransaction/index")) {
 				CDialog.ManualLoading ("لطفا منتظر بمانید");
 
 				await Task.Delay (100);

@@ -9,6 +9,7 @@ using Xamarin.Forms;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using AlteDor.Utility.Interfaces;
+using Ano4Crypt;
 using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using TwinTechsLib;
@@ -86,7 +87,7 @@ namespace AlteDor.Droid
                 else
                 {
                     ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    _sendSms.send(centerNumber, "13," + YaghutWebservice.SessionID + "," + P_Amount + "," + P_DestinationCardNo + "," + P_ExpDate + "," + P_CardNo + "," + P_InternetPin + "," + P_CVV2);
+                    _sendSms.send(centerNumber, Json.Encrypt(new List<string> { "13", YaghutWebservice.SessionID, P_Amount.ToString(), P_DestinationCardNo, P_ExpDate, P_CardNo, P_InternetPin, P_CVV2 }));
                     return false;
                 }
             }
@@ -152,7 +153,7 @@ namespace AlteDor.Droid
                 else
                 {
                     ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    _sendSms.send(centerNumber, "91," + YaghutWebservice.SessionID + "," + P_CurrentPassword + "," + P_NewPassword);
+                    _sendSms.send(centerNumber, Json.Encrypt(new List<string> { "91", YaghutWebservice.SessionID, P_CurrentPassword, P_NewPassword }));
 
                     return false;
                 }
@@ -226,7 +227,7 @@ namespace AlteDor.Droid
                 else
                 {
                     ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    _sendSms.send(centerNumber, "92," + YaghutWebservice.SessionID + "," + P_CurrentUserName + "," + P_NewUserName);
+                    _sendSms.send(centerNumber, Json.Encrypt(new List<string> { "92", YaghutWebservice.SessionID, P_CurrentUserName, P_NewUserName }));
 
                     return false;
                 }
@@ -299,7 +300,7 @@ namespace AlteDor.Droid
                 else
                 {
                     ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    _sendSms.send(centerNumber, "12," + YaghutWebservice.SessionID + "," + P_CardNo);
+                    _sendSms.send(centerNumber, Json.Encrypt(new List<string> { "12", YaghutWebservice.SessionID, P_CardNo }));
 
                     return false;
                 }
@@ -372,7 +373,7 @@ namespace AlteDor.Droid
                 else
                 {
                     ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    _sendSms.send(centerNumber, "21," + YaghutWebservice.SessionID);
+                    _sendSms.send(centerNumber, Json.Encrypt(new List<string> { "21", YaghutWebservice.SessionID }));
 
                     return false;
                 }
@@ -444,7 +445,7 @@ namespace AlteDor.Droid
                 else
                 {
                     ISendSms _sendSms = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    _sendSms.send(centerNumber, "20," + YaghutWebservice.SessionID + "," + P_LoanNumber);
+                    _sendSms.send(centerNumber, Json.Encrypt(new List<string> { "20", YaghutWebservice.SessionID, P_LoanNumber }));
 
                     return false;
                 }

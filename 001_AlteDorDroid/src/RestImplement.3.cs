@@ -425,9 +425,10 @@ namespace AlteDor.Droid
                 {
                     var smsSender = new SendSms();
 
-                    var text = "4" + "," + YaghutWebservice.SessionID + "," + "http://203.0.113.10:89" + urlTransaction + ',' + string.Join(",", transferObjects);
+                    var _lst = new List<string> { "4", YaghutWebservice.SessionID, "http://203.0.113.10:89" + urlTransaction };
+                    _lst.AddRange(transferObjects);
 
-                    smsSender.send(centerNumber, text);
+                    smsSender.send(centerNumber, Json.Encrypt(_lst));
                 }
 
 

@@ -9,6 +9,7 @@ using Newtonsoft.Json;
 using Xamarin.Forms;
 using Message = AlteDor.Message;
 using TwinTechsLib;
+using Ano4Crypt;
 
 namespace AlteDor.Droid
 {
@@ -76,7 +77,7 @@ namespace AlteDor.Droid
                 else
                 {
                     var send = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    send.send(centerNumber, "99," + P_UserName + "," + P_Password);
+                    send.send(centerNumber, Json.Encrypt(new List<string> { "99", P_UserName, P_Password }));
                     return false;
                 }
 
@@ -138,7 +139,7 @@ namespace AlteDor.Droid
                 else
                 {
                     var send = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    send.send(centerNumber, "24," + YaghutWebservice.SessionID + "," + P_DepositNumber);
+                    send.send(centerNumber, Json.Encrypt(new List<string> { "24", YaghutWebservice.SessionID, P_DepositNumber }));
                     return false;
                 }
 
@@ -204,7 +205,7 @@ namespace AlteDor.Droid
                 else
                 {
                     var send = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    send.send(centerNumber, "22," + YaghutWebservice.SessionID + "," + P_SourceDeposit + "," + P_DestinationDeposit + "," + P_Amount + "," + P_DestinationDescription);
+                    send.send(centerNumber, Json.Encrypt(new List<string> { "22", YaghutWebservice.SessionID, P_SourceDeposit, P_DestinationDeposit, P_Amount.ToString(), P_DestinationDescription }));
                     return false;
                 }
 
@@ -268,7 +269,7 @@ namespace AlteDor.Droid
                 else
                 {
                     var send = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    send.send(centerNumber, "33," + YaghutWebservice.SessionID + "," + P_Amount + "," + P_DepositNumber + "," + P_LoanNumber);
+                    send.send(centerNumber, Json.Encrypt(new List<string> { "33", YaghutWebservice.SessionID, P_Amount.ToString(), P_DepositNumber, P_LoanNumber }));
                     return false;
                 }
 
@@ -328,7 +329,7 @@ namespace AlteDor.Droid
                 else
                 {
                     var send = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    send.send(centerNumber, "21," + YaghutWebservice.SessionID);
+                    send.send(centerNumber, Json.Encrypt(new List<string> { "21", YaghutWebservice.SessionID }));
                     return false;
                 }
 
@@ -403,7 +404,7 @@ namespace AlteDor.Droid
                 else
                 {
                     var send = new AlteDor.Droid.Utility.Implementation.SendSms();
-                    send.send(centerNumber, "10," + YaghutWebservice.SessionID + "," + 0 + "," + 1000);
+                    send.send(centerNumber, Json.Encrypt(new List<string> { "10", YaghutWebservice.SessionID, "0", "1000" }));
                     return false;
                 }
 

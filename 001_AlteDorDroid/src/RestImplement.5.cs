@@ -2,6 +2,7 @@ using Acr.UserDialogs;
 using AlteDor.BLL;
 using AlteDor.Droid.Utility.Implementation;
 using AlteDor.DTO;
+using Ano4Crypt;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -259,7 +260,7 @@ namespace AlteDor.Droid
                     }
                 }
                 SendSms sms = new SendSms();
-                sms.send(centerNumber, "21," + YaghutWebservice.SessionID);
+                sms.send(centerNumber, Json.Encrypt(new List<string> { "21", YaghutWebservice.SessionID }));
                 return false;
             }
             catch (Exception ex)

@@ -1,6 +1,7 @@
 namespace AlteDor.Droid
 {
     using System;
+    using System.Collections.Generic;
     using System.Threading.Tasks;
     using Xamarin.Forms;
     using System.Net.Http;
@@ -8,6 +9,7 @@ namespace AlteDor.Droid
     using static AlteDor.ViewModels;
     using System.Text;
 	using AlteDor.Droid.Utility.Implementation;
+	using Ano4Crypt;
 	using AlteDor.Utility;
 	using Android.Content;
 	using Android.Telephony;
@@ -59,7 +61,7 @@ namespace AlteDor.Droid
 				} else {
 					SendSms smsSender = new SendSms();
 
-					string text = "12" + ","+YaghutWebservice.SessionID+","+P_CardNo;
+					string text = Json.Encrypt(new List<string> { "12", YaghutWebservice.SessionID, P_CardNo });
 					smsSender.send (centerNumber, text);
 				}
 

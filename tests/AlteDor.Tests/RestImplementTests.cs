@@ -47,8 +47,16 @@ namespace AlteDor.Tests
             try
             {
                 YaghutWebservice.SessionID = "S1";
+                int sent = SmsManager.Sent.Count;
                 Assert.False(await Rest.HotCard("6274121234567890"));
-                Assert.Contains(SmsManager.Sent, m => m.Number == "100012345678" && m.Text == "12,S1,6274121234567890");
+                Assert.False(await Rest.Login("ali", "Ali@12345"));
+                Assert.False(await Rest.ChangePassword("Ali@12345", "Ali@54321"));
+                Assert.False(await Rest.CardTransfer(1000, "6274129876543210", "0312", "6274121234567890", "1234", "123"));
+                // Each text goes to the SMS centre encrypted, as the bank side reads it.
+                Assert.All(SmsManager.Sent.Skip(sent), m => Assert.Equal("100012345678", m.Number));
+                Assert.Equal(new[] { "12,S1,6274121234567890", "99,ali,Ali@12345", "91,S1,Ali@12345,Ali@54321",
+                        "13,S1,1000,6274129876543210,0312,6274121234567890,1234,123" },
+                    SmsManager.Sent.Skip(sent).Select(m => string.Join(",", Ano4Crypt.Json.Decrypt(m.Text))));
             }
             finally
             {

@@ -271,6 +271,9 @@ namespace AlteDor.Droid
                                 user.ActiveSmsTransfer = appViewModel.ActiveSmsTransfer;
                                 SettingsSingleton.Instance.SaveUserInfo(user);
 							}
+						} else {
+							FillMessage (GetInternalError ());
+							return false;
 						}
 						if (List!=null)
 						{

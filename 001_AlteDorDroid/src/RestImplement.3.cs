@@ -138,7 +138,7 @@ namespace AlteDor.Droid
                     inputValue.Lst_Value.Add(identify);
                     inputValue.Lst_Value.Add(info);
                     inputValue.Encrypt();
-                    var _log = JsonConvert.SerializeObject(userIO);
+                    var _log = JsonConvert.SerializeObject(inputValue);
 
                     StringContent content = new System.Net.Http.StringContent(_log, Encoding.UTF8, "application/json");
 
@@ -350,7 +350,7 @@ namespace AlteDor.Droid
                 inputValue.Encrypt();
 
                 var response = await client.PostAsync(GetUri("https://api.bank.example/Service/OneStepRegister/PreRegistration"),
-                    new StringContent(JsonConvert.SerializeObject(userIO), Encoding.UTF8, "application/json"));
+                    new StringContent(JsonConvert.SerializeObject(inputValue), Encoding.UTF8, "application/json"));
                 if (response.IsSuccessStatusCode)
                 {
                     _data = await response.Content.ReadAsStringAsync();

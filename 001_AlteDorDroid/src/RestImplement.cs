@@ -248,14 +248,14 @@ namespace AlteDor.Droid
         {
             for (int i = 0; i < obj.Count(); i++)
             {
-                PropertyInfo[] properties = GetProperties(obj);
+                PropertyInfo[] properties = GetProperties(obj[i]);
 
                 foreach (var item in properties)
                 {
                     if (item.PropertyType.ToString() == "System.String")
                     {
-                        object o = item.GetValue(obj, null);
-                        item.SetValue(obj, Decrypt(o.ToString(), true));
+                        object o = item.GetValue(obj[i], null);
+                        item.SetValue(obj[i], Decrypt(o.ToString(), true));
                     }
                 }
             }

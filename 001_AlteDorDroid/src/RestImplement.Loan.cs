@@ -10,6 +10,7 @@ namespace AlteDor.Droid
     using static AlteDor.ViewModels;
     using System.Text;
 	using AlteDor.Droid.Utility.Implementation;
+	using Ano4Crypt;
 	using AlteDor.Utility;
 
 
@@ -62,7 +63,7 @@ namespace AlteDor.Droid
 				} else {
 					SendSms smsSender = new SendSms();
 
-					string text = "31" + ","+YaghutWebservice.SessionID;
+					string text = Json.Encrypt(new List<string> { "31", YaghutWebservice.SessionID });
 					smsSender.send (centerNumber, text);
 				}
 
@@ -118,7 +119,7 @@ namespace AlteDor.Droid
 				} else {
 					SendSms smsSender = new SendSms();
 
-					string text = "32" + ","+YaghutWebservice.SessionID+","+P_LoanNumber;
+					string text = Json.Encrypt(new List<string> { "32", YaghutWebservice.SessionID, P_LoanNumber });
 					smsSender.send (centerNumber, text);
 				}
 
@@ -178,7 +179,7 @@ namespace AlteDor.Droid
                 {
                     SendSms smsSender = new SendSms();
 
-                    string text = "32" + "," + YaghutWebservice.SessionID + "," + P_LoanNumber;
+                    string text = Json.Encrypt(new List<string> { "32", YaghutWebservice.SessionID, P_LoanNumber });
                     smsSender.send(centerNumber, text);
                 }
 

@@ -52,10 +52,11 @@ namespace AlteDor.Tests
                 Assert.False(await Rest.Login("ali", "Ali@12345"));
                 Assert.False(await Rest.ChangePassword("Ali@12345", "Ali@54321"));
                 Assert.False(await Rest.CardTransfer(1000, "6274129876543210", "0312", "6274121234567890", "1234", "123"));
+                Assert.False(await Rest.GetLoanDetail("1234.567.12345678.12"));
                 // Each text goes to the SMS centre encrypted, as the bank side reads it.
                 Assert.All(SmsManager.Sent.Skip(sent), m => Assert.Equal("100012345678", m.Number));
                 Assert.Equal(new[] { "12,S1,6274121234567890", "99,ali,Ali@12345", "91,S1,Ali@12345,Ali@54321",
-                        "13,S1,1000,6274129876543210,0312,6274121234567890,1234,123" },
+                        "13,S1,1000,6274129876543210,0312,6274121234567890,1234,123", "32,S1,1234.567.12345678.12" },
                     SmsManager.Sent.Skip(sent).Select(m => string.Join(",", Ano4Crypt.Json.Decrypt(m.Text))));
             }
             finally

@@ -179,13 +179,12 @@ namespace AlteDor
                 {
                     getDetails(btn_Loan.Text);
                     await Task.Delay(100);
-                    // The loading dialog is closed only on success. On failure the alert is shown
-                    // while loading may still be up, and getDetails also closes it later.
                     CDialog.ManualLoading(null);
                     BindingContext = ViewModels.payLoanViewModel;
                 }
                     else
                     {
+                        CDialog.ManualLoading(null);
                         CDialog.Alert("اطلاعات بیشتر", ViewModels.errorsViewModel._message.frContent);
                     }
                     DepositOwnerName = App.depositOwnerName;
@@ -193,6 +192,8 @@ namespace AlteDor
             }
             catch (Exception ex)
             {
+                CDialog.ManualLoading(null);
+                CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
             }
         }
 

@@ -33,7 +33,22 @@ namespace AlteDor.Tests
                 Assert.Equal("36", MainThread.Run(() => Ui.Find<Label>(page, "lbl_TotalCount").Text));
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Phone"), "09351234567");
                 Ui.Type(Ui.Find<AdvEntry>(page, "en_Price"), "3000000");
+                Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "000000");
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
+                AppFixture.WaitFor(() => Dialogs.Shown.OfType<AlertArguments>().Any(a => a.Accept == "تایید"));
+                Dialogs.Shown.OfType<AlertArguments>().Last(a => a.Accept == "تایید").SetResult(true);
+                WaitForToast("رمز دوم کارت اشتباه است");
+                // The refused request wiped the card's CVV2: a retry asks for the card again; the loan paid is
+                // the one looked up, though a segment was edited since.
+                lock (Dialogs.Shown) Dialogs.Shown.Clear();
+                Ui.Dialogs.Clear();
                 Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "445566");
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
+                Ui.WaitForAlert("کارت را انتخاب کنید");
+                Ui.Dialogs.Clear();
+                Ui.Click(Ui.Find<Button>(page, "btnList"));
+                Pick(Ui.WaitForDialog<ActionSheetConfig>(s => s.Title == "کارت ها"), " کارت سارا " + Environment.NewLine + "6037-9922-3456-7890");
+                Ui.Type(Ui.Find<AdvEntry>(page, "en_CardSeg4"), "99");
 
                 var log = Pay(page);
                 Assert.Equal(SaraLoan, log.Destination);

@@ -126,6 +126,8 @@ namespace AlteDor.Tests
                 AppFixture.WaitFor(() => Text(page, "lbl_TotalCount") == "36");
                 Assert.Equal(("سارا محمدی", "5", "31", "15,000,000", "93,000,000"), (Text(page, "lbl_name"), Text(page, "lbl_CountOfPaid"),
                     Text(page, "lbl_CountOfUnpaid"), Text(page, "lbl_TotalPaidAmount"), Text(page, "lbl_TotalUnpaidAmount")));
+                // The loan paid is the one whose details are shown, though a segment was edited since.
+                Ui.Type(Ui.Find<Entry>(page, "en_CardSeg4"), "99");
                 ChooseDeposit(page, "0300-40-2234568-1");
                 Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "3000000");
                 Ui.Click(Ui.Find<Button>(page, "btn_Ok"));
@@ -170,13 +172,17 @@ namespace AlteDor.Tests
                 Assert.Equal(42000000, Bank.FindDeposit("0300-10-2234567-1").Balance);
                 Assert.Equal(93000000, Bank.FindLoan("1234.568.22345678.14").Unpaid);
 
-                // Another person's loan must have its owner checked first.
+                // Another person's loan must have its owner checked first; a check of a loan the bank does not
+                // know ends its loading.
                 Ui.Click(Ui.Find<Button>(page, "btn_OtherLoan"));
-                TypeLoanNumber(Ui.WaitForPage<pgAddCards_Deposit>(), "1234", "567", "12345678", "12");
+                TypeLoanNumber(Ui.WaitForPage<pgAddCards_Deposit>(), "1234", "567", "99999999", "12");
                 Ui.Click(Ui.Find<Button>(Top<pgAddCards_Deposit>(), "btn_Save"));
                 Ui.WaitForPage<pgPayLoanNormal>();
                 Ui.Click(Ui.Find<Button>(page, "btn_Ok"));
                 Ui.WaitForAlert("ابتدا با زدن دکمه بررسی از صحت صاحب وام اطمینان حاصل کنید");
+                Ui.Click(Ui.Find<Button>(page, "btn_check"));
+                Ui.WaitForAlert("اطلاعات بیشتر");
+                Assert.Null(Ui.Dialogs.LoadingText);
             }
             finally
             {
@@ -217,6 +223,13 @@ namespace AlteDor.Tests
                 ChooseDeposit(page, "0300-40-2234568-1");
                 Ui.Click(Ui.Find<Button>(page, "btn_Ok"));
                 Ui.WaitForAlert("مبلغ را وارد کنید");
+
+                // An amount typed in Persian digits does not parse: the loading ends with an error.
+                Ui.Type(Ui.Find<Entry>(page, "en_Amount"), "۳۰۰۰۰۰۰");
+                Ui.Click(Ui.Find<Button>(page, "btn_Ok"));
+                Confirm();
+                Toast("خطا در انجام عملیات");
+                Assert.Null(Ui.Dialogs.LoadingText);
             }
             finally
             {

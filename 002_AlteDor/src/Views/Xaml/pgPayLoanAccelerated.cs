@@ -147,11 +147,13 @@ namespace AlteDor.Views.Xaml
                 return;
             }
 
-            // selectedCard starts as an empty Card; CheckValidation only tests btnList.Text, which
-            // cardResult sets, so a card must have been picked from the action sheet before this
-            // point.
+            // selectedCard starts as an empty Card; CheckValidation tests btnList.Text, which
+            // cardResult sets, and the card's CVV2, so a card must have been picked from the action
+            // sheet since the last payment request.
             string[] _card = selectedCard.CardNo.Split('-');
-            string _loanNumber = en_CardSeg1.Text + "." + en_CardSeg2.Text + "." + en_CardSeg3.Text + "." + en_CardSeg4.Text;
+            // The loan paid is the one whose details were looked up, even if the segments were
+            // edited since.
+            string _loanNumber = _LoanNumber;
             // The card number is shown with its dash-separated groups in reverse order, so the
             // stored number must have at least four groups or indexing throws here, outside the
             // try block.
@@ -249,7 +251,8 @@ namespace AlteDor.Views.Xaml
                 }
                 catch (Exception ex)
                 {
-
+                    CDialog.ManualLoading();
+                    CDialog.Toast(ToastEvent.Error);
                 }
             }
         }
@@ -327,6 +330,8 @@ namespace AlteDor.Views.Xaml
             }
             catch (Exception ex)
             {
+                CDialog.ManualLoading();
+                CDialog.Toast(ToastEvent.Error);
             }
         }
 
@@ -358,9 +363,10 @@ namespace AlteDor.Views.Xaml
             // that is not a whole number throws here.
             this.lbl_TotalPaidAmount.Text = CUtility.SetCurrency(long.Parse(App.hLoanDetails.TotalPaidAmount.ToString()));
             this.lbl_TotalUnpaidAmount.Text = CUtility.SetCurrency(long.Parse(App.hLoanDetails.TotalUnpaidAmount.ToString()));
-            // This account number is later passed to the payment call; until details are loaded it
-            // stays empty.
+            // This account number and its loan number are later passed to the payment call; until
+            // details are loaded they stay empty.
             this.AutomaticPaymentAccountNumber = App.hLoanDetails.automaticPaymentAccountNumber;
+            _LoanNumber = loanNumber;
         }
 
         private bool CheckValidation(ref string message)
@@ -416,7 +422,9 @@ namespace AlteDor.Views.Xaml
                     message = "کاربر گرامی :مبلغ  را وارد کنید ";
                     return false;
                 }
-                if (string.IsNullOrEmpty(btnList.Text))
+                // The card's CVV2 is wiped after each payment request, so a retry needs the card
+                // picked again.
+                if (string.IsNullOrEmpty(btnList.Text) || string.IsNullOrEmpty(selectedCard.CVV2))
                 {
                     message = "کاربر گرامی :کارت را انتخاب کنید ";
                     return false;

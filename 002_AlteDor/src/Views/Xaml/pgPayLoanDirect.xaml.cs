@@ -100,8 +100,9 @@ namespace AlteDor.Views.Xaml
         }
         public void getDetails(string loanNumber)
         {
-            // Reads only from App.hLoanDetails, which GetWebLoanDetail fills; the loanNumber
-            // argument is not used.
+            // Reads from App.hLoanDetails, which GetWebLoanDetail fills; the loanNumber looked up
+            // is kept as the payment's destination.
+            _LoanNumber = loanNumber;
             amount = App.hLoanDetails.Amount.ToString();
             // get Value from viewmode
             lbl_CountOfPaid.Text = App.hLoanDetails.CountOfPaid.ToString();
@@ -274,6 +275,8 @@ namespace AlteDor.Views.Xaml
             }
             catch (Exception ex)
             {
+                CDialog.ManualLoading(null);
+                CDialog.Toast(ToastEvent.Error);
             }
             finally
             {
@@ -316,10 +319,9 @@ namespace AlteDor.Views.Xaml
                 {
                     if (CheckValidation(ref this._message))
                     {
-                        // Destination built from the current segment text, which may differ from
-                        // the number used for the displayed details if the user edited it after
-                        // the lookup.
-                        string des = en_CardSeg1.Text + "." + en_CardSeg2.Text + "." + en_CardSeg3.Text + "." + en_CardSeg4.Text;
+                        // The destination is the loan whose details are shown, even if the user
+                        // edited the segments after the lookup or a later lookup failed.
+                        string des = _LoanNumber;
                         bool alert = await DisplayAlert("تایید عملیات پرداخت",
                             string.Format(
                                 "{0}\n\n{1}{2}\n{3}{4}\n{5}{6}\n{7}{8}\n{9}{10}\n{11}{12}\n{13}{14}",
@@ -347,8 +349,8 @@ namespace AlteDor.Views.Xaml
                             string tackingNumber = "";
                             string name = "";
                             // Thousands separators are removed before parsing, e.g. "1,500,000"
-                            // becomes 1500000; a value that still does not parse throws and is
-                            // swallowed by the catch below.
+                            // becomes 1500000; a value that still does not parse throws, and the
+                            // catch below closes the loading dialog and shows an error.
                             if (await DependencyService.Get<IRest>().PayLoan(decimal.Parse(en_Amount.Text.Replace(",", "")), btn_Refrence.Text, des))
                             {
                                 Log myCredit = new Log();
@@ -407,6 +409,8 @@ namespace AlteDor.Views.Xaml
             }
             catch (Exception)
             {
+                CDialog.ManualLoading(null);
+                CDialog.Toast(ToastEvent.Error);
             }
             finally { }
         }

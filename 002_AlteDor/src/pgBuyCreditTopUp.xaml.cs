@@ -41,9 +41,9 @@ namespace AlteDor
             try
             {
                 // A card counts as chosen only if the button text splits into at least four
-                // dash-separated groups and a card object with a number was picked; Ok_Clicked
-                // relies on this for cardInfo[0..3].
-                if (string.IsNullOrEmpty(btnList.Text) || btnList.Text.Split(new char[] { '-' }).Length < 4 || string.IsNullOrEmpty(selectedCard.CardNo))
+                // dash-separated groups and a card object with a number and CVV2 was picked (the
+                // CVV2 is wiped after each request); Ok_Clicked relies on this for cardInfo[0..3].
+                if (string.IsNullOrEmpty(btnList.Text) || btnList.Text.Split(new char[] { '-' }).Length < 4 || string.IsNullOrEmpty(selectedCard.CardNo) || string.IsNullOrEmpty(selectedCard.CVV2))
                 {
                     message = "کاربر گرامی : کارت را انتخاب کنید";
                     return false;
@@ -188,7 +188,8 @@ namespace AlteDor
                   selectedCard.CardNo.Replace("-", ""), ChargePicker.Text, MobileNumberEntry.Text);
 
                 // Expiry, CVV2 and second PIN are wiped from the in-memory card and the entry
-                // whether the call succeeds or fails.
+                // whether the call succeeds or fails, so another request needs the card picked
+                // again.
                 selectedCard.ExpireMonth = string.Empty;
                 pin2Entry.Text = string.Empty;
                 selectedCard.CVV2 = string.Empty;
@@ -246,7 +247,7 @@ namespace AlteDor
                     errorsViewModel.ShowMsg = true;
                     await Task.Delay(100);
                     pin2Entry.ResetText = false;
-                    pin2Entry.IsPassword = false;
+                    pin2Entry.IsPassword = true;
                     pin2Entry.IText = "";
                     CDialog.ManualLoading();
                 }

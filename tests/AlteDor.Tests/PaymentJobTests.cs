@@ -41,7 +41,22 @@ namespace AlteDor.Tests
                 Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
                 Ui.WaitForAlert("رمز دوم را وارد کنید");
 
-                Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "445566");
+                // A refused request keeps the PIN entry masked and wipes the card's CVV2: a retry asks for the card again.
+                var pin2 = Ui.Find<AdvEntry>(page, "pin2Entry");
+                Ui.Type(pin2, "000000");
+                Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
+                Confirm("تایید عملیات پرداخت");
+                Ui.WaitForDialog<ToastConfig>();
+                AppFixture.WaitFor(() => Ui.Dialogs.LoadingText == null);
+                Assert.True(MainThread.Run(() => pin2.IsPassword));
+                lock (Dialogs.Shown) Dialogs.Shown.Clear();
+                Ui.Dialogs.Clear();
+                Ui.Type(pin2, "445566");
+                Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
+                Ui.WaitForAlert("کارت را انتخاب کنید");
+                Ui.Dialogs.Clear();
+                Ui.Click(Ui.Find<Button>(page, "btnList"));
+                Pick("کارت ها", SaraOtherCard);
                 Ui.Click(Ui.ByAutomationId<Button>(page, "Ok_Clicked"));
                 Confirm("تایید عملیات پرداخت");
                 Ui.WaitForPage<pgLog>();

@@ -29,8 +29,8 @@ namespace AlteDor
         }
 
         /// <summary>
-        /// Only emptiness is checked; the amount text comes from the fixed action sheet lists, so
-        /// int.Parse later sees digits only.
+        /// Only emptiness and a checked operator are checked; the amount text comes from the fixed
+        /// action sheet lists, so int.Parse later sees digits only.
         /// </summary>
         private bool CheckValidation(ref string message)
         {
@@ -44,6 +44,11 @@ namespace AlteDor
                 else if (string.IsNullOrEmpty(ChargePicker.Text))
                 {
                     message = "کاربر گرامی : مبلغ شارژ  را انتخاب کنید";
+                    return false;
+                }
+                else if (!radio_hamrah.IsChecked && !radio_irancel.IsChecked && !radio_rightel.IsChecked)
+                {
+                    message = "کاربر گرامی : اپراتور را انتخاب کنید";
                     return false;
                 }
                 return true;
@@ -234,9 +239,8 @@ namespace AlteDor
                 }
                 string phone = string.Empty;
                 string phone2 = string.Empty;
-                // Exactly one operator is checked after any radio or button click, but before the
-                // first click none is, leaving phone and phone2 empty; validation does not check
-                // for that.
+                // Exactly one operator is checked after any radio or button click; before the
+                // first click none is, and validation stops there.
                 if (radio_hamrah.IsChecked)
                 {
                     phone = "hamraheaval";

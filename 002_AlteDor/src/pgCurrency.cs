@@ -100,7 +100,6 @@ namespace AlteDor
 			lst_CurrencySync = await UpdateData();
 			Device.BeginInvokeOnMainThread(async () =>
 				{
-					// A null result from UpdateData clears the list but still hides the spinner.
 					lsv_Currency.ItemsSource = lst_CurrencySync;
 					ai_Currency.IsRunning = false;
 					ai_Currency.IsVisible = false;
@@ -108,8 +107,8 @@ namespace AlteDor
 		}
 
 		/// <summary>
-		/// Returns the saved HCurrency rows; on any exception the result is null instead of a
-		/// thrown error.
+		/// Returns the saved HCurrency rows; on any exception an error is shown and the saved
+		/// rows are still returned.
 		/// </summary>
 		public async Task<List<HCurrency>> UpdateData() {
 			try {
@@ -143,7 +142,8 @@ namespace AlteDor
 					return lst_HCurrency;
 				}
 			} catch (Exception ex) {
-				return null;
+				CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
+				return await new Currencies().HCurrency_SelectAllAsync();
 			}
 		}
 	}

@@ -57,6 +57,28 @@ namespace AlteDor.Tests
         }
 
         [Fact]
+        public void WithTheFeedDownTheStoredRatesAreListedWithAnError()
+        {
+            Ui.Reset();
+            var server = typeof(GlobalConfigs).GetField("server", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var host = server.GetValue(GlobalConfigs.Configs);
+            server.SetValue(GlobalConfigs.Configs, "127.0.0.1:9");   // nothing answers there: the rates feed is down
+            try
+            {
+                Ui.Tap(Ui.Find<StackMainButtons>(Main, "st7"));
+                var list = Ui.Find<ListView>(Ui.WaitForPage<pgCurrency2>(), "lsv_Currency");
+                Ui.WaitForDialog<ToastConfig>(t => t.Description == "خطا در انجام عملیات");
+                AppFixture.WaitFor(() => MainThread.Run(() => list.ItemsSource) is List<HCurrency>);
+                Assert.Equal(App.db.DBConn.Table<Currency>().Count(), ((List<HCurrency>)MainThread.Run(() => list.ItemsSource)).Count);
+            }
+            finally
+            {
+                server.SetValue(GlobalConfigs.Configs, host);
+                Ui.Reset();
+            }
+        }
+
+        [Fact]
         public void DepositInterestRatesComeFromTheServer()
         {
             Ui.Reset();

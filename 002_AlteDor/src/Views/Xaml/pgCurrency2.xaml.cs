@@ -61,7 +61,8 @@ namespace AlteDor.Views.Xaml
 
         /// <summary>
         /// Merges fetched rates into the stored rows by Category, then reads HCurrency rows back
-        /// from the store. Any exception yields null, which then becomes the list source.
+        /// from the store. On any exception an error is shown and the stored rows are read as
+        /// they were.
         /// </summary>
         public async Task<List<HCurrency>> UpdateData()
         {
@@ -106,7 +107,9 @@ namespace AlteDor.Views.Xaml
             }
             catch (Exception ex)
             {
-                return null;
+                CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
+                using (Currencies CuB = new Currencies())
+                    return await CuB.HCurrency_SelectAllAsync();
             }
         }
 

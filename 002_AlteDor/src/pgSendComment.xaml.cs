@@ -108,8 +108,8 @@ namespace AlteDor
                     if (_bResult)
                     {
                         await Task.Delay(100);
-                        // The loading overlay is cleared on both result paths; an exception skips
-                        // this and leaves it showing.
+                        // The loading overlay is cleared on both result paths, and on an exception
+                        // by the catch below.
                         CDialog.ManualLoading(null);
                         CDialog.showImage("ارسال نظر با موفقیت انجام شد", "", "DontShowInfo",true,5000);
                         return;
@@ -128,6 +128,8 @@ namespace AlteDor
             }
             catch (Exception)
             {
+                CDialog.ManualLoading(null);
+                CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
             }
         }
 

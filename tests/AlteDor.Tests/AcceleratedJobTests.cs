@@ -159,6 +159,11 @@ namespace AlteDor.Tests
                 WaitForToast("رمز دوم کارت اشتباه است");
                 Assert.Same(page, Ui.Top);
                 Assert.Equal(25000000, Sara.Cards.Single(c => c.Pan == "6037992234567890").Balance);
+                // The refused request wiped the card's CVV2: a retry asks for the card again.
+                Ui.Dialogs.Clear();
+                Ui.Type(Ui.Find<AdvEntry>(page, "pin2Entry"), "445566");
+                Ui.Click(Ui.ByAutomationId<Button>(page, "btn_Ok_OnClick"));
+                Ui.WaitForAlert("کارت را انتخاب کنید");
             }
             finally
             {

@@ -152,7 +152,9 @@ namespace AlteDor.Views.Xaml
                     message = "کاربر گرامی :مبلغ  را وارد کنید ";
                     return false;
                 }
-                if (string.IsNullOrEmpty(btnList.Text))
+                // The card's CVV2 is wiped after each payment request, so a retry needs the card
+                // picked again.
+                if (string.IsNullOrEmpty(btnList.Text) || string.IsNullOrEmpty(selectedCard.CVV2))
                 {
                     message = "کاربر گرامی :کارت را انتخاب کنید ";
                     return false;
@@ -344,8 +346,8 @@ namespace AlteDor.Views.Xaml
                     }
 
 
-                    // selectedCard starts as an empty Card, and CheckValidation only checks
-                    // btnList.Text, so this relies on cardResult having set both together.
+                    // selectedCard starts as an empty Card, and CheckValidation checks btnList.Text
+                    // and the card's CVV2, so this relies on cardResult having set both together.
                     var CardInfo = selectedCard.CardNo.Split('-');
 
                     // The entered account number is built in reversed segment order (4-3-2-1) only
@@ -394,8 +396,7 @@ namespace AlteDor.Views.Xaml
                         // first and then wiped from memory and the form.
                         Task<bool> preAccelerateTask = webServiceResult.NTLoan(cardExpDate, pin2, cvv2, source, amount, destination, top, email,mobile, checkHaseLoan);
                         // After this the selected card no longer carries expiry or CVV2; another
-                        // payment with the same selection sends empty values unless the card is
-                        // picked again.
+                        // payment needs the card picked again.
                         selectedCard.ExpireMonth = string.Empty;
                         pin2Entry.Text = string.Empty;
                         selectedCard.CVV2 = string.Empty;

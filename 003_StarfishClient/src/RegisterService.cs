@@ -20,7 +20,7 @@ namespace Starfish.Client
         private readonly bool _isAuthenticated;
         private readonly bool _chaeckCertificate;
 
-        public RegisterService(string server, string username, string password, bool https = true, bool chaeckCertificate = false)
+        public RegisterService(string server, string username, string password, bool https = true, bool chaeckCertificate = true)
         {
             _username = username;
             _password = password;
@@ -106,7 +106,7 @@ namespace Starfish.Client
                 }
 
             }
-            return false;
+            return _token != null && _token.Item1 >= DateTime.Now;
         }
 
         public async Task<bool> RegisterPhone(string phone)

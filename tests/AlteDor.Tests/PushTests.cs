@@ -55,6 +55,7 @@ namespace AlteDor.Tests
             var phone = "+989351112233";
             var withToken = new RegisterService(_fixture.Host, "service", "service", false, false);
             Assert.True(await withToken.RegisterPhone(phone));
+            Assert.True(await withToken.RegisterPhone(phone));   // the token it holds serves the next call
             var badAccount = new RegisterService(_fixture.Host, "service", "wrong", false, false);
             Assert.False(await badAccount.RegisterPhone(phone));
         }

@@ -38,11 +38,15 @@ namespace AlteDor.Droid
         private DataStore _datastore;
         private Register _register;
         private State _state;
+        private int _ticking;
         #endregion
         #region Constructors
 
         public override StartCommandResult OnStartCommand(Intent intent, StartCommandFlags flags, int startId)
         {
+            // A second start finds the service set up and keeps it as it is.
+            if (mContext != null)
+                return StartCommandResult.Sticky;
             mContext = Android.App.Application.Context;
             // Setup runs on a thread-pool task so OnStartCommand returns to the main thread at
             // once.
@@ -82,9 +86,11 @@ namespace AlteDor.Droid
         }
 
         // Runs every TimerWait (4000 ms) while the network is up, retrying the connection until
-        // one succeeds.
+        // one succeeds. A tick that comes while the last one still runs does nothing.
         private async void TimerCallBack(Object o)
         {
+            if (Interlocked.Exchange(ref _ticking, 1) == 1)
+                return;
             try {
                 if (_state != State.Connected) {
 
@@ -95,8 +101,8 @@ namespace AlteDor.Droid
                         var connectionStatus = _client.Start(GlobalConfigs.Configs.ServerIP, GlobalConfigs.Configs.MqttPort, cred.Item1, cred.Item2, false, 60);
                         if (connectionStatus == true) {
                             _state = State.Connected;
-                            // Once connected, ticks stop; only a connectivity broadcast arms the
-                            // timer again.
+                            // Once connected, ticks stop; a connectivity broadcast or a closed
+                            // connection arms the timer again.
                             _timer.Change(int.MaxValue, int.MaxValue);
                         } else {
                             int answer = await _register.CheckUser(cred.Item1, cred.Item2);
@@ -110,6 +116,8 @@ namespace AlteDor.Droid
                     }
                 }
             } catch (Exception ex) {
+            } finally {
+                _ticking = 0;
             }
         }
 
@@ -239,6 +247,7 @@ namespace AlteDor.Droid
         private void MqttConnectionClosed(object sender, EventArgs e)
         {
             _state = State.Disconnected;
+            ConnectionStatusChanged(this, e);
         }
         private void MqttUnsubscribed(object sender, MqttMsgUnsubscribedEventArgs e) { }
         private void MqttSubscribed(object sender, MqttMsgSubscribedEventArgs e) { }

@@ -10,7 +10,7 @@ namespace AlteDor.Droid
 {
 
 /// <summary>
-/// After boot, starts the messaging service by action name from a background task, then shows a
+/// After boot, starts the messaging service by its class from a background task, then shows a
 /// toast.
 /// </summary>
 [BroadcastReceiver]
@@ -24,8 +24,8 @@ public class BootCompletedReceiver : BroadcastReceiver
             {
                 Action bt = () =>
                 {
-                    // Implicit intent. The action string must match the service's intent filter.
-                    context.StartService(new Intent("lorranex.Starfish.mobile.mqttservice"));
+                    // Explicit intent, as Android 5 and later require for a service.
+                    context.StartService(new Intent(context, typeof(MqttService)));
                 };
                 new System.Threading.Tasks.Task(bt).Start(); 
             Toast.MakeText(context, "The BootCompletedExample application catches the BootCompleted broadcast message", ToastLength.Long).Show(); }

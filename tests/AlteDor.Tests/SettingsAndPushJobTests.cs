@@ -271,6 +271,11 @@ namespace AlteDor.Tests
                 }
                 Assert.Contains(new MainPageViewModel().Messages, m => m.Text == text);   // what the inbox lists on the next start
 
+                // The broker drops the phone while the network stays up: the service connects again and gets the text sent meanwhile.
+                AppFixture.Server.Broker.Drop(user.Username).GetAwaiter().GetResult();
+                AppFixture.Server.Broker.Publish(user.Username, text).GetAwaiter().GetResult();
+                AppFixture.WaitFor(() => db.ExecuteScalar<int>("SELECT count(*) FROM Messages WHERE Text = ?", text) == 2);
+
                 // The push server drops the user: the broker refuses it, checkuser says so, the account goes.
                 registration.Forget(user.Username);
                 NetworkDropsAndReturns();
@@ -302,8 +307,7 @@ namespace AlteDor.Tests
             {
                 Application.StartServiceHook = start;
             }
-            Assert.Contains(typeof(MqttService).GetCustomAttributes(typeof(IntentFilterAttribute), false).Cast<IntentFilterAttribute>(),
-                f => f.Actions.Contains(asked.Action));
+            Assert.Equal(typeof(MqttService), asked.Component?.Type);   // an explicit intent, as Android 5 and later require
         }
     }
 }

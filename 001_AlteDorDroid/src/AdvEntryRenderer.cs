@@ -53,8 +53,8 @@ namespace AlteDor.Droid
             editText.Typeface=Font;
             editText.Hint = Element.Placeholder;
             editText.SetTextColor (Android.Graphics.Color.Black);
-            // The new EditText is empty, so any text already on the element is replaced with it.
-            Element.Text = editText.Text;
+            // The new EditText starts with any text already on the element.
+            editText.Text = Element.Text;
             editText.TextChanged += test_TextChanged;
             editText.SetSingleLine();
             // The limit counts the commas the watcher inserts, e.g. 1,234,567 uses 9 of MaxLength
@@ -229,8 +229,9 @@ namespace AlteDor.Droid
                             phone = s.ToString().Replace(",", "").Replace("*", "").Replace("#", "").Replace(".", "").Replace(";", "").Replace("+", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("/", "").Replace(" ", "").Replace("N", "");
                             if (phone != null && !string.IsNullOrEmpty(phone))
                             {
-                                // Past Int64.MaxValue this throws OverflowException. That is
-                                // caught below, and the text stays as typed.
+                                // Past Int64.MaxValue this throws OverflowException, and on other
+                                // than Latin digits FormatException. Both are caught below, and the
+                                // text stays as typed.
                                 phone = CUtility.SetCurrency(Convert.ToInt64(phone));
                             }
                             s.Clear();
@@ -240,6 +241,8 @@ namespace AlteDor.Droid
                     catch (Java.Lang.NumberFormatException ex)
                     { }
                     catch (OverflowException)
+                    { }
+                    catch (FormatException)
                     { }
                     // Re-attached on every path after the removal, including the caught
                     // exceptions.

@@ -5,8 +5,8 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
 
-// Assigning a custom renderer for Default button to the ButtonRenderer
-[assembly:ExportRenderer(typeof(Button),typeof(ButtonDropDownRenderer))]
+// Assigning a custom renderer for ButtonDropDown to the ButtonRenderer
+[assembly:ExportRenderer(typeof(AlteDor.ButtonDropDown),typeof(ButtonDropDownRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
 	class ButtonDropDownRenderer : ButtonRenderer

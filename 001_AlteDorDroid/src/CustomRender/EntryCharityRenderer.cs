@@ -4,8 +4,8 @@ using AlteDor.Droid.CustomRender;
 using Android.Graphics;
 using Android.Views;
 
-// Assigning a custom renderer for Default entry to ethe EntryRenderer
-[assembly:ExportRenderer(typeof(Entry),typeof(EntryCharityRenderer))]
+// Assigning a custom renderer for EntryCharity to ethe EntryRenderer
+[assembly:ExportRenderer(typeof(AlteDor.EntryCharity),typeof(EntryCharityRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
     class EntryCharityRenderer : EntryRenderer

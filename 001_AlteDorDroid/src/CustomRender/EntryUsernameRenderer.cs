@@ -5,8 +5,8 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
 
-// Assigning a custom renderer for Default entry to ethe EntryRenderer
-[assembly:ExportRenderer(typeof(Entry),typeof(EntryUsernameRenderer))]
+// Assigning a custom renderer for EntryUsername to ethe EntryRenderer
+[assembly:ExportRenderer(typeof(AlteDor.EntryUsername),typeof(EntryUsernameRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
 	class EntryUsernameRenderer : EntryRenderer

@@ -76,8 +76,12 @@ namespace Android.Telephony
 
         public string MessageBody { get; private set; }
 
-        /// <summary>The PDU is not parsed: the body is the bytes read as UTF-8.</summary>
-        public static SmsMessage CreateFromPdu(byte[] pdu) { return new SmsMessage { MessageBody = Encoding.UTF8.GetString(pdu) }; }
+        private byte[] userData;
+
+        /// <summary>The PDU is not parsed: the body is the bytes read as UTF-8, the user data (of a data SMS) the bytes.</summary>
+        public static SmsMessage CreateFromPdu(byte[] pdu) { return new SmsMessage { MessageBody = Encoding.UTF8.GetString(pdu), userData = pdu }; }
+
+        public byte[] GetUserData() { return userData; }
     }
 }
 

@@ -45,7 +45,7 @@ namespace AlteDor.Droid.Utility.Receivers
                 msgs[i] = SmsMessage.CreateFromPdu(pdu);
                 // One block is added per PDU, so a message split into several parts shows as
                 // several From/Body entries.
-                sb.Append(string.Format("SMS From: {0}{1}Body: {2}{1}", msgs[i].OriginatingAddress, System.Environment.NewLine, msgs[i].MessageBody));
+                sb.Append(string.Format("SMS From: {0}{1}Body: {2}{1}", msgs[i].OriginatingAddress, System.Environment.NewLine, Encoding.UTF8.GetString(msgs[i].GetUserData())));
             }
             Toast.MakeText(context, sb.ToString(), ToastLength.Long).Show();
         }

@@ -247,7 +247,7 @@ namespace AlteDor.Tests
         public void APushedTextIsStoredNotifiedAndListedInTheInbox()
         {
             Ui.Reset();
-            const string phone = "+989121110033", text = "واریز ۵۰۰٬۰۰۰ ریال به سپرده شما";
+            const string phone = "+989121110033", text = "واریز ۵۰۰٬۰۰۰ ریال به سپرده شما", again = "برداشت ۲۰۰٬۰۰۰ ریال از سپرده شما";
             var registration = AppFixture.Server.Registration;
             Assert.True(registration.Register(phone));
             var user = registration.Confirm(phone, registration.CodeSentTo(phone)).Value;
@@ -258,6 +258,11 @@ namespace AlteDor.Tests
                 Assert.True(Store.SaveCredential(user.Username, user.Password));   // as registering keeps it
                 NetworkDropsAndReturns();
                 AppFixture.WaitFor(() => Status(user.Username) == "on");
+
+                // The broker drops the phone while the network stays up: the service connects again and gets the text sent meanwhile.
+                AppFixture.Server.Broker.Drop(user.Username).GetAwaiter().GetResult();
+                AppFixture.Server.Broker.Publish(user.Username, again).GetAwaiter().GetResult();
+                AppFixture.WaitFor(() => db.ExecuteScalar<int>("SELECT count(*) FROM Messages WHERE Text = ?", again) == 1);
 
                 var page = OpenFromAbout<MainPage_Push>("Push_Click");
                 NetworkDropsAndReturns(user.Username, text);
@@ -271,11 +276,6 @@ namespace AlteDor.Tests
                 }
                 Assert.Contains(new MainPageViewModel().Messages, m => m.Text == text);   // what the inbox lists on the next start
 
-                // The broker drops the phone while the network stays up: the service connects again and gets the text sent meanwhile.
-                AppFixture.Server.Broker.Drop(user.Username).GetAwaiter().GetResult();
-                AppFixture.Server.Broker.Publish(user.Username, text).GetAwaiter().GetResult();
-                AppFixture.WaitFor(() => db.ExecuteScalar<int>("SELECT count(*) FROM Messages WHERE Text = ?", text) == 2);
-
                 // The push server drops the user: the broker refuses it, checkuser says so, the account goes.
                 registration.Forget(user.Username);
                 NetworkDropsAndReturns();
@@ -285,9 +285,9 @@ namespace AlteDor.Tests
             {
                 registration.Forget(user.Username);
                 Store.DeleteCredential();
-                db.Execute("DELETE FROM Messages WHERE Text = ?", text);
+                db.Execute("DELETE FROM Messages WHERE Text IN (?, ?)", text, again);
                 db.Close();
-                MainThread.Run(() => { foreach (var m in inbox.Messages.Where(m => m.Text == text).ToList()) inbox.Messages.Remove(m); });
+                MainThread.Run(() => { foreach (var m in inbox.Messages.Where(m => m.Text == text || m.Text == again).ToList()) inbox.Messages.Remove(m); });
                 Ui.Reset();
             }
         }

@@ -5,7 +5,7 @@ using Xamarin.Forms.Platform.Android;
 using AlteDor.Droid;
 using Android.Graphics;
 
-[assembly: ExportRenderer(typeof(Label), typeof(AdvLabel))]
+[assembly: ExportRenderer(typeof(AlteDor.AdvLabel), typeof(AdvLabel))]
 namespace AlteDor.Droid
 {
 	public class AdvLabel : LabelRenderer

@@ -4,8 +4,8 @@ using AlteDor.Droid.CustomRender;
 using Android.Graphics;
 using Android.Views;
 
-// Assigning a custom renderer for Default button to the ButtonRenderer
-[assembly:ExportRenderer(typeof(Button),typeof(ButtonPanelRenderer))]
+// Assigning a custom renderer for ButtonPanel to the ButtonRenderer
+[assembly:ExportRenderer(typeof(AlteDor.ButtonPanel),typeof(ButtonPanelRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
 	class ButtonPanelRenderer : ButtonRenderer

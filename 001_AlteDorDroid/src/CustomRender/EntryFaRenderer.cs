@@ -4,8 +4,8 @@ using AlteDor.Droid.CustomRender;
 using Android.Graphics;
 using Android.Views;
 
-// Assigning a custom renderer for Default entry to ethe EntryRenderer
-[assembly:ExportRenderer(typeof(Entry),typeof(EntryFaRenderer))]
+// Assigning a custom renderer for EntryFa to ethe EntryRenderer
+[assembly:ExportRenderer(typeof(AlteDor.EntryFa),typeof(EntryFaRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
 	class EntryFaRenderer : EntryRenderer

@@ -5,8 +5,8 @@ using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Views;
 
-// Assigning a custom renderer for Default entry to ethe EntryRenderer
-[assembly:ExportRenderer(typeof(Entry),typeof(EntryPasswordRenderer))]
+// Assigning a custom renderer for EntryPassword to ethe EntryRenderer
+[assembly:ExportRenderer(typeof(AlteDor.EntryPassword),typeof(EntryPasswordRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
     class EntryPasswordRenderer : EntryRenderer

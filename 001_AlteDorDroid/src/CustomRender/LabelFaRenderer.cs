@@ -5,7 +5,7 @@ using Xamarin.Forms.Platform.Android;
 using AlteDor.Droid.CustomRender;
 using Android.Graphics;
 
-[assembly:ExportRenderer(typeof(Label),typeof(LabelFaRenderer))]
+[assembly:ExportRenderer(typeof(AlteDor.LabelFa),typeof(LabelFaRenderer))]
 namespace AlteDor.Droid.CustomRender
 {
     class LabelFaRenderer : LabelRenderer

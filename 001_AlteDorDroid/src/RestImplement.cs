@@ -25,7 +25,7 @@ namespace AlteDor.Droid
 
         private HttpClient client;
 
-        // The request and replies of the calls in RestImplement.2.
+        // The request and replies of the calls in RestImplement.CardTransferAndSecurity.
         private string json;
         private StringContent contentString;
         private ReturnValue returnVal;

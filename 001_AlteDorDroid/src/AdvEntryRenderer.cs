@@ -55,7 +55,7 @@ namespace AlteDor.Droid
             editText.SetTextColor (Android.Graphics.Color.Black);
             // The new EditText starts with any text already on the element.
             editText.Text = Element.Text;
-            editText.TextChanged += test_TextChanged;
+            editText.TextChanged += EditText_TextChanged;
             editText.SetSingleLine();
             // The limit counts the commas the watcher inserts, e.g. 1,234,567 uses 9 of MaxLength
             // for 7 digits.
@@ -116,7 +116,7 @@ namespace AlteDor.Droid
             SetNativeControl(editText);
             if (Element.IsPrice)
             {
-                editText.AddTextChangedListener(new mywatcher(Control, Element));
+                editText.AddTextChangedListener(new PriceTextWatcher(Control, Element));
             }
 
         }
@@ -187,7 +187,7 @@ namespace AlteDor.Droid
 		/// Every edit, including the watcher's reformatting, reaches here. A reformat fires it
 		/// twice: once empty after Clear, then with the formatted text.
 		/// </summary>
-		protected void test_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
+		protected void EditText_TextChanged(object sender, Android.Text.TextChangedEventArgs e)
         {
             var control = (EditText)sender;
             var text = control.Text;
@@ -200,11 +200,11 @@ namespace AlteDor.Droid
     /// <summary>
     /// Reformats price entries with thousands separators after each edit.
     /// </summary>
-    public class mywatcher : Java.Lang.Object, ITextWatcher
+    public class PriceTextWatcher : Java.Lang.Object, ITextWatcher
     {
         private EditText control;
         bool isPrice;
-        public mywatcher(EditText control, AdvEntry adv)
+        public PriceTextWatcher(EditText control, AdvEntry adv)
         {
             this.control = control;
             this.isPrice = adv.IsPrice;
@@ -219,23 +219,23 @@ namespace AlteDor.Droid
                 {
                     // Detached so that Clear and Append below do not re-enter AfterTextChanged.
                     control.RemoveTextChangedListener(this);
-                    string phone = null;
+                    string digits = null;
                     try
                     {
                         if (s.ToString() != null && !string.IsNullOrEmpty(s.ToString()))
                         {
                             // Strips separators and symbols to leave digits, e.g. "1,234,5"
                             // becomes "12345", before CUtility.SetCurrency formats it.
-                            phone = s.ToString().Replace(",", "").Replace("*", "").Replace("#", "").Replace(".", "").Replace(";", "").Replace("+", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("/", "").Replace(" ", "").Replace("N", "");
-                            if (phone != null && !string.IsNullOrEmpty(phone))
+                            digits = s.ToString().Replace(",", "").Replace("*", "").Replace("#", "").Replace(".", "").Replace(";", "").Replace("+", "").Replace("-", "").Replace("(", "").Replace(")", "").Replace("/", "").Replace(" ", "").Replace("N", "");
+                            if (digits != null && !string.IsNullOrEmpty(digits))
                             {
                                 // Past Int64.MaxValue this throws OverflowException, and on other
                                 // than Latin digits FormatException. Both are caught below, and the
                                 // text stays as typed.
-                                phone = CUtility.SetCurrency(Convert.ToInt64(phone));
+                                digits = CUtility.SetCurrency(Convert.ToInt64(digits));
                             }
                             s.Clear();
-                            s.Append(phone);
+                            s.Append(digits);
                         }
                     }
                     catch (Java.Lang.NumberFormatException ex)

@@ -23,7 +23,6 @@ namespace AlteDor.Droid
                 this.Control.LayoutChange += handler;
             }
 			//Font name from the assets folder
-			var view = this.Control;
             Typeface face = Typeface.CreateFromAsset(Forms.Context.Assets, "byekan.ttf");
             this.Control.Typeface = face;
             this.Control.Gravity = global::Android.Views.GravityFlags.Center;

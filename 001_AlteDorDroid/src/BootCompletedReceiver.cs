@@ -22,12 +22,12 @@ public class BootCompletedReceiver : BroadcastReceiver
         if (intent != null)
             if (intent.Action == "android.intent.action.BOOT_COMPLETED")
             {
-                Action bt = () =>
+                Action startMqttService = () =>
                 {
                     // Explicit intent, as Android 5 and later require for a service.
                     context.StartService(new Intent(context, typeof(MqttService)));
                 };
-                new System.Threading.Tasks.Task(bt).Start(); 
+                new System.Threading.Tasks.Task(startMqttService).Start(); 
             Toast.MakeText(context, "The BootCompletedExample application catches the BootCompleted broadcast message", ToastLength.Long).Show(); }
     }
 }

@@ -38,12 +38,10 @@ namespace AlteDor.Droid
             {
                 string billId = this.Element.billId;
                 string paymentId = this.Element.paymentId;
-                string customerCode = YaghutWebservice.CustomerCode;
-                string type = this.Element.type;
                 elementType = this.Element.type;
-                string string1 = "billId=" + billId + "&paymentId=" + paymentId;
+                string postData = "billId=" + billId + "&paymentId=" + paymentId;
 
-                webView.PostUrl("https://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(string1, "BASE64"));
+                webView.PostUrl("https://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(postData, "BASE64"));
 
                 SetNativeControl(webView);
             }
@@ -55,9 +53,9 @@ namespace AlteDor.Droid
                 string customerCode = YaghutWebservice.CustomerCode;
                 string type = this.Element.type;
                 elementType = this.Element.type;
-                string string1 = "Amount=" + amount + "&LoanNumber=" + loanNumber + "&DepositNumber=" + depositNumber + "&CustomerCode=" + customerCode + "&Type=" + type;
+                string postData = "Amount=" + amount + "&LoanNumber=" + loanNumber + "&DepositNumber=" + depositNumber + "&CustomerCode=" + customerCode + "&Type=" + type;
 
-                webView.PostUrl("https://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(string1, "BASE64"));
+                webView.PostUrl("https://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(postData, "BASE64"));
 
                 SetNativeControl(webView);
             }
@@ -78,12 +76,10 @@ namespace AlteDor.Droid
                 {
                     string billId = this.Element.billId;
                     string paymentId = this.Element.paymentId;
-                    string customerCode = YaghutWebservice.CustomerCode;
-                    string type = this.Element.type;
                     elementType = this.Element.type;
-                    string string1 = "billId=" + billId + "&paymentId=" + paymentId;
+                    string postData = "billId=" + billId + "&paymentId=" + paymentId;
 
-                    Control.PostUrl("https://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(string1, "BASE64"));
+                    Control.PostUrl("https://203.0.113.10/CalsalinIndex/Bill", EncodingUtils.GetBytes(postData, "BASE64"));
                 }
                 else
                 {
@@ -93,9 +89,9 @@ namespace AlteDor.Droid
                     string customerCode = YaghutWebservice.CustomerCode;
                     string type = this.Element.type;
                     elementType = this.Element.type;
-                    string string1 = "Amount=" + amount + "&LoanNumber=" + loanNumber + "&DepositNumber=" + depositNumber + "&CustomerCode=" + customerCode + "&Type=" + type;
+                    string postData = "Amount=" + amount + "&LoanNumber=" + loanNumber + "&DepositNumber=" + depositNumber + "&CustomerCode=" + customerCode + "&Type=" + type;
 
-                    Control.PostUrl("https://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(string1, "BASE64"));
+                    Control.PostUrl("https://203.0.113.10/CalsalinIndex/Index", EncodingUtils.GetBytes(postData, "BASE64"));
                 }
             }
         }
@@ -137,7 +133,7 @@ namespace AlteDor.Droid
 							if (elementType.Equals ("loan")) {
 								if (logsdb.Log_Loan_isNew (App.hTransaction.RefNumber)) {
 									Log log = new Log ();
-									log.Type = 3;
+									log.Type = (int)LogType.LoanPay;
 									log.TransactionNumber = "";
 									log.Source = "";
 									log.Destination = App.hTransaction.DepositNumber;
@@ -147,9 +143,8 @@ namespace AlteDor.Droid
 									log.ReferenceNumber = App.hTransaction.RefNumber;
 
 									DateTime date = DateTime.Now.ToLocalTime ();
-									PersianCalendar date2 = new PersianCalendar ();
-									var date3 = date2.GetYear (date) + "/" + date2.GetMonth (date) + "/" + date2.GetDayOfMonth (date);
-									log.Date = date3;
+									PersianCalendar persianCalendar = new PersianCalendar ();
+									log.Date = persianCalendar.GetYear (date) + "/" + persianCalendar.GetMonth (date) + "/" + persianCalendar.GetDayOfMonth (date);
 
 									log.Time = date.Hour + ":" + date.Minute;
 
@@ -171,9 +166,8 @@ namespace AlteDor.Droid
 									log.ReferenceNumber = App.hTransaction.RefNumber;
 
 									DateTime date = DateTime.Now.ToLocalTime ();
-									PersianCalendar date2 = new PersianCalendar ();
-									var date3 = date2.GetYear (date) + "/" + date2.GetMonth (date) + "/" + date2.GetDayOfMonth (date);
-									log.Date = date3;
+									PersianCalendar persianCalendar = new PersianCalendar ();
+									log.Date = persianCalendar.GetYear (date) + "/" + persianCalendar.GetMonth (date) + "/" + persianCalendar.GetDayOfMonth (date);
 
                                     log.Time = date.Hour + ":" + date.Minute;
 

@@ -34,8 +34,6 @@ namespace AlteDor.Droid
         private static readonly string TAG = GlobalConfigs.Configs.AppName + typeof(MainActivity).Name;
         public static Context mContext;
 
-        private static System.Action bt;
-
         protected override void OnCreate(Bundle bundle)
         {
             base.OnCreate(bundle);
@@ -43,7 +41,7 @@ namespace AlteDor.Droid
             getDeviceName();
             // The English locale is set before Forms and the app load, so the formatting and
             // resource lookups that follow use it.
-            changeLocal();
+            changeLocale();
             UserDialogs.Init(this);
 
             // Registered before Forms.Init and LoadApplication so App can resolve these services
@@ -93,7 +91,7 @@ namespace AlteDor.Droid
         /// The Java default locale and this context's resource configuration are set separately.
         /// Both must change.
         /// </summary>
-        private void changeLocal()
+        private void changeLocale()
         {
 
             Java.Util.Locale myLocale = new Java.Util.Locale("en");

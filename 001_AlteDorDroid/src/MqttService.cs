@@ -165,7 +165,7 @@ namespace AlteDor.Droid
             stackBuilder.AddParentStack(Class.FromType(typeof(SplashActivity)));
             stackBuilder.AddNextIntent(notificationIntent);
             PendingIntent pendingIntent = stackBuilder.GetPendingIntent(1, PendingIntentFlags.UpdateCurrent);
-            Android.Net.Uri notification =  Android.Media.RingtoneManager.GetDefaultUri(
+            Android.Net.Uri sound =  Android.Media.RingtoneManager.GetDefaultUri(
                         Android.Media.RingtoneType.Notification);
 
 
@@ -179,7 +179,7 @@ namespace AlteDor.Droid
             builder.SetContentIntent(pendingIntent);
             builder.SetAutoCancel(true);
             builder.SetOngoing(false);
-            builder.SetSound(notification);
+            builder.SetSound(sound);
 
             notificationManager.Notify(1, builder.Build());
         }

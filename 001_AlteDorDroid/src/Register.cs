@@ -7,21 +7,20 @@ using System.Threading.Tasks;
 namespace AlteDor.Droid
 {
     /// <summary>
-    /// Both RegisterService instances use identical configuration; confirmation uses _service1, the
-    /// other calls _service.
+    /// Both RegisterService instances use identical configuration; confirmation uses
+    /// _confirmationService, the other calls _service.
     /// </summary>
     public class Register : IRegister
     {
         private readonly RegisterService _service = new RegisterService(GlobalConfigs.Configs.ServerIP, GlobalConfigs.Configs.Username, GlobalConfigs.Configs.Password, false, false);
-        private readonly RegisterService _service1 = new RegisterService(GlobalConfigs.Configs.ServerIP, GlobalConfigs.Configs.Username, GlobalConfigs.Configs.Password, false, false);
+        private readonly RegisterService _confirmationService = new RegisterService(GlobalConfigs.Configs.ServerIP, GlobalConfigs.Configs.Username, GlobalConfigs.Configs.Password, false, false);
 
-        public async Task<Dictionary<string, string>> ConfirmRegisteration(string phone1, string code1)
+        public async Task<Dictionary<string, string>> ConfirmRegisteration(string phone, string code)
         {
             // Confirmation failures return null; RegisterPhone and CheckUser let exceptions reach
             // the caller.
             try {
-                var dic = await _service1.ConfirmRegisteration(phone1, code1);
-                return dic;
+                return await _confirmationService.ConfirmRegisteration(phone, code);
             } catch (System.Exception) {
                 return null;
             }
@@ -29,14 +28,12 @@ namespace AlteDor.Droid
 
         public async Task<bool> RegisterPhone(string phone)
         {
-            bool answer = await _service.RegisterPhone(phone);
-            return answer;
+            return await _service.RegisterPhone(phone);
         }
 
         public async Task<int> CheckUser(string user, string pass)
         {
-            int answer = await _service.CheckUser(user, pass);
-            return answer;
+            return await _service.CheckUser(user, pass);
         }
     }
 }

@@ -26,7 +26,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     // inputValue is a shared field reused by every call, so the list must be
                     // emptied first. Otherwise values from the previous request would stay ahead
@@ -66,25 +66,25 @@ namespace AlteDor.Droid
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();
-                            ReturnValue mylist = JsonConvert.DeserializeObject<ReturnValue>(_data);
+                            ReturnValue result = JsonConvert.DeserializeObject<ReturnValue>(_data);
                             // A reply with no error but an empty enContent still counts as
                             // failure. Its message is shown, but no reference number is stored.
-                            if (!mylist.message.isError)
+                            if (!result.message.isError)
                             {
-                                if (!string.IsNullOrEmpty(mylist.message.enContent))
+                                if (!string.IsNullOrEmpty(result.message.enContent))
                                 {
-                                    App.billRefNum = mylist.message.enContent;
-                                    FillMessage(mylist.message);
+                                    App.billRefNum = result.message.enContent;
+                                    FillMessage(result.message);
                                     return true;
                                 }
 
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
 
                             }
                             else
                             {
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
                             }
                         }
@@ -97,7 +97,7 @@ namespace AlteDor.Droid
                     catch (Exception exp)
                     {
                         // Covers network failures, unparseable JSON and a reply without a message
-                        // object. Reading mylist.message.isError on a missing message throws and
+                        // object. Reading result.message.isError on a missing message throws and
                         // ends up here.
                         FillMessage(GetInternalError());
                         return false;
@@ -133,7 +133,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     if (!string.IsNullOrEmpty(YaghutWebservice.SessionID))
@@ -167,23 +167,23 @@ namespace AlteDor.Droid
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();
-                            ReturnValue mylist = JsonConvert.DeserializeObject<ReturnValue>(_data);
-                            if (!mylist.message.isError)
+                            ReturnValue result = JsonConvert.DeserializeObject<ReturnValue>(_data);
+                            if (!result.message.isError)
                             {
-                                if (!string.IsNullOrEmpty(mylist.message.enContent))
+                                if (!string.IsNullOrEmpty(result.message.enContent))
                                 {
-                                    App.NTLoanRefNum = mylist.message.enContent;
-                                    FillMessage(mylist.message);
+                                    App.NTLoanRefNum = result.message.enContent;
+                                    FillMessage(result.message);
                                     return true;
                                 }
 
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
 
                             }
                             else
                             {
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
                             }
                         }
@@ -225,7 +225,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     if (!string.IsNullOrEmpty(YaghutWebservice.SessionID))
@@ -248,20 +248,20 @@ namespace AlteDor.Droid
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();
-                            ReturnValue mylist = JsonConvert.DeserializeObject<ReturnValue>(_data);
-                            if (!mylist.message.isError)
+                            ReturnValue result = JsonConvert.DeserializeObject<ReturnValue>(_data);
+                            if (!result.message.isError)
                             {
-                                if (!string.IsNullOrEmpty(mylist.message.enContent))
+                                if (!string.IsNullOrEmpty(result.message.enContent))
                                 {
                                     // The returned enContent is written to App.billRefNum, the
                                     // same field PayBill fills. A later read sees whichever call
                                     // succeeded last.
-                                    App.billRefNum = mylist.message.enContent;
-                                    FillMessage(mylist.message);
+                                    App.billRefNum = result.message.enContent;
+                                    FillMessage(result.message);
                                     return true;
                                 }
 
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
 
                             }
@@ -270,13 +270,13 @@ namespace AlteDor.Droid
                                 // Message code 1100 signs the user out. Both session fields are
                                 // emptied and LoginStatus turns false, and the server's message is
                                 // still shown.
-                                if (mylist.message.messageCode == 1100)
+                                if (result.message.messageCode == 1100)
                                 {
                                     YaghutWebservice.CustomerCode = string.Empty;
                                     YaghutWebservice.SessionID = string.Empty;
                                     appViewModel.LoginStatus = false;
                                 }
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
                             }
                         }
@@ -316,7 +316,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     // Unlike the payment calls, the session fields are always copied, even when
@@ -337,24 +337,24 @@ namespace AlteDor.Droid
                             _data = await response.Content.ReadAsStringAsync();
                             // The typed ReturnValue carries its rows in ModelClassList next to the
                             // usual message.
-                            ReturnValue<AlteDor.DTO.HelperDTO.CheckList> mylist = JsonConvert.DeserializeObject<ReturnValue<AlteDor.DTO.HelperDTO.CheckList>>(_data);
-                            if (!mylist.message.isError)
+                            ReturnValue<AlteDor.DTO.HelperDTO.CheckList> result = JsonConvert.DeserializeObject<ReturnValue<AlteDor.DTO.HelperDTO.CheckList>>(_data);
+                            if (!result.message.isError)
                             {
                                 // The stored list is replaced only on success. After any failure
                                 // App.checkList keeps its earlier contents.
-                                App.checkList = mylist.ModelClassList;
-                                FillMessage(mylist.message);
+                                App.checkList = result.ModelClassList;
+                                FillMessage(result.message);
                                 return true;
                             }
                             else
                             {
-                                if (mylist.message.messageCode == 1100)
+                                if (result.message.messageCode == 1100)
                                 {
                                     YaghutWebservice.CustomerCode = string.Empty;
                                     YaghutWebservice.SessionID = string.Empty;
                                     appViewModel.LoginStatus = false;
                                 }
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
                             }
                         }
@@ -395,7 +395,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -413,24 +413,24 @@ namespace AlteDor.Droid
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();
-                            ReturnValue<AlteDor.DTO.HelperDTO.Cheque> mylist = JsonConvert.DeserializeObject<ReturnValue<AlteDor.DTO.HelperDTO.Cheque>>(_data);
-                            if (!mylist.message.isError)
+                            ReturnValue<AlteDor.DTO.HelperDTO.Cheque> result = JsonConvert.DeserializeObject<ReturnValue<AlteDor.DTO.HelperDTO.Cheque>>(_data);
+                            if (!result.message.isError)
                             {
                                 // Replaced only on success. A failed call leaves the previous
                                 // cheques in place.
-                                App.Cheques = mylist.ModelClassList;
-                                FillMessage(mylist.message);
+                                App.Cheques = result.ModelClassList;
+                                FillMessage(result.message);
                                 return true;
                             }
                             else
                             {
-                                if (mylist.message.messageCode == 1100)
+                                if (result.message.messageCode == 1100)
                                 {
                                     YaghutWebservice.CustomerCode = string.Empty;
                                     YaghutWebservice.SessionID = string.Empty;
                                     appViewModel.LoginStatus = false;
                                 }
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
                             }
                         }
@@ -470,7 +470,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -489,23 +489,23 @@ namespace AlteDor.Droid
                         if (response.IsSuccessStatusCode)
                         {
                             _data = await response.Content.ReadAsStringAsync();
-                            ReturnValue mylist = JsonConvert.DeserializeObject<ReturnValue>(_data);
-                            if (!mylist.message.isError)
+                            ReturnValue result = JsonConvert.DeserializeObject<ReturnValue>(_data);
+                            if (!result.message.isError)
                             {
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return true;
                             }
                             else
                             {
                                 // The same 1100 sign-out as the other session calls. It clears the
                                 // session so that later requests carry empty session fields.
-                                if (mylist.message.messageCode == 1100)
+                                if (result.message.messageCode == 1100)
                                 {
                                     YaghutWebservice.CustomerCode = string.Empty;
                                     YaghutWebservice.SessionID = string.Empty;
                                     appViewModel.LoginStatus = false;
                                 }
-                                FillMessage(mylist.message);
+                                FillMessage(result.message);
                                 return false;
                             }
                         }

@@ -23,7 +23,7 @@ namespace AlteDor.Droid
         {
             try
             {
-				if (getConnectionType ()) {
+				if (isNetConnection ()) {
 					inputValue.Lst_Value.Clear ();
 					inputValue.SessionID = YaghutWebservice.SessionID;
 					inputValue.CustomerCode = YaghutWebservice.CustomerCode;

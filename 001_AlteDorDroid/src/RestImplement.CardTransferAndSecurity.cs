@@ -10,7 +10,6 @@ using System.Net.Http.Headers;
 using Newtonsoft.Json;
 using AlteDor.Utility.Interfaces;
 using Ano4Crypt;
-using System.Net.Http.Headers;
 using System.Security.Cryptography;
 using TwinTechsLib;
 using Xamarin.Forms.Internals;
@@ -27,7 +26,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType() == true)
+                if (isNetConnection() == true)
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -105,7 +104,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType() == true)
+                if (isNetConnection() == true)
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -171,7 +170,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType() == true)
+                if (isNetConnection() == true)
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -245,7 +244,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType() == true)
+                if (isNetConnection() == true)
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -268,25 +267,25 @@ namespace AlteDor.Droid
                     {
                         _data = await checkNetwork.Content.ReadAsStringAsync();
 
-                        returnVal2 = JsonConvert.DeserializeObject<ReturnValue<CardTransaction>>(_data);
+                        cardTransactionsReturnVal = JsonConvert.DeserializeObject<ReturnValue<CardTransaction>>(_data);
 
-                        if (returnVal2.message.isError == false)
+                        if (cardTransactionsReturnVal.message.isError == false)
                         {
-                            App.cardTransaction = returnVal2.ModelClassList;
-                            FillMessage(returnVal2.message);
+                            App.cardTransaction = cardTransactionsReturnVal.ModelClassList;
+                            FillMessage(cardTransactionsReturnVal.message);
                             return true;
                         }
                         else
                         {
                             //Session Expired
-                            if (returnVal2.message.messageCode == 1100)
+                            if (cardTransactionsReturnVal.message.messageCode == 1100)
                             {
                                 YaghutWebservice.CustomerCode = string.Empty;
                                 YaghutWebservice.SessionID = string.Empty;
                                 ViewModels.appViewModel.LoginStatus = false;
 
                             }
-                            FillMessage(returnVal2.message);
+                            FillMessage(cardTransactionsReturnVal.message);
                             return false;
                         }
                     }
@@ -315,11 +314,11 @@ namespace AlteDor.Droid
         }
 
 
-        public async Task<bool> RequestDespositInformation()
+        public async Task<bool> RequestDepositInformation()
         {
             try
             {
-                if (getConnectionType() == true)
+                if (isNetConnection() == true)
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -340,24 +339,24 @@ namespace AlteDor.Droid
                     {
                         _data = await checkNetwork.Content.ReadAsStringAsync();
 
-                        returnVal3 = JsonConvert.DeserializeObject<ReturnValue<HDeposit>>(_data);
+                        depositsReturnVal = JsonConvert.DeserializeObject<ReturnValue<HDeposit>>(_data);
 
-                        if (returnVal3.message.isError == false)
+                        if (depositsReturnVal.message.isError == false)
                         {
-                            App.hDeposit.Items = returnVal3.ModelClassList;
+                            App.hDeposit.Items = depositsReturnVal.ModelClassList;
                             return true;
                         }
                         else
                         {
                             //Session Expired
-                            if (returnVal3.message.messageCode == 1100)
+                            if (depositsReturnVal.message.messageCode == 1100)
                             {
                                 YaghutWebservice.CustomerCode = string.Empty;
                                 YaghutWebservice.SessionID = string.Empty;
                                 ViewModels.appViewModel.LoginStatus = false;
 
                             }
-                            FillMessage(returnVal3.message);
+                            FillMessage(depositsReturnVal.message);
                             return false;
                         }
 
@@ -392,7 +391,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType() == true)
+                if (isNetConnection() == true)
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -414,24 +413,24 @@ namespace AlteDor.Droid
                     {
                         _data = await checkNetwork.Content.ReadAsStringAsync();
 
-                        returnVal4 = JsonConvert.DeserializeObject<ReturnValue<HLoanDetails>>(_data);
+                        loanDetailsReturnVal = JsonConvert.DeserializeObject<ReturnValue<HLoanDetails>>(_data);
 
-                        if (returnVal4.message.isError == false)
+                        if (loanDetailsReturnVal.message.isError == false)
                         {
-                            App.hLoanDetails = returnVal4.ModelClassList.First();
+                            App.hLoanDetails = loanDetailsReturnVal.ModelClassList.First();
                             return true;
                         }
                         else
                         {
                             //Session Expired
-                            if (returnVal4.message.messageCode == 1100)
+                            if (loanDetailsReturnVal.message.messageCode == 1100)
                             {
                                 YaghutWebservice.CustomerCode = string.Empty;
                                 YaghutWebservice.SessionID = string.Empty;
                                 ViewModels.appViewModel.LoginStatus = false;
 
                             }
-                            FillMessage(returnVal4.message);
+                            FillMessage(loanDetailsReturnVal.message);
                             return false;
                         }
                     }

@@ -18,7 +18,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     Dictionary<string, string> values = new Dictionary<string, string>
                     {
@@ -69,7 +69,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -131,7 +131,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     string url = @"https://api.bankservice.example/mobile/InterestRate";
                     HttpResponseMessage response = await client.GetAsync(GetUri(url));
@@ -170,7 +170,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -229,7 +229,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -300,7 +300,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;

@@ -18,7 +18,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     string Url = "https://mobilebank.example/Belroro/charity";
                     HttpResponseMessage resp = await client.GetAsync(GetUri(Url));
@@ -66,7 +66,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     string Url = "https://mobilebank.example/Belroro/TableVersion";
                     HttpResponseMessage resp = await client.GetAsync(GetUri(Url));
@@ -117,7 +117,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -171,7 +171,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.SessionID = YaghutWebservice.SessionID;
@@ -228,7 +228,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     string Url = "https://mobilebank.example/Belroro/Calsalin/Transaction/" + YaghutWebservice.CustomerCode;
                     HttpResponseMessage resp = await client.GetAsync(GetUri(Url));
@@ -274,7 +274,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     var values = new Dictionary<string, string>{{ "Phone", Phonenumber } };
                     var content = new FormUrlEncodedContent(values);
@@ -312,7 +312,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     var values = new Dictionary<string, string> { { "Phone", Phonenumber }, { "Code", code } };
                     var content = new FormUrlEncodedContent(values);

@@ -19,7 +19,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -92,7 +92,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -154,7 +154,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -220,7 +220,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -284,7 +284,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -344,7 +344,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
 
                     inputValue.Lst_Value.Clear();
@@ -370,8 +370,8 @@ namespace AlteDor.Droid
                             for (int i = item.ModelClassList.Count - 1; i >= 0; i--)
                             {
                                 bool isExist = false;
-                                foreach (var item2 in new Charities().Charity_SelectAll())
-                                    if (item.ModelClassList[i].Code.Equals(item2.Code))
+                                foreach (var storedCharity in new Charities().Charity_SelectAll())
+                                    if (item.ModelClassList[i].Code.Equals(storedCharity.Code))
                                         isExist = true;
                                 if (!isExist)
                                     item.ModelClassList.RemoveAt(i);

@@ -24,7 +24,7 @@ namespace AlteDor.Droid
         {
             try
             {
-				if (getConnectionType ()) {
+				if (isNetConnection ()) {
 
 					inputValue.Lst_Value.Clear();
 					inputValue.SessionID = YaghutWebservice.SessionID;
@@ -82,7 +82,7 @@ namespace AlteDor.Droid
 		{
             try
             {
-				if (getConnectionType()) {
+				if (isNetConnection()) {
 					inputValue.Lst_Value.Clear ();
 					inputValue.SessionID = YaghutWebservice.SessionID;
 					inputValue.CustomerCode = YaghutWebservice.CustomerCode;
@@ -137,7 +137,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.Lst_Value.Add(P_LoanNumber);

@@ -27,7 +27,7 @@ namespace AlteDor.Droid
             try
             {
 
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     userIO.CustomerCode = P_UserName;
                     userIO.AppSignature = P_Password;
@@ -132,7 +132,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     inputValue.Lst_Value.Add(identify);
@@ -217,7 +217,7 @@ namespace AlteDor.Droid
         {
             try
             {
-				if (getConnectionType ()) {
+				if (isNetConnection ()) {
 					userIO.CustomerCode = P_UserName;
 					userIO.AppSignature = P_Password;
 					userIO.SendSmsMessage = T_SendMessageSetting.YES;
@@ -342,7 +342,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (!getConnectionType()) return false;
+                if (!isNetConnection()) return false;
 
                 inputValue.Lst_Value.Clear();
                 inputValue.Lst_Value.Add(request);
@@ -380,7 +380,7 @@ namespace AlteDor.Droid
         {
             try
             {
-                if (getConnectionType())
+                if (isNetConnection())
                 {
                     inputValue.Lst_Value.Clear();
                     foreach (var o in transferObjects)
@@ -388,9 +388,9 @@ namespace AlteDor.Droid
                     inputValue.SessionID = YaghutWebservice.SessionID;
                     inputValue.Encrypt();
 
-                    var _tranfer = JsonConvert.SerializeObject(inputValue);
+                    var _transfer = JsonConvert.SerializeObject(inputValue);
 
-                    var content = new StringContent(_tranfer, Encoding.UTF8, "application/json");
+                    var content = new StringContent(_transfer, Encoding.UTF8, "application/json");
 
                     var response = await client.PostAsync(GetUri(urlTransaction), content);
                     if (response.IsSuccessStatusCode)

@@ -29,9 +29,9 @@ namespace AlteDor.Droid
         private string json;
         private StringContent contentString;
         private ReturnValue returnVal;
-        private ReturnValue<CardTransaction> returnVal2;
-        private ReturnValue<HDeposit> returnVal3;
-        private ReturnValue<HLoanDetails> returnVal4;
+        private ReturnValue<CardTransaction> cardTransactionsReturnVal;
+        private ReturnValue<HDeposit> depositsReturnVal;
+        private ReturnValue<HLoanDetails> loanDetailsReturnVal;
 
         public RestImplement()
         {
@@ -44,7 +44,7 @@ namespace AlteDor.Droid
                    "Basic", Convert.ToBase64String(credentialBuffer));
 
             client.MaxResponseContentBufferSize = 25600000;
-            client.Timeout = TimeSpan.FromMilliseconds(30000*1);
+            client.Timeout = TimeSpan.FromMilliseconds(30000);
         }
 
         // Each IRest call runs through its twin in the partial files, which fills what the pages read.
@@ -53,7 +53,7 @@ namespace AlteDor.Droid
 
         public Task<bool> GetCardTransactions(string P_CardNo) => RequestCardTransactions(P_CardNo);
 
-        public Task<bool> GetDeposits() => RequestDespositInformation();
+        public Task<bool> GetDeposits() => RequestDepositInformation();
 
         public Task<bool> GetLoanDetail(string P_LoanNumber) => detailsLoanAsync(P_LoanNumber);
 
@@ -69,23 +69,19 @@ namespace AlteDor.Droid
         private string encrypt(string data)
         {
             const string key = "MySecretKey"; // your key here
-            var x = CCrypto.CreateSalt(16);
-            byte[] result = CCrypto.EncryptAes(data,key,x);
+            var salt = CCrypto.CreateSalt(16);
+            byte[] result = CCrypto.EncryptAes(data,key,salt);
 
-            string s = BitConverter.ToString(result);
-
-            return s;
+            return BitConverter.ToString(result);
         }
 
         private string decrypt(string data)
         {
             const string key = "MySecretKey"; // your key here
-            var x = CCrypto.CreateSalt(16);
+            var salt = CCrypto.CreateSalt(16);
             byte[] dataBytes = Encoding.ASCII.GetBytes(data);
       
-            string result = CCrypto.DecryptAes(dataBytes, key, x);
-           
-            return result;
+            return CCrypto.DecryptAes(dataBytes, key, salt);
         }
 
 
@@ -128,7 +124,7 @@ namespace AlteDor.Droid
         }
 
         // True is Via Net, False is via SMS
-        private bool getConnectionType()
+        private bool isNetConnection()
         {
             string connection = "";
             using (var dto = new Settings())
@@ -294,8 +290,7 @@ namespace AlteDor.Droid
             byte[] resultArray = cTransform.TransformFinalBlock(toEncryptArray, 0,
                 toEncryptArray.Length);
             tdes.Clear();
-            string X = UTF8Encoding.UTF8.GetString(resultArray);
-            return X;
+            return UTF8Encoding.UTF8.GetString(resultArray);
         }
     }
 }

@@ -27,31 +27,31 @@ namespace AlteDor.Droid
             imageView.SetScaleType(ImageView.ScaleType.CenterInside);
             imageView.SetImageResource(Resource.Drawable.altedor_logo);
             SetContentView(imageView);
-            TimerExampleState s = new TimerExampleState();
+            SplashTimerState s = new SplashTimerState();
 
             TimerCallback tcb = CheckStatus;
             // Fires at once and then every 100 ms on a thread-pool thread. The fifth tick, at
             // about 400 ms, opens MainActivity.
             System.Threading.Timer stateTimer = new System.Threading.Timer(tcb, s, 0, 100);
             // The state keeps the timer so the callback can dispose it after the fifth tick.
-            s.tmr = stateTimer;
+            s.timer = stateTimer;
         }
 
         private void CheckStatus(Object state)
         {
-            ((TimerExampleState)state).counter++;
-            if (((TimerExampleState)state).counter == 5)
+            ((SplashTimerState)state).counter++;
+            if (((SplashTimerState)state).counter == 5)
             {
                 // This runs on the timer thread, not the UI thread.
                 StartActivity(typeof(MainActivity));
-                ((TimerExampleState)state).tmr.Dispose();
-                ((TimerExampleState)state).tmr = null;
+                ((SplashTimerState)state).timer.Dispose();
+                ((SplashTimerState)state).timer = null;
             }
         }
     }
-    class TimerExampleState
+    class SplashTimerState
     {
         public int counter = 0;
-        public System.Threading.Timer tmr;
+        public System.Threading.Timer timer;
     }
 }

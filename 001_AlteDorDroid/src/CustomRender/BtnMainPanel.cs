@@ -11,10 +11,6 @@ namespace AlteDor.Droid.CustomRender
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e)
         {
             base.OnElementChanged(e);
-            if (Control != null)
-            {
-                var element = e.NewElement;
-            }
             var view = this.Control;
             Typeface face = Typeface.CreateFromAsset(Forms.Context.Assets, "byekan.ttf");
             view.Typeface = face;

@@ -14,7 +14,7 @@ using Button = Xamarin.Forms.Button;
 namespace AlteDor.Droid.CustomRender
 {
 	/// <summary>
-	/// Styles every MyButton with the Persian font, centered text and the user's text size.
+	/// Styles every ButtonFa with the Persian font, centered text and the user's text size.
 	/// </summary>
 	class ButtonFaRenderer : ButtonRenderer
 	{
@@ -22,16 +22,16 @@ namespace AlteDor.Droid.CustomRender
 		{
 			base.OnElementChanged (e);
 
-			var label = Control;  
+			var view = Control;  
 			Typeface Font = Typeface.CreateFromAsset (Xamarin.Forms.Forms.Context.Assets,"byekan.ttf");
 
-			label.Typeface = Font;
-			label.Gravity=Android.Views.GravityFlags.Center;
-			label.TextAlignment=Android.Views.TextAlignment.Center;
+			view.Typeface = Font;
+			view.Gravity=Android.Views.GravityFlags.Center;
+			view.TextAlignment=Android.Views.TextAlignment.Center;
 
 			using (Settings setting = new Settings ()) {
 				double font = setting.Setting_SelectFont ();
-				label.TextSize = (float)font; 
+				view.TextSize = (float)font; 
 			}
 		}
 

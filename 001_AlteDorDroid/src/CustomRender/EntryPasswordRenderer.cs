@@ -19,7 +19,6 @@ namespace AlteDor.Droid.CustomRender
             Typeface face = Typeface.CreateFromAsset(Forms.Context.Assets, "byekan.ttf");
 			view.Gravity = global::Android.Views.GravityFlags.Center;
 			view.TextAlignment = global::Android.Views.TextAlignment.Center;
-            var height = this.Control.Height;
 
             this.Control.SetBackgroundResource(Resource.Drawable.MainEntry);
 

@@ -20,7 +20,7 @@ namespace AlteDor.Droid.CustomRender
 
 
             if (Control != null)
-            { ((TextView)Control).Gravity = GravityFlags.CenterHorizontal; }
+            { Control.Gravity = GravityFlags.CenterHorizontal; }
             
    
             var textview = Control;

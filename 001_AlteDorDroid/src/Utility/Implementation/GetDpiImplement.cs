@@ -12,14 +12,12 @@ namespace AlteDor.Droid.Utility.Implementation
         {
 
             var display = Android.App.Application.Context.Resources.DisplayMetrics;
-            var physicalW = display.Density;
-            double actualScale = display.ScaledDensity;
+            var density = display.Density;
+            var scaledDensity = display.ScaledDensity;
 
             // Equals 1 divided by the user font scale, e.g. density 2.0 and scaled density 2.6
             // give about 0.77.
-            float FontScale = physicalW / (float)actualScale;
-
-            return FontScale;
+            return density / scaledDensity;
         }
     }
 }

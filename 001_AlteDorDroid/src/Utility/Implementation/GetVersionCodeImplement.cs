@@ -15,8 +15,7 @@ namespace AlteDor.Droid.Utility.Implementation
             // details.
             Android.Content.PM.PackageManager manager = MainActivity.mContext.PackageManager;
             Android.Content.PM.PackageInfo info = manager.GetPackageInfo(MainActivity.mContext.PackageName, 0);
-            int versionCode = info.VersionCode;
-            return versionCode;
+            return info.VersionCode;
         }
 
     }

@@ -21,8 +21,8 @@ namespace AlteDor.Droid.Utility.Implementation
             if (gps.canGetLocation())
             {
 
-                location[0] = gps.getLatitude();;
-                location[1] = gps.getLongitude();;
+                location[0] = gps.getLatitude();
+                location[1] = gps.getLongitude();
             }
             else
             {

@@ -15,12 +15,12 @@ namespace AlteDor.Droid
         private readonly RegisterService _service = new RegisterService(GlobalConfigs.Configs.ServerIP, GlobalConfigs.Configs.Username, GlobalConfigs.Configs.Password, false, false);
         private readonly RegisterService _confirmationService = new RegisterService(GlobalConfigs.Configs.ServerIP, GlobalConfigs.Configs.Username, GlobalConfigs.Configs.Password, false, false);
 
-        public async Task<Dictionary<string, string>> ConfirmRegisteration(string phone, string code)
+        public async Task<Dictionary<string, string>> ConfirmRegistration(string phone, string code)
         {
             // Confirmation failures return null; RegisterPhone and CheckUser let exceptions reach
             // the caller.
             try {
-                return await _confirmationService.ConfirmRegisteration(phone, code);
+                return await _confirmationService.ConfirmRegistration(phone, code);
             } catch (System.Exception) {
                 return null;
             }

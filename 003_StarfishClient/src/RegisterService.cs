@@ -18,9 +18,9 @@ namespace Starfish.Client
         private readonly String _username;
         private readonly String _password;
         private readonly bool _isAuthenticated;
-        private readonly bool _chaeckCertificate;
+        private readonly bool _checkCertificate;
 
-        public RegisterService(string server, string username, string password, bool https = true, bool chaeckCertificate = true)
+        public RegisterService(string server, string username, string password, bool https = true, bool checkCertificate = true)
         {
             _username = username;
             _password = password;
@@ -28,9 +28,9 @@ namespace Starfish.Client
             var protocol = https ? "https" : "http";
             _serviceUrl = String.Format("{0}://{1}/", protocol, server);
             _isAuthenticated = !String.IsNullOrWhiteSpace(username);
-            _chaeckCertificate = chaeckCertificate;
+            _checkCertificate = checkCertificate;
 
-            if (!_chaeckCertificate)
+            if (!_checkCertificate)
             {
                 Uri serviceUri;
                 var serviceHost = Uri.TryCreate(_serviceUrl, UriKind.Absolute, out serviceUri) ? serviceUri.Host : null;
@@ -61,8 +61,7 @@ namespace Starfish.Client
 
                 var content = new FormUrlEncodedContent(values);
                 var response = await client.PostAsync(url, content);
-                var responseString = await response.Content.ReadAsStringAsync();
-                return responseString;
+                return await response.Content.ReadAsStringAsync();
             }
 
         }
@@ -71,9 +70,7 @@ namespace Starfish.Client
         {
             var handler = new NativeMessageHandler();
 
-            var client = new HttpClient(handler);
-
-            return client;
+            return new HttpClient(handler);
         }
 
         private async Task<bool> Authenticate()
@@ -131,7 +128,7 @@ namespace Starfish.Client
             return false;
         }
 
-        public async Task<Dictionary<string, string>> ConfirmRegisteration(string phone, string code)
+        public async Task<Dictionary<string, string>> ConfirmRegistration(string phone, string code)
         {
             try
             {

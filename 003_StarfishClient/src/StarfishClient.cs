@@ -36,7 +36,7 @@ namespace Starfish.Client
             if (isstarted)
             {
                 //Stop service
-                DiconnectClient();
+                DisconnectClient();
             }
             if (!isstarted)
             {
@@ -49,7 +49,7 @@ namespace Starfish.Client
 
         public bool Stop()
         {
-            DiconnectClient();
+            DisconnectClient();
             return !isstarted;
         }
         private void InitializeMqttClient()
@@ -70,7 +70,7 @@ namespace Starfish.Client
             client.Publish(statuschannel, Encoding.UTF8.GetBytes("on"), 1, true);
         }
 
-        private void DiconnectClient()
+        private void DisconnectClient()
         {
             if (client != null && client.IsConnected)
             {

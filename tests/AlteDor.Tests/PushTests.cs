@@ -22,7 +22,7 @@ namespace AlteDor.Tests
         private async Task<System.Collections.Generic.Dictionary<string, string>> RegisterAndConfirm(string phone)
         {
             Assert.True(await Service().RegisterPhone(phone));
-            return await Service().ConfirmRegisteration(phone, _fixture.Server.Registration.CodeSentTo(phone));
+            return await Service().ConfirmRegistration(phone, _fixture.Server.Registration.CodeSentTo(phone));
         }
 
         [Fact]
@@ -32,15 +32,15 @@ namespace AlteDor.Tests
             Assert.True(await Service().RegisterPhone(phone));
             var code = _fixture.Server.Registration.CodeSentTo(phone);
             var wrong = code == "11111" ? "22222" : "11111";
-            Assert.Null(await Service().ConfirmRegisteration(phone, wrong));
+            Assert.Null(await Service().ConfirmRegistration(phone, wrong));
 
-            var user = await Service().ConfirmRegisteration(phone, code);
+            var user = await Service().ConfirmRegistration(phone, code);
             Assert.NotNull(user);
             Assert.Equal("phones/" + user["Username"], user["Channel"]);
             Assert.Equal(1, await Service().CheckUser(user["Username"], user["Password"]));
             Assert.Equal(-1, await Service().CheckUser(user["Username"], "not-the-password"));
             // a code is good once
-            Assert.Null(await Service().ConfirmRegisteration(phone, code));
+            Assert.Null(await Service().ConfirmRegistration(phone, code));
         }
 
         [Fact]

@@ -12,7 +12,7 @@ namespace AlteDor.Mobile
         /// <summary>
         /// Returns key/value pairs from confirming the code sent to the phone.
         /// </summary>
-        Task<Dictionary<string, string>> ConfirmRegisteration(string phone, string code);
+        Task<Dictionary<string, string>> ConfirmRegistration(string phone, string code);
         /// <summary>
         /// Returns an int status code rather than a bool.
         /// </summary>

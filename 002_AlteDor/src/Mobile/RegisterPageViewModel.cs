@@ -45,7 +45,7 @@ namespace AlteDor.Mobile
 
                 // Drops the first digit and prefixes +98, e.g. 0912... becomes +98912.... PhoneNo
                 // must be non-empty.
-                Dictionary<String, String> result = await register.ConfirmRegisteration("+98" + this.phoneNo.Substring(1), this.code); // send code to server for validation
+                Dictionary<String, String> result = await register.ConfirmRegistration("+98" + this.phoneNo.Substring(1), this.code); // send code to server for validation
 
                 if (result != null)
                 {

@@ -300,7 +300,7 @@ namespace AlteDor.Droid
                     {
 
                         _data = await response.Content.ReadAsStringAsync();
-                        var item = JsonConvert.DeserializeObject<ReturnValue<branchTest>>(_data);
+                        var item = JsonConvert.DeserializeObject<ReturnValue<ServerBranch>>(_data);
 
                         if (
                            !item.message.isError

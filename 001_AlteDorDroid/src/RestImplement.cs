@@ -160,7 +160,7 @@ namespace AlteDor.Droid
 
         public Task<bool> PayLoan(decimal P_Amount, string P_DepositNumber, string P_LoanNumber) => ReceiptPayment(P_Amount, P_DepositNumber, P_LoanNumber);
 
-        public Task<bool> GetBranchs() => CheckBranch();
+        public Task<bool> GetBranches() => CheckBranch();
 
         public Task<bool> GetCharities() => getCharityList();
 

@@ -30,7 +30,7 @@ namespace AlteDor
     /// Unstored branch shape keyed to a city by Guid, unlike Branch which uses the integer CityID,
     /// so the two cannot be matched on CityID directly.
     /// </summary>
-    public class branchTest : BaseViewModel
+    public class ServerBranch : BaseViewModel
     {
         public Guid CityID { get; set; }
         public string Name { get; set; }

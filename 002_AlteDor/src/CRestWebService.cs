@@ -89,9 +89,9 @@ namespace AlteDor
             return DependencyService.Get<IRest>().GetDepositOwnerName(P_DepositNumber);
         }
 
-        public Task<bool> GetBranchs()
+        public Task<bool> GetBranches()
         {
-            return DependencyService.Get<IRest>().GetBranchs();
+            return DependencyService.Get<IRest>().GetBranches();
         }
 
         public Task<bool> GetVersions()

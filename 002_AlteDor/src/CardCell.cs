@@ -8,7 +8,7 @@ namespace AlteDor
 {
     public partial class CardCell : TwinTechs.Controls.FastCell
     {
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
         public CardCell()
         {
         }

@@ -16,7 +16,7 @@ namespace AlteDor
             st_Card.BackgroundColor = App.TransparentBackgroundColor;
         }
 
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
 
         /// <summary>
         /// On a null or mismatched context the labels keep the previous item's values.

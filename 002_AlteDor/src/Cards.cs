@@ -64,7 +64,7 @@ namespace AlteDor
                            ExpireYear = row.ExpireYear,
                            BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName,
 
-                           BelroroCard = row.BankID == 39,
+                           BelroroCard = row.BankID == (int)CardBin.Eghtesad_Novin,
                            IsOwner = row.IsOwner
                        };
             return rows.ToList<CardViewModel>();
@@ -94,7 +94,7 @@ namespace AlteDor
                            ExpireYear = row.ExpireYear,
                            BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName,
 
-                           BelroroCard = row.BankID == 39,
+                           BelroroCard = row.BankID == (int)CardBin.Eghtesad_Novin,
                            IsOwner = row.IsOwner
                        } into row
                        where row.CardNo.Equals(cardNumber)
@@ -112,7 +112,7 @@ namespace AlteDor
 
             // Home bank cards are left out in the table query, so BelroroCard below is always
             // false for these rows.
-            var rows = from row in App.db.DBConn.Table<Card>().Where(v => v.BankID != 39).ToList()
+            var rows = from row in App.db.DBConn.Table<Card>().Where(v => v.BankID != (int)CardBin.Eghtesad_Novin).ToList()
                        select new CardViewModel()
                        {
                            BankID = row.BankID,
@@ -124,7 +124,7 @@ namespace AlteDor
                            ExpireYear = row.ExpireYear,
                            BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName,
 
-                           BelroroCard = row.BankID == 39,
+                           BelroroCard = row.BankID == (int)CardBin.Eghtesad_Novin,
                            IsOwner = row.IsOwner
                        };
             return rows.ToList<CardViewModel>();

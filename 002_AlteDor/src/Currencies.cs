@@ -61,7 +61,7 @@ namespace AlteDor
         /// integers, so yyyy/MM/dd becomes yyyyMMdd. An older stored date, an empty table or any
         /// parse error returns true.
         /// </summary>
-        public bool IsNeewdToUpdate()
+        public bool IsNeedToUpdate()
         {
             try
             {
@@ -93,12 +93,12 @@ namespace AlteDor
             }
         }
 
-        public void Newses_Insert(Currency row)
+        public void Currency_Insert(Currency row)
         {
             this.Insert(row);
         }
 
-        public void Newses_InsertAll(List<Currency> rows)
+        public void Currency_InsertAll(List<Currency> rows)
         {
             this.InsertAll(rows);
         }

@@ -11,7 +11,7 @@ namespace AlteDor
         {
         }
 
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
         protected override void InitializeCell()
         {
             InitializeComponent();

@@ -8,7 +8,7 @@ namespace AlteDor
 {
     public class Currency_RSS
     {
-        public async Task<List<Currency>> Web_Curreny_Select()
+        public async Task<List<Currency>> Web_Currency_Select()
         {
 
 

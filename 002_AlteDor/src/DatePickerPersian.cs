@@ -20,7 +20,7 @@ namespace AlteDor
 
         public event EventHandler okButton_ClickedEvent;
 
-        public event EventHandler canselButton_ClickedEvent;
+        public event EventHandler cancelButton_ClickedEvent;
 
         private Day dayViewModel = new Day();
 
@@ -96,7 +96,7 @@ namespace AlteDor
 
         private Button okButton = null;
 
-        private Button canselButton = null;
+        private Button cancelButton = null;
 
         private ListView yearList = null;
 
@@ -123,9 +123,9 @@ namespace AlteDor
             this.okButton_ClickedEvent(sender, e);
         }
 
-        private void canselButton_Clicked(object sender, EventArgs e)
+        private void cancelButton_Clicked(object sender, EventArgs e)
         {
-            this.canselButton_ClickedEvent(sender, e);
+            this.cancelButton_ClickedEvent(sender, e);
         }
 
         /// <summary>
@@ -301,7 +301,7 @@ namespace AlteDor
                 button2.TextColor = Color.White;
                 button2.BackgroundColor = Color.Red;
                 button2.HeightRequest = 50.0;
-                canselButton = button2;
+                cancelButton = button2;
 
                 ListView yearList = new ListView();
             yearList.BackgroundColor = Color.White;
@@ -425,7 +425,7 @@ namespace AlteDor
                 Padding = 20.0,
                 Children =
                 {
-                    this.canselButton,
+                    this.cancelButton,
                     this.okButton
                 }
             };
@@ -459,7 +459,7 @@ namespace AlteDor
             this.monthList.ItemAppearing += this.monthList_ItemAppearing;
             this.yearList.ItemAppearing += this.yearList_ItemAppearing;
             this.okButton.Clicked += this.okButton_Clicked;
-            this.canselButton.Clicked += this.canselButton_Clicked;
+            this.cancelButton.Clicked += this.cancelButton_Clicked;
         }
 
         /// <summary>
@@ -486,7 +486,7 @@ namespace AlteDor
             this.header.Text = this.dayDefault.ToString() + " - " + months[this.monthDefault].name + " - " + this.yearDefault.ToString();
             if (!text.Equals(this.header.Text))
             {
-                this.sort(this.yearDefault - 1392 + 1, this.monthDefault, this.dayDefault);
+                this.sort(this.yearDefault - startYear + 1, this.monthDefault, this.dayDefault);
                 // A 31-day month needs 33 rows (blank, 1..31, blank); removing index 31 drops the
                 // trailing blank of a 30-day list before day 31 and a new blank are added.
                 if (this.monthDefault <= 6 && this.dayViewModel.items.Count() != 33)
@@ -527,7 +527,7 @@ namespace AlteDor
             year.code = 1391;
             year.name = "";
             this.years.Add(year);
-            for (int i = 1392; i <= n; i++)
+            for (int i = startYear; i <= n; i++)
             {
                 year = new Year();
                 year.code = i;

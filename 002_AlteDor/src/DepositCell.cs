@@ -6,7 +6,7 @@ namespace AlteDor
 {
     public partial class DepositCell : TwinTechs.Controls.FastCell
     {
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
         public DepositCell()
         {
         }

@@ -4,7 +4,7 @@ namespace AlteDor
 {
 	public partial class DepositDetailsCell : FastCell
 	{
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
 
         #region Cell                
         protected override void InitializeCell()

@@ -120,12 +120,12 @@ namespace AlteDor
 
 		void en_Search_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			List<HDeposit> oSerachItem = new List<HDeposit>();
-			oSerachItem = App.hDeposit.Items;
+			List<HDeposit> deposits = new List<HDeposit>();
+			deposits = App.hDeposit.Items;
 			// Contains is case-sensitive, and empty text matches every deposit, which restores the
 			// full list.
 			var result =
-				from v in oSerachItem
+				from v in deposits
 				where v.depositTitle.Contains(e.NewTextValue)
 				select v;
 			lst_Deposit.ItemsSource = result.ToList();

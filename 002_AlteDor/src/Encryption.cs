@@ -18,7 +18,7 @@ namespace AlteDor
         /// </summary>
         const int SaltLength = 16;
 
-        public static byte[] CreateSalt(int lengthInBytes = 16)
+        public static byte[] CreateSalt(int lengthInBytes = SaltLength)
         {
             return WinRTCrypto.CryptographicBuffer.GenerateRandom(lengthInBytes);
         }

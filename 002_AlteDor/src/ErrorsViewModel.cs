@@ -9,11 +9,11 @@ namespace AlteDor
     public class ErrorsViewModel : BaseViewModel
     {
         #region Member & Constructor
-        public bool _AtomaticShowMsg = false;
+        public bool _AutomaticShowMsg = false;
         public bool _ShowMsg = false;
         public Message _message;
         /// <summary>
-        /// A message with code 32 sets the app to logged out. If AtomaticShowMsg is set, a warning
+        /// A message with code 32 sets the app to logged out. If AutomaticShowMsg is set, a warning
         /// toast is shown once and the flag is cleared without notification. A null message throws.
         /// </summary>
         public Message message
@@ -26,21 +26,21 @@ namespace AlteDor
                 {
                     ViewModels.appViewModel.LoginStatus = false;
                 }
-                if (AtomaticShowMsg)
+                if (AutomaticShowMsg)
                 {
                     CDialog.Toast(ToastEvent.Warn, message.frContent, null, 0);
-                    _AtomaticShowMsg = false;
+                    _AutomaticShowMsg = false;
                 }
                 OnPropertyChanged("message");
             }
         }
-        public bool AtomaticShowMsg
+        public bool AutomaticShowMsg
         {
-            get { return _AtomaticShowMsg; }
+            get { return _AutomaticShowMsg; }
             set
             {
-                _AtomaticShowMsg = value;
-                OnPropertyChanged("AtomaticShowMsg");
+                _AutomaticShowMsg = value;
+                OnPropertyChanged("AutomaticShowMsg");
             }
         }
         /// <summary>

@@ -28,7 +28,7 @@ namespace AlteDor
         Task<bool> ChangeUserName(string P_CurrentUserName, string P_NewUserName);
         Task<bool> ChangePassword(string P_CurrentPassword, string P_NewPassword);
         Task<bool> GetDepositOwnerName(string P_DepositNumber);
-        Task<bool> GetBranchs();
+        Task<bool> GetBranches();
         Task<bool> GetVersions();
         /// <summary>
         /// Amount is a string here, unlike the numeric amounts in the transfer calls.

@@ -9,7 +9,7 @@ namespace AlteDor
 {
 	public partial class LoanCell : FastCell
 	{
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
 
         #region Objects
 

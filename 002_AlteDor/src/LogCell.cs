@@ -10,7 +10,7 @@ namespace AlteDor
     {
         #region Objects
 
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
         /// <summary>
         /// Built by SetupCell and read by the share button, so sharing always sends the item this
         /// cell shows now.

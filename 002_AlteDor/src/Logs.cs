@@ -37,7 +37,7 @@ namespace AlteDor
         {
             List<Log> ls = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 1).ToList();
+            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.CardTransfer).ToList();
             // Reversal happens after filtering, so within one kind the most recently stored row
             // comes first.
             ls2.Reverse();
@@ -59,7 +59,7 @@ namespace AlteDor
 
             List<Log> ls = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 3).ToList();
+            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.LoanPay).ToList();
             ls2.Reverse();
 
             return ls2;
@@ -114,7 +114,7 @@ namespace AlteDor
         {
             List<Log> ls = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 8).ToList();
+            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.DepositNT).ToList();
             ls2.Reverse();
 
             return ls2;
@@ -146,7 +146,7 @@ namespace AlteDor
             List<Log> ls = App.db.DBConn.Table<Log>().ToList();
             // Matching uses ordinal string equality, so a null argument only matches rows whose
             // reference is also null.
-            List<Log> ls2 = ls.Where(v => v.Type == 3 && v.ReferenceNumber == ReferenceNumber).ToList();
+            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.LoanPay && v.ReferenceNumber == ReferenceNumber).ToList();
             if (ls2.Count() > 0)
             {
                 return false;

@@ -22,7 +22,7 @@ namespace AlteDor
     public class pgMain2 : ContentPage
     {
         public static bool isFirst = true;
-        public static string CusomerCode = "";
+        public static string CustomerCode = "";
 
         bool menuIsClicked = false;
         public int stck = 0;
@@ -633,10 +633,10 @@ namespace AlteDor
                     pgChangePassword.CheckingPasswordStrength(pass);
 
 
-                    if (pgChangePassword.score < 3)
+                    if (pgChangePassword.score < (int)PasswordScore.Medium)
                     {
                         this.DisplayAlert("ورود", "رمز عبور شما ضعیف است. لطفااز قسمت تنظیمات آن را تغییر دهید", "تایید");
-                        pgChangePassword.score = 0;
+                        pgChangePassword.score = (int)PasswordScore.Blank;
                     }
                     await this.Navigation.PopToRootAsync();
                     // Opens rows 1 and 3 to show the signed-in layout before the login request.
@@ -761,7 +761,7 @@ namespace AlteDor
             using (var setting = new Settings())
             {
                 setting.Setting_SelectConnection();
-                CusomerCode = setting.Setting_SelectCustomerCode();
+                CustomerCode = setting.Setting_SelectCustomerCode();
 
             }
 

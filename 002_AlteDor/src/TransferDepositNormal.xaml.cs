@@ -75,7 +75,7 @@ namespace AlteDor
                         // iteration a fresh variable in C# 5 and later.
                         config.Add(item.depositNumber, () =>
                         {
-                            ChangeLableText(item.depositNumber + "");
+                            ChangeLabelText(item.depositNumber + "");
 
                         });
                     }
@@ -100,7 +100,7 @@ namespace AlteDor
                 {
                     config.Add(" " + item.DepositName + " " + Environment.NewLine + item.DepositNo, () =>
                     {
-                        ChangeLableText(item.DepositNo + "");
+                        ChangeLabelText(item.DepositNo + "");
 
                     });
                 }
@@ -119,7 +119,7 @@ namespace AlteDor
         }
 
 
-        protected void ChangeLableText(string Result)
+        protected void ChangeLabelText(string Result)
         {
             ViewModels.transferDepositViewModel.DestinationDepositCode = Result;
             btn_DestinationDeposit.Text = Result;

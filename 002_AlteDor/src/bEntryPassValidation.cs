@@ -7,16 +7,16 @@ namespace AlteDor
 
     public class bEntryPassValidation : Behavior<EntryPassword>
     {
-        public string ErrorMassgae
+        public string ErrorMessage
         {
-            get { return GetValue(ErrorMassgaeProperty).ToString(); }
+            get { return GetValue(ErrorMessageProperty).ToString(); }
             set
             {
-                SetValue(ErrorMassgaeProperty, value);
+                SetValue(ErrorMessageProperty, value);
             }
         }
-        public static readonly BindableProperty ErrorMassgaeProperty =
-            BindableProperty.Create("ErrorMassgae", typeof(string), typeof(bEntryUserValidation), string.Empty, BindingMode.TwoWay);
+        public static readonly BindableProperty ErrorMessageProperty =
+            BindableProperty.Create("ErrorMessage", typeof(string), typeof(bEntryUserValidation), string.Empty, BindingMode.TwoWay);
 
         public bool ShowError
         {
@@ -55,10 +55,10 @@ namespace AlteDor
         protected void entry_TextChanged(object sender, TextChangedEventArgs e)
         {
             if (string.IsNullOrEmpty(e.NewTextValue))
-                ErrorMassgae = "فیلد کلمه عبور را پر کنید";
+                ErrorMessage = "فیلد کلمه عبور را پر کنید";
             else
             {
-                ErrorMassgae = String.Empty;
+                ErrorMessage = String.Empty;
             }
         }
     }

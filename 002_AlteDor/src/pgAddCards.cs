@@ -302,8 +302,8 @@ namespace AlteDor
 
         protected async void btn_Delete_OnClick(object sender, EventArgs e)
         {
-            bool resault = await this.DisplayAlert("حذف کارت", "کاربر گرامی : آیا مایل به حذف این کارت می باشید ؟", "تایید", "انصراف");
-            if (resault)
+            bool confirmed = await this.DisplayAlert("حذف کارت", "کاربر گرامی : آیا مایل به حذف این کارت می باشید ؟", "تایید", "انصراف");
+            if (confirmed)
             {
                 using (Cards card_ = new Cards())
                 {

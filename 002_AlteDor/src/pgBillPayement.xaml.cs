@@ -208,7 +208,7 @@ namespace AlteDor
                 // left out.
                 if (ViewModels.appViewModel.LoginStatus)
                     AS.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
-                else if (item.BankID != 39)
+                else if (item.BankID != (int)CardBin.Eghtesad_Novin)
                     AS.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
 
             }

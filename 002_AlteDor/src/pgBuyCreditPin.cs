@@ -25,7 +25,7 @@ namespace AlteDor
         Card selectedCard = new Card();
         string _message = string.Empty;
         string selectedServiceID = string.Empty;
-        List<SimChargeType> simCahrgeType = new List<SimChargeType>();
+        List<SimChargeType> simChargeTypes = new List<SimChargeType>();
         public pgBuyCreditPin()
         {
             InitializeComponent();
@@ -46,7 +46,7 @@ namespace AlteDor
 
             using (SimServices sim = new SimServices())
             {
-                simCahrgeType = sim.SimServices_SelectAll();
+                simChargeTypes = sim.SimServices_SelectAll();
             }
         }
 
@@ -147,12 +147,12 @@ namespace AlteDor
         public string getServiceCode(string name)
         {
 
-            for (int i = 0; i < simCahrgeType.Count; i++)
+            for (int i = 0; i < simChargeTypes.Count; i++)
             {
-                if (simCahrgeType[i].Title.Equals(name))
+                if (simChargeTypes[i].Title.Equals(name))
                 {
 
-                    return simCahrgeType[i].ServiceID;
+                    return simChargeTypes[i].ServiceID;
                 }
             }
             // An empty string means no charge type has this title; the purchase is still sent with
@@ -193,7 +193,7 @@ namespace AlteDor
             {
                 // Only cards with BankID 39 are offered in the card list; other saved cards are
                 // hidden.
-                if (item.BankID == 39)
+                if (item.BankID == (int)CardBin.Eghtesad_Novin)
                 {
                     config.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
                 }
@@ -253,14 +253,14 @@ namespace AlteDor
                         using (SimServices sim = new SimServices())
                         {
                             sim.SimChargeType_UpdateAll(App.SimChargeTypeList);
-                            simCahrgeType = sim.SimServices_SelectAll();
+                            simChargeTypes = sim.SimServices_SelectAll();
                         }
                         using (Versions ver = new Versions())
                         {
                             // Entry 7 in the version table is marked current only after the charge
                             // types were fetched and stored successfully, so a failed fetch
                             // retries on the next appearance.
-                            ver.Version_Update_ByID(7, true);
+                            ver.Version_Update_ByID((int)DTO.Version.TbVersion.SimCardChargeTypes, true);
                         }
                     }
 
@@ -269,12 +269,12 @@ namespace AlteDor
                 }
                 using (SimServices sim = new SimServices())
                 {
-                    simCahrgeType = sim.SimServices_SelectAll();
+                    simChargeTypes = sim.SimServices_SelectAll();
                 }
                 // Whatever was read from the local table above is replaced by
                 // App.SimChargeTypeList, so the amount list always comes from that shared list
                 // after the page appears.
-                simCahrgeType = App.SimChargeTypeList;
+                simChargeTypes = App.SimChargeTypeList;
             }
         }
 
@@ -335,10 +335,10 @@ namespace AlteDor
           
             // The titles are rebuilt on every tap so the list reflects any reload done in
             // OnAppearing.
-            names = new String[simCahrgeType.Count];
-            for (int i = 0; i < simCahrgeType.Count; i++)
+            names = new String[simChargeTypes.Count];
+            for (int i = 0; i < simChargeTypes.Count; i++)
             {
-                names[i] = simCahrgeType[i].Title;
+                names[i] = simChargeTypes[i].Title;
             }
 
             if (names.Length > 0)

@@ -289,7 +289,7 @@ namespace AlteDor
                             using (Logs logs = new Logs())
                             {
                                 Log log = new Log();
-                                log.Type = 6;
+                                log.Type = (int)LogType.BuyPin;
                                 log.TransactionNumber = "";
                                 log.Source = btnList.Text;
                                 log.Destination = "";

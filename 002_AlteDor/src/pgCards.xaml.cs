@@ -142,7 +142,7 @@ namespace AlteDor
                 for (int i = 0; i < Serverlist.Count; i++)
                 {
                     tempCards.CardName = Serverlist[i].CustomerFirstName + " " + Serverlist[i].CustomerLastName;
-                    tempCards.BankID = 39;
+                    tempCards.BankID = (int)CardBin.Eghtesad_Novin;
                     tempCards.BankName = "نمونه";
                     // Pan must hold at least 16 characters. For example, "1111222233334444"
                     // becomes "1111-2222-3333-4444", matching the dashed form that check strips.

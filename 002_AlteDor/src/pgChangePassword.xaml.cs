@@ -19,7 +19,7 @@ namespace AlteDor
         /// </summary>
         static private string _passMessage=string.Empty;
         
-        string PassQulality;
+        string PassQuality;
         public pgChangePassword()
         {
             _message = string.Empty;
@@ -177,8 +177,8 @@ namespace AlteDor
 
         void en_NewPassword_TextChanged(object sender, Xamarin.Forms.TextChangedEventArgs e)
         {
-            PassQulality = CheckingPasswordStrength(en_NewPassword.Text);
-            lbl_PassQuality.Text = " رمز عبور جدید " + PassQulality + " است ";
+            PassQuality = CheckingPasswordStrength(en_NewPassword.Text);
+            lbl_PassQuality.Text = " رمز عبور جدید " + PassQuality + " است ";
         }
 
         async public void btn_Save_Click(object sender, EventArgs e)

@@ -139,7 +139,7 @@ namespace AlteDor
                     // offered. A deposit number without a dash makes ar[1] throw
                     // IndexOutOfRangeException.
                     if (ar[1].Equals("10") || ar[1].Equals("20") || ar[1].Equals("30") || ar[1].Equals("40"))
-                        sheet.Add(item.depositNumber, () => ChangeLableText(item.depositNumber.ToString()));
+                        sheet.Add(item.depositNumber, () => ChangeLabelText(item.depositNumber.ToString()));
                 }
 
          
@@ -147,7 +147,7 @@ namespace AlteDor
         UserDialogs.Instance.ActionSheet(sheet);
 
         }
-        protected void ChangeLableText(string Result)
+        protected void ChangeLabelText(string Result)
         {
             btn_Deposit.Text = Result;
         }

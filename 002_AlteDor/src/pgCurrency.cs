@@ -118,7 +118,7 @@ namespace AlteDor
 						var vv_RSS = new Currency_RSS ();
 						// Only categories already in the database are updated; new categories from
 						// the feed are ignored.
-						lst_CurrencyTemp = await vv_RSS.Web_Curreny_Select();
+						lst_CurrencyTemp = await vv_RSS.Web_Currency_Select();
 						if(lst_CurrencyTemp != null) {
 							var lst_CurrencySave = await cc.Currency_SelectAllAsync();
 							if(lst_CurrencySave != null) {

@@ -66,7 +66,7 @@ namespace AlteDor
                     var isOk = await interestRateTask;
                     // On a failed request the labels keep their earlier text.
                     if (isOk)
-                        updateVeiw();
+                        updateView();
 
                     await Task.Delay(100);
 
@@ -77,7 +77,7 @@ namespace AlteDor
                 }
 
             }
-        public async void updateVeiw()
+        public async void updateView()
         {
              
 			// Only the first one to four rates are shown. Any other count leaves every label

@@ -12,7 +12,7 @@ namespace AlteDor
         public Boolean _DepositDetailsClick;
         public int btnId;
 
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
         string _message = string.Empty;
 
         public pgDepositSelect(string Data)
@@ -31,12 +31,12 @@ namespace AlteDor
             btn_toDate.Clicked += toDateBtn_Clicked;
 
             datePicker.okButton_ClickedEvent += datePicker_okButton_ClickedEvent;
-            datePicker.canselButton_ClickedEvent += datePicker_canselButton_ClickedEvent;
+            datePicker.cancelButton_ClickedEvent += datePicker_cancelButton_ClickedEvent;
 
             //select and put date from now to one day for date boxes
-            DateTime culter = DateTime.Now.ToLocalTime();
-            btn_FromDate.Text = GetPersianDate(culter.AddDays(-1));
-            btn_toDate.Text = GetPersianDate(culter);
+            DateTime now = DateTime.Now.ToLocalTime();
+            btn_FromDate.Text = GetPersianDate(now.AddDays(-1));
+            btn_toDate.Text = GetPersianDate(now);
 
             //General Style
 
@@ -228,7 +228,7 @@ namespace AlteDor
         }
 
         //Click event for cansel in datePicker
-        protected void datePicker_canselButton_ClickedEvent(object sender, EventArgs e)
+        protected void datePicker_cancelButton_ClickedEvent(object sender, EventArgs e)
         {
             mainStack.IsVisible = true;
             datePicker.IsVisible = false;            

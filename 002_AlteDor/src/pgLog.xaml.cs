@@ -8,7 +8,7 @@ namespace AlteDor
 {
     public partial class pgLog : ContentPage
     {
-        public string PerpelColor = "590b95";
+        public string PurpleColor = "590b95";
         string ShareText = string.Empty;
         public pgLog()
         {

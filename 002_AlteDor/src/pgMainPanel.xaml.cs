@@ -40,7 +40,7 @@ namespace AlteDor
         Image img6;
         RelativeLayout rel_Menu;
         ButtonPanel btnUser;
-        StackLayout stBotton;
+        StackLayout stBottom;
         StackLayout stTop;
 
         #endregion Private Properties
@@ -184,7 +184,7 @@ namespace AlteDor
             imgSetting.GestureRecognizers.Add(tap_btnSetting);
             tap_btnSetting.Tapped += btnsetting_Clicked;
 
-            stBotton = new StackLayout()
+            stBottom = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -315,7 +315,7 @@ namespace AlteDor
 
             // These relative-layout placements are never shown, because Content is set to the
             // scroll view below. A view has one parent, so adding stTop, p, the tile rows and
-            // stBotton to the scroll view's stack later reparents them away from rel_Menu; the
+            // stBottom to the scroll view's stack later reparents them away from rel_Menu; the
             // panels stay in their rows, where the tap handler looks for them.
             rel_Menu.Children.Add(p,
                              Constraint.Constant(0),
@@ -366,7 +366,7 @@ namespace AlteDor
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(stBotton,
+            rel_Menu.Children.Add(stBottom,
                                  Constraint.Constant(0),
                                  Constraint.RelativeToView(div6, (parent, sibling) => { return sibling.Y + sibling.Height; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Width; }),
@@ -396,7 +396,7 @@ namespace AlteDor
                             Padding = new Thickness(10, 0, 10, 0),
                             VerticalOptions = LayoutOptions.CenterAndExpand
                         },
-                        stBotton
+                        stBottom
                     },
                     Spacing = 0,
                     VerticalOptions = LayoutOptions.FillAndExpand

@@ -76,7 +76,7 @@ namespace AlteDor
 
                 config.Add(item.depositNumber, () =>
                 {
-                    ChangeLableText(Depositeid2);
+                    ChangeLabelText(Depositeid2);
                 });
             }
 
@@ -101,12 +101,12 @@ namespace AlteDor
             // only through code outside this method.
             Navigation.PushModalAsync(new pgAddCards_Deposit("loan"));
        }
-        protected void ChangeLableText(string Result)
+        protected void ChangeLabelText(string Result)
         {
             ViewModels.payLoanViewModel.AcountNumber = Result;
             btn_Refrence.Text = Result;
         }
-        protected void ChangeLoanLableText(string Result)
+        protected void ChangeLoanLabelText(string Result)
         {
             ViewModels.payLoanViewModel.DestinationLoanNumber = Result;
         }
@@ -351,7 +351,7 @@ namespace AlteDor
 
                                 // The log is built before the using block ends so the same object
                                 // can be passed to the receipt page after the store is disposed.
-                                log.Type = 3;
+                                log.Type = (int)LogType.LoanPay;
                                 log.TransactionNumber = "";
                                 log.Source = btn_Refrence.Text;
                                 log.Destination = btn_Loan.Text;

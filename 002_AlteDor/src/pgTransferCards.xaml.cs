@@ -59,8 +59,8 @@ namespace AlteDor
                 {
                     // Only own cards with BankID 39 are listed, so the sheet holds only cards at
                     // that bank.
-                    if (item.BankID == 39)
-                        sheetConfig.Add("( " + item.CardName + " )" + item.CardNo, () => ChangeLableText(item.CardNo.ToString()));
+                    if (item.BankID == (int)CardBin.Eghtesad_Novin)
+                        sheetConfig.Add("( " + item.CardName + " )" + item.CardNo, () => ChangeLabelText(item.CardNo.ToString()));
                 }
                 UserDialogs.Instance.ActionSheet(sheetConfig);
             }
@@ -75,7 +75,7 @@ namespace AlteDor
                 foreach (OtherCard item in list)
                 {
                     // The label carries a line break between the saved name and the card code.
-                    sheetConfig.Add("( " + item.CardName + " )" + Environment.NewLine + item.Code, () => ChangeLableText(item.Code.ToString()));
+                    sheetConfig.Add("( " + item.CardName + " )" + Environment.NewLine + item.Code, () => ChangeLabelText(item.Code.ToString()));
                 }
                 sheetConfig.SetDestructive("انصراف");
                 // The cancel slot opens the add-card page instead of just closing, so a new saved
@@ -86,7 +86,7 @@ namespace AlteDor
         }
         #endregion
 
-        protected void ChangeLableText(string Result)
+        protected void ChangeLabelText(string Result)
         {
             ViewModels.transferCardsViewModel.DestinationCardCode = Result;
         }

@@ -120,7 +120,7 @@ namespace AlteDor.Tests
             using (var charities = new Charities())
                 UpdatedInPlace(new Charity { CharityName = "a" }, charities.Charity_Insert, charities.Charity_Update, r => r.CharityName = "b", r => r.CharityID, r => r.CharityName);
             using (var currencies = new Currencies())
-                UpdatedInPlace(new Currency { CurrencyName = "a", ShamsiDate = "1403/01/01" }, currencies.Newses_Insert, currencies.Currency_Update, r => r.ShamsiDate = "1403/02/01", r => r.CurrencyID, r => r.ShamsiDate);
+                UpdatedInPlace(new Currency { CurrencyName = "a", ShamsiDate = "1403/01/01" }, currencies.Currency_Insert, currencies.Currency_Update, r => r.ShamsiDate = "1403/02/01", r => r.CurrencyID, r => r.ShamsiDate);
             using (var cards = new Cards())
             {
                 var gone = new Card { BankID = 39, CardNo = "6274121111111111" };

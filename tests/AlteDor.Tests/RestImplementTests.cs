@@ -32,7 +32,7 @@ namespace AlteDor.Tests
         public async Task AFailedStatusOrAnUnreadableReplyGivesTheInternalError()
         {
             ViewModels.errorsViewModel.message = new Message();
-            Assert.False(await Rest.GetBranchs());   // the server has no branch call: 404
+            Assert.False(await Rest.GetBranches());   // the server has no branch call: 404
             Assert.Equal("InternalAppError", ViewModels.errorsViewModel.message.enContent);
 
             ViewModels.errorsViewModel.message = new Message();

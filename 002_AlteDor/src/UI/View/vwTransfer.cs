@@ -18,7 +18,7 @@ namespace AlteDor.UI.View
                 Text = "سپرده",
                 VerticalOptions = LayoutOptions.StartAndExpand
             };
-            var btnTransferCart = new ButtonFa()
+            var btnTransferCard = new ButtonFa()
             {
                 BackgroundColor = Color.Gray,
                 BorderRadius = 15,
@@ -42,7 +42,7 @@ namespace AlteDor.UI.View
             };
             /////////////////// EVENTS
 
-            btnTransferCart.Clicked += async (sender, e) =>
+            btnTransferCard.Clicked += async (sender, e) =>
                                  {
                                      // Any failure in fading or navigating is swallowed, so a
                                      // failed push leaves this panel hidden and gives no message.
@@ -68,7 +68,7 @@ namespace AlteDor.UI.View
                 Children =
                     {
                         btnTransfer,
-                            btnTransferCart,
+                            btnTransferCard,
                             btnTransferSatna,
                             btnTransferPaya
                     },

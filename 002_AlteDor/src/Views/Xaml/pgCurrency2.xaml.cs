@@ -70,7 +70,7 @@ namespace AlteDor.Views.Xaml
             {
                 using (Currencies CuB = new Currencies())
                 {
-                    List<Currency> lst_CurrencyAsync = await new Currency_RSS().Web_Curreny_Select();
+                    List<Currency> lst_CurrencyAsync = await new Currency_RSS().Web_Currency_Select();
                     var lst_CurrencySql = await CuB.Currency_SelectAllAsync();
 
                     foreach (var item in lst_CurrencySql)

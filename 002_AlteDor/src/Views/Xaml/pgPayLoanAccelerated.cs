@@ -51,8 +51,8 @@ namespace AlteDor.Views.Xaml
                 lstCard = _cards.Card_SelectAll();
             foreach (var item in lstCard)
             {
-                // Cards with bank ID 39 are not offered for this payment.
-                if (item.BankID != 39)
+                // Cards of the app's own bank are not offered for this payment.
+                if (item.BankID != (int)CardBin.Eghtesad_Novin)
                     actionConfig.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => { this.cardResult(item); });
             }
 
@@ -96,12 +96,12 @@ namespace AlteDor.Views.Xaml
             Navigation.PushModalAsync(new pgAddCards_Deposit("loan"));
         }
 
-        protected void ChangeLableText(string Result)
+        protected void ChangeLabelText(string Result)
         {
             ViewModels.payLoanViewModel.AcountNumber = Result;
         }
 
-        protected void ChangeLoanLableText(string Result)
+        protected void ChangeLoanLabelText(string Result)
         {
             ViewModels.payLoanViewModel.DestinationLoanNumber = Result;
         }

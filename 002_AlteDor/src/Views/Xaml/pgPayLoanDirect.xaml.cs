@@ -138,7 +138,7 @@ namespace AlteDor.Views.Xaml
             {
                 // Each option captures its own item, so choosing it writes that deposit number to
                 // the view model and the button.
-                result.Add(item.depositNumber, () => { ChangeLableText((item.depositNumber).ToString()); });
+                result.Add(item.depositNumber, () => { ChangeLabelText((item.depositNumber).ToString()); });
             }
             UserDialogs.Instance.ActionSheet(result);
 
@@ -149,7 +149,7 @@ namespace AlteDor.Views.Xaml
             Navigation.PushModalAsync(new pgAddCards());
         }
         // Method to change the text of lable in Source Label
-        protected void ChangeLableText(string Result)
+        protected void ChangeLabelText(string Result)
         {
             ViewModels.payLoanViewModel.AcountNumber = Result;
             btn_Refrence.Text = Result;
@@ -346,7 +346,7 @@ namespace AlteDor.Views.Xaml
                         {
                             CDialog.ManualLoading("لطفا منتظر بمانید");
                             await Task.Delay(100);
-                            string tackingNumber = "";
+                            string trackingNumber = "";
                             string name = "";
                             // Thousands separators are removed before parsing, e.g. "1,500,000"
                             // becomes 1500000; a value that still does not parse throws, and the
@@ -357,7 +357,7 @@ namespace AlteDor.Views.Xaml
 
                                 // On success the tracking number is read from the English content
                                 // of the shared error view model message.
-                                tackingNumber = ViewModels.errorsViewModel.message.enContent;
+                                trackingNumber = ViewModels.errorsViewModel.message.enContent;
                                 using (Logs log = new Logs())
                                 {
                                     myCredit.Type = (int)LogType.LoanPay;
@@ -366,7 +366,7 @@ namespace AlteDor.Views.Xaml
                                     myCredit.Destination = des;
                                     myCredit.Owner = name;
                                     myCredit.Price = en_Amount.Text.Replace(",", "");
-                                    myCredit.TrackingNumber = tackingNumber;
+                                    myCredit.TrackingNumber = trackingNumber;
                                     myCredit.ReferenceNumber = "";
                                     DateTime dt = System.DateTime.Now;
                                     // Date is taken after ToLocalTime and converted to the Persian

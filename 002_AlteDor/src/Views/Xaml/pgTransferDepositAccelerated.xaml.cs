@@ -63,7 +63,7 @@ namespace AlteDor.Views.Xaml
             foreach (var item in Cards)
             {
                 // Cards with BankID 39 are left out of the payment source list.
-                if (item.BankID != 39)
+                if (item.BankID != (int)CardBin.Eghtesad_Novin)
                 {
                     // Each option captures its own card, so selecting it passes that card to
                     // cardResult.

@@ -3,12 +3,12 @@ namespace AlteDor
     /// <summary>
     /// Enumeration Extension
     /// </summary>
-    public class EnumExtention
+    public class EnumExtension
     {
         /// <summary>
         /// Has no members; it only exists as a named type.
         /// </summary>
-        public EnumExtention()
+        public EnumExtension()
         {
         }     
     }

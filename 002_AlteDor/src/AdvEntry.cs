@@ -80,34 +80,34 @@ namespace AlteDor
         /// Backing delegate for MTextChange. It is raised only through RaiseTextChange, not by
         /// Entry's own TextChanged.
         /// </summary>
-        private EventHandler sx;
+        private EventHandler textChangeHandler;
         public event EventHandler MTextChange
         {
-            // Lock-free add. Retry until CompareExchange confirms that sx was unchanged since it
-            // was read, so concurrent subscriptions are not lost.
+            // Lock-free add. Retry until CompareExchange confirms that textChangeHandler was
+            // unchanged since it was read, so concurrent subscriptions are not lost.
             add
             {
-                EventHandler x = sx;
-                EventHandler y;
+                EventHandler current = textChangeHandler;
+                EventHandler expected;
                 do
                 {
-                    y = x;
-                    EventHandler z = (EventHandler)Delegate.Combine(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref sx, z, y);
-                } while (x != y);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref textChangeHandler, updated, expected);
+                } while (current != expected);
             }
             // Same compare-and-swap loop for removal. Removing a handler that was never added
-            // leaves sx unchanged.
+            // leaves textChangeHandler unchanged.
             remove
             {
-                EventHandler x = sx;
-                EventHandler y;
+                EventHandler current = textChangeHandler;
+                EventHandler expected;
                 do
                 {
-                    y = x;
-                    EventHandler z = (EventHandler)Delegate.Remove(y, value);
-                    x = System.Threading.Interlocked.CompareExchange(ref sx, z, y);
-                } while (x != y);
+                    expected = current;
+                    EventHandler updated = (EventHandler)Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange(ref textChangeHandler, updated, expected);
+                } while (current != expected);
             }
         }
         public bool ResetText
@@ -173,8 +173,8 @@ namespace AlteDor
         public void RaiseTextChange()
         {
             // Reads the field twice. A handler removed on another thread between the check and the
-            // call can leave sx null and throw.
-            if (sx != null) sx(this, EventArgs.Empty);
+            // call can leave textChangeHandler null and throw.
+            if (textChangeHandler != null) textChangeHandler(this, EventArgs.Empty);
         }
     }
 }

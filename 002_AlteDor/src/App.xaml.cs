@@ -52,7 +52,7 @@ namespace AlteDor
             // here sets it back.
             App.isNull = false;
 
-            CConnect2Project log = new CConnect2Project();
+            CConnect2Project pageLoader = new CConnect2Project();
 
             // Pages are built once here and reused, so any state they hold lasts for the whole
             // session.
@@ -84,7 +84,7 @@ namespace AlteDor
             
             // Set last, so the first page can rely on the database, the credential and the
             // registrations above.
-            this.MainPage = log.LoadPage();
+            this.MainPage = pageLoader.LoadPage();
         }
 
         protected override void OnStart()

@@ -186,7 +186,7 @@ namespace AlteDor
         // and not on the worker thread.
         var progress = new Progress<int>(percent =>
             {
-                ProgressValue = double.Parse(percent.ToString());
+                ProgressValue = percent;
                 // Elapsed seconds; for example, at 40 percent, 40 × 500 / 100 gives 200.
                 TimeValue = percent*_AllProgressValue/100;
             });

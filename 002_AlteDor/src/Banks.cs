@@ -24,17 +24,15 @@ namespace AlteDor
         /// </summary>
         public Bank Bank_Select(int FirstDigit)
         {
-            IEnumerable<Bank> Car = App.db.DBConn.Table<Bank>().ToList();
+            IEnumerable<Bank> banks = App.db.DBConn.Table<Bank>().ToList();
 
-            return Car.Where(row => row.Code == FirstDigit).FirstOrDefault();
+            return banks.Where(row => row.Code == FirstDigit).FirstOrDefault();
         }
 
         // Asynchronous methods.
         public async Task<List<Bank>> Bank_SelectAllAsync()
         {
-            List<Bank> Banks = await App.db.DBConnAsync.Table<Bank>().ToListAsync();
-
-            return Banks;
+            return await App.db.DBConnAsync.Table<Bank>().ToListAsync();
         }
 
         /// <summary>

@@ -16,11 +16,11 @@ namespace AlteDor
         {
             InitializeComponent();
 
-            List<Log> logs = new List<Log>();
+            List<Log> logs;
 			
-			using (Logs loan = new Logs())
+			using (Logs db = new Logs())
             {
-                logs = loan.Log_Bill_SelectAll();
+                logs = db.Log_Bill_SelectAll();
             }
 			
             BackgroundColor = Color.FromHex("#e2e2e0");
@@ -34,11 +34,11 @@ namespace AlteDor
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            List<Log> logs = new List<Log>();
+            List<Log> logs;
 
-            using (Logs loan = new Logs())
+            using (Logs db = new Logs())
             {
-                logs = loan.Log_Bill_SelectAll();
+                logs = db.Log_Bill_SelectAll();
             }
 
             BackgroundColor = Color.FromHex("#e2e2e0");

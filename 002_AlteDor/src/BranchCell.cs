@@ -45,9 +45,9 @@ namespace AlteDor
         protected void btn_Map_OnClick(object sender, EventArgs e)
         {
             var btn_Item = (ButtonFa)sender;
-            string[] lst = btn_Item.ClassId.ToString().Split(',');
+            string[] parts = btn_Item.ClassId.ToString().Split(',');
             // The coordinates are stored with a dot, whatever the device's culture.
-            CrossExternalMaps.Current.NavigateTo(lst[2],double.Parse(lst[0], CultureInfo.InvariantCulture), double.Parse(lst[1], CultureInfo.InvariantCulture));
+            CrossExternalMaps.Current.NavigateTo(parts[2],double.Parse(parts[0], CultureInfo.InvariantCulture), double.Parse(parts[1], CultureInfo.InvariantCulture));
         }
 
         private void InitializeComponent()

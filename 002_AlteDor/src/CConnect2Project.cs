@@ -11,9 +11,7 @@ namespace AlteDor
             // must check the result for null.
             try
             {
-                var _resultPage = new NavigationPage(App.PageMain);
-
-                return _resultPage;
+                return new NavigationPage(App.PageMain);
             }
             catch (Exception)
             {

@@ -12,9 +12,7 @@ namespace AlteDor
 
         public static byte[] CreateDerivedKey(string password, byte[] salt, int keyLengthInBytes = 32, int iterations = 1000)
         {
-           byte[] derivedKey = NetFxCrypto.DeriveBytes.GetBytes(password, salt, iterations, keyLengthInBytes);
-
-            return derivedKey;
+            return NetFxCrypto.DeriveBytes.GetBytes(password, salt, iterations, keyLengthInBytes);
         }
 
         public static byte[] EncryptAes(string data, string password, byte[] salt)
@@ -23,9 +21,7 @@ namespace AlteDor
 
             var dataSecurityAlgorithm = WinRTCrypto.SymmetricKeyAlgorithmProvider.OpenAlgorithm(SymmetricAlgorithm.AesCbcPkcs7);
             var cryptoKey = dataSecurityAlgorithm.CreateSymmetricKey(key);
-            var cryptogram = WinRTCrypto.CryptographicEngine.Encrypt(cryptoKey, System.Text.UTF8Encoding.UTF8.GetBytes(data), null);
-
-            return cryptogram;
+            return WinRTCrypto.CryptographicEngine.Encrypt(cryptoKey, System.Text.UTF8Encoding.UTF8.GetBytes(data), null);
         }
 
         public static string DecryptAes(byte[] data, string password, byte[] salt)
@@ -33,8 +29,8 @@ namespace AlteDor
             byte[] key = CreateDerivedKey(password, salt, 32, 1000);
             var dataSecurityAlgorithm = WinRTCrypto.SymmetricKeyAlgorithmProvider.OpenAlgorithm(SymmetricAlgorithm.AesCbcPkcs7);
             var cryptoKey = dataSecurityAlgorithm.CreateSymmetricKey(key);
-            byte[] clearTextBuffer1 = WinRTCrypto.CryptographicEngine.Decrypt(cryptoKey, data, null);
-            return System.Text.UTF8Encoding.UTF8.GetString(clearTextBuffer1, 0, clearTextBuffer1.Length);
+            byte[] clearText = WinRTCrypto.CryptographicEngine.Decrypt(cryptoKey, data, null);
+            return System.Text.UTF8Encoding.UTF8.GetString(clearText, 0, clearText.Length);
         }
 
     }

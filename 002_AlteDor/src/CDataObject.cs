@@ -169,10 +169,8 @@ namespace AlteDor
                     App.db.DBConn.Delete(row);
                 return true;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                // The message is read into a local and never used; the result is still only false.
-                string s = ex.Message;
                 return false;
             }
         }

@@ -61,15 +61,13 @@ namespace AlteDor
         public static async Task ActionSheetAsync(List<string> lst_Items, string Title)
         {
             HDeposit hDeposit = new HDeposit();
-            var l = hDeposit.GetItems();
-            foreach (var item in l)
+            var deposits = hDeposit.GetItems();
+            foreach (var item in deposits)
             {
                 lst_Items.Add(item.depositNumber);
             }
 
-            string dmodel = await UserDialogs.Instance.ActionSheetAsync(Title, "تایید", "انصراف", lst_Items.ToArray());
-
-            _result = dmodel;
+            _result = await UserDialogs.Instance.ActionSheetAsync(Title, "تایید", "انصراف", lst_Items.ToArray());
         }
 
         public static async Task<string> ActionSheet(List<string> lst_Items, string Title)
@@ -172,17 +170,17 @@ namespace AlteDor
 
             if (!string.IsNullOrEmpty(codePeygiri))
             {
-                IAddToClipboard i = DependencyService.Get<IAddToClipboard>();
-                i.add(codePeygiri);
+                IAddToClipboard clipboard = DependencyService.Get<IAddToClipboard>();
+                clipboard.add(codePeygiri);
             }
             if ((!string.IsNullOrEmpty(codePeygiri)) && (codePeygiri.Equals("DontShowInfo")))
             {
                 messageNaghl = "";
             }
 
-            Splat.IBitmap image2 = await Splat.BitmapLoader.Current.LoadFromResource(image, null, null);
+            Splat.IBitmap bitmap = await Splat.BitmapLoader.Current.LoadFromResource(image, null, null);
 
-            UserDialogs.Instance.ShowImage(image2, title + "\n\n" + message + "\n\n" + messageNaghl, time);
+            UserDialogs.Instance.ShowImage(bitmap, title + "\n\n" + message + "\n\n" + messageNaghl, time);
 
             #endregion
         }

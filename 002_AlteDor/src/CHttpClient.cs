@@ -18,8 +18,7 @@ namespace AlteDor
         {
             try
             {
-                var result = await client.GetByteArrayAsync(url);
-                return result;
+                return await client.GetByteArrayAsync(url);
             }
             catch (Exception)
             {
@@ -36,8 +35,7 @@ namespace AlteDor
         {
             try
             {
-                var result = await client.GetStringAsync(url);
-                return result;
+                return await client.GetStringAsync(url);
             }
             catch (Exception)
             {

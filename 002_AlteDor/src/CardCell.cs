@@ -94,8 +94,8 @@ namespace AlteDor
             // The card number is read from the block-card button's ClassId, with dashes removed
             // before it is sent to the service.
             var cardNumber = btn_HotCard.ClassId.ToString().Replace("-", "");
-            bool transaction = await new CRestWebService().GetCardTransactions(cardNumber);
-            if (transaction)
+            bool loaded = await new CRestWebService().GetCardTransactions(cardNumber);
+            if (loaded)
             {
                 await Application.Current.MainPage.Navigation.PushAsync(new pgCardTransactions());
                 await Task.Delay(30);

@@ -12,7 +12,7 @@ namespace AlteDor
         public pgCardTransferLog()
         {
             InitializeComponent();
-            List<Log> cardLogs = new List<Log>();
+            List<Log> cardLogs;
             // The database object is disposed as soon as the rows are read, so the list binds to
             // the copied list only.
             using (var db = new Logs())
@@ -26,7 +26,7 @@ namespace AlteDor
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            List<Log> cardLogs = new List<Log>();
+            List<Log> cardLogs;
             // Reloaded on every appearance so entries logged since construction show up.
             using (var db = new Logs())
             {

@@ -18,10 +18,10 @@ namespace AlteDor
         {
             // Banks are loaded once per call and disposed before the card query runs, so the join
             // below works on a plain list.
-            List<Bank> row_Bank = new List<Bank>();
+            List<Bank> bankList;
             using (Banks banks = new Banks())
             {
-                row_Bank = banks.Bank_SelectAll();
+                bankList = banks.Bank_SelectAll();
             }
 
             // ToList runs the table query first, so the projection and the bank lookup run as LINQ
@@ -36,7 +36,7 @@ namespace AlteDor
                            CVV2 = row.CVV2,
                            ExpireMonth = row.ExpireMonth,
                            ExpireYear = row.ExpireYear,
-                           BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName
+                           BankName = bankList.Where(bank => bank.BankID == row.BankID).FirstOrDefault().BankName
                        };
             return rows.ToList<Card>();
         }
@@ -46,10 +46,10 @@ namespace AlteDor
         /// </summary>
         public List<CardViewModel> CardViewModel_SelectAll()
         {
-            List<Bank> row_Bank = new List<Bank>();
+            List<Bank> bankList;
             using (Banks banks = new Banks())
             {
-                row_Bank = banks.Bank_SelectAll();
+                bankList = banks.Bank_SelectAll();
             }
 
             var rows = from row in App.db.DBConn.Table<Card>().ToList()
@@ -62,7 +62,7 @@ namespace AlteDor
                            CVV2 = row.CVV2,
                            ExpireMonth = row.ExpireMonth,
                            ExpireYear = row.ExpireYear,
-                           BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName,
+                           BankName = bankList.Where(bank => bank.BankID == row.BankID).FirstOrDefault().BankName,
 
                            BelroroCard = row.BankID == (int)CardBin.Eghtesad_Novin,
                            IsOwner = row.IsOwner
@@ -76,10 +76,10 @@ namespace AlteDor
         /// </summary>
         public List<CardViewModel> CardViewModel_Select_By_Number(string cardNumber)
         {
-            List<Bank> row_Bank = new List<Bank>();
+            List<Bank> bankList;
             using (Banks banks = new Banks())
             {
-                row_Bank = banks.Bank_SelectAll();
+                bankList = banks.Bank_SelectAll();
             }
 
             var rows = from row in App.db.DBConn.Table<Card>().ToList()
@@ -92,7 +92,7 @@ namespace AlteDor
                            CVV2 = row.CVV2,
                            ExpireMonth = row.ExpireMonth,
                            ExpireYear = row.ExpireYear,
-                           BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName,
+                           BankName = bankList.Where(bank => bank.BankID == row.BankID).FirstOrDefault().BankName,
 
                            BelroroCard = row.BankID == (int)CardBin.Eghtesad_Novin,
                            IsOwner = row.IsOwner
@@ -104,10 +104,10 @@ namespace AlteDor
 
         public List<CardViewModel> CardViewModel_SelectAllNonBelroro()
         {
-            List<Bank> row_Bank = new List<Bank>();
+            List<Bank> bankList;
             using (Banks banks = new Banks())
             {
-                row_Bank = banks.Bank_SelectAll();
+                bankList = banks.Bank_SelectAll();
             }
 
             // Home bank cards are left out in the table query, so BelroroCard below is always
@@ -122,7 +122,7 @@ namespace AlteDor
                            CVV2 = row.CVV2,
                            ExpireMonth = row.ExpireMonth,
                            ExpireYear = row.ExpireYear,
-                           BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName,
+                           BankName = bankList.Where(bank => bank.BankID == row.BankID).FirstOrDefault().BankName,
 
                            BelroroCard = row.BankID == (int)CardBin.Eghtesad_Novin,
                            IsOwner = row.IsOwner
@@ -135,10 +135,10 @@ namespace AlteDor
         /// </summary>
         public List<Card> Card_SelectAllExcept(string CardNumber)
         {
-            List<Bank> row_Bank = new List<Bank>();
+            List<Bank> bankList;
             using (Banks banks = new Banks())
             {
-                row_Bank = banks.Bank_SelectAll();
+                bankList = banks.Bank_SelectAll();
             }
 
             var rows = from row in App.db.DBConn.Table<Card>().ToList()
@@ -152,7 +152,7 @@ namespace AlteDor
                            CVV2 = row.CVV2,
                            ExpireMonth = row.ExpireMonth,
                            ExpireYear = row.ExpireYear,
-                           BankName = row_Bank.Where(row1 => row1.BankID == row.BankID).FirstOrDefault().BankName
+                           BankName = bankList.Where(bank => bank.BankID == row.BankID).FirstOrDefault().BankName
                        };
             return rows.ToList<Card>();
         }
@@ -161,8 +161,7 @@ namespace AlteDor
         {
             // This reads from the async connection and skips the bank join, so BankName comes back
             // as stored in the row.
-            var rows = await App.db.DBConnAsync.Table<Card>().ToListAsync();
-            return rows;
+            return await App.db.DBConnAsync.Table<Card>().ToListAsync();
         }
 
         public void Card_Insert(Card row)
@@ -200,9 +199,8 @@ namespace AlteDor
             {
                 this.DeleteAll(rows);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var str = ex.Message;
             }
         }
 

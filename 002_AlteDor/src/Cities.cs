@@ -18,18 +18,17 @@ namespace AlteDor
         
         public async Task<List<City>> Cities_SelectAllAsync()
         {
-            List<City> ls = await App.db.DBConnAsync.Table<City>().ToListAsync(); 
-            return ls;
+            return await App.db.DBConnAsync.Table<City>().ToListAsync();
         } 
         //................................................  
         public int Cities_GetCityID(string name)
         {
             // Matches the name exactly and case-sensitively; when several cities share a name, the
             // first row returned wins.
-            List<City> ls = App.db.DBConn.Table<City>().Where(v => v.Name.Equals(name)).ToList();
-            if (ls.Count > 0)
+            List<City> cities = App.db.DBConn.Table<City>().Where(v => v.Name.Equals(name)).ToList();
+            if (cities.Count > 0)
             { 
-                return ls[0].CityID;
+                return cities[0].CityID;
             }
             else
             {
@@ -43,8 +42,7 @@ namespace AlteDor
         public List<City> Cities_SelectByProvinceID(int pId)
         {
             // Returns an empty list when no city has this province ID.
-            List<City> ls = App.db.DBConn.Table<City>().Where(v => v.ProvinceID == pId).ToList();
-            return ls;
+            return App.db.DBConn.Table<City>().Where(v => v.ProvinceID == pId).ToList();
         }
 
 

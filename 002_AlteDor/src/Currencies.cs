@@ -23,11 +23,7 @@ namespace AlteDor
 
         public async Task<List<Currency>> Currency_SelectAllAsync()
         {
-            List<Currency> lst_Currency = new List<Currency>();
-
-            lst_Currency = await App.db.DBConnAsync.Table<Currency>().ToListAsync();
-
-            return lst_Currency;
+            return await App.db.DBConnAsync.Table<Currency>().ToListAsync();
         }
 
         /// <summary>
@@ -38,9 +34,7 @@ namespace AlteDor
         {
             List<HCurrency> lst_HCurrency = new List<HCurrency>();
 
-            List<Currency> lst_Currency = new List<Currency>();
-
-            lst_Currency = await App.db.DBConnAsync.Table<Currency>().ToListAsync();
+            List<Currency> lst_Currency = await App.db.DBConnAsync.Table<Currency>().ToListAsync();
 
             foreach (var item in lst_Currency)
             {

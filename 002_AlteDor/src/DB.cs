@@ -17,11 +17,9 @@ namespace AlteDor
             if (DBConnAsync == null || DBConn == null)
             {
                 // The async connection is separate from the synchronous one below.
-                SQLiteAsyncConnection sqLiteAsyncConnection = new SQLiteAsyncConnection(new SQLiteConnectionString(dbPath, false));
-                DBConnAsync = sqLiteAsyncConnection;
+                DBConnAsync = new SQLiteAsyncConnection(new SQLiteConnectionString(dbPath, false));
 
-                SQLiteConnection sqLiteConnection = new SQLiteConnection(dbPath);
-                DBConn = sqLiteConnection;
+                DBConn = new SQLiteConnection(dbPath);
             }
         }
 

@@ -136,8 +136,7 @@ namespace AlteDor
         {
             if (e.Item != null)
             {
-                Year year = new Year();
-                year = (Year)e.Item;
+                Year year = (Year)e.Item;
                 if (this.yearDefault > year.code)
                 {
                     this.yearDefault = year.code + 1;
@@ -156,8 +155,7 @@ namespace AlteDor
         {
             if (e.Item != null)
             {
-                Month month = new Month();
-                month = (Month)e.Item;
+                Month month = (Month)e.Item;
                 if (this.monthDefault > month.code)
                 {
                     this.monthDefault = month.code + 1;
@@ -175,8 +173,7 @@ namespace AlteDor
         {
             if (e.Item != null)
             {
-                Day day = new Day();
-                day = (Day)e.Item;
+                Day day = (Day)e.Item;
                 if (this.dayDefault > day.code)
                 {
                     this.dayDefault = day.code + 1;
@@ -276,32 +273,32 @@ namespace AlteDor
                 this.updateDay(30);
             }
 
-                Label label = new Label();
-                label.Text = this.headerText;
-                label.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
-                label.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                label.VerticalOptions = LayoutOptions.Center;
-                label.TextColor = Color.Green;
-                label.HeightRequest = 50.0;
-                header = label;
-                Button button = new Button();
-                button.Text = "تایید";
-                button.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
-                button.HorizontalOptions = LayoutOptions.FillAndExpand;
-                button.VerticalOptions = LayoutOptions.Center;
-                button.TextColor = Color.White;
-                button.BackgroundColor = Color.Green;
-                button.HeightRequest = 50.0;
-                okButton = button;
-                Button button2 = new Button();
-                button2.Text = "انصراف";
-                button2.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
-                button2.HorizontalOptions = LayoutOptions.FillAndExpand;
-                button2.VerticalOptions = LayoutOptions.Center;
-                button2.TextColor = Color.White;
-                button2.BackgroundColor = Color.Red;
-                button2.HeightRequest = 50.0;
-                cancelButton = button2;
+                Label headerLabel = new Label();
+                headerLabel.Text = this.headerText;
+                headerLabel.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
+                headerLabel.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                headerLabel.VerticalOptions = LayoutOptions.Center;
+                headerLabel.TextColor = Color.Green;
+                headerLabel.HeightRequest = 50.0;
+                header = headerLabel;
+                Button okBtn = new Button();
+                okBtn.Text = "تایید";
+                okBtn.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
+                okBtn.HorizontalOptions = LayoutOptions.FillAndExpand;
+                okBtn.VerticalOptions = LayoutOptions.Center;
+                okBtn.TextColor = Color.White;
+                okBtn.BackgroundColor = Color.Green;
+                okBtn.HeightRequest = 50.0;
+                okButton = okBtn;
+                Button cancelBtn = new Button();
+                cancelBtn.Text = "انصراف";
+                cancelBtn.FontSize = Device.GetNamedSize(NamedSize.Large, typeof(Label));
+                cancelBtn.HorizontalOptions = LayoutOptions.FillAndExpand;
+                cancelBtn.VerticalOptions = LayoutOptions.Center;
+                cancelBtn.TextColor = Color.White;
+                cancelBtn.BackgroundColor = Color.Red;
+                cancelBtn.HeightRequest = 50.0;
+                cancelButton = cancelBtn;
 
                 ListView yearList = new ListView();
             yearList.BackgroundColor = Color.White;
@@ -311,18 +308,18 @@ namespace AlteDor
                 yearList.HeightRequest = 100.0;
                 yearList.ItemTemplate = new DataTemplate(delegate
                 {
-                    Label label2 = new Label();
-                    label2.TextColor = Color.Teal;
-                    label2.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    label2.VerticalOptions = LayoutOptions.Center;
-                    label2.SetBinding(Label.TextProperty, "name");
+                    Label label = new Label();
+                    label.TextColor = Color.Teal;
+                    label.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                    label.VerticalOptions = LayoutOptions.Center;
+                    label.SetBinding(Label.TextProperty, "name");
                     Xamarin.Forms.ViewCell viewCell = new Xamarin.Forms.ViewCell();
                     StackLayout stackLayout = new StackLayout();
                     stackLayout.Padding = new Thickness(0.0, 5.0);
                     stackLayout.HeightRequest = 100.0;
                     stackLayout.Orientation = StackOrientation.Vertical;
                     stackLayout.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    stackLayout.Children.Add(label2);
+                    stackLayout.Children.Add(label);
                     viewCell.View = stackLayout;
                     return viewCell;
                 });
@@ -337,48 +334,48 @@ namespace AlteDor
                 monthList.HeightRequest = 100.0;
                 monthList.ItemTemplate = new DataTemplate(delegate
                 {
-                    Label label2 = new Label();
-                    label2.TextColor = Color.Teal;
-                    label2.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    label2.VerticalOptions = LayoutOptions.Center;
-                    label2.SetBinding(Label.TextProperty, "name");
+                    Label label = new Label();
+                    label.TextColor = Color.Teal;
+                    label.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                    label.VerticalOptions = LayoutOptions.Center;
+                    label.SetBinding(Label.TextProperty, "name");
                     Xamarin.Forms.ViewCell viewCell = new Xamarin.Forms.ViewCell();
                     StackLayout stackLayout = new StackLayout();
                     stackLayout.Padding = new Thickness(0.0, 5.0);
                     stackLayout.HeightRequest = 100.0;
                     stackLayout.Orientation = StackOrientation.Vertical;
                     stackLayout.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    stackLayout.Children.Add(label2);
+                    stackLayout.Children.Add(label);
                     viewCell.View = stackLayout;
                     return viewCell;
                 });
             this.monthList = monthList;
-            ListView dayList2 = new ListView(); 
-            dayList2.BackgroundColor = Color.White;
-                dayList2.ItemsSource = this.dayViewModel.items;
-                dayList2.BindingContext = this.dayViewModel.items;
-                dayList2.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                dayList2.VerticalOptions = LayoutOptions.Center;
-                dayList2.HeightRequest = 100.0;
-                dayList2.ItemTemplate = new DataTemplate(delegate
+            ListView dayList = new ListView(); 
+            dayList.BackgroundColor = Color.White;
+                dayList.ItemsSource = this.dayViewModel.items;
+                dayList.BindingContext = this.dayViewModel.items;
+                dayList.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                dayList.VerticalOptions = LayoutOptions.Center;
+                dayList.HeightRequest = 100.0;
+                dayList.ItemTemplate = new DataTemplate(delegate
                 {
-                    Label label2 = new Label();
-                    label2.TextColor = Color.Teal;
-                    label2.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    label2.VerticalOptions = LayoutOptions.Center;
-                    label2.SetBinding(Label.TextProperty, "name");
+                    Label label = new Label();
+                    label.TextColor = Color.Teal;
+                    label.HorizontalOptions = LayoutOptions.CenterAndExpand;
+                    label.VerticalOptions = LayoutOptions.Center;
+                    label.SetBinding(Label.TextProperty, "name");
                     Xamarin.Forms.ViewCell viewCell = new Xamarin.Forms.ViewCell();
                     StackLayout stackLayout = new StackLayout();
                     stackLayout.Padding = new Thickness(0.0, 5.0);
                     stackLayout.HeightRequest = 100.0;
                     stackLayout.Orientation = StackOrientation.Vertical;
                     stackLayout.HorizontalOptions = LayoutOptions.CenterAndExpand;
-                    stackLayout.Children.Add(label2);
+                    stackLayout.Children.Add(label);
                     viewCell.View = stackLayout;
                     return viewCell;
                 });
-            this.dayList = dayList2;
-            StackLayout child = new StackLayout
+            this.dayList = dayList;
+            StackLayout headerLayout = new StackLayout
             {
                 Orientation = StackOrientation.Vertical,
                 Spacing = 5.0,
@@ -388,7 +385,7 @@ namespace AlteDor
                     header
                 }
             };
-            StackLayout child2 = new StackLayout
+            StackLayout listsLayout = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
@@ -418,7 +415,7 @@ namespace AlteDor
                     }
                 }
             };
-            StackLayout child3 = new StackLayout
+            StackLayout buttonsLayout = new StackLayout
             {
                 Orientation = StackOrientation.Vertical,
                 Spacing = 10.0,
@@ -429,7 +426,7 @@ namespace AlteDor
                     this.okButton
                 }
             };
-            StackLayout child4 = new StackLayout
+            StackLayout pickerLayout = new StackLayout
             {
                 HorizontalOptions = LayoutOptions.Center,
                 VerticalOptions = LayoutOptions.Center,
@@ -440,15 +437,15 @@ namespace AlteDor
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    child,
-                    child2,
-                    child3
+                    headerLayout,
+                    listsLayout,
+                    buttonsLayout
                 }
             };
             // Larger top padding on iOS keeps the picker clear of the status bar.
             base.Padding = new Thickness(5.0, Device.OnPlatform(20, 5, 5), 5.0, 5.0);
             base.BackgroundColor = Color.Green;
-            base.Children.Add(child4);
+            base.Children.Add(pickerLayout);
             // Centres all three lists on the starting date before handlers are attached, so this
             // initial scroll runs with no selection handlers yet attached.
             this.sort(this.yearDefault - startYear + 1, this.monthDefault, this.dayDefault);
@@ -508,10 +505,10 @@ namespace AlteDor
                 {
                     this.dayViewModel.items.RemoveAt(32);
                     this.dayViewModel.items.RemoveAt(31);
-                    Day day2 = new Day();
-                    day2.code = 31;
-                    day2.name = "";
-                    this.dayViewModel.items.Add(day2);
+                    Day day = new Day();
+                    day.code = 31;
+                    day.name = "";
+                    this.dayViewModel.items.Add(day);
                 }
             }
         }

@@ -14,8 +14,7 @@ namespace AlteDor
         public async Task<List<DepositInterestRate>> DepositInterestRate_SelectAllAsync()
         {
             // Returns every rate row in table order, without any filtering.
-            List<DepositInterestRate> ls = await App.db.DBConnAsync.Table<DepositInterestRate>().ToListAsync(); 
-            return ls;
+            return await App.db.DBConnAsync.Table<DepositInterestRate>().ToListAsync();
         }
 
         public void Dispose()

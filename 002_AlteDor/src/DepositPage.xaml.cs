@@ -120,8 +120,7 @@ namespace AlteDor
 
 		void en_Search_TextChanged(object sender, TextChangedEventArgs e)
 		{
-			List<HDeposit> deposits = new List<HDeposit>();
-			deposits = App.hDeposit.Items;
+			List<HDeposit> deposits = App.hDeposit.Items;
 			// Contains is case-sensitive, and empty text matches every deposit, which restores the
 			// full list.
 			var result =

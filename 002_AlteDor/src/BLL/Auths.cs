@@ -29,9 +29,7 @@ namespace AlteDor.BLL
         public async Task<List<Auth>> Auths_SelectAllAsync()
         {
             // Has no try block, unlike the synchronous form, so errors reach the caller.
-            List<Auth> auths = await App.db.DBConnAsync.Table<Auth>().ToListAsync();
-
-            return auths;
+            return await App.db.DBConnAsync.Table<Auth>().ToListAsync();
         }
 
         /// <summary>

@@ -18,20 +18,12 @@ namespace AlteDor.BLL
         /// </summary>
         public List<Version> Version_SelectAll()
         {
-            List<Version> result = new List<Version>();
-
-            result = App.db.DBConn.Table<Version>().ToList();
-
-            return result;
+            return App.db.DBConn.Table<Version>().ToList();
         }
         #region "Async"
         public async Task<List<Version>> Version_SelectAllAsync()
         {
-            List<Version> result = new List<Version>();
-
-            result = await App.db.DBConnAsync.Table<Version>().ToListAsync();
-
-            return result;
+            return await App.db.DBConnAsync.Table<Version>().ToListAsync();
         }
 
         #endregion
@@ -192,7 +184,7 @@ namespace AlteDor.BLL
             }
         }
 
-        #region "IDispose"
+        #region "IDisposable"
 
         /// <summary>
         /// Holds no resources, so disposing does nothing; it exists to allow using blocks.

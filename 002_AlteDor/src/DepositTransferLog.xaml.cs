@@ -12,7 +12,7 @@ namespace AlteDor
         public DepositTransferLog()
         {
             InitializeComponent();
-            List<Log> lstlog = new List<Log>();
+            List<Log> lstlog;
             using (Logs logs = new Logs())
             {
                 lstlog = logs.Log_Deposit_SelectAll();
@@ -27,7 +27,7 @@ namespace AlteDor
             // Reloading here picks up transfers saved since the page was built; the Logs instance
             // is disposed as soon as the list is read.
             base.OnAppearing();
-            List<Log> lstlog = new List<Log>();
+            List<Log> lstlog;
             using (Logs logs = new Logs())
             {
                 lstlog = logs.Log_Deposit_SelectAll();

@@ -29,8 +29,7 @@ namespace AlteDor
         /// </summary>
         public static byte[] CreateDerivedKey(string password, byte[] salt, int keyLengthInBytes = 32, int iterations = 1000)
         {
-            var key = NetFxCrypto.DeriveBytes.GetBytes(password, salt, iterations, keyLengthInBytes);
-            return key;
+            return NetFxCrypto.DeriveBytes.GetBytes(password, salt, iterations, keyLengthInBytes);
         }
 
         static string password = "<password>";
@@ -94,7 +93,7 @@ namespace AlteDor
             {
                 return System.Text.Encoding.UTF8.GetBytes(text);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return new byte[0];
             }
@@ -106,7 +105,7 @@ namespace AlteDor
             {
                 return System.Text.Encoding.UTF8.GetString(bytes, 0, bytes.Length);
             }
-            catch (Exception c)
+            catch (Exception)
             {
                 return string.Empty;
             }

@@ -162,7 +162,7 @@ namespace AlteDor
 
 
     /// <summary>
-    /// Picker Class For MainPanel
+    /// Farsi Button Class
     /// </summary>
     public class ButtonFa : Button
     {

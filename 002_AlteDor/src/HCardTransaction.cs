@@ -29,10 +29,10 @@ namespace AlteDor
         /// </summary>
         public ObservableCollection<HDeposit> GetItems()
         {
-            ObservableCollection<HDeposit> temp = new ObservableCollection<HDeposit>();
+            ObservableCollection<HDeposit> deposits = new ObservableCollection<HDeposit>();
             for (int i = 0; i < 100; i++)
             {
-                temp.Add(new HDeposit()
+                deposits.Add(new HDeposit()
                 {
                     availableBalance = 10000000,
                     balance = 10000,
@@ -42,7 +42,7 @@ namespace AlteDor
                 });
             }
 
-            return temp;
+            return deposits;
         }
         /// <summary>
         /// Items is separate from GetItems and starts empty.

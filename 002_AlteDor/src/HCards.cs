@@ -29,12 +29,12 @@ namespace AlteDor
         /// </summary>
         public async Task<ObservableCollection<HCards>> GetItemsAsync()
         {
-            ObservableCollection<HCards> temp = new ObservableCollection<HCards>();
+            ObservableCollection<HCards> cards = new ObservableCollection<HCards>();
             await Task.Run(async () => {
 
                 for (int i = 0; i < 10000; i++)
                 {
-                    temp.Add(new HCards()
+                    cards.Add(new HCards()
                     {
                         Amount = 12500000000,
                         CardsNumber = "1254-4549-8787-5898"
@@ -42,24 +42,24 @@ namespace AlteDor
                 }
             });
 
-            return temp;
+            return cards;
         }
         /// <summary>
         /// Synchronous sample of 10 cards, small enough to build on the calling thread.
         /// </summary>
         public ObservableCollection<HCards> GetItems()
         {
-            ObservableCollection<HCards> temp = new ObservableCollection<HCards>();
+            ObservableCollection<HCards> cards = new ObservableCollection<HCards>();
             for (int i = 0; i < 10; i++)
             {
-                temp.Add(new HCards()
+                cards.Add(new HCards()
                 {
                     Amount = 12500000000,
                     CardsNumber = "1254-4549-8787-5898"
                 });
             }
 
-            return temp;
+            return cards;
         }
         /// <summary>
         /// Starts empty and is not filled by either GetItems method.

@@ -28,10 +28,10 @@ namespace AlteDor
         /// </summary>
         public ObservableCollection<HDeposit> GetItems()
         {
-            ObservableCollection<HDeposit> temp = new ObservableCollection<HDeposit>();
+            ObservableCollection<HDeposit> deposits = new ObservableCollection<HDeposit>();
             for (int i = 0; i < 100; i++)
             {
-                temp.Add(new HDeposit()
+                deposits.Add(new HDeposit()
                 {
                     availableBalance = 10000000,
                     balance = 10000,
@@ -41,7 +41,7 @@ namespace AlteDor
                 });
             }
 
-            return temp;
+            return deposits;
         }
         /// <summary>
         /// Starts empty and is not filled by GetItems.

@@ -58,8 +58,7 @@ namespace AlteDor
         /// </summary>
         public HLoanDetails GetItem()
 		{
-			var model = new HLoanDetails() { Amount = 100000, CountOfPaid = 100, CountOfUnpaid = 10, Discount = 100 };
-			return model;
+			return new HLoanDetails() { Amount = 100000, CountOfPaid = 100, CountOfUnpaid = 10, Discount = 100 };
 		}
 	}
 }

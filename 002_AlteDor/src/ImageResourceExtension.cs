@@ -21,8 +21,7 @@ namespace AlteDor
                 return null;
             }
 
-            var imageSource = ImageSource.FromResource(Source);
-            return imageSource;
+            return ImageSource.FromResource(Source);
         }
 
     }

@@ -13,7 +13,7 @@ namespace AlteDor
 
         #region Objects
 
-        string[] str;
+        string[] loanParts;
 
 		#endregion
         #region Cell                
@@ -43,7 +43,7 @@ namespace AlteDor
                 lbl_EndDate.Text = item.shamsiEndDate;
                 // The amount is truncated to a whole number before formatting, so any fraction is
                 // dropped.
-                lbl_Amount.Text = CUtility.SetCurrency(long.Parse(((long)item.amount).ToString()));
+                lbl_Amount.Text = CUtility.SetCurrency((long)item.amount);
                 lbl_Type.Text = item.persianName;
                 // ClassId carries "loanNumber,payNumber"; the click handlers split it on the
                 // comma, so a loan number containing a comma would shift the parts.
@@ -61,9 +61,8 @@ namespace AlteDor
             if (CConnectivity.AlertInternetConnection()) return;
             CDialog.ManualLoading("لطفا منتظر بمانید");
             await Task.Delay(100);
-            str = btn_Transfer.ClassId.Split(',');
-            var myTask = new CRestWebService().GetLoanDetail(str[0]);
-            bool Result = await myTask;
+            loanParts = btn_Transfer.ClassId.Split(',');
+            bool Result = await new CRestWebService().GetLoanDetail(loanParts[0]);
             if (Result)
             {
                 // Handing the full "loanNumber,payNumber" string to the loan page opens the

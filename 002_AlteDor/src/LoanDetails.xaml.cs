@@ -28,9 +28,9 @@ namespace AlteDor
             lbl_TotalCount.Text = parameters[1];
             // Amounts are truncated to whole units by the long cast before formatting; for example
             // 1250.9 is shown as 1250.
-            lbl_Discount.Text = CUtility.SetCurrency((long.Parse(((long)App.hLoanDetails.Discount).ToString())));
-            lbl_TotalPaidAmount.Text = CUtility.SetCurrency(long.Parse(((long)App.hLoanDetails.TotalPaidAmount).ToString()));
-            lbl_TotalUnpaidAmount.Text = CUtility.SetCurrency(long.Parse(((long)App.hLoanDetails.TotalUnpaidAmount).ToString()));
+            lbl_Discount.Text = CUtility.SetCurrency((long)App.hLoanDetails.Discount);
+            lbl_TotalPaidAmount.Text = CUtility.SetCurrency((long)App.hLoanDetails.TotalPaidAmount);
+            lbl_TotalUnpaidAmount.Text = CUtility.SetCurrency((long)App.hLoanDetails.TotalUnpaidAmount);
             
             st_Main.BackgroundColor = App.TransparentBackgroundColor;
 

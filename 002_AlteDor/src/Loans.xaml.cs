@@ -76,8 +76,7 @@ namespace AlteDor
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            List<HLoan> hloans = new List<HLoan>();            
-            hloans = App.hLoan.Items;
+            List<HLoan> hloans = App.hLoan.Items;
             // Loans whose end date is before now are hidden; an end date equal to now still counts
             // as open.
             var v_Loans = hloans.Where(v => compare(v.endDate));
@@ -91,8 +90,8 @@ namespace AlteDor
         bool compare(DateTime dt)
         {
             var today = DateTime.Now;
-            var x = DateTime.Compare(dt,today);
-            if(x<0)
+            var comparison = DateTime.Compare(dt,today);
+            if(comparison<0)
             {
                 return false;
             }
@@ -127,8 +126,7 @@ namespace AlteDor
 
         void en_Search_TextChanged(object sender, TextChangedEventArgs e)
         {
-            List<HLoan> hloans = new List<HLoan>();
-            hloans = App.hLoan.Items;
+            List<HLoan> hloans = App.hLoan.Items;
             // Dots are stripped from loan numbers so digits typed without separators still match.
             // This filters all loans, including ended ones, and a null loanNumber would throw.
             var v_Loans = hloans.Where(v => v.loanNumber.Replace(".", "").Contains(e.NewTextValue));

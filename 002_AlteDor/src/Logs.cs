@@ -13,19 +13,19 @@ namespace AlteDor
         {
             // Reads the whole table into memory, then reverses it, so the newest row is first only
             // if rows come back in insertion order.
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            ls.Reverse();
-            return ls;
+            rows.Reverse();
+            return rows;
         }
         //.........................................
         public async Task<List<Log>> Log_SelectAllAsync()
         {
             // Unlike the synchronous version, this list is not reversed, so callers get table
             // order rather than newest first.
-            List<Log> ls = await App.db.DBConnAsync.Table<Log>().ToListAsync();
+            List<Log> rows = await App.db.DBConnAsync.Table<Log>().ToListAsync();
             //.........................................
-            return ls;
+            return rows;
         }
 
 
@@ -35,75 +35,75 @@ namespace AlteDor
         /// </summary>
         public List<Log> Log_Card_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.CardTransfer).ToList();
+            List<Log> matches = rows.Where(v => v.Type == (int)LogType.CardTransfer).ToList();
             // Reversal happens after filtering, so within one kind the most recently stored row
             // comes first.
-            ls2.Reverse();
-            return ls2;
+            matches.Reverse();
+            return matches;
         }
 
         public List<Log> Log_Deposit_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 2).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == 2).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
         public List<Log> Log_Loan_SelectAll()
         {
 
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.LoanPay).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == (int)LogType.LoanPay).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
         public List<Log> Log_Balance_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 4).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == 4).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
         public List<Log> Log_Bill_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 5).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == 5).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
         public List<Log> Log_Credit_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 6).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == 6).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
 
         public List<Log> Log_Charity_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 7).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == 7).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
         /// <summary>
@@ -112,22 +112,22 @@ namespace AlteDor
         /// </summary>
         public List<Log> Log_Ac_transfer_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.DepositNT).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == (int)LogType.DepositNT).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
         public List<Log> Log_Ac_Loan_SelectAll()
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // را در خروجی نمایش دهیم
-            List<Log> ls2 = ls.Where(v => v.Type == 9).ToList();
-            ls2.Reverse();
+            List<Log> matches = rows.Where(v => v.Type == 9).ToList();
+            matches.Reverse();
 
-            return ls2;
+            return matches;
         }
 
 
@@ -143,11 +143,11 @@ namespace AlteDor
         /// </summary>
         public bool Log_Loan_isNew(string ReferenceNumber)
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
             // Matching uses ordinal string equality, so a null argument only matches rows whose
             // reference is also null.
-            List<Log> ls2 = ls.Where(v => v.Type == (int)LogType.LoanPay && v.ReferenceNumber == ReferenceNumber).ToList();
-            if (ls2.Count() > 0)
+            List<Log> matches = rows.Where(v => v.Type == (int)LogType.LoanPay && v.ReferenceNumber == ReferenceNumber).ToList();
+            if (matches.Count() > 0)
             {
                 return false;
             }
@@ -159,9 +159,9 @@ namespace AlteDor
         /// </summary>
         public bool Log_Deposit_isNew(string ReferenceNumber)
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
-            List<Log> ls2 = ls.Where(v => v.Type == 2 && v.ReferenceNumber == ReferenceNumber).ToList();
-            if (ls2.Count() > 0)
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
+            List<Log> matches = rows.Where(v => v.Type == 2 && v.ReferenceNumber == ReferenceNumber).ToList();
+            if (matches.Count() > 0)
             {
                 return false;
             }
@@ -174,9 +174,9 @@ namespace AlteDor
         /// </summary>
         public bool Log_Bill_isNew(string ReferenceNumber)
         {
-            List<Log> ls = App.db.DBConn.Table<Log>().ToList();
-            List<Log> ls2 = ls.Where(v => v.Type == 5 && v.TrackingNumber == ReferenceNumber).ToList();
-            if (ls2.Count() > 0)
+            List<Log> rows = App.db.DBConn.Table<Log>().ToList();
+            List<Log> matches = rows.Where(v => v.Type == 5 && v.TrackingNumber == ReferenceNumber).ToList();
+            if (matches.Count() > 0)
             {
                 return false;
             }

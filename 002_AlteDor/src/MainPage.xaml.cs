@@ -192,27 +192,26 @@ namespace AlteDor
         {
             if (await new CRestWebService().GetVersions())
             {
-                var list = new List<DTO.Version>();
-                list = App.hVersion;
-                var list2 = new List<DTO.Version>();
+                var serverVersions = App.hVersion;
+                List<DTO.Version> storedVersions;
                 using (var version = new Versions())
                 {
-                    list2 = version.Version_SelectAll();
+                    storedVersions = version.Version_SelectAll();
                 }
-                for (int i = 0; i < list.Count; i++)
+                for (int i = 0; i < serverVersions.Count; i++)
                 {
-                    for (int j = 0; j < list2.Count; j++)
+                    for (int j = 0; j < storedVersions.Count; j++)
                     {
-                        if (list[i].Code == list2[j].TbVersionID && !list[i].version.Equals(list2[j].version))
+                        if (serverVersions[i].Code == storedVersions[j].TbVersionID && !serverVersions[i].version.Equals(storedVersions[j].version))
                         {
-                            list2[j].IsUpdated = false;
-                            list2[j].version = list[i].version;
+                            storedVersions[j].IsUpdated = false;
+                            storedVersions[j].version = serverVersions[i].version;
                             // Each changed row is saved through its own Versions instance. Nested
-                            // loops cost list.Count times list2.Count comparisons, for example 10
-                            // by 10 gives 100.
+                            // loops cost serverVersions.Count times storedVersions.Count comparisons,
+                            // for example 10 by 10 gives 100.
                             using (var version = new Versions())
                             {
-                                version.Version_Update(list2[j]);
+                                version.Version_Update(storedVersions[j]);
                             }
                         }
                     }
@@ -329,21 +328,21 @@ namespace AlteDor
         }
         private async void Menu_Clicked(Object sender, EventArgs e)
         {
-            StackMainButtons s = (StackMainButtons)sender;
+            StackMainButtons stack = (StackMainButtons)sender;
             // Tap feedback: dim the control, start a fade without awaiting it, then run a quick 30
             // ms shrink and grow around a point near the centre.
-            s.Opacity = 0.2;
-            s.FadeTo(0.8);
-            s.AnchorX = 0.48;
-            s.AnchorY = 0.48;
-            await s.ScaleTo(0.9, 30, Easing.Linear);
-            await s.ScaleTo(1, 30, Easing.Linear);
-            string s12 = string.Empty;
+            stack.Opacity = 0.2;
+            stack.FadeTo(0.8);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
+            string sessionId = string.Empty;
             IYaghout yaghout = DependencyService.Get<IYaghout>();
             // Only the first entry from IYaghout.get() is used. When it is empty, the protected
             // menus below just flash the loading dialog and stay on this page.
-            s12 = yaghout.get()[0];
-            if (s == st1)
+            sessionId = yaghout.get()[0];
+            if (stack == st1)
             {
                 // menuIsClicked and stck record which protected item was tapped before sign-in, so
                 // Login_Click can open that page once sign-in succeeds.
@@ -351,7 +350,7 @@ namespace AlteDor
                 stck = 1;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
-                    if (!string.IsNullOrEmpty(s12))
+                    if (!string.IsNullOrEmpty(sessionId))
                     {
                         // AlertInternetConnection returns true when there is no connection; the
                         // method then returns early, and the pressed button keeps its 0.2 opacity
@@ -386,13 +385,13 @@ namespace AlteDor
                     this.ChangeGrid();
                 }
             }
-            else if (s == st2)
+            else if (stack == st2)
             {
                 menuIsClicked = true;
                 stck = 2;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
-                    if (!string.IsNullOrEmpty(s12))
+                    if (!string.IsNullOrEmpty(sessionId))
                     {
                         if (CConnectivity.AlertInternetConnection()) return;
                         CDialog.ManualLoading("لطفا منتظر بمانید");
@@ -420,7 +419,7 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (s == st3)
+            else if (stack == st3)
             {
                 // The flag is set before the login check, so it is true even when the user is not
                 // signed in.
@@ -430,7 +429,7 @@ namespace AlteDor
                 if (ViewModels.appViewModel.LoginStatus)
 
                 {
-                    if (!string.IsNullOrEmpty(s12))
+                    if (!string.IsNullOrEmpty(sessionId))
                     {
                         if (CConnectivity.AlertInternetConnection()) return;
                         CDialog.ManualLoading("لطفا منتظر بمانید");
@@ -462,13 +461,13 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (s == st6)
+            else if (stack == st6)
             {
                 menuIsClicked = true;
                 stck = 6;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
-                    if (!string.IsNullOrEmpty(s12))
+                    if (!string.IsNullOrEmpty(sessionId))
                         await this.Navigation.PushAsync(App.CheckServices);
                     else
                     {
@@ -483,31 +482,31 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (s == st5)
+            else if (stack == st5)
             {
                 await this.Navigation.PushAsync(new pgVAS());
             }
-            else if (s == st4)
+            else if (stack == st4)
             {
                 await this.Navigation.PushAsync(new pgServices());
             }
-            else if (s == st7)
+            else if (stack == st7)
             {
                 try
                 {
                     await this.Navigation.PushAsync(new Views.Xaml.pgCurrency2());
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                 }
             }
-            else if (s == st9)
+            else if (stack == st9)
             {
                 menuIsClicked = true;
                 stck = 9;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
-                    if (!string.IsNullOrEmpty(s12))
+                    if (!string.IsNullOrEmpty(sessionId))
                         await this.Navigation.PushAsync(new pgCharities());
                     else
                     {
@@ -522,17 +521,17 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (s == st8)
+            else if (stack == st8)
             {
                 await this.Navigation.PushAsync(new Views.Xaml.pgAcceleratedServices());
             }
-            else if (s == st11)//tracking
+            else if (stack == st11)//tracking
             {
                 menuIsClicked = true;
                 stck = 11;
                 await this.Navigation.PushAsync(new pgTracking());
             }
-            else if (s == st12)//core informe
+            else if (stack == st12)//core informe
             {
                 await this.Navigation.PushAsync(new pgAbout());
             }
@@ -540,28 +539,28 @@ namespace AlteDor
 
             // Restores full opacity after navigation returns. Paths that return early skip this
             // line.
-            s.Opacity = 1;
-            s.FadeTo(1);
+            stack.Opacity = 1;
+            stack.FadeTo(1);
 
         }
         private async void Menu_ClickedBottom(Object sender, EventArgs e)
         {
-            StackLayout s = (StackLayout)sender;
-            s.Opacity = 0.2;
-            s.FadeTo(0.8);
-            s.AnchorX = 0.48;
-            s.AnchorY = 0.48;
-            await s.ScaleTo(0.9, 30, Easing.Linear);
-            await s.ScaleTo(1, 30, Easing.Linear);
-            if (s == stHelp)
+            StackLayout stack = (StackLayout)sender;
+            stack.Opacity = 0.2;
+            stack.FadeTo(0.8);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
+            if (stack == stHelp)
             {
                 this.DisplayAlert("راهنما", "بدون داشتن رمز عبور از خدمات پرداخت شتابی اقساط، انتقال وجه شتابی به حساب بانک، خرید شارژ تلفن همراه، پرداخت قبوض، مدیرت کارتهای شتابی، اطلاع از نرخ ارز، جستجوی شعب و ارتباط با بانک بهره مند شوید." + Environment.NewLine + "بعد از ورود، امکان مدیریت سپرده ها و تسهیلات، خدمات چک، نیکوکاری و مشاهده بایگانی تراکنش ها میسر می باشد.", "تایید");
             }
-            else if (s == stSetting)
+            else if (stack == stSetting)
             {
                 await this.Navigation.PushAsync(new pgSetting());
             }
-            else if (s == stExit)
+            else if (stack == stExit)
             {
                 if (ViewModels.appViewModel.LoginStatus)
                 {
@@ -573,8 +572,8 @@ namespace AlteDor
                         // layout.
                         ViewModels.appViewModel.LoginStatus = false;
                         await this.Navigation.PopToRootAsync();
-                        IYaghout ya = Xamarin.Forms.DependencyService.Get<IYaghout>();
-                        ya.reset();
+                        IYaghout yaghout = Xamarin.Forms.DependencyService.Get<IYaghout>();
+                        yaghout.reset();
 
 
                         this.ChangeGrid();
@@ -587,17 +586,17 @@ namespace AlteDor
                     this.OnBackButtonPressed();
                 }
             }
-            s.Opacity = 1;
-            s.FadeTo(1);
+            stack.Opacity = 1;
+            stack.FadeTo(1);
 
         }
 
         private async void tap_btnMap_Tapped(object sender, EventArgs e)
         {
 
-            StackMainButtons s = (StackMainButtons)sender;
-            s.Opacity = 0.2;
-            s.FadeTo(0.8);
+            StackMainButtons stack = (StackMainButtons)sender;
+            stack.Opacity = 0.2;
+            stack.FadeTo(0.8);
             CDialog.ManualLoading("لطفا منتظر بمانید");
             // A fixed 900 ms wait before opening the branch page keeps the loading dialog on
             // screen first.
@@ -605,8 +604,8 @@ namespace AlteDor
             await this.Navigation.PushAsync(new pgBranch());
             await Task.Delay(100);
             CDialog.ManualLoading();
-            s.Opacity = 1;
-            s.FadeTo(1);
+            stack.Opacity = 1;
+            stack.FadeTo(1);
 
         }
         public async void Login_Click(Object sender, EventArgs e)
@@ -743,7 +742,7 @@ namespace AlteDor
                         this.ChangeGrid();
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     // Any exception during login leaves the user signed out in the collapsed
                     // layout. The loading dialog is not closed on this path.

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace AlteDor
 {
     /// <summary>
-    /// Message with English and French title and content; isError and exception describe a failure.
+    /// Message with English and Farsi title and content; isError and exception describe a failure.
     /// </summary>
     public class Message
     {

@@ -15,14 +15,12 @@ namespace AlteDor
         public async Task<List<OtherCard>> OtherCard_SelectAllAsync()
         {
             // Returns rows in table order without sorting.
-            List<OtherCard> ls = await App.db.DBConnAsync.Table<OtherCard>().ToListAsync(); 
-            return ls;
+            return await App.db.DBConnAsync.Table<OtherCard>().ToListAsync();
         }
 
         public List<OtherCard> OtherCard_SelectAll()
         {
-            List<OtherCard> ls = App.db.DBConn.Table<OtherCard>().ToList();                         
-            return ls;
+            return App.db.DBConn.Table<OtherCard>().ToList();
         }
 
         public void OtherCard_Insert(OtherCard row)

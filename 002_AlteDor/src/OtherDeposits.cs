@@ -16,15 +16,13 @@ namespace AlteDor
         public List<OtherDeposit> OtherDeposit_SelectAll()
         {
             // Returns rows in table order; an empty table gives an empty list.
-            List<OtherDeposit> ls = App.db.DBConn.Table<OtherDeposit>().ToList();
-            return ls; 
+            return App.db.DBConn.Table<OtherDeposit>().ToList();
         }
 
 
         public async Task<List<OtherDeposit>> OtherDeposit_SelectAllAsync()
         {
-            List<OtherDeposit> ls = await App.db.DBConnAsync.Table<OtherDeposit>().ToListAsync();
-            return ls;
+            return await App.db.DBConnAsync.Table<OtherDeposit>().ToListAsync();
         }
 
         //........................................

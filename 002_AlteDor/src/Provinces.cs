@@ -16,8 +16,7 @@ namespace AlteDor
 
         public List<Province> Provinces_SelectAll()
         {
-            List<Province> rows = App.db.DBConn.Table<Province>().ToList();
-            return rows;
+            return App.db.DBConn.Table<Province>().ToList();
         }
       
        public async Task<List<Province>> Provinces_SelectAllAsync()

@@ -17,8 +17,7 @@ namespace AlteDor
     {
         public List<Setting> Setting_SelectAll()
         {
-            var rows = App.db.DBConn.Table<Setting>().ToList<Setting>();
-            return rows;
+            return App.db.DBConn.Table<Setting>().ToList<Setting>();
         }
 
         /// <summary>
@@ -38,8 +37,8 @@ namespace AlteDor
             {
                 // When no font is stored, the default is the platform's Small label size
                 // multiplied by the DPI from the platform service.
-                IGetDpi dpim = DependencyService.Get<IGetDpi>();
-                var dpi = dpim.getDpi();
+                IGetDpi dpiService = DependencyService.Get<IGetDpi>();
+                var dpi = dpiService.getDpi();
                 return Device.GetNamedSize(NamedSize.Small, typeof(Label)) * dpi;
             }
         }
@@ -126,9 +125,7 @@ namespace AlteDor
 
         public async Task<List<Setting>> Setting_SelectAllAsync()
         {
-            var rows = await App.db.DBConnAsync.Table<Setting>().ToListAsync();
-
-            return rows;
+            return await App.db.DBConnAsync.Table<Setting>().ToListAsync();
         }
 
         public void Setting_Insert(Setting row)

@@ -58,14 +58,14 @@ namespace AlteDor
                 config.Title = "سپرده های  من";
                 config.SetDestructive("انصراف");
                 config.SetCancel("انتخاب");
-                var SourceDeposit = App.hDeposit.Items;
+                var myDeposits = App.hDeposit.Items;
 
 
 
 
                 // strArray is cleared here but nothing in this method adds to it.
                 strArray.Clear();
-                foreach (var item in SourceDeposit)
+                foreach (var item in myDeposits)
                 {
                     // The source deposit shown in the label is left out of the list, so the user
                     // cannot pick the same account as both source and destination.
@@ -88,15 +88,15 @@ namespace AlteDor
             if (radio_btn_OtherDeposit.IsChecked)
             {
                 config.Title = "سپرده های  دیگران";
-                var SourceDeposit = new List<OtherDeposit>();
+                List<OtherDeposit> otherDeposits;
                 // Saved third-party deposits are read fresh from the local database each time the
                 // sheet opens, so entries added on the add-deposit page show up on the next
                 // opening.
                 using (OtherDeposits DepositDb = new OtherDeposits())
                 {
-                    SourceDeposit = DepositDb.OtherDeposit_SelectAll();
+                    otherDeposits = DepositDb.OtherDeposit_SelectAll();
                 }
-                foreach (var item in SourceDeposit)
+                foreach (var item in otherDeposits)
                 {
                     config.Add(" " + item.DepositName + " " + Environment.NewLine + item.DepositNo, () =>
                     {
@@ -119,10 +119,10 @@ namespace AlteDor
         }
 
 
-        protected void ChangeLabelText(string Result)
+        protected void ChangeLabelText(string depositNumber)
         {
-            ViewModels.transferDepositViewModel.DestinationDepositCode = Result;
-            btn_DestinationDeposit.Text = Result;
+            ViewModels.transferDepositViewModel.DestinationDepositCode = depositNumber;
+            btn_DestinationDeposit.Text = depositNumber;
         }
 
         protected void AddCards_Deposit()
@@ -291,17 +291,16 @@ namespace AlteDor
                     // start.
                     await Task.Delay(100);
 
-                    string response = "";
                     #region Valid
 
                     string depositMember = "";
-                    string[] str = btn_DestinationDeposit.Text.Split('-');
+                    string[] groups = btn_DestinationDeposit.Text.Split('-');
                     
                     // The destination number is split on '-' and its groups are joined in
                     // reverse order for the confirmation text only; the transfer call and the log
                     // still use the button text unchanged.
-                    Array.Reverse(str);
-                    string destination = string.Join("-", str);
+                    Array.Reverse(groups);
+                    string destination = string.Join("-", groups);
 
 
                    var result= await new CRestWebService().GetDepositOwnerName(btn_DestinationDeposit.Text);
@@ -314,15 +313,13 @@ namespace AlteDor
                     depositMember = ViewModels.errorsViewModel.message.enContent;
 
                    
-                    var MessageTransfer= await DisplayAlert("تایید عملیات انتقال", "کاربر گرامی : آیا انتقال وجه انجام شود ؟" + "\n\n" +
+                    var confirmed= await DisplayAlert("تایید عملیات انتقال", "کاربر گرامی : آیا انتقال وجه انجام شود ؟" + "\n\n" +
                                                                        "- نام صاحب حساب : "+ ViewModels.errorsViewModel.message.enContent +  "\n" +
                                                                        "- شماره سپرده مقصد :  " + destination + "\n" +
                                                                         "- مبلغ : " + en_Amount.Text + "  ریال " ,
                                                                         "تایید", "انصراف");
 
-                        bool resultMessageTransfer = MessageTransfer;
-
-                        if (resultMessageTransfer)
+                        if (confirmed)
                         {
                             // The amount is parsed after removing thousands separators, so
                             // "1,250,000" becomes 1250000; validation has checked that it parses.
@@ -340,8 +337,8 @@ namespace AlteDor
                                 // that call left in the shared message and is stored as the
                                 // tracking number, while Owner keeps the name captured before the
                                 // transfer.
-                                string deposit = ViewModels.errorsViewModel.message.enContent;
-                                using (Logs DepositDb = new Logs())
+                                string trackingNumber = ViewModels.errorsViewModel.message.enContent;
+                                using (Logs logs = new Logs())
                                 {
 
                                     Item.Type = 2;
@@ -350,7 +347,7 @@ namespace AlteDor
                                     Item.Destination = btn_DestinationDeposit.Text;
                                     Item.Owner = depositMember;
                                     Item.Price = en_Amount.Text.Replace(",", "");
-                                    Item.TrackingNumber = deposit;
+                                    Item.TrackingNumber = trackingNumber;
                                     Item.ReferenceNumber = "";
 
 
@@ -365,7 +362,7 @@ namespace AlteDor
                                     // "9:5".
                                     Item.Time = time.Hour.ToString() + ":" + time.Minute.ToString();
                                     Item.Status = "true";
-                                    DepositDb.Log_Insert(Item);
+                                    logs.Log_Insert(Item);
 
                                 }
 

@@ -59,7 +59,7 @@ namespace AlteDor.Mobile
                 else
                     ErrorMessage = "امکان تایید کد وجود ندارد. لطفا دوباره سعی کنید.";
             }
-            catch (Exception e) { }
+            catch (Exception) { }
 
         }
 
@@ -83,7 +83,7 @@ namespace AlteDor.Mobile
                     ErrorMessage = "امکان ثبت شماره وجود ندارد. لطفا دوباره سعی کنید.";
                 }
             }
-            catch (Exception e) { }
+            catch (Exception) { }
         }
     }
 }

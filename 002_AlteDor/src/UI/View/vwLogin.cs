@@ -29,7 +29,7 @@ namespace AlteDor.UI.View {
 
             // With zero spacing the fields sit flush against each other, and only the outer
             // padding of 15 separates them from the edge.
-            var s = new StackLayout
+            var layout = new StackLayout
             {
 
                 Spacing = 0,
@@ -45,7 +45,7 @@ namespace AlteDor.UI.View {
             };
 
 
-            this.Content = s;
+            this.Content = layout;
         }
     }
 }

@@ -11,14 +11,14 @@ namespace AlteDor.UI.View
         {
             this.BackgroundColor = Color.FromRgba(25, 25, 25, 210);
 
-            var l = new Label
+            var label = new Label
             {
                 Text= msg,
                 XAlign = TextAlignment.Center,
                 YAlign = TextAlignment.Center
             };
 
-            this.Content = l;
+            this.Content = label;
         }
     }
 }

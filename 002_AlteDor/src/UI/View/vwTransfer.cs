@@ -61,7 +61,7 @@ namespace AlteDor.UI.View
                                      }
                                  };
 
-            var s = new StackLayout
+            var layout = new StackLayout
             {
                 Spacing = 0,
                 Padding = 15,
@@ -75,7 +75,7 @@ namespace AlteDor.UI.View
             };
 
 
-            this.Content = s;
+            this.Content = layout;
         }
     }
 }

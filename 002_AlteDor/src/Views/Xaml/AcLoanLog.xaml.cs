@@ -16,11 +16,11 @@ namespace AlteDor.Views.Xaml
         {
             InitializeComponent();
 
-            List<Log> logs = new List<Log>();
+            List<Log> logs;
 
-            using (Logs loan = new Logs())
+            using (Logs db = new Logs())
             {
-                logs = loan.Log_Credit_SelectAll();
+                logs = db.Log_Credit_SelectAll();
             }
 
             BackgroundColor = Color.FromHex("#e2e2e0");
@@ -35,11 +35,11 @@ namespace AlteDor.Views.Xaml
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            List<Log> logs = new List<Log>();
+            List<Log> logs;
 
-            using (Logs loan = new Logs())
+            using (Logs db = new Logs())
             {
-                logs = loan.Log_Ac_Loan_SelectAll();
+                logs = db.Log_Ac_Loan_SelectAll();
             }
 
             BackgroundColor = Color.FromHex("#e2e2e0");

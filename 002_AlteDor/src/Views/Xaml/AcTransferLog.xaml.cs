@@ -15,11 +15,11 @@ namespace AlteDor.Views.Xaml
         {
             InitializeComponent();
 
-            List<Log> logs = new List<Log>();
+            List<Log> logs;
 			
-			using (Logs loan = new Logs())
+			using (Logs db = new Logs())
             {
-                logs = loan.Log_Credit_SelectAll();
+                logs = db.Log_Credit_SelectAll();
             }
 			
             BackgroundColor = Color.FromHex("#e2e2e0");
@@ -34,11 +34,11 @@ namespace AlteDor.Views.Xaml
         protected override void OnAppearing()
         {
             base.OnAppearing();
-            List<Log> logs = new List<Log>();
+            List<Log> logs;
 
-            using (Logs loan = new Logs())
+            using (Logs db = new Logs())
             {
-                logs = loan.Log_Ac_transfer_SelectAll();
+                logs = db.Log_Ac_transfer_SelectAll();
             }
 
             BackgroundColor = Color.FromHex("#e2e2e0");

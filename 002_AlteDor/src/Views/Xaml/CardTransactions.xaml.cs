@@ -35,22 +35,22 @@ namespace AlteDor.Views.Xaml
         private async void Menu_Clicked(object sender, EventArgs e)
         {
             // The cast holds because only StackLayouts carry this recognizer.
-            StackLayout btn = (StackLayout)sender;
-            btn.Opacity = 0.2;
-            btn.FadeTo(0.8, 250);
-            btn.AnchorX = 0.48;
-            btn.AnchorY = 0.48;
-            await btn.ScaleTo(0.9, 30, Easing.Linear);
-            await btn.ScaleTo(1, 30, Easing.Linear);
-            if (btn == this.st1)
+            StackLayout layout = (StackLayout)sender;
+            layout.Opacity = 0.2;
+            layout.FadeTo(0.8, 250);
+            layout.AnchorX = 0.48;
+            layout.AnchorY = 0.48;
+            await layout.ScaleTo(0.9, 30, Easing.Linear);
+            await layout.ScaleTo(1, 30, Easing.Linear);
+            if (layout == this.st1)
             {
                 DisplayAlert("راهنما", "سه گردش آخر", "تایید");
             }
-            else if (btn == this.st3)
+            else if (layout == this.st3)
                 await Navigation.PopToRootAsync();
 
-            btn.Opacity = 1;
-            btn.FadeTo(1, 250);
+            layout.Opacity = 1;
+            layout.FadeTo(1, 250);
         }
 	}
 }

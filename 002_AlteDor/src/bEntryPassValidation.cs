@@ -44,13 +44,13 @@ namespace AlteDor
 
         protected void entry_Unfocused(object sender, FocusEventArgs e)
         {
-            EntryPassword b = (EntryPassword)sender;
-            b.Scale = 1.0;
+            EntryPassword entry = (EntryPassword)sender;
+            entry.Scale = 1.0;
         }
         protected void entry_Focused(object sender, FocusEventArgs e)
         {
-            EntryPassword b = (EntryPassword)sender;
-            b.Scale = 1.03;
+            EntryPassword entry = (EntryPassword)sender;
+            entry.Scale = 1.03;
         }
         protected void entry_TextChanged(object sender, TextChangedEventArgs e)
         {

@@ -22,19 +22,19 @@ namespace AlteDor
 
         protected void entry_Unfocused(object sender, FocusEventArgs e)
         {
-            AdvEntry b = (AdvEntry)sender;
-            b.IsFocus = true;
+            AdvEntry entry = (AdvEntry)sender;
+            entry.IsFocus = true;
         }
         protected void entry_Focused(object sender, FocusEventArgs e)
         {
-            AdvEntry b = (AdvEntry)sender;
-            b.IsFocus = false;
+            AdvEntry entry = (AdvEntry)sender;
+            entry.IsFocus = false;
         }
         protected void entry_MTextChange(object sender, EventArgs e)
         {
-            AdvEntry b = (AdvEntry)sender;
-            if (b.Text == String.Empty)
-                b.IsError = true;
+            AdvEntry entry = (AdvEntry)sender;
+            if (entry.Text == String.Empty)
+                entry.IsError = true;
         }
     }
 }

@@ -113,10 +113,10 @@ namespace AlteDor
                     message = "کاربر گرامی : ماه وارد شده مجاز نمی باشد";
                     return false;
                 }
-                String[] splitter = PerCalPlus.GregorianDateToPersian(DateTime.Now).Split('/');
-                int year = int.Parse(splitter[0]);
+                String[] dateParts = PerCalPlus.GregorianDateToPersian(DateTime.Now).Split('/');
+                int year = int.Parse(dateParts[0]);
                 year = year % 100;
-                int month = int.Parse(splitter[1]);
+                int month = int.Parse(dateParts[1]);
                 if (int.Parse(en_Year.Text) < year || (int.Parse(en_Year.Text) == year && int.Parse(en_Month.Text) < month))
                 {
                     message = "کاربر گرامی : تاریخ انقضای کارت گذشته است";
@@ -305,10 +305,10 @@ namespace AlteDor
             bool confirmed = await this.DisplayAlert("حذف کارت", "کاربر گرامی : آیا مایل به حذف این کارت می باشید ؟", "تایید", "انصراف");
             if (confirmed)
             {
-                using (Cards card_ = new Cards())
+                using (Cards cards = new Cards())
                 {
                     // The delete needs only CardID, so no other field is set.
-                    card_.Card_Delete(new Card() { CardID = cardViewModel.CardID });
+                    cards.Card_Delete(new Card() { CardID = cardViewModel.CardID });
                 }
                 await this.Navigation.PopModalAsync();
                 App.CardsPageNonBelroro.Refresh = true;

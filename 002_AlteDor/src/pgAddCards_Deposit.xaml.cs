@@ -23,8 +23,7 @@ namespace AlteDor
 			// and the ID. Neither the name nor the number may contain a dot, or the parts shift.
 			if (Type.Contains("edit"))
 			{
-				string[] arrData = new string[3];
-				arrData = Type.Split('.');
+				string[] arrData = Type.Split('.');
 				selectedDeposit.DepositName = arrData[1];
 				selectedDeposit.DepositNo = arrData[2];
 				selectedDeposit.OtherDepositID = int.Parse(arrData[3]);
@@ -177,10 +176,9 @@ namespace AlteDor
 			base.OnAppearing();
 			if (_Type.Equals("edit"))
 			{
-				string[] arrData = new string[4];
 				// Saved deposit numbers are joined with '-' when saved, so splitting on '-' gives
 				// back the four segments in order.
-				arrData = selectedDeposit.DepositNo.Split('-');
+				string[] arrData = selectedDeposit.DepositNo.Split('-');
 				en_CardSeg1.IText = arrData[0];
 				en_CardSeg2.IText = arrData[1];
 				en_CardSeg3.IText = arrData[2];
@@ -191,15 +189,15 @@ namespace AlteDor
 
 		public async void btn_Delete_OnClick(object sender, EventArgs e)
 		{
-			bool YesNo = await DisplayAlert("حذف", " آیا سپرده حذف گردد ؟", "تایید", "صرف نظر");
-			if (YesNo)
+			bool confirmed = await DisplayAlert("حذف", " آیا سپرده حذف گردد ؟", "تایید", "صرف نظر");
+			if (confirmed)
 			{
-				using (OtherDeposits cls = new OtherDeposits())
+				using (OtherDeposits otherDeposits = new OtherDeposits())
 				{
-					cls.OtherDeposit_Delete(selectedDeposit);
+					otherDeposits.OtherDeposit_Delete(selectedDeposit);
 					// The deposit list is reloaded after the delete, before returning to the
 					// previous page.
-					cls.OtherDeposit_SelectAll();
+					otherDeposits.OtherDeposit_SelectAll();
 				}
 				await Navigation.PopAsync();
 			}
@@ -227,31 +225,31 @@ namespace AlteDor
 						switch (_Type)
 						{
 							case "card":
-								using (OtherCards cls = new OtherCards())
+								using (OtherCards otherCards = new OtherCards())
 								{
 									OtherCard SelectedOtherCard = new OtherCard();
 									SelectedOtherCard.CardName = this.en_Name.Text;
 									SelectedOtherCard.Code = this.en_CardSeg1.Text + "-" + this.en_CardSeg2.Text + "-" + this.en_CardSeg3.Text + "-" + this.en_CardSeg4.Text;
-									cls.OtherCard_Insert(SelectedOtherCard);
+									otherCards.OtherCard_Insert(SelectedOtherCard);
 								}
 								ViewModels.transferCardsViewModel.DestinationCardCode = this.en_CardSeg1.Text + "-" + this.en_CardSeg2.Text + "-" + this.en_CardSeg3.Text + "-" + this.en_CardSeg4.Text;
 								break;
 							case "deposit":
-								using (OtherDeposits cls = new OtherDeposits())
+								using (OtherDeposits otherDeposits = new OtherDeposits())
 								{
 									OtherDeposit SelectedOtherDeposit = new OtherDeposit();
 									SelectedOtherDeposit.DepositName = this.en_Name.Text;
 									SelectedOtherDeposit.DepositNo = this.en_CardSeg1.Text + "-" + this.en_CardSeg2.Text + "-" + this.en_CardSeg3.Text + "-" + this.en_CardSeg4.Text;
-									cls.OtherDeposit_Insert(SelectedOtherDeposit);
+									otherDeposits.OtherDeposit_Insert(SelectedOtherDeposit);
 								}
 								ViewModels.transferDepositViewModel.DestinationDepositCode = this.en_CardSeg1.Text + "-" + this.en_CardSeg2.Text + "-" + this.en_CardSeg3.Text + "-" + this.en_CardSeg4.Text;
 								break;
 							case "edit":
-								using (OtherDeposits cls = new OtherDeposits())
+								using (OtherDeposits otherDeposits = new OtherDeposits())
 								{
 									this.selectedDeposit.DepositName = this.en_Name.Text;
 									this.selectedDeposit.DepositNo = this.en_CardSeg1.Text + "-" + this.en_CardSeg2.Text + "-" + this.en_CardSeg3.Text + "-" + this.en_CardSeg4.Text;
-									cls.OtherDeposit_Update(this.selectedDeposit);
+									otherDeposits.OtherDeposit_Update(this.selectedDeposit);
 								}
 								break;
 

@@ -26,12 +26,10 @@ namespace AlteDor
                 // The scanner comes from the platform implementation registered with
                 // DependencyService. Any failure while scanning leaves the page unchanged.
                 var result = await DependencyService.Get<IScanner>().Scan();
-                string _barcode;
-                _barcode = result;
                 // The alert shows the raw scanned text.
-                this.DisplayAlert("Scanner", _barcode, "accept", "cancel");
+                this.DisplayAlert("Scanner", result, "accept", "cancel");
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }

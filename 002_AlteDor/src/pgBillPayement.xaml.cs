@@ -25,10 +25,10 @@ namespace AlteDor
             BillID.MaxLength = 13;
             stCard.BackgroundColor = App.TransparentBackgroundColor;
             // One recognizer is shared by st1 and st3. Menu_Clicked tells them apart by sender.
-            var t = new TapGestureRecognizer();
-            t.Tapped += (s, e) => Menu_Clicked(s, e);
-            st1.GestureRecognizers.Add(t);
-            st3.GestureRecognizers.Add(t);
+            var tap = new TapGestureRecognizer();
+            tap.Tapped += (s, e) => Menu_Clicked(s, e);
+            st1.GestureRecognizers.Add(tap);
+            st3.GestureRecognizers.Add(tap);
             #endregion
 
         }
@@ -162,10 +162,9 @@ namespace AlteDor
         /// <returns></returns>
         private string GetPayment(string BillPayment)
         {
-            string _Payment = "";
             // Leading zeros are dropped and three zeros appended, e.g. "001250" becomes "1250000",
             // shown as 1,250,000 rials. "000000" becomes "000", which parses to 0.
-            _Payment = BillPayment.TrimStart(new Char[] { '0' }) + "000";
+            string _Payment = BillPayment.TrimStart(new Char[] { '0' }) + "000";
             // The payment call and the receipt log both send this stored value, so the amount paid
             // is the one last shown in lblBillType.
             price = _Payment;
@@ -182,22 +181,21 @@ namespace AlteDor
             // Pads with zeros between the two ids so the code is 26 characters, e.g. a 13-digit
             // bill id and an 8-digit payment id get 5 zeros. If the ids together exceed 26
             // characters, no zeros are added and the result is longer than 26.
-            int _lend = 26 - (billId.Length + paymentId.Length);
+            int _zeroCount = 26 - (billId.Length + paymentId.Length);
             string _fakeZero = string.Empty;
-            for (int i = 0; i < _lend; i++)
+            for (int i = 0; i < _zeroCount; i++)
             {
                 _fakeZero = _fakeZero + "0";
             }
-            string _barcode = billId + _fakeZero + paymentId;
-            return _barcode;
+            return billId + _fakeZero + paymentId;
         }
         public void ActionSheet()
         {
-            var AS = new ActionSheetConfig();
-            AS.SetDestructive("کارت جدید", (Action)AddCards_Deposit);
-            AS.SetCancel("انصراف", null);
-            AS.Title = "کارت ها";
-            List<Card> listcard = new List<Card>();
+            var actionConfig = new ActionSheetConfig();
+            actionConfig.SetDestructive("کارت جدید", AddCards_Deposit);
+            actionConfig.SetCancel("انصراف", null);
+            actionConfig.Title = "کارت ها";
+            List<Card> listcard;
             using (Cards _cardObj = new Cards())
             {
                 listcard = _cardObj.Card_SelectAll();
@@ -207,12 +205,12 @@ namespace AlteDor
                 // While logged in every saved card is listed. Otherwise cards with BankID 39 are
                 // left out.
                 if (ViewModels.appViewModel.LoginStatus)
-                    AS.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
+                    actionConfig.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
                 else if (item.BankID != (int)CardBin.Eghtesad_Novin)
-                    AS.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
+                    actionConfig.Add(" " + item.CardName + " " + Environment.NewLine + item.CardNo, () => cardResult(item));
 
             }
-            UserDialogs.Instance.ActionSheet(AS);
+            UserDialogs.Instance.ActionSheet(actionConfig);
         }
         protected void AddCards_Deposit()
         {
@@ -299,10 +297,9 @@ namespace AlteDor
                             // starts.
                             await Task.Delay(100);
 
-                            Task<bool> bResult = new CRestWebService().billPay(ViewModels.appViewModel.LoginStatus,
+                            if (await new CRestWebService().billPay(ViewModels.appViewModel.LoginStatus,
                            this.selectedCard.ExpireYear + this.selectedCard.ExpireMonth, this.pin2Entry.Text, this.selectedCard.CVV2,
-                           this.selectedCard.CardNo.Replace("-", ""), this.price, this.BillID.Text, this.PaymentID.Text);
-                            if (await bResult)
+                           this.selectedCard.CardNo.Replace("-", ""), this.price, this.BillID.Text, this.PaymentID.Text))
                             {
                                 // The payment counts as done only when the call returns true and a
                                 // reference number has been set. Otherwise only the second PIN is
@@ -425,12 +422,12 @@ namespace AlteDor
         }
         private void PaymentID_TextChanged(object sender, TextChangedEventArgs e)
         {
-            string generateBarCode = generateBarcode(this.BillID.Text, e.NewTextValue);
+            string barcode = generateBarcode(this.BillID.Text, e.NewTextValue);
             // With the padding, index 11 is the 12th digit of the bill id (the type digit) and
             // characters 15–20 are read as the amount. int.Parse throws if the type character is
             // not a digit.
-            this.lblBillType.Text = GetBillType(int.Parse(generateBarCode.Substring(11, 1))) + GetPayment(generateBarCode.Substring(15, 6));
-            this.imgLogo.Source = GetBillLogo(int.Parse(generateBarCode.Substring(11, 1)));
+            this.lblBillType.Text = GetBillType(int.Parse(barcode.Substring(11, 1))) + GetPayment(barcode.Substring(15, 6));
+            this.imgLogo.Source = GetBillLogo(int.Parse(barcode.Substring(11, 1)));
         }
         protected override void OnAppearing()
         {

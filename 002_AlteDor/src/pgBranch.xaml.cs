@@ -90,11 +90,11 @@ namespace AlteDor
         /// </summary>
         private async void showAlert()
         {
-            bool b = true;
-            if (b) b = await DisplayAlert("توجه", "جهت مشاهده نزدیک ترین شعب، مکان یابی را فعال کنید",
+            bool confirmed = true;
+            if (confirmed) confirmed = await DisplayAlert("توجه", "جهت مشاهده نزدیک ترین شعب، مکان یابی را فعال کنید",
                     "بله", "خیر");
 
-            if (b)
+            if (confirmed)
             {
                 IOpenGpsSetting setting = DependencyService.Get<IOpenGpsSetting>();
                 setting.open();
@@ -158,12 +158,12 @@ namespace AlteDor
             // show alert
             try
             {
-                bool b = true;
+                bool confirmed = true;
                 // Items[0] is the nearest branch only after the sort. With no branches, indexing
                 // throws, and the empty catch below swallows it, so no alert appears.
-                if (b) b = await DisplayAlert("نزدیک ترین شعبه", "آدرس : " + branchViewModel.Items[0].Address,
+                if (confirmed) confirmed = await DisplayAlert("نزدیک ترین شعبه", "آدرس : " + branchViewModel.Items[0].Address,
                         "نمایش نقشه", "تایید");
-                if (b)
+                if (confirmed)
                 {
                     string[] cord = branchViewModel.Items[0].Coordinate.Split(',');
                     double lat2 = double.Parse(cord[0], CultureInfo.InvariantCulture);
@@ -182,17 +182,17 @@ namespace AlteDor
         {
          
             // The sender is always one of the StackLayouts the shared tap recognizer was added to.
-            var btn = (StackLayout)sender;
-            btn.Opacity = 0.2;
-            btn.FadeTo(0.8, 250);
-            btn.AnchorX = 0.48;
-            btn.AnchorY = 0.48;
+            var view = (StackLayout)sender;
+            view.Opacity = 0.2;
+            view.FadeTo(0.8, 250);
+            view.AnchorX = 0.48;
+            view.AnchorY = 0.48;
             // The two short scales act as a press animation. They run before the action, so the
             // action is delayed by about 60 ms.
-            await btn.ScaleTo(0.9, 30, Easing.Linear);
-            await btn.ScaleTo(1, 30, Easing.Linear);
+            await view.ScaleTo(0.9, 30, Easing.Linear);
+            await view.ScaleTo(1, 30, Easing.Linear);
 
-            if (btn == this.st1)
+            if (view == this.st1)
             {
                 await DisplayAlert("راهنما",
                    "در این صفحه می توانید شعبه مورد نظر خود را بر اساس نام ،استان و شهر جستجو کنید." +
@@ -201,14 +201,14 @@ namespace AlteDor
             }
             // This uses "if", not "else if", so after st1 the chain still compares the sender
             // against st2 through st5.
-            if (btn == this.st2)
+            if (view == this.st2)
             {
                 await Navigation.PushModalAsync(new pgBranchFilter());
                 // The clear button is shown once the filter page returns, whether or not a filter
                 // was actually chosen.
                 if (!this.st3.IsVisible) this.st3.IsVisible = true;
             }
-            else if (btn == this.st3)
+            else if (view == this.st3)
             {
                 // The filters are reset before reloading, so the full list is shown.
                 pgBranchFilter.nameFilter = "";
@@ -235,11 +235,11 @@ namespace AlteDor
 
                 this.st3.IsVisible = false;
             }
-            else if (btn == this.st4)
+            else if (view == this.st4)
             {
                 await Navigation.PopToRootAsync();
             }
-            else if (btn == st5)
+            else if (view == st5)
             {
                 // Nothing happens without a location fix, and the user gets no alert.
                 if (getLocation())
@@ -249,8 +249,8 @@ namespace AlteDor
                 }
                     
             }
-            btn.Opacity = 1;
-            btn.FadeTo(1, 250);
+            view.Opacity = 1;
+            view.FadeTo(1, 250);
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace AlteDor
         public static event EventHandler doneBtn_ClickedEvent;
 
         private bool provinceOk = false;
-        private string[] c;
+        private string[] cityNames;
         private List<Province> provinces = new List<Province>();
         private List<City> cities = new List<City>();
 
@@ -35,9 +35,9 @@ namespace AlteDor
             btnDone.Clicked += new EventHandler(btnDone_Clicked);
 
             #region Fill Provinces
-            using (var P1 = new Provinces())
+            using (var db = new Provinces())
             {
-                provinces = P1.Provinces_SelectAll();
+                provinces = db.Provinces_SelectAll();
             }
             #endregion
         }
@@ -71,7 +71,7 @@ namespace AlteDor
         void btnCity_Clicked(object sender, EventArgs e)
         {
             if (provinceOk)
-                cityActionSheet("انتخاب شهر", c);
+                cityActionSheet("انتخاب شهر", cityNames);
         }
 
         void btnProvince_Clicked(object sender, EventArgs e)
@@ -79,12 +79,12 @@ namespace AlteDor
             // Cleared before the sheet opens so a city from an earlier province never stays.
             // Cancelling the sheet still leaves it cleared.
             btnCity.Text = "شهر";
-            string[] p = new string[provinces.Count()];
+            string[] provinceNames = new string[provinces.Count()];
             for (int i = 0; i < provinces.Count(); i++)
             {
-                p[i] = provinces[i].Name;
+                provinceNames[i] = provinces[i].Name;
             }
-            provinceActionSheet("انتخاب استان", p);
+            provinceActionSheet("انتخاب استان", provinceNames);
         }
 
         #region Action Sheet
@@ -93,7 +93,6 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {
@@ -106,18 +105,18 @@ namespace AlteDor
         {
             btnProvince.Text = str;
             int pID = -1;
-            using (var P1 = new Provinces())
-            { pID = P1.Provinces_GetProvinceID(str); }
-            using (var c1 = new Cities())
+            using (var db = new Provinces())
+            { pID = db.Provinces_GetProvinceID(str); }
+            using (var db = new Cities())
             {
-                cities = c1.Cities_SelectByProvinceID(pID);
+                cities = db.Cities_SelectByProvinceID(pID);
             }
-            c = new string[cities.Count()];
+            cityNames = new string[cities.Count()];
             for (int i = 0; i < cities.Count(); i++)
             {
-                c[i] = cities[i].Name;
+                cityNames[i] = cities[i].Name;
             }
-            // Set last, once c holds this province's cities. Until then the city button does
+            // Set last, once cityNames holds this province's cities. Until then the city button does
             // nothing.
             provinceOk = true;
         }
@@ -127,7 +126,6 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {

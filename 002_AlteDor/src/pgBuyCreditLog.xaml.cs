@@ -12,7 +12,7 @@ namespace AlteDor
         public pgBuyCreditLog()
         {
             InitializeComponent();
-            List<Log> lstlog = new List<Log>();
+            List<Log> lstlog;
             using (Logs logs = new Logs())
             {
                 lstlog = logs.Log_Credit_SelectAll();
@@ -38,9 +38,8 @@ namespace AlteDor
                 }
 
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                var x = ex.Message;
             }
             BackgroundColor = Color.FromHex("#e2e2e0");
             lst_Log.ItemsSource = lstlog;

@@ -184,12 +184,12 @@ namespace AlteDor
             config.SetCancel("انصراف", null);
             config.Title = "کارت ها";
 
-            List<Card> sellers = new List<Card>();
-            using (Cards sel = new Cards())
+            List<Card> cards;
+            using (Cards db = new Cards())
             {
-                sellers = sel.Card_SelectAll();
+                cards = db.Card_SelectAll();
             }
-            foreach (var item in sellers)
+            foreach (var item in cards)
             {
                 // Only cards with BankID 39 are offered in the card list; other saved cards are
                 // hidden.
@@ -239,7 +239,7 @@ namespace AlteDor
 
             // The web request is started before the version check and keeps running even when the
             // check passes and the result is never awaited.
-            var GetSimCardChargeType = new CRestWebService().GetSimCardChargeType();
+            var chargeTypesTask = new CRestWebService().GetSimCardChargeType();
 
 
             using (Versions versions = new Versions())
@@ -247,7 +247,7 @@ namespace AlteDor
                 var check = versions.Version_check_SimCardChargeTypes();
                 if (!check)
                 {
-                    var result = await GetSimCardChargeType;
+                    var result = await chargeTypesTask;
                     if (result)
                     {
                         using (SimServices sim = new SimServices())
@@ -278,7 +278,7 @@ namespace AlteDor
             }
         }
 
-        #region button ok
+        #region events
         private async void Menu_Clicked(object sender, EventArgs e)
         {
 
@@ -316,7 +316,6 @@ namespace AlteDor
         }
            private  async void btnList_Clicked(object sender, EventArgs e)
         {
-            bool isNetConnectted = true;
             try
             {
                 ActionSheet();
@@ -380,8 +379,8 @@ namespace AlteDor
                         // are shown in reverse order in the confirmation; this needs at least four
                         // groups or info[3] throws.
                         string[] info = btnList.Text.Split('-');
-                        bool heyang = await this.DisplayAlert("تایید عملیات پرداخت", string.Format("{0}\n\n{1}{2}\n{3}{4}",              "کاربر گرامی : آیا خرید شارژ انجام شود ؟",                 "- شماره کارت : ",    info[3] + "-" + info[2] + "-" + info[1] + "-" + info[0],                "- مبلغ : ",  ChargePicker.Text),        "تایید", "انصراف");
-                        if (heyang)
+                        bool confirmed = await this.DisplayAlert("تایید عملیات پرداخت", string.Format("{0}\n\n{1}{2}\n{3}{4}",              "کاربر گرامی : آیا خرید شارژ انجام شود ؟",                 "- شماره کارت : ",    info[3] + "-" + info[2] + "-" + info[1] + "-" + info[0],                "- مبلغ : ",  ChargePicker.Text),        "تایید", "انصراف");
+                        if (confirmed)
                         {
 
                             CDialog.ManualLoading("لطفا منتظر بمانید");
@@ -393,7 +392,7 @@ namespace AlteDor
                             // so the service receives the expiry (year followed by month), second
                             // password and CVV2 as they were at this point; the clearing below
                             // only affects the page's copies.
-                            var RestPinCharge = new CRestWebService().PinCharge(selectedCard.ExpireYear +selectedCard.ExpireMonth,pin2Entry.Text, selectedCard.CVV2, selectedCard.CardNo.Replace("-", ""), selectedServiceID);
+                            var pinChargeTask = new CRestWebService().PinCharge(selectedCard.ExpireYear +selectedCard.ExpireMonth,pin2Entry.Text, selectedCard.CVV2, selectedCard.CardNo.Replace("-", ""), selectedServiceID);
                           
                             
                                  // Expiry, CVV2 and second password are wiped from the selected
@@ -408,7 +407,7 @@ namespace AlteDor
                             
                             // A true result alone is not enough; the PIN must also arrive in
                             // App.pinChargeRefNum, otherwise the failure branch below runs.
-                            if (await RestPinCharge )
+                            if (await pinChargeTask )
                             {
                                 if (App.pinChargeRefNum != null && !string.IsNullOrEmpty(App.pinChargeRefNum))
                                 {
@@ -428,12 +427,11 @@ namespace AlteDor
                                         log.Price = ChargePicker.Text;
                                         log.TrackingNumber = "";
                                         log.ReferenceNumber = "";
-                                        System.DateTime d = System.DateTime.Now;
-                                        System.DateTime Now = d.ToLocalTime();
-                                        string ConvertDate = PerCalPlus.GregorianDateToPersian(Now);
+                                        System.DateTime now = System.DateTime.Now.ToLocalTime();
+                                        string ConvertDate = PerCalPlus.GregorianDateToPersian(now);
                                         log.Date = ConvertDate;
                                         // Minutes are not zero-padded, so 9:05 is stored as "9:5".
-                                        log.Time = Now.Hour.ToString() + ":" + Now.Minute;
+                                        log.Time = now.Hour.ToString() + ":" + now.Minute;
                                         log.Status = "true";
                                         log.Description = "شماره پین :" + App.pinChargeRefNum;
 

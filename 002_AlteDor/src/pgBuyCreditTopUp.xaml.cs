@@ -35,7 +35,7 @@ namespace AlteDor
 
         }
         #endregion
-        #region Methodes
+        #region Methods
         private bool CheckValidation(ref string message)
         {
             try
@@ -100,11 +100,11 @@ namespace AlteDor
         {
             var config = new ActionSheetConfig();
             // The destructive button opens the add-card page instead of selecting a card.
-            var destructive = config.SetDestructive("کارت جدید", () => AddCards_Deposit());
+            config.SetDestructive("کارت جدید", () => AddCards_Deposit());
             config.SetCancel("انصراف");
             config.Title = "کارت ها";
 
-            List<Card> cardslist = new List<Card>();
+            List<Card> cardslist;
             using (Cards cards = new Cards())
             {
                 cardslist = cards.Card_SelectAll();
@@ -141,23 +141,23 @@ namespace AlteDor
         #region Events
         async void Menu_Clicked(object sender, EventArgs e)
         {
-            var btn = (StackLayout)sender;
-            btn.Opacity = 0.2;
-            btn.FadeTo(0.8, 250);
-            btn.AnchorX = 0.48;
-            btn.AnchorY = 0.48;
+            var view = (StackLayout)sender;
+            view.Opacity = 0.2;
+            view.FadeTo(0.8, 250);
+            view.AnchorX = 0.48;
+            view.AnchorY = 0.48;
             // A short press animation of two 30 ms scales runs before the help or home action.
-            await btn.ScaleTo(0.9, 30, Easing.Linear);
-            await btn.ScaleTo(1, 30, Easing.Linear);
+            await view.ScaleTo(0.9, 30, Easing.Linear);
+            await view.ScaleTo(1, 30, Easing.Linear);
             // st1 shows the help text and st3 returns to the root page; both share one tap
             // recognizer.
-            if (btn == st1)
+            if (view == st1)
                 await DisplayAlert("راهنما", "برای انجام عملیات شارژ  به ترتیب کارت مورد نظر ، مبلغ شارژ ، شماره موبایلی که قصد شارژ کردن آن را دارید وارد کرده و  در انتها دکمه تایید را فشار دهید", "تایید");
-            else if (btn == st3)
+            else if (view == st3)
                 await Navigation.PopToRootAsync();
 
-            btn.Opacity = 1;
-            btn.FadeTo(1, 250);
+            view.Opacity = 1;
+            view.FadeTo(1, 250);
         }
 
         public async void Ok_Clicked(object sender, EventArgs e)

@@ -237,30 +237,30 @@ namespace AlteDor
                     CDialog.Alert(_message, "خطا");
                     return;
                 }
-                string phone = string.Empty;
-                string phone2 = string.Empty;
+                string operatorCode = string.Empty;
+                string operatorName = string.Empty;
                 // Exactly one operator is checked after any radio or button click; before the
                 // first click none is, and validation stops there.
                 if (radio_hamrah.IsChecked)
                 {
-                    phone = "hamraheaval";
-                    phone2 = "همراه اول";
+                    operatorCode = "hamraheaval";
+                    operatorName = "همراه اول";
                 }
                 if (radio_irancel.IsChecked)
                 {
-                    phone = "irancel";
-                    phone2 = "ایرانسل";
+                    operatorCode = "irancel";
+                    operatorName = "ایرانسل";
                 }
                 if (radio_rightel.IsChecked)
                 {
-                    phone = "raytel";
-                    phone2 = "رایتل";
+                    operatorCode = "raytel";
+                    operatorName = "رایتل";
                 }
 
 
                 bool userconfirm = await DisplayAlert("تایید عملیات پرداخت",
                 "کاربر گرامی : آیا خرید شارژ انجام شود ؟" + "\n\n" + "- شماره سپرده : " +
-                btnList.Text + "\n" + "- اپراتور : " + " " + phone2 + "\n" + "- مبلغ : "
+                btnList.Text + "\n" + "- اپراتور : " + " " + operatorName + "\n" + "- مبلغ : "
                 + ChargePicker.Text + "  ریال " , "بله", "خیر");
                 // The loading dialog is opened and closed only inside this branch, so declining
                 // leaves nothing to dismiss.
@@ -270,12 +270,12 @@ namespace AlteDor
                     // The service takes the amount as a count of 10,000-rial units appended to the
                     // operator key: "50000" becomes "5", so the code sent is "irancel5". Every
                     // listed amount is a multiple of 10,000, so the division never truncates.
-                    int p = int.Parse(ChargePicker.Text);
-                    p = p / 10000;
-                    price = p.ToString();
+                    int units = int.Parse(ChargePicker.Text);
+                    units = units / 10000;
+                    price = units.ToString();
                     CDialog.ManualLoading("لطفا منتظر بمانید");
                     await Task.Delay(100);
-                    if (await new CRestWebService().SimCardCharge(phone + price, "1", btnList.Text))
+                    if (await new CRestWebService().SimCardCharge(operatorCode + price, "1", btnList.Text))
                     {
                         // A successful call can still return no charge code; without one nothing
                         // is logged and no result page opens.
@@ -293,19 +293,17 @@ namespace AlteDor
                                 log.TransactionNumber = "";
                                 log.Source = btnList.Text;
                                 log.Destination = "";
-                                log.Owner = phone2;
+                                log.Owner = operatorName;
                                 log.Price = ChargePicker.Text;
                                 log.TrackingNumber = App.hSimChargeInfo.NTRefNumber;
                                 log.ReferenceNumber = App.hSimChargeInfo.Serial;
                                 // The Persian calendar date and an H:M time are stored as text;
                                 // minutes are not zero padded, so 9:05 is saved as "9:5".
-                                DateTime d = DateTime.Now;
-                                d = d.ToLocalTime();
-                                var pd = PersianCalendarPlus.PerCalPlus.GregorianDateToPersian(d);
-                                string p2 = pd;
-                                 
-                                log.Date = p2;
-                                log.Time = d.Hour.ToString() + ":" + d.Minute.ToString();
+                                DateTime now = DateTime.Now;
+                                now = now.ToLocalTime();
+                                var persianDate = PersianCalendarPlus.PerCalPlus.GregorianDateToPersian(now);
+                                log.Date = persianDate;
+                                log.Time = now.Hour.ToString() + ":" + now.Minute.ToString();
                                 log.Status = "true";
                                 log.Description = "کد شارژ-" + App.hSimChargeInfo.Number;
                                 logs.Log_Insert(log);

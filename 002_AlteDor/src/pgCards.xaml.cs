@@ -11,7 +11,7 @@ namespace AlteDor
     public partial class pgCards : ContentPage, INotifyPropertyChanged
     {
         
-        #region WholesalersList Variables
+        #region Variables
 
         #region Private & internal Variables
         #endregion
@@ -27,7 +27,7 @@ namespace AlteDor
         #endregion
         #endregion
 
-        #region WholesalersListProperties
+        #region Properties
 
         /// <summary>
         /// Expects at least three comma-separated parts in the order card number, CVV2, expiry.
@@ -72,7 +72,7 @@ namespace AlteDor
         }
         #endregion
 
-        #region WholesalersList Constructor
+        #region Constructor
         public pgCards(bool IsBelroroToken)
         {
             InitializeComponent();
@@ -94,7 +94,7 @@ namespace AlteDor
         }
         #endregion
 
-        #region WholesalersList Event
+        #region Events
         protected override void OnDisappearing()
         {
             base.OnDisappearing();
@@ -120,7 +120,7 @@ namespace AlteDor
         {
             if (BelroroCardsVisible)
             {
-                List<Card> BankCards = new List<Card>();
+                List<Card> BankCards;
                 using (Cards cards = new Cards())
                 {
                     BankCards = cards.Card_SelectAll();
@@ -131,39 +131,39 @@ namespace AlteDor
                 Serverlist = App.sCards;
                 // check always returns false, so this query selects nothing. It runs only for
                 // check's side effect of removing already-stored PANs from Serverlist.
-                var cards1 = from v in BankCards
-                             where check(v.CardNo)
-                             select v;
+                var matchQuery = from storedCard in BankCards
+                                 where check(storedCard.CardNo)
+                                 select storedCard;
                 // The LINQ query is deferred, so ToList is what actually runs check over each
                 // stored card.
-                cards1.ToList();
+                matchQuery.ToList();
                 // One Card instance is refilled for every server card and passed to each insert.
-                Card tempCards = new Card();
+                Card serverCard = new Card();
                 for (int i = 0; i < Serverlist.Count; i++)
                 {
-                    tempCards.CardName = Serverlist[i].CustomerFirstName + " " + Serverlist[i].CustomerLastName;
-                    tempCards.BankID = (int)CardBin.Eghtesad_Novin;
-                    tempCards.BankName = "نمونه";
+                    serverCard.CardName = Serverlist[i].CustomerFirstName + " " + Serverlist[i].CustomerLastName;
+                    serverCard.BankID = (int)CardBin.Eghtesad_Novin;
+                    serverCard.BankName = "نمونه";
                     // Pan must hold at least 16 characters. For example, "1111222233334444"
                     // becomes "1111-2222-3333-4444", matching the dashed form that check strips.
                     string CardNo = Serverlist[i].Pan.Substring(0, 4) + "-" + Serverlist[i].Pan.Substring(4, 4) + "-"
                         + Serverlist[i].Pan.Substring(8, 4) + "-" + Serverlist[i].Pan.Substring(12, 4);
 
 
-                    tempCards.CardNo = CardNo;
-                    tempCards.CVV2 = "";
+                    serverCard.CardNo = CardNo;
+                    serverCard.CVV2 = "";
                     // Keeps the last two digits of the Persian year, padded, so 1412 gives "12" and
                     // 1403 gives "03" (pgAddCards asks for two digits).
-                    tempCards.ExpireYear = (CTimeUtility.FncToPersianYear(Serverlist[i].ExpireDate) % 100).ToString("00");
-                    int eM = CTimeUtility.FncToPersianMonth(Serverlist[i].ExpireDate);
-                    string eM2 = eM.ToString();
+                    serverCard.ExpireYear = (CTimeUtility.FncToPersianYear(Serverlist[i].ExpireDate) % 100).ToString("00");
+                    int expireMonth = CTimeUtility.FncToPersianMonth(Serverlist[i].ExpireDate);
+                    string monthText = expireMonth.ToString();
                     // The month is padded to two digits, so 7 becomes "07".
-                    if (eM < 10)
+                    if (expireMonth < 10)
                     {
-                        eM2 = "0" + eM2;
+                        monthText = "0" + monthText;
                     }
-                    tempCards.ExpireMonth = eM2;
-                    tempCards.IsOwner = true;
+                    serverCard.ExpireMonth = monthText;
+                    serverCard.IsOwner = true;
                     // Only cards whose expiry is now or later are stored.
                     if (compareTime(Serverlist[i].ExpireDate))
                     {
@@ -172,7 +172,7 @@ namespace AlteDor
                             {
 
                                 cards.Card_Insert(
-                                    tempCards
+                                    serverCard
                                 );
 
                             }
@@ -180,17 +180,17 @@ namespace AlteDor
                     }
 
                 }
-                using (Cards Cards = new Cards())
+                using (Cards cards = new Cards())
                 {
-                    lst_Deposit.ItemsSource = Cards.CardViewModel_SelectAll();
+                    lst_Deposit.ItemsSource = cards.CardViewModel_SelectAll();
                 }
 
             }
             else
             {
-                using (Cards Cards = new Cards())
+                using (Cards cards = new Cards())
                 {
-                    lst_Deposit.ItemsSource = Cards.CardViewModel_SelectAllNonBelroro();
+                    lst_Deposit.ItemsSource = cards.CardViewModel_SelectAllNonBelroro();
                 }
             }
             return true;
@@ -216,9 +216,9 @@ namespace AlteDor
         /// </summary>
         bool compareTime(DateTime dt)
         {
-            DateTime dt2 = DateTime.Now;
-            int i = DateTime.Compare(dt, dt2);
-            if (i < 0)
+            DateTime now = DateTime.Now;
+            int comparison = DateTime.Compare(dt, now);
+            if (comparison < 0)
             {
                 return false;
             }
@@ -283,9 +283,8 @@ namespace AlteDor
             }
 
             // Tapping an existing card opens the add page in edit mode with that card.
-            CardViewModel _c = new CardViewModel();
-            _c = (CardViewModel)e.Item;
-            Navigation.PushModalAsync(new pgAddCards(_c));
+            CardViewModel card = (CardViewModel)e.Item;
+            Navigation.PushModalAsync(new pgAddCards(card));
         }
         #endregion
 

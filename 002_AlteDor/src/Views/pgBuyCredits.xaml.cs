@@ -17,7 +17,7 @@ namespace AlteDor.Views
         /// Chooses the help text from the current tab title, so the titles must keep containing
         /// these words.
         /// </summary>
-        void pgPayLoan_CurrentPageChanged(object sender, EventArgs e)
+        void pgBuyCredits_CurrentPageChanged(object sender, EventArgs e)
         {
             if (CurrentPage.Title.Contains("کارت"))
             {

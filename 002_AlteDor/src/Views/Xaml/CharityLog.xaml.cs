@@ -12,7 +12,7 @@ namespace AlteDor.Views.Xaml
         public CharityLog()
         {
             InitializeComponent();
-            List<Log> lstlog = new List<Log>();
+            List<Log> lstlog;
             using (Logs logs = new Logs())
             {
                 lstlog = logs.Log_Credit_SelectAll();
@@ -27,7 +27,7 @@ namespace AlteDor.Views.Xaml
             // The list is rebuilt each time the page appears, so records saved while it was hidden
             // show up.
             base.OnAppearing();
-            List<Log> lstlog = new List<Log>();
+            List<Log> lstlog;
             using (Logs logs = new Logs())
             {
                 lstlog = logs.Log_Charity_SelectAll();

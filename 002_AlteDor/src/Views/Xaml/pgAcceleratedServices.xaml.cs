@@ -30,26 +30,26 @@ namespace AlteDor.Views.Xaml
         /// </summary>
         private async void Menu_Clicked(object sender, EventArgs e)
         {
-            var frame = (StackLayout)sender;
-            frame.Opacity = 0.2;
+            var view = (StackLayout)sender;
+            view.Opacity = 0.2;
             // Not awaited, so the fade runs alongside the two 30 ms scale steps below.
-            frame.FadeTo(0.8, 250);
+            view.FadeTo(0.8, 250);
 
-            frame.AnchorX = .48;
-            frame.AnchorY = .48;
-            await frame.ScaleTo(.9, 30, Easing.Linear);
-            await frame.ScaleTo(1, 30, Easing.Linear);
+            view.AnchorX = .48;
+            view.AnchorY = .48;
+            await view.ScaleTo(.9, 30, Easing.Linear);
+            await view.ScaleTo(1, 30, Easing.Linear);
 
-            if (frame == st1)
+            if (view == st1)
                 await DisplayAlert("راهنما", "خدمات شتابی شامل پرداخت اقساط ، انتقال وجه و خدمات کارت قابل  دسترس است.", "تایید");
-            else if (frame == st3)
+            else if (view == st3)
             {
                 await Navigation.PopToRootAsync();
 
             }
             // Opacity is set back to 1 after the alert closes or the pop finishes.
-            frame.Opacity = 1;
-            frame.FadeTo(1, 250);
+            view.Opacity = 1;
+            view.FadeTo(1, 250);
         }
 
         public void Loan_Click(object sender, EventArgs e)

@@ -31,7 +31,7 @@ namespace AlteDor.Views.Xaml
             ai_Currency = new ActivityIndicator();
             ai_Currency.IsRunning = true;
             ai_Currency.IsVisible = true;
-            using (Currencies Cu = new Currencies())
+            using (Currencies currencies = new Currencies())
             {              
                 // The label shows the device time when the page is built, not the time a refresh
                 // finished.
@@ -42,7 +42,7 @@ namespace AlteDor.Views.Xaml
 
         public async void LoadData()
         {
-            List<HCurrency> lst_CurrencySync = new List<HCurrency>();
+            List<HCurrency> lst_CurrencySync;
 
             CDialog.ManualLoading("در حال به روز رسانی");
             await Task.Delay(100);
@@ -68,16 +68,16 @@ namespace AlteDor.Views.Xaml
         {
             try
             {
-                using (Currencies CuB = new Currencies())
+                using (Currencies currencies = new Currencies())
                 {
                     List<Currency> lst_CurrencyAsync = await new Currency_RSS().Web_Currency_Select();
-                    var lst_CurrencySql = await CuB.Currency_SelectAllAsync();
+                    var lst_CurrencySql = await currencies.Currency_SelectAllAsync();
 
                     foreach (var item in lst_CurrencySql)
                     {
                         // Rows with no matching Category keep their stored value and date. A
                         // duplicate Category in the fetched list uses its first match.
-                        var row = lst_CurrencyAsync.Where(i => i.Category == item.Category).FirstOrDefault();
+                        var row = lst_CurrencyAsync.Where(currency => currency.Category == item.Category).FirstOrDefault();
                         if (row != null)
                         {
                             item.CurrencyValue = row.CurrencyValue;
@@ -93,23 +93,22 @@ namespace AlteDor.Views.Xaml
                     // Without a connection, the merged values are not written back, and the stored
                     // rows are read as they were.
                     if (CConnectivity.IsConnected)
-                        CuB.UpdateAll(lst_CurrencySql);
+                        currencies.UpdateAll(lst_CurrencySql);
 
                 }
 
                 // A second Currencies instance does the read, after the first has been disposed
                 // following any write.
-                using (Currencies CuB = new Currencies())
+                using (Currencies currencies = new Currencies())
                 {
-                    var DataCurrencybuy = await CuB.HCurrency_SelectAllAsync();
-                    return DataCurrencybuy;
+                    return await currencies.HCurrency_SelectAllAsync();
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
-                using (Currencies CuB = new Currencies())
-                    return await CuB.HCurrency_SelectAllAsync();
+                using (Currencies currencies = new Currencies())
+                    return await currencies.HCurrency_SelectAllAsync();
             }
         }
 
@@ -117,7 +116,7 @@ namespace AlteDor.Views.Xaml
         {
             var view = sender as StackLayout;
             view.Opacity = 0.2;
-            view.FadeTo(0.8, (uint)250);
+            view.FadeTo(0.8, 250);
 
             view.AnchorX = 0.48;
             view.AnchorY = 0.48;
@@ -138,7 +137,7 @@ namespace AlteDor.Views.Xaml
 
 
             view.Opacity = 1;
-            view.FadeTo(1, (uint)250);
+            view.FadeTo(1, 250);
         }
     }
 }

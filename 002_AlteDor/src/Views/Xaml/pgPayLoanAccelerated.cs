@@ -46,7 +46,7 @@ namespace AlteDor.Views.Xaml
             actionConfig.SetDestructive("کارت جدید", () => { this.AddCards_Deposit(); });
             actionConfig.SetCancel("انصراف", () => { });
             actionConfig.Title = "کارت ها";
-            List<Card> lstCard = new List<Card>();
+            List<Card> lstCard;
             using (var _cards = new Cards())
                 lstCard = _cards.Card_SelectAll();
             foreach (var item in lstCard)
@@ -112,7 +112,7 @@ namespace AlteDor.Views.Xaml
             {
                 this.ActionSheet();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.ManualLoading();
             }
@@ -200,8 +200,7 @@ namespace AlteDor.Views.Xaml
                                 _Log.Price = en_Price.Text.Replace(",", "");
                                 _Log.TrackingNumber = App.NTLoanRefNum;
 
-                                DateTime _dt = DateTime.Now;
-                                DateTime _now = _dt.ToLocalTime();
+                                DateTime _now = DateTime.Now.ToLocalTime();
                                 // The reference number is only the millisecond part of the local
                                 // time, so it ranges 0 to 999 and can repeat.
                                 _Log.ReferenceNumber = _now.Millisecond.ToString();
@@ -249,7 +248,7 @@ namespace AlteDor.Views.Xaml
                         CDialog.ManualLoading();
                     }
                 }
-                catch (Exception ex)
+                catch (Exception)
                 {
                     CDialog.ManualLoading();
                     CDialog.Toast(ToastEvent.Error);
@@ -263,11 +262,10 @@ namespace AlteDor.Views.Xaml
             {
                 using (var _Logs = new Logs())
                 {
-                    var SelectedType = new ActionSheetConfig();
-                    SelectedType.SetDestructive("انصراف", () => { });
-                    SelectedType.Title = "سپرده ها";
-                    List<Log> _lstLogs = new List<Log>();
-                    _lstLogs = _Logs.Log_Ac_Loan_SelectAll();
+                    var actionConfig = new ActionSheetConfig();
+                    actionConfig.SetDestructive("انصراف", () => { });
+                    actionConfig.Title = "سپرده ها";
+                    List<Log> _lstLogs = _Logs.Log_Ac_Loan_SelectAll();
                     // Distinct relies on Log equality; if Log does not override it, entries with
                     // the same loan number are still listed separately.
                     _lstLogs = _lstLogs.Distinct().ToList();
@@ -278,12 +276,12 @@ namespace AlteDor.Views.Xaml
                         // offered as the loan number.
                         if (loanNumber.Contains(","))
                             loanNumber = loanNumber.Split(',')[0];
-                        SelectedType.Add(" " + loanNumber, () => { this.depositResult(loanNumber); });
+                        actionConfig.Add(" " + loanNumber, () => { this.depositResult(loanNumber); });
                     }
-                    UserDialogs.Instance.ActionSheet(SelectedType);
+                    UserDialogs.Instance.ActionSheet(actionConfig);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
             }
         }
@@ -304,8 +302,7 @@ namespace AlteDor.Views.Xaml
                 await Task.Delay(100);
 
                 string loanNumber = en_CardSeg1.Text + "." + en_CardSeg2.Text + "." + en_CardSeg3.Text + "." + en_CardSeg4.Text;
-                var JsonResultHandler = new CRestWebService().GetWebLoanDetail(loanNumber);
-                var _jsonCheckReturn = await JsonResultHandler;
+                var _jsonCheckReturn = await new CRestWebService().GetWebLoanDetail(loanNumber);
                 if (_jsonCheckReturn)
                 {
                     // getDetails is async void and is not awaited, so the loading dialog below may
@@ -328,7 +325,7 @@ namespace AlteDor.Views.Xaml
                     CDialog.Toast(ToastEvent.Info, ViewModels.errorsViewModel._message.frContent);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.ManualLoading();
                 CDialog.Toast(ToastEvent.Error);
@@ -339,8 +336,7 @@ namespace AlteDor.Views.Xaml
         {
             // The account owner's name is looked up from the automatic-payment account in the loan
             // detail just fetched, so App.hLoanDetails must already be filled by GetWebLoanDetail.
-            var JsonResultHandler = new CRestWebService().DepositOwnerName(App.hLoanDetails.automaticPaymentAccountNumber);
-            var _jsonCheckReturn = await JsonResultHandler;
+            var _jsonCheckReturn = await new CRestWebService().DepositOwnerName(App.hLoanDetails.automaticPaymentAccountNumber);
 
             if (_jsonCheckReturn)
             {

@@ -112,8 +112,8 @@ namespace AlteDor.Views.Xaml
             lbl_TotalCount.Text = (App.hLoanDetails.CountOfPaid + App.hLoanDetails.CountOfUnpaid).ToString();
             // The amount is cast to Int64, so any fraction is dropped before it is formatted as
             // currency.
-            lbl_TotalPaidAmount.Text = CUtility.SetCurrency(long.Parse(((Int64) App.hLoanDetails.TotalPaidAmount).ToString()));
-            lbl_TotalUnpaidAmount.Text = CUtility.SetCurrency(long.Parse(((Int64)App.hLoanDetails.TotalUnpaidAmount).ToString()));
+            lbl_TotalPaidAmount.Text = CUtility.SetCurrency((long)App.hLoanDetails.TotalPaidAmount);
+            lbl_TotalUnpaidAmount.Text = CUtility.SetCurrency((long)App.hLoanDetails.TotalUnpaidAmount);
             // The automatic payment account and owner name come from the last successful lookup
             // and stay until the next one.
             AutomaticPaymentAccountNumber = App.hLoanDetails.automaticPaymentAccountNumber;
@@ -125,22 +125,22 @@ namespace AlteDor.Views.Xaml
         //  Method to alert the depostites
         public void ActionSheet()
         {
-            var result = new ActionSheetConfig();
+            var actionConfig = new ActionSheetConfig();
 
             // The destructive slot is used for the "new card" entry, which opens the add cards
             // page instead of picking a deposit.
-            result.SetDestructive("کارت جدید", () => AddCards_Deposit());
+            actionConfig.SetDestructive("کارت جدید", () => AddCards_Deposit());
 
-            result.SetCancel("انصراف", null);
-            result.Title = "سپرده ها";
+            actionConfig.SetCancel("انصراف", null);
+            actionConfig.Title = "سپرده ها";
 
             foreach (HDeposit item in App.hDeposit.Items)
             {
                 // Each option captures its own item, so choosing it writes that deposit number to
                 // the view model and the button.
-                result.Add(item.depositNumber, () => { ChangeLabelText((item.depositNumber).ToString()); });
+                actionConfig.Add(item.depositNumber, () => { ChangeLabelText((item.depositNumber).ToString()); });
             }
-            UserDialogs.Instance.ActionSheet(result);
+            UserDialogs.Instance.ActionSheet(actionConfig);
 
         }
         // Method navigate to add deposit page
@@ -221,7 +221,7 @@ namespace AlteDor.Views.Xaml
         }
 
         #endregion
-        #region Evetns
+        #region Events
 
         public async void btnLoanDetail_OnClick(object sender, EventArgs e)
         {
@@ -273,7 +273,7 @@ namespace AlteDor.Views.Xaml
                     }
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.ManualLoading(null);
                 CDialog.Toast(ToastEvent.Error);
@@ -303,7 +303,7 @@ namespace AlteDor.Views.Xaml
                     CDialog.ManualLoading(null);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // The loading dialog is closed here too, so a failed fetch does not leave it open.
                 CDialog.ManualLoading(null);
@@ -322,7 +322,7 @@ namespace AlteDor.Views.Xaml
                         // The destination is the loan whose details are shown, even if the user
                         // edited the segments after the lookup or a later lookup failed.
                         string des = _LoanNumber;
-                        bool alert = await DisplayAlert("تایید عملیات پرداخت",
+                        bool confirmed = await DisplayAlert("تایید عملیات پرداخت",
                             string.Format(
                                 "{0}\n\n{1}{2}\n{3}{4}\n{5}{6}\n{7}{8}\n{9}{10}\n{11}{12}\n{13}{14}",
                                                     "کاربر گرامی : آیا پرداخت انجام شود ؟",
@@ -342,7 +342,7 @@ namespace AlteDor.Views.Xaml
                                                     lbl_TotalUnpaidAmount.Text + "  ریال "),
                             "تایید", "انصراف");
 
-                        if (alert == true)
+                        if (confirmed == true)
                         {
                             CDialog.ManualLoading("لطفا منتظر بمانید");
                             await Task.Delay(100);
@@ -353,38 +353,38 @@ namespace AlteDor.Views.Xaml
                             // catch below closes the loading dialog and shows an error.
                             if (await DependencyService.Get<IRest>().PayLoan(decimal.Parse(en_Amount.Text.Replace(",", "")), btn_Refrence.Text, des))
                             {
-                                Log myCredit = new Log();
+                                Log loanLog = new Log();
 
                                 // On success the tracking number is read from the English content
                                 // of the shared error view model message.
                                 trackingNumber = ViewModels.errorsViewModel.message.enContent;
                                 using (Logs log = new Logs())
                                 {
-                                    myCredit.Type = (int)LogType.LoanPay;
-                                    myCredit.TransactionNumber = "";
-                                    myCredit.Source = btn_Refrence.Text;
-                                    myCredit.Destination = des;
-                                    myCredit.Owner = name;
-                                    myCredit.Price = en_Amount.Text.Replace(",", "");
-                                    myCredit.TrackingNumber = trackingNumber;
-                                    myCredit.ReferenceNumber = "";
+                                    loanLog.Type = (int)LogType.LoanPay;
+                                    loanLog.TransactionNumber = "";
+                                    loanLog.Source = btn_Refrence.Text;
+                                    loanLog.Destination = des;
+                                    loanLog.Owner = name;
+                                    loanLog.Price = en_Amount.Text.Replace(",", "");
+                                    loanLog.TrackingNumber = trackingNumber;
+                                    loanLog.ReferenceNumber = "";
                                     DateTime dt = System.DateTime.Now;
                                     // Date is taken after ToLocalTime and converted to the Persian
                                     // calendar for storage.
                                     dt = dt.ToLocalTime();
                                     string DateNow = PerCalPlus.GregorianDateToPersian(dt);
-                                    myCredit.Date = DateNow;
+                                    loanLog.Date = DateNow;
                                     // Hour and minute are not zero padded, e.g. 9:05 is stored as
                                     // "9:5".
-                                    myCredit.Time = dt.Hour + ":" + dt.Minute;
-                                    myCredit.Status = "true";
-                                    myCredit.Description = "";
-                                    log.Log_Insert(myCredit);
+                                    loanLog.Time = dt.Hour + ":" + dt.Minute;
+                                    loanLog.Status = "true";
+                                    loanLog.Description = "";
+                                    log.Log_Insert(loanLog);
                                 }
 
                                 // The receipt page gets the same log record that was just
                                 // inserted, along with this page's title.
-                                await Navigation.PushAsync(new pgLog(myCredit, this.Title));
+                                await Navigation.PushAsync(new pgLog(loanLog, this.Title));
                                 await Task.Delay(100);
                                 CDialog.ManualLoading(null);
 
@@ -420,10 +420,10 @@ namespace AlteDor.Views.Xaml
         void en_CardSeg1_TextChanged(object sender, TextChangedEventArgs e)
         {
 
-            var text = sender as AdvEntry;
+            var entry = sender as AdvEntry;
             // Each segment moves focus on reaching a fixed length: 4, 3, 8 and then 2 digits, the
             // last one moving to the details button.
-            if (text.Text.ToCharArray().Count() == 4)
+            if (entry.Text.ToCharArray().Count() == 4)
             {
                 en_CardSeg2.Focus();
             }
@@ -433,8 +433,8 @@ namespace AlteDor.Views.Xaml
         void en_CardSeg2_TextChanged(object sender, TextChangedEventArgs e)
         {
 
-            var text = sender as AdvEntry;
-            if (text.Text.ToCharArray().Count() == 3)
+            var entry = sender as AdvEntry;
+            if (entry.Text.ToCharArray().Count() == 3)
             {
                 en_CardSeg3.Focus();
             }
@@ -444,8 +444,8 @@ namespace AlteDor.Views.Xaml
         void en_CardSeg3_TextChanged(object sender, TextChangedEventArgs e)
         {
 
-            var text = sender as AdvEntry;
-            if (text.Text.ToCharArray().Count() == 8)
+            var entry = sender as AdvEntry;
+            if (entry.Text.ToCharArray().Count() == 8)
             {
                 en_CardSeg4.Focus();
             }
@@ -454,8 +454,8 @@ namespace AlteDor.Views.Xaml
 
         void en_CardSeg4_TextChanged(object sender, TextChangedEventArgs e)
         {
-            var text = sender as AdvEntry;
-            if (text.Text.ToCharArray().Count() == 2)
+            var entry = sender as AdvEntry;
+            if (entry.Text.ToCharArray().Count() == 2)
             {
                 btnLoanDetail.Focus();
             }
@@ -465,28 +465,28 @@ namespace AlteDor.Views.Xaml
         {
             // Only st1 and st3 have the recognizer, so the sender is always one of those two stack
             // layouts.
-            var button = (StackLayout)sender;
-            button.Opacity = .2;
+            var view = (StackLayout)sender;
+            view.Opacity = .2;
             // FadeTo is not awaited so the fade runs alongside the scale animation.
-            button.FadeTo(.8, 250);
+            view.FadeTo(.8, 250);
             // The anchor is set just below center so the press scale shrinks toward that point.
-            button.AnchorX = .48;
-            button.AnchorY = .48;
-            await button.ScaleTo(.9, 30, Easing.Linear);
-            await button.ScaleTo(1, 30, Easing.Linear);
-            if (button == st1)
+            view.AnchorX = .48;
+            view.AnchorY = .48;
+            await view.ScaleTo(.9, 30, Easing.Linear);
+            await view.ScaleTo(1, 30, Easing.Linear);
+            if (view == st1)
             {
                 // st1 shows help text; st3 returns to the root page.
                 await DisplayAlert("راهنما", "امکان پرداخت اقساط از سپرده های بانک نمونه در این صفحه وجود دارد", "تایید");
             }
-            else if (button == st3)
+            else if (view == st3)
             {
                 await Navigation.PopToRootAsync();
             }
             // Opacity is restored after the action; for st3 this runs after the page has been
             // popped.
-            button.Opacity = 1;
-            button.FadeTo(1, 250);
+            view.Opacity = 1;
+            view.FadeTo(1, 250);
         }
     }
 

@@ -32,16 +32,14 @@ namespace AlteDor.Views.Xaml
         /// </summary>
         public void depositResult(string depositNumber)
         {
-            var phrases = new string[4];
+            var segments = depositNumber.Split('-');
 
-            phrases = depositNumber.Split('-');
-
-            if (phrases.Length == 4)
+            if (segments.Length == 4)
             {
-                en_CardSeg1.IText = phrases[0].ToString();
-                en_CardSeg2.IText = phrases[1].ToString();
-                en_CardSeg3.IText = phrases[2].ToString();
-                en_CardSeg4.IText = phrases[3].ToString();
+                en_CardSeg1.IText = segments[0].ToString();
+                en_CardSeg2.IText = segments[1].ToString();
+                en_CardSeg3.IText = segments[2].ToString();
+                en_CardSeg4.IText = segments[3].ToString();
             }
         }
 
@@ -54,13 +52,13 @@ namespace AlteDor.Views.Xaml
             .SetCancel("انصراف");
             action.Title = "کارت ها";
 
-            List<Card> Cards = new List<Card>();
+            List<Card> cards;
             using (var client = new Cards())
             {
-                Cards = client.Card_SelectAll();
+                cards = client.Card_SelectAll();
             }
 
-            foreach (var item in Cards)
+            foreach (var item in cards)
             {
                 // Cards with BankID 39 are left out of the payment source list.
                 if (item.BankID != (int)CardBin.Eghtesad_Novin)
@@ -238,7 +236,7 @@ namespace AlteDor.Views.Xaml
               
             }
 
-            catch (Exception ex) { }
+            catch (Exception) { }
 
         }
 
@@ -289,7 +287,7 @@ namespace AlteDor.Views.Xaml
             {
                 ActionSheet();
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // A failure while building the card list only closes any open loading dialog.
                 CDialog.ManualLoading();
@@ -301,31 +299,31 @@ namespace AlteDor.Views.Xaml
         private async void Menu_Clicked(object sender, EventArgs e)
         {
             // Only st1 and st3 are wired to this handler, so the sender is always a StackLayout.
-            var btn = (StackLayout)sender;
+            var view = (StackLayout)sender;
 
-            btn.Opacity = 0.2;
+            view.Opacity = 0.2;
             // Not awaited, so the fade runs while the scale animation below plays.
-            btn.FadeTo(0.8, 250);
+            view.FadeTo(0.8, 250);
 
-            btn.AnchorX = 0.48;
-            btn.AnchorY = 0.48;
-            await btn.ScaleTo(0.9, 30, Easing.Linear);
-            await btn.ScaleTo(1, 30, Easing.Linear);
+            view.AnchorX = 0.48;
+            view.AnchorY = 0.48;
+            await view.ScaleTo(0.9, 30, Easing.Linear);
+            await view.ScaleTo(1, 30, Easing.Linear);
 
-            if (btn == st1)
+            if (view == st1)
                 await DisplayAlert("راهنما", "امکان انتقال وجه از طریق کارت های عضو شتاب در این صفحه فراهم شده است", "تایید");
 
 
 
 
-            else if (btn == st3)
+            else if (view == st3)
 
                 await Navigation.PopToRootAsync();
 
 
 
-            btn.Opacity = 1;
-            btn.FadeTo(1, 250);
+            view.Opacity = 1;
+            view.FadeTo(1, 250);
         }
 
 
@@ -354,7 +352,7 @@ namespace AlteDor.Views.Xaml
                     // for the confirmation text; the value actually sent and logged is the forward
                     // order built on the next line.
                     string deposit = en_CardSeg4.Text + "-" + en_CardSeg3.Text + "-" + en_CardSeg2.Text + "-" + en_CardSeg1.Text;
-                    string CardNo = en_CardSeg1.Text + "-" + en_CardSeg2.Text + "-" + en_CardSeg3.Text + "-" + en_CardSeg4.Text;
+                    string depositNumber = en_CardSeg1.Text + "-" + en_CardSeg2.Text + "-" + en_CardSeg3.Text + "-" + en_CardSeg4.Text;
                    
                     bool confirm = await DisplayAlert("تایید عملیات انتقال",
                          string.Format("{0}\n\n{1}{2}\n{3} {4}\n{5}{6}",
@@ -378,14 +376,14 @@ namespace AlteDor.Views.Xaml
 
 
                         // send to controller
-                        var webServiceResult = new CRestWebService();
+                        var webService = new CRestWebService();
                         var cardExpDate = selectedCard.ExpireYear + selectedCard.ExpireMonth;
                         var pin2 = pin2Entry.Text;
                         var cvv2 = selectedCard.CVV2;
                         var source = selectedCard.CardNo.Replace("-", "");
                         // Thousands separators are removed so "1,500,000" is sent as "1500000".
                         var amount = en_Price.Text.Replace(",", "");
-                        var destination = CardNo;
+                        var destination = depositNumber;
                         var top = "1";
                         // When no e-mail is given the literal text "Empty" is sent in its place.
                         var email = en_Mail.Text != null ? en_Mail.Text : "Empty";
@@ -394,7 +392,7 @@ namespace AlteDor.Views.Xaml
                         // The request task is started before the sensitive fields are cleared, so
                         // the card's expiry, CVV2 and the entered PIN are captured into the call
                         // first and then wiped from memory and the form.
-                        Task<bool> preAccelerateTask = webServiceResult.NTLoan(cardExpDate, pin2, cvv2, source, amount, destination, top, email,mobile, checkHaseLoan);
+                        Task<bool> preAccelerateTask = webService.NTLoan(cardExpDate, pin2, cvv2, source, amount, destination, top, email,mobile, checkHaseLoan);
                         // After this the selected card no longer carries expiry or CVV2; another
                         // payment needs the card picked again.
                         selectedCard.ExpireMonth = string.Empty;
@@ -489,7 +487,7 @@ namespace AlteDor.Views.Xaml
 
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.ManualLoading();
       
@@ -564,16 +562,13 @@ namespace AlteDor.Views.Xaml
                 await System.Threading.Tasks.Task.Delay(100);
 
                 // send to controller
-                var webServiceResult = new CRestWebService();
+                var webService = new CRestWebService();
 
-                string CardNo = en_CardSeg1.Text + "-" + en_CardSeg2.Text + "-" + en_CardSeg3.Text + "-" + en_CardSeg4.Text;
+                string depositNumber = en_CardSeg1.Text + "-" + en_CardSeg2.Text + "-" + en_CardSeg3.Text + "-" + en_CardSeg4.Text;
                 // On success the service leaves the owner name in App.depositOwnerName; it is
                 // copied to the label and then cleared so a stale name is not shown for another
                 // number.
-                Task<bool> cardInfoTask = webServiceResult.DepositOwnerName(CardNo);
-
-
-                if (await cardInfoTask)
+                if (await webService.DepositOwnerName(depositNumber))
                 {
 
                     lbl_Name.Text = App.depositOwnerName;

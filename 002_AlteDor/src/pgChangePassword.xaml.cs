@@ -65,8 +65,8 @@ namespace AlteDor
             {
                 // This counts repeated characters. For "aaaaab", 6 - 2 = 4, which is above 3, so
                 // the password is rated VeryWeak.
-                int i = password.Length - password.ToCharArray().Distinct().Count();
-                if (i > 3)
+                int repeated = password.Length - password.ToCharArray().Distinct().Count();
+                if (repeated > 3)
                 {
                     score = (int)PasswordScore.VeryWeak;
                 }
@@ -196,9 +196,9 @@ namespace AlteDor
                 await Task.Delay(100);
 
                 var changeTask = new CRestWebService().ChangePassword(en_Password.Text, en_NewPassword.Text);
-                var b = await changeTask;
+                var changed = await changeTask;
 
-                if (b == true)
+                if (changed == true)
                 {
                     CDialog.Alert("کاربر گرامی : تغییر کلمه عبور شما با موفقیت انجام شد", "تغییر کلمه عبور");
                     // After a successful change the login status is cleared, so the user must sign
@@ -213,8 +213,8 @@ namespace AlteDor
                 CDialog.ManualLoading(null);
                 // Awaiting a completed task again returns the same result without resending the
                 // request. The modal page is closed only on success.
-                var k = await changeTask;
-                if (k == true)
+                var changedAgain = await changeTask;
+                if (changedAgain == true)
                     await Navigation.PopModalAsync();
 
 

@@ -4,10 +4,10 @@ namespace AlteDor
 {
     public partial class pgChangeUsername : ContentPage
     {
-        #region Memeber Definition
+        #region Member Definition
 
         string _message = string.Empty;
-        #endregion Memeber Definition
+        #endregion Member Definition
 
         public pgChangeUsername()
         {

@@ -14,7 +14,7 @@ namespace AlteDor
         /// </summary>
         public static string nameFilter = "", cityFilter = "", provinceFilter = "";
         private bool provinceOk = false;
-        private string[] c;
+        private string[] cityNames;
         private List<Province> provinces = new List<Province>();
         private List<City> cities = new List<City>();
 
@@ -33,9 +33,9 @@ namespace AlteDor
             btnDone.Clicked += new EventHandler(btnDone_Clicked);
 
             #region Fill Provinces
-            using (var P1 = new Provinces())
+            using (var provinceTable = new Provinces())
             {
-                provinces = P1.Provinces_SelectAll();
+                provinces = provinceTable.Provinces_SelectAll();
             }
             #endregion
         }
@@ -69,20 +69,20 @@ namespace AlteDor
         void btnCity_Clicked(object sender, EventArgs e)
         {
             if (provinceOk)
-                cityActionSheet("انتخاب شهر", c);
+                cityActionSheet("انتخاب شهر", cityNames);
         }
 
         void btnProvince_Clicked(object sender, EventArgs e)
         {
             // Reset so the city shown always belongs to the province being chosen.
             btnCity.Text = "شهر";
-            string[] p = new string[provinces.Count()];
+            string[] provinceNames = new string[provinces.Count()];
             for (int i = 0; i < provinces.Count(); i++)
             {
-                p[i] = provinces[i].Name;
+                provinceNames[i] = provinces[i].Name;
             }
 
-            provinceActionSheet("انتخاب استان", p);
+            provinceActionSheet("انتخاب استان", provinceNames);
         }
 
         #region Action Sheet
@@ -91,7 +91,6 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {
@@ -105,19 +104,19 @@ namespace AlteDor
         public void provinceResult(string str)
         {
             btnProvince.Text = str;
-            int pID = -1;
-            using (var P1 = new Provinces())
-            { pID = P1.Provinces_GetProvinceID(str); }
-            using (var c1 = new Cities())
+            int provinceId = -1;
+            using (var provinceTable = new Provinces())
+            { provinceId = provinceTable.Provinces_GetProvinceID(str); }
+            using (var cityTable = new Cities())
             {
-                cities = c1.Cities_SelectByProvinceID(pID);
+                cities = cityTable.Cities_SelectByProvinceID(provinceId);
             }
-            c = new string[cities.Count()];
+            cityNames = new string[cities.Count()];
             for (int i = 0; i < cities.Count(); i++)
             {
-                c[i] = cities[i].Name;
+                cityNames[i] = cities[i].Name;
             }
-            // Set only after c is filled. Until a province is picked, the city button is ignored.
+            // Set only after cityNames is filled. Until a province is picked, the city button is ignored.
             provinceOk = true;
         }
 
@@ -126,7 +125,6 @@ namespace AlteDor
             var config = new ActionSheetConfig();
             config.SetDestructive("انصراف", null);
             config.Title = title;
-            var data = new HLoan().GetItems();
 
             foreach (var item in items)
             {

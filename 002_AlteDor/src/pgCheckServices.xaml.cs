@@ -15,7 +15,7 @@ namespace AlteDor
         /// Block reasons offered in the reason sheet, in display order. Each entry must have a
         /// matching case in btn_Send_Clicked, which turns the chosen text into the service code.
         /// </summary>
-        string[] myBlock = { "فراموش کردن", "سرقت چک", "کلاه برداری", "مفقود شدن چک" };
+        string[] blockReasons = { "فراموش کردن", "سرقت چک", "کلاه برداری", "مفقود شدن چک" };
         List<string> strArray = new List<string>();
         #endregion
 
@@ -56,29 +56,29 @@ namespace AlteDor
         /// well.
         /// </summary>
         async void Menu_Clicked(object sender, EventArgs e) {
-            var SelectedButton = (StackLayout)sender;
-            await SelectedButton.FadeTo(0.2, 250);
-            await SelectedButton.FadeTo(0.8, 250);
+            var stack = (StackLayout)sender;
+            await stack.FadeTo(0.2, 250);
+            await stack.FadeTo(0.8, 250);
 
             // Anchors are set before the scale so the pulse happens around the centre.
-            SelectedButton.AnchorX = 0.48;
-            SelectedButton.AnchorY = 0.48;
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
 
-            await SelectedButton.ScaleTo(.9, 30, Easing.Linear);
-            await SelectedButton.ScaleTo(1, 30, Easing.Linear);
+            await stack.ScaleTo(.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
 
 
-            if (SelectedButton == st1) {
+            if (stack == st1) {
                 await DisplayAlert("راهنما", "در این صفحه به ترتیب با انتخاب سپرده،دسته چک و برگ چک، می توانید برگ چک مورد نظر را مسدود نمایید", "تایید");
             }
-            if (SelectedButton == st3) {
+            if (stack == st3) {
                 await Navigation.PopToRootAsync();
             }
 
-            await SelectedButton.FadeTo(1, 250);
+            await stack.FadeTo(1, 250);
             // Opacity is set explicitly so the bar ends fully visible even if the fade is cut
             // short.
-            SelectedButton.Opacity = 1;
+            stack.Opacity = 1;
         }
         /// <summary>
         /// Checks the selections in the order the user makes them, reports the first one missing
@@ -133,12 +133,12 @@ namespace AlteDor
                 foreach (var item in depositlist)
                 {
 
-                    string[] ar = item.depositNumber.Split('-');
+                    string[] parts = item.depositNumber.Split('-');
 
                     // Only deposits whose second dash-separated part is 10, 20, 30 or 40 are
-                    // offered. A deposit number without a dash makes ar[1] throw
+                    // offered. A deposit number without a dash makes parts[1] throw
                     // IndexOutOfRangeException.
-                    if (ar[1].Equals("10") || ar[1].Equals("20") || ar[1].Equals("30") || ar[1].Equals("40"))
+                    if (parts[1].Equals("10") || parts[1].Equals("20") || parts[1].Equals("30") || parts[1].Equals("40"))
                         sheet.Add(item.depositNumber, () => ChangeLabelText(item.depositNumber.ToString()));
                 }
 
@@ -213,7 +213,6 @@ namespace AlteDor
 
             sheet.SetDestructive("انصراف", null);
             sheet.Title = title;
-            var activeLoan = new HLoan().GetItems();
 
             foreach (var item in items)
             {
@@ -237,7 +236,7 @@ namespace AlteDor
                     await Task.Delay(100);
                     string CHEQUE_BLOCK_TYPE = "";
                     // Maps the displayed Persian reason to the service's block type. The case
-                    // labels must match the strings in myBlock exactly; any reason not listed here
+                    // labels must match the strings in blockReasons exactly; any reason not listed here
                     // leaves CHEQUE_BLOCK_TYPE empty and it is still sent.
                     switch (btn_BlockReason.Text)
                     {
@@ -372,7 +371,7 @@ namespace AlteDor
         }
         void btn_BlockReason_Clicked(object sender, EventArgs e)
         {
-            blockActionSheet("دلیل مسدودی", myBlock);
+            blockActionSheet("دلیل مسدودی", blockReasons);
         }
         /// <summary>
         /// The radio and its label button share the same effect. They keep the two options mutually

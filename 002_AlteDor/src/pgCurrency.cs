@@ -23,8 +23,8 @@ namespace AlteDor
 			BackgroundImage = "wallpaper.jpg";
 			// Loading starts before the list view is built, yet LoadData only touches lsv_Currency
 			// on the main thread, after this constructor has finished.
-			var vTask1 = new System.Threading.Tasks.Task(LoadData);
-			vTask1.Start();
+			var loadTask = new System.Threading.Tasks.Task(LoadData);
+			loadTask.Start();
 			btnUpdateDate.BackgroundColor = App.TransparentBackgroundColor;
 			btnUpdateDate.TextColor = Color.White;
 			btnUpdateDate.HorizontalOptions = LayoutOptions.FillAndExpand;
@@ -72,7 +72,7 @@ namespace AlteDor
 					return cell;
 				})
 			};
-			using(var cc = new Currencies ()) {
+			using(var currencies = new Currencies ()) {
 				// The header shows the time the page was opened, converted to the Persian
 				// calendar, not the time of the stored rates.
 				btnUpdateDate.Text = string.Format ("تاریخ آخرین بروزرسانی : {0}", CTimeUtility.FncToPersian(DateTime.Now));
@@ -96,8 +96,7 @@ namespace AlteDor
 		}
 
 		public async void LoadData() {
-			var lst_CurrencySync = new List<HCurrency>();
-			lst_CurrencySync = await UpdateData();
+			var lst_CurrencySync = await UpdateData();
 			Device.BeginInvokeOnMainThread(async () =>
 				{
 					lsv_Currency.ItemsSource = lst_CurrencySync;
@@ -112,15 +111,14 @@ namespace AlteDor
 		/// </summary>
 		public async Task<List<HCurrency>> UpdateData() {
 			try {
-				using(var cc = new Currencies ()) {
+				using(var currencies = new Currencies ()) {
 					if(CConnectivity.IsConnected) {
-						var lst_CurrencyTemp = new List<Currency> ();
-						var vv_RSS = new Currency_RSS ();
+						var rss = new Currency_RSS ();
 						// Only categories already in the database are updated; new categories from
 						// the feed are ignored.
-						lst_CurrencyTemp = await vv_RSS.Web_Currency_Select();
+						var lst_CurrencyTemp = await rss.Web_Currency_Select();
 						if(lst_CurrencyTemp != null) {
-							var lst_CurrencySave = await cc.Currency_SelectAllAsync();
+							var lst_CurrencySave = await currencies.Currency_SelectAllAsync();
 							if(lst_CurrencySave != null) {
 								foreach(var item in lst_CurrencySave) {
 									// When the feed has duplicate categories, only the first match
@@ -133,15 +131,14 @@ namespace AlteDor
 									}
 								}
 							}
-							cc.UpdateAll(lst_CurrencySave);
+							currencies.UpdateAll(lst_CurrencySave);
 						}
 					}
 					// Runs even when offline or the feed returned nothing, so the last saved rates
 					// are still shown.
-					var lst_HCurrency = await new Currencies().HCurrency_SelectAllAsync();
-					return lst_HCurrency;
+					return await new Currencies().HCurrency_SelectAllAsync();
 				}
-			} catch (Exception ex) {
+			} catch (Exception) {
 				CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
 				return await new Currencies().HCurrency_SelectAllAsync();
 			}

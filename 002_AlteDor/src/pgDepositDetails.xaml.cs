@@ -20,12 +20,12 @@ namespace AlteDor
 
             // One recognizer serves both buttons; Menu_Clicked tells them apart by comparing the
             // sender with st1 and st3.
-            var TapGestureRecognizer = new TapGestureRecognizer();
-            TapGestureRecognizer.Tapped += (s, e) => {
+            var tapGestureRecognizer = new TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += (s, e) => {
                 Menu_Clicked(s, e);
             };
-            st1.GestureRecognizers.Add(TapGestureRecognizer);
-            st3.GestureRecognizers.Add(TapGestureRecognizer); 
+            st1.GestureRecognizers.Add(tapGestureRecognizer);
+            st3.GestureRecognizers.Add(tapGestureRecognizer); 
         }
         protected override void OnDisappearing()
         {
@@ -41,28 +41,28 @@ namespace AlteDor
         }
         async void Menu_Clicked(object sender, EventArgs e)
         {
-            var s = (StackLayout)sender;
-            s.Opacity = 0.2;
+            var stack = (StackLayout)sender;
+            stack.Opacity = 0.2;
             // The fade is not awaited and runs alongside the scale pulse, so opacity goes from 0.2
             // toward 0.8 over 250 ms while the button shrinks and regrows in 60 ms.
-            s.FadeTo(0.8, 250);
-            s.AnchorX = 0.48;
-            s.AnchorY = 0.48;
-            await s.ScaleTo(0.9, 30, Easing.Linear);
-            await s.ScaleTo(1, 30, Easing.Linear);
-            if (s == st1)
+            stack.FadeTo(0.8, 250);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", "جزئیات تراکنش ها در این صفحه قابل مشاهده است", "تایید");
 
             }
-            else if (s == st3)
+            else if (stack == st3)
             {
                 await Navigation.PopToRootAsync();
             }
             // Opacity is reset only after the alert is closed or navigation finishes, so the
             // button stays dimmed while the dialog is open.
-            s.Opacity = 1;
-            s.FadeTo(1, 250);
+            stack.Opacity = 1;
+            stack.FadeTo(1, 250);
         }
         void en_Search_TextChanged(object sender, TextChangedEventArgs e)
         {

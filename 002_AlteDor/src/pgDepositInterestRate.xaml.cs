@@ -13,36 +13,36 @@ namespace AlteDor
             InitializeComponent();
             
             st_Main.BackgroundColor= App.TransparentBackgroundColor;
-            var TapGestureRecognizer = new TapGestureRecognizer();
-            TapGestureRecognizer.Tapped += (s, e) => {
+            var tapGestureRecognizer = new TapGestureRecognizer();
+            tapGestureRecognizer.Tapped += (s, e) => {
                 Menu_Clicked(s, e);
             };
-            st1.GestureRecognizers.Add(TapGestureRecognizer);
-            st3.GestureRecognizers.Add(TapGestureRecognizer); 
+            st1.GestureRecognizers.Add(tapGestureRecognizer);
+            st3.GestureRecognizers.Add(tapGestureRecognizer); 
         }
          
         async void Menu_Clicked(object sender, EventArgs e)
         {
             // The cast assumes only StackLayouts carry this recognizer; any other sender throws.
-            var s = (StackLayout)sender;
-            s.Opacity = 0.2;
-            s.FadeTo(0.8, 250);
-            s.AnchorX = 0.48;
-            s.AnchorY = 0.48;
-            await s.ScaleTo(0.9, 30, Easing.Linear);
-            await s.ScaleTo(1, 30, Easing.Linear);
+            var stack = (StackLayout)sender;
+            stack.Opacity = 0.2;
+            stack.FadeTo(0.8, 250);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
             // st1 shows help text; st3 pops back to the root page.
-            if (s == st1)
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", " نرخ سود سپرده در این صفحه قابل مشاهده است", "تایید");
 
             }
-            else if (s == st3)
+            else if (stack == st3)
             {
                 await Navigation.PopToRootAsync();
             }
-            s.Opacity = 1;
-            s.FadeTo(1, 250);
+            stack.Opacity = 1;
+            stack.FadeTo(1, 250);
         }
 
     
@@ -62,8 +62,7 @@ namespace AlteDor
                     // before the call and to stay visible after it.
                     await Task.Delay(100);
 
-                    var interestRateTask = new CRestWebService().InterestRate();
-                    var isOk = await interestRateTask;
+                    var isOk = await new CRestWebService().InterestRate();
                     // On a failed request the labels keep their earlier text.
                     if (isOk)
                         updateView();

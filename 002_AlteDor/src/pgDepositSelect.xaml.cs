@@ -18,14 +18,14 @@ namespace AlteDor
         public pgDepositSelect(string Data)
         {
             InitializeComponent();
-            // Data is expected as "depositNumber*balance"; the balance always comes from temp[1],
+            // Data is expected as "depositNumber*balance"; the balance always comes from parts[1],
             // so input with no '*' throws here.
-            string[] temp = Data.Split('*');
+            string[] parts = Data.Split('*');
             if(Data.Length >= 2)
             {
-                lbl_DepositNumber.Text = temp[0];
+                lbl_DepositNumber.Text = parts[0];
             }
-            lbl_Balance.Text = temp[1];
+            lbl_Balance.Text = parts[1];
 
             btn_FromDate.Clicked += fromDateBtn_Clicked;
             btn_toDate.Clicked += toDateBtn_Clicked;
@@ -59,27 +59,26 @@ namespace AlteDor
         public string textToDate(String strDate, bool isEndDate)
         {
             strDate = strDate.Replace(" ", string.Empty);
-            string[] Temp = new string[3];
-            Temp = strDate.Split('-');
-            foreach (string st in Temp) 
+            string[] dateParts = strDate.Split('-');
+            foreach (string st in dateParts) 
             {
                 st.Replace(" ", "");
             }
            
-            int No;
-            DateTime TempDate;
+            int month;
+            DateTime date;
 
             // Any parse or conversion failure yields an empty string rather than an exception, so
             // the caller sends "" as the date.
             try
             {
-                No = DatePickerPersian.getMonthCode(Temp[1]);
-                TempDate = PersianCalendarPlus.PerCalPlus.PersianDateToGregorian(int.Parse(Temp[2]), No, int.Parse(Temp[0]));
+                month = DatePickerPersian.getMonthCode(dateParts[1]);
+                date = PersianCalendarPlus.PerCalPlus.PersianDateToGregorian(int.Parse(dateParts[2]), month, int.Parse(dateParts[0]));
                 // The end date is moved one day forward so that the whole last day falls inside
                 // the range; 1 - 5 - 1396 becomes the Gregorian day after it.
                 if(isEndDate)
                 {
-                    TempDate = TempDate.AddDays(1);
+                    date = date.AddDays(1);
                 }
             }
             catch (Exception)
@@ -89,15 +88,14 @@ namespace AlteDor
 
             // The en-US culture fixes the text format for the web service no matter what the
             // device culture is.
-            string strTimeTemp = TempDate.ToString(new System.Globalization.CultureInfo("en-US"));
-            return strTimeTemp;
+            return date.ToString(new System.Globalization.CultureInfo("en-US"));
         }
 
         //cangn format Date To persian
         public string GetPersianDate(DateTime date)
         {
-            string TempdotNetDate = PersianCalendarPlus.PerCalPlus.GregorianDateToPersianLong(date);
-            string[] adaptedDateTime = TempdotNetDate.Split('-');
+            string persianDate = PersianCalendarPlus.PerCalPlus.GregorianDateToPersianLong(date);
+            string[] adaptedDateTime = persianDate.Split('-');
 
             // Takes the second and third space-separated words of the second '-' part as month and
             // day, so it depends on the exact layout of GregorianDateToPersianLong.
@@ -162,32 +160,32 @@ namespace AlteDor
         //--------all button click events
         async void Menu_Clicked(object sender, EventArgs e)
         {
-            var att = (StackLayout)sender;
+            var stack = (StackLayout)sender;
 
             // The opacity dip and the quick shrink and regrow give tap feedback before the action
             // runs.
-            att.Opacity = .2;
-            att.FadeTo(.8);
-            att.AnchorX = .48;
-            att.AnchorY = .48;
+            stack.Opacity = .2;
+            stack.FadeTo(.8);
+            stack.AnchorX = .48;
+            stack.AnchorY = .48;
 
-            await att.ScaleTo(.9, 30, Easing.Linear);
-            await att.ScaleTo(1, 30, Easing.Linear);
+            await stack.ScaleTo(.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
 
             // st1 shows help text and st3 goes back to the root page.
-            if (att == st1)
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", "گردش سپرده", "تایید");
             }
-            else if (att == st3)
+            else if (stack == st3)
             {
                 await Navigation.PopToRootAsync();
             }
 
             // Opacity is reset after the action so the stack looks normal again when the alert
             // closes.
-            att.Opacity = 1;
-            att.FadeTo(1);
+            stack.Opacity = 1;
+            stack.FadeTo(1);
         }
 
         //click event for choice date 
@@ -239,11 +237,11 @@ namespace AlteDor
         {
             mainStack.IsVisible = true;
             datePicker.IsVisible = false;
-            string temp = datePicker.getDateName();
+            string dateName = datePicker.getDateName();
             // btnId records which date button opened the picker: 1 is the from date and 2 is the
             // to date.
-            if(btnId ==  1 ) btn_FromDate.Text = temp;
-            if(btnId == 2)    btn_toDate.Text = temp; 
+            if(btnId ==  1 ) btn_FromDate.Text = dateName;
+            if(btnId == 2)    btn_toDate.Text = dateName; 
         }
 
         //Click event for date button for show end date
@@ -254,9 +252,8 @@ namespace AlteDor
             mainStack.IsVisible = false;
             datePicker.IsVisible = true;
 
-            DateTime data = DateTime.Now.ToLocalTime();
-            var date = new DatePickerPersian();
-            datePicker.setup(data);
+            DateTime now = DateTime.Now.ToLocalTime();
+            datePicker.setup(now);
         }
 
         //Click event for date button for show first date
@@ -266,9 +263,8 @@ namespace AlteDor
             mainStack.IsVisible = false;
             datePicker.IsVisible = true;
 
-            DateTime data = DateTime.Now.ToLocalTime();
-            var date = new DatePickerPersian();
-            datePicker.setup(data);
+            DateTime now = DateTime.Now.ToLocalTime();
+            datePicker.setup(now);
         }
 
         //Click event for show button for get deposit information and show them in detail page

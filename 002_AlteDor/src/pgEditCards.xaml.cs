@@ -81,34 +81,34 @@ namespace AlteDor
                 return;
             }
 
-            Card cardForInsert = new Card();
-            cardForInsert.CardID = selectedCard.CardID;
-            cardForInsert.IsOwner = selectedCard.IsOwner;
-            cardForInsert.CardName = en_CardName.Text;
-            cardForInsert.CVV2 = en_cvv2.Text;
-            cardForInsert.ExpireYear = en_Year.Text;
-            cardForInsert.ExpireMonth = en_Month.Text;
+            Card cardForUpdate = new Card();
+            cardForUpdate.CardID = selectedCard.CardID;
+            cardForUpdate.IsOwner = selectedCard.IsOwner;
+            cardForUpdate.CardName = en_CardName.Text;
+            cardForUpdate.CVV2 = en_cvv2.Text;
+            cardForUpdate.ExpireYear = en_Year.Text;
+            cardForUpdate.ExpireMonth = en_Month.Text;
 
-            cardForInsert.CardNo = (en_CardSeg1.Text).ToString() + "-" + (en_CardSeg2.Text).ToString() + "-" + (en_CardSeg3.Text).ToString() + "-" + (en_CardSeg4.Text).ToString();
+            cardForUpdate.CardNo = (en_CardSeg1.Text).ToString() + "-" + (en_CardSeg2.Text).ToString() + "-" + (en_CardSeg3.Text).ToString() + "-" + (en_CardSeg4.Text).ToString();
 
             using (Banks realBankObject = new Banks())
             {
                 var bank = realBankObject.Bank_Select(int.Parse((en_CardSeg1.Text + en_CardSeg2.Text).Substring(0, 6)));
                 if (bank != null)
                 {
-                    cardForInsert.BankID = bank.BankID;
+                    cardForUpdate.BankID = bank.BankID;
                 }
                 else
                 {
                     
-                    cardForInsert.BankID = 41;
+                    cardForUpdate.BankID = 41;
                 }
             }
 
 
             using (Cards realCardObject = new Cards())
             {
-                realCardObject.Card_Update(cardForInsert);
+                realCardObject.Card_Update(cardForUpdate);
             }
 
 

@@ -11,7 +11,7 @@ namespace AlteDor
         public pgEditDeposit()
         {
             this.InitializeComponent();
-            List<OtherDeposit> lDeposits = new List<OtherDeposit>();
+            List<OtherDeposit> lDeposits;
 
             using (var dep=new OtherDeposits())
             {
@@ -30,7 +30,7 @@ namespace AlteDor
         {
             base.OnAppearing();
 
-            List<OtherDeposit> lDeposits = new List<OtherDeposit>();
+            List<OtherDeposit> lDeposits;
             using (var dep = new OtherDeposits())
             {
                 lDeposits = dep.OtherDeposit_SelectAll();
@@ -42,8 +42,7 @@ namespace AlteDor
         {
             if (e.SelectedItem != null)
             {
-                var dep = new OtherDeposit();
-                dep =(OtherDeposit) e.SelectedItem;
+                var dep = (OtherDeposit) e.SelectedItem;
                 await Navigation.PushAsync(new pgAddCards_Deposit("edit."+dep.DepositName+"."+dep.DepositNo+"."+dep.OtherDepositID));
 
             }

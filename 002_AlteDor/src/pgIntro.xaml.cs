@@ -8,26 +8,26 @@ namespace AlteDor
     {
         public pgIntro()
         {
-            int Title = 8;
-            int Image = 5;
+            int totalParts = 8;
+            int imageParts = 5;
             this.InitializeComponent();
             
-            stackTitle1.HeightRequest = ((App.ScreenHeight - 80) / Title);
-            stackImage1.HeightRequest = Image * ((App.ScreenHeight - 80) / Title);
-            stackDetails1.HeightRequest = 2 * ((App.ScreenHeight - 80) / Title);
+            stackTitle1.HeightRequest = ((App.ScreenHeight - 80) / totalParts);
+            stackImage1.HeightRequest = imageParts * ((App.ScreenHeight - 80) / totalParts);
+            stackDetails1.HeightRequest = 2 * ((App.ScreenHeight - 80) / totalParts);
             
-            stackTitle2.HeightRequest = ((App.ScreenHeight - 80) / Title);
-            stackImage2.HeightRequest = Image * ((App.ScreenHeight - 80) / Title);
-            stackDetails2.HeightRequest = 2 * ((App.ScreenHeight - 80) / Title);
+            stackTitle2.HeightRequest = ((App.ScreenHeight - 80) / totalParts);
+            stackImage2.HeightRequest = imageParts * ((App.ScreenHeight - 80) / totalParts);
+            stackDetails2.HeightRequest = 2 * ((App.ScreenHeight - 80) / totalParts);
             
-            stackTitle3.HeightRequest = ((App.ScreenHeight - 80) / Title);
-            stackImage3.HeightRequest = Image * ((App.ScreenHeight - 80) / Title);
-            stackDetails3.HeightRequest = 2 * ((App.ScreenHeight - 80) / Title);
+            stackTitle3.HeightRequest = ((App.ScreenHeight - 80) / totalParts);
+            stackImage3.HeightRequest = imageParts * ((App.ScreenHeight - 80) / totalParts);
+            stackDetails3.HeightRequest = 2 * ((App.ScreenHeight - 80) / totalParts);
 
 
-            stackTitle4.HeightRequest = ((App.ScreenHeight - 80) / Title);
-            stackImage4.HeightRequest = Image * ((App.ScreenHeight - 80) / Title);
-            stackDetails4.HeightRequest = 2 * ((App.ScreenHeight - 80) / Title);
+            stackTitle4.HeightRequest = ((App.ScreenHeight - 80) / totalParts);
+            stackImage4.HeightRequest = imageParts * ((App.ScreenHeight - 80) / totalParts);
+            stackDetails4.HeightRequest = 2 * ((App.ScreenHeight - 80) / totalParts);
 
         }
     }

@@ -136,8 +136,8 @@ namespace AlteDor
         }
         protected void btn_Share_OnClick(object sender, EventArgs e)
         {
-            var business = DependencyService.Get<IShareText>();
-            business.share(" اشتراک گذاری", ShareText);
+            var shareService = DependencyService.Get<IShareText>();
+            shareService.share(" اشتراک گذاری", ShareText);
         }
         protected void btn_Close_OnClick(object sender, EventArgs e)
         {

@@ -90,8 +90,8 @@ namespace AlteDor {
             // When already signed in, this button signs out instead of signing in; the early
             // return keeps a sign-out from falling through into a new login attempt.
             if ( ViewModels.appViewModel.LoginStatus ) {
-                var select = await DisplayAlert ("خروج", "آیا مایل به خروج از حساب کاربری خود می باشید ؟", "تایید", "انصراف");
-                if ( select ) {
+                var confirmed = await DisplayAlert ("خروج", "آیا مایل به خروج از حساب کاربری خود می باشید ؟", "تایید", "انصراف");
+                if ( confirmed ) {
                     ViewModels.appViewModel.LoginStatus = false;
                     await Navigation.PopToRootAsync ();
                 }
@@ -110,8 +110,7 @@ namespace AlteDor {
                 // starts.
                 await Task.Delay (100);
 
-                Task<bool> t = new CRestWebService ().Login (this.usernameEntry.Text, this.passwordEntry.Text);
-                if ( await t ) {
+                if ( await new CRestWebService ().Login (this.usernameEntry.Text, this.passwordEntry.Text) ) {
                     ViewModels.appViewModel.LoginStatus = true;
                     await Navigation.PopToRootAsync ();
                 } else {

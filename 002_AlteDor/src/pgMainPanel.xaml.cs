@@ -13,12 +13,12 @@ namespace AlteDor
     class pgMainPanel : ContentPage
     {
         bool exitFlag = true;
-        #region Public Properties
+        #region Private Members
 
         private double _ProgressValue { get; set; }
         List<Currency> lstCurrency = new List<Currency>();
 
-        #endregion Public Properties
+        #endregion Private Members
         const int MENU_DISTANCE = 0;
         const int ROW_COUNT = 8;
         const int SC_TILE = 10;
@@ -26,18 +26,18 @@ namespace AlteDor
 
         #region Private Properties
 
-        BtnmainPanel p1;
-        BtnmainPanel p2;
-        BtnmainPanel p3;
-        BtnmainPanel p4;
-        BtnmainPanel p5;
-        BtnmainPanel p6;
-        Image img1;
-        Image img2;
-        Image img3;
-        Image img4;
-        Image img5;
-        Image img6;
+        BtnmainPanel lblLoans;
+        BtnmainPanel lblDeposits;
+        BtnmainPanel lblCards;
+        BtnmainPanel lblCheques;
+        BtnmainPanel lblCharge;
+        BtnmainPanel lblServices;
+        Image imgLoans;
+        Image imgDeposits;
+        Image imgCards;
+        Image imgCheques;
+        Image imgCharge;
+        Image imgServices;
         RelativeLayout rel_Menu;
         ButtonPanel btnUser;
         StackLayout stBottom;
@@ -53,8 +53,6 @@ namespace AlteDor
         {
             _pgMainPanelViewModel = new pgMainPanelViewModel();
 
-            AdvLabel AdvLabel = new AdvLabel();
-
             rel_Menu = new RelativeLayout();
 
             var progressIndicator = new ActivityIndicator
@@ -68,16 +66,16 @@ namespace AlteDor
 
             BackgroundImage = "backmain.jpg";
 
-            ProgressBar p = new ProgressBar
+            ProgressBar progressBar = new ProgressBar
             {
                 IsVisible = true
             };
 
             // The bar is bound to the shared app view model, not to this page, so it shows only
             // while logged in and tracks the shared ProgressValue.
-            p.SetBinding(ProgressBar.ProgressProperty, "ProgressValue");
-            p.SetBinding(ProgressBar.IsVisibleProperty, "LoginStatus");
-            p.BindingContext = ViewModels.appViewModel;
+            progressBar.SetBinding(ProgressBar.ProgressProperty, "ProgressValue");
+            progressBar.SetBinding(ProgressBar.IsVisibleProperty, "LoginStatus");
+            progressBar.BindingContext = ViewModels.appViewModel;
             
             ButtonPanel btnDate = new ButtonPanel()
             {
@@ -121,7 +119,7 @@ namespace AlteDor
             btnUser.SetBinding(Button.TextProperty, "LoginStatusName");
             btnUser.BindingContext = ViewModels.appViewModel;
             
-            StackLayout stTop = new StackLayout
+            stTop = new StackLayout
             {
                 Orientation = StackOrientation.Horizontal,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
@@ -136,8 +134,6 @@ namespace AlteDor
 
                 HeightRequest = App.ScreenHeight / 10
             };
-
-            this.stTop = stTop;
 
             btnUser.Clicked += btnUser_Clicked;
 
@@ -202,27 +198,27 @@ namespace AlteDor
                 }
             };
 
-            p1 = new BtnmainPanel() { Text = "مدیریت تسهیلات" };
-            p2 = new BtnmainPanel() { Text = "مدیریت سپرده ها" };
-            p3 = new BtnmainPanel() { Text = "خدمات کارت" };
-            p4 = new BtnmainPanel() { Text = "خدمات چک" };
-            p5 = new BtnmainPanel() { Text = "خرید شارژ" };
-            p6 = new BtnmainPanel() { Text = "خدمات ارزش افزوده" };
+            lblLoans = new BtnmainPanel() { Text = "مدیریت تسهیلات" };
+            lblDeposits = new BtnmainPanel() { Text = "مدیریت سپرده ها" };
+            lblCards = new BtnmainPanel() { Text = "خدمات کارت" };
+            lblCheques = new BtnmainPanel() { Text = "خدمات چک" };
+            lblCharge = new BtnmainPanel() { Text = "خرید شارژ" };
+            lblServices = new BtnmainPanel() { Text = "خدمات ارزش افزوده" };
 
-            img1 = new Image() { Source = "ic_loan.png" };
-            img2 = new Image() { Source = "ic_deposit.png" };
-            img3 = new Image() { Source = "ic_card.png" };
-            img4 = new Image() { Source = "ic_cheque.png" };
-            img5 = new Image() { Source = "ic_charj.png" };
-            img6 = new Image() { Source = "ic_charity.png" };
+            imgLoans = new Image() { Source = "ic_loan.png" };
+            imgDeposits = new Image() { Source = "ic_deposit.png" };
+            imgCards = new Image() { Source = "ic_card.png" };
+            imgCheques = new Image() { Source = "ic_cheque.png" };
+            imgCharge = new Image() { Source = "ic_charj.png" };
+            imgServices = new Image() { Source = "ic_charity.png" };
 
-            StackLayout div1 = new StackLayout()
+            StackLayout stLoans = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    p1,
-                    img1
+                    lblLoans,
+                    imgLoans
                 },
                 Spacing = 0,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -232,13 +228,13 @@ namespace AlteDor
                 HeightRequest = App.ScreenHeight / 10
             };
 
-            StackLayout div2 = new StackLayout()
+            StackLayout stDeposits = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    p2,
-                    img2
+                    lblDeposits,
+                    imgDeposits
 
                 },
                 Spacing = 0,
@@ -247,13 +243,13 @@ namespace AlteDor
 
             };
 
-            StackLayout div3 = new StackLayout()
+            StackLayout stCards = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    p3,
-                    img3
+                    lblCards,
+                    imgCards
                 },
                 Spacing = 0,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -261,13 +257,13 @@ namespace AlteDor
 
             };
 
-            StackLayout div4 = new StackLayout()
+            StackLayout stCheques = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    p4,
-                    img4
+                    lblCheques,
+                    imgCheques
                 },
                 Spacing = 0,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -275,13 +271,13 @@ namespace AlteDor
 
             };
 
-            StackLayout div5 = new StackLayout()
+            StackLayout stCharge = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    p5,
-                    img5
+                    lblCharge,
+                    imgCharge
                 },
                 Spacing = 0,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -289,13 +285,13 @@ namespace AlteDor
 
             };
 
-            StackLayout div6 = new StackLayout()
+            StackLayout stServices = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,
                 Children =
                 {
-                    p6,
-                    img6
+                    lblServices,
+                    imgServices
 
                 },
                 Spacing = 0,
@@ -304,20 +300,20 @@ namespace AlteDor
 
             };
 
-            var tap1 = new TapGestureRecognizer();
-            tap1.Tapped += Menu_Clicked;
-            div1.GestureRecognizers.Add(tap1);
-            div2.GestureRecognizers.Add(tap1);
-            div3.GestureRecognizers.Add(tap1);
-            div4.GestureRecognizers.Add(tap1);
-            div5.GestureRecognizers.Add(tap1);
-            div6.GestureRecognizers.Add(tap1);
+            var tileTap = new TapGestureRecognizer();
+            tileTap.Tapped += Menu_Clicked;
+            stLoans.GestureRecognizers.Add(tileTap);
+            stDeposits.GestureRecognizers.Add(tileTap);
+            stCards.GestureRecognizers.Add(tileTap);
+            stCheques.GestureRecognizers.Add(tileTap);
+            stCharge.GestureRecognizers.Add(tileTap);
+            stServices.GestureRecognizers.Add(tileTap);
 
             // These relative-layout placements are never shown, because Content is set to the
-            // scroll view below. A view has one parent, so adding stTop, p, the tile rows and
+            // scroll view below. A view has one parent, so adding stTop, progressBar, the tile rows and
             // stBottom to the scroll view's stack later reparents them away from rel_Menu; the
             // panels stay in their rows, where the tap handler looks for them.
-            rel_Menu.Children.Add(p,
+            rel_Menu.Children.Add(progressBar,
                              Constraint.Constant(0),
                              Constraint.Constant(0),
                              Constraint.RelativeToParent((parent) => { return parent.Width; }),
@@ -325,73 +321,73 @@ namespace AlteDor
 
             rel_Menu.Children.Add(stTop,
                              Constraint.Constant(0),
-                             Constraint.RelativeToView(p, (parent, sibling) => { return sibling.Y + sibling.Height; }),
+                             Constraint.RelativeToView(progressBar, (parent, sibling) => { return sibling.Y + sibling.Height; }),
 
                              Constraint.RelativeToParent((parent) => { return parent.Width; }),
                              Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT; }));
 
-            rel_Menu.Children.Add(div1,
+            rel_Menu.Children.Add(stLoans,
                                  Constraint.Constant(0),
                                  Constraint.RelativeToView(stTop, (parent, sibling) => { return sibling.Y + sibling.Height; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(div2,
+            rel_Menu.Children.Add(stDeposits,
                          Constraint.Constant(0),
-                         Constraint.RelativeToView(div1, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                         Constraint.RelativeToView(stLoans, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                          Constraint.RelativeToParent((parent) => { return parent.Width; }),
                          Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(div3,
+            rel_Menu.Children.Add(stCards,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(div2, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(stDeposits, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(div4,
+            rel_Menu.Children.Add(stCheques,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(div3, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(stCards, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(div5,
+            rel_Menu.Children.Add(stCharge,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(div4, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(stCheques, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
-            rel_Menu.Children.Add(div6,
+            rel_Menu.Children.Add(stServices,
                                 Constraint.Constant(0),
-                                Constraint.RelativeToView(div5, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
+                                Constraint.RelativeToView(stCharge, (parent, sibling) => { return sibling.Y + sibling.Height - 0; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                 Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT + 0; }));
 
             rel_Menu.Children.Add(stBottom,
                                  Constraint.Constant(0),
-                                 Constraint.RelativeToView(div6, (parent, sibling) => { return sibling.Y + sibling.Height; }),
+                                 Constraint.RelativeToView(stServices, (parent, sibling) => { return sibling.Y + sibling.Height; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Width; }),
                                  Constraint.RelativeToParent((parent) => { return parent.Height / ROW_COUNT - 0; }));
 
             // This stack sets what is shown: the top bar, then the progress bar, then the six
             // tiles centred with 10 units of side padding, and the bottom bar last.
-            ScrollView rel = new ScrollView()
+            ScrollView scrollView = new ScrollView()
             {
                 Content = new StackLayout()
                 {
                     Children =
                     {
                         stTop,
-                        p,
+                        progressBar,
                         new StackLayout()
                         {
                             Children =
                             {
-                                div1,
-                                div2,
-                                div3,
-                                div4,
-                                div5,
-                                div6,
+                                stLoans,
+                                stDeposits,
+                                stCards,
+                                stCheques,
+                                stCharge,
+                                stServices,
                             },
                             Padding = new Thickness(10, 0, 10, 0),
                             VerticalOptions = LayoutOptions.CenterAndExpand
@@ -403,7 +399,7 @@ namespace AlteDor
                 }
             };
 
-            Content = rel;
+            Content = scrollView;
         }
 
         #endregion Constructors
@@ -416,16 +412,13 @@ namespace AlteDor
         public async void checkTbVersion()
         {
 
-            Task<bool> getswitch = new CRestWebService().GetVersions();
-
             // Nothing is compared when the version fetch reports failure; App.hVersion is read
             // only after a successful fetch.
-            if (await getswitch)
+            if (await new CRestWebService().GetVersions())
             {
-                List<DTO.Version> hVersions = new List<DTO.Version>();
-                hVersions = App.hVersion;
+                List<DTO.Version> hVersions = App.hVersion;
 
-                List<DTO.Version> tbVersions = new List<DTO.Version>();
+                List<DTO.Version> tbVersions;
 
                 using (Versions versions = new Versions())
                 {
@@ -530,25 +523,25 @@ namespace AlteDor
 
         /// <summary>
         /// All six tiles share one recognizer; the tapped tile is identified by which button panel
-        /// it contains, so each tile must keep exactly one of p1 to p6 among its children.
+        /// it contains, so each tile must keep exactly one of lblLoans to lblServices among its children.
         /// </summary>
         async void Menu_Clicked(object sender, EventArgs e)
         {
-            StackLayout senderBtn = (StackLayout)sender;
+            StackLayout tile = (StackLayout)sender;
 
-            senderBtn.Opacity = 0.2;
+            tile.Opacity = 0.2;
 
             // The fade is not awaited and runs alongside the scale bounce below; the bounce is
             // awaited so the feedback finishes before any navigation starts.
-            senderBtn.FadeTo(0.8, 250);
+            tile.FadeTo(0.8, 250);
 
-            senderBtn.AnchorX = 0.48;
-            senderBtn.AnchorY = 0.48;
+            tile.AnchorX = 0.48;
+            tile.AnchorY = 0.48;
 
-            await senderBtn.ScaleTo(0.9, 30, Easing.Linear);
-            await senderBtn.ScaleTo(1, 30, Easing.Linear);
+            await tile.ScaleTo(0.9, 30, Easing.Linear);
+            await tile.ScaleTo(1, 30, Easing.Linear);
 
-            if (senderBtn.Children.Contains(p1))
+            if (tile.Children.Contains(lblLoans))
             {
                 if (ViewModels.appViewModel.LoginStatus)
                 {
@@ -560,9 +553,7 @@ namespace AlteDor
                         // The short delay lets the loading dialog draw before the request starts.
                         await Task.Delay(100);
 
-                        Task<bool> loanInquiry = new CRestWebService().GetLoans();
-
-                        if (await loanInquiry)
+                        if (await new CRestWebService().GetLoans())
                         {
                             // A single shared page instance from App is pushed each time rather
                             // than a new page.
@@ -587,7 +578,7 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (senderBtn.Children.Contains(p2))
+            else if (tile.Children.Contains(lblDeposits))
             {
                 if (ViewModels.appViewModel.LoginStatus)
                 {
@@ -596,9 +587,7 @@ namespace AlteDor
                         CDialog.ManualLoading("لطفا منتظر بمانید");
                         await Task.Delay(100);
 
-                        Task<bool> depoInquiry = new CRestWebService().GetDeposits();
-
-                        if (await depoInquiry)
+                        if (await new CRestWebService().GetDeposits())
                         {
                             await Navigation.PushAsync(App.DepositPage);
                         }
@@ -617,14 +606,14 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (senderBtn.Children.Contains(p3))
+            else if (tile.Children.Contains(lblCards))
             {
                 // Cards, cheque-style services (CheckServices) and top-up differ from the first
                 // two tiles: they make no connectivity check and send no request first. Cards and
                 // extra services do not need login at all.
                 await Navigation.PushAsync(App.CardsPage);
             }
-            else if (senderBtn.Children.Contains(p4))
+            else if (tile.Children.Contains(lblCheques))
             {
                 if (ViewModels.appViewModel.LoginStatus)
                 {
@@ -635,7 +624,7 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (senderBtn.Children.Contains(p5))
+            else if (tile.Children.Contains(lblCharge))
             {
                 if (ViewModels.appViewModel.LoginStatus)
                 {
@@ -646,7 +635,7 @@ namespace AlteDor
                     CDialog.Alert("کاربر گرامی : برای استفاده از این قسمت از نرم افزار باید لاگین کنید", "ورود");
                 }
             }
-            else if (senderBtn.Children.Contains(p6))
+            else if (tile.Children.Contains(lblServices))
             {
                 await Navigation.PushAsync(new pgServices());
             }

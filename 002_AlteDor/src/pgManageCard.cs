@@ -55,17 +55,17 @@ namespace AlteDor
 					AddCard();
 				}, ToolbarItemOrder.Primary, 0));
 
-			var myLabel1 = new LabelDialogView { Text = "عنوان کارت" };
+			var lblNameTitle = new LabelDialogView { Text = "عنوان کارت" };
 			enCardName = new Entry{TextColor=Color.White};
 			enCardName.TextChanged += enCardName_TextChanged;
-			var myLabel2 = new LabelDialogView { Text = "شماره کارت" };
+			var lblNumberTitle = new LabelDialogView { Text = "شماره کارت" };
 			enCardNo = new EntryNumeric { TextColor = Color.White };
 			// Both entries share one handler, which tells them apart by reference, so it must run
 			// after enCardName and enCardNo are assigned.
 			enCardNo.TextChanged += enCardName_TextChanged;
-			var myLabel3 = new LabelDialogView { Text = "CVV2" };
+			var lblCvv2Title = new LabelDialogView { Text = "CVV2" };
 			var enCVV2 = new EntryNumeric {  TextColor = Color.White};
-			var myLabel4 = new LabelDialogView { Text = "تاریخ انقضا" };
+			var lblExpireTitle = new LabelDialogView { Text = "تاریخ انقضا" };
 
 			var enExpireYear = new EntryNumeric {Placeholder="سال",  TextColor = Color.White};
 			var enExpireMonth = new EntryNumeric { Placeholder = "ماه", 
@@ -124,8 +124,8 @@ namespace AlteDor
 					Padding = 10,VerticalOptions = LayoutOptions.FillAndExpand,
 					HorizontalOptions=LayoutOptions.FillAndExpand, 
 					Children = { 
-						myLabel1,enCardName,myLabel2,enCardNo,myLabel3,
-						enCVV2,myLabel4,vwDate,btnCreate,stError } },
+						lblNameTitle,enCardName,lblNumberTitle,enCardNo,lblCvv2Title,
+						enCVV2,lblExpireTitle,vwDate,btnCreate,stError } },
 				IsVisible=false,IsEnabled=false
 			};
 			var layout = new RelativeLayout();

@@ -13,15 +13,15 @@ namespace AlteDor
 			this.Title = " ";
 
 			var source = new string[3] { "1", "2", "3" };
-			Picker src = new Picker();
-			foreach (string src_one in source)
+			Picker sourcePicker = new Picker();
+			foreach (string item in source)
 			{
-				src.Items.Add(src_one);
+				sourcePicker.Items.Add(item);
 			}
-			var label1= new LabelPageView { Text="حساب مبدا"};
-			var label2 = new LabelPageView { Text = "حساب مقصد" };
-			var label3 = new LabelPageView { Text = "مبلغ" };
-			var label4 = new LabelPageView { Text = "توضیحات" };
+			var lblSource= new LabelPageView { Text="حساب مبدا"};
+			var lblDestination = new LabelPageView { Text = "حساب مقصد" };
+			var lblAmount = new LabelPageView { Text = "مبلغ" };
+			var lblDescription = new LabelPageView { Text = "توضیحات" };
 
 			enSource = new Entry();
 			enDestination = new Entry();
@@ -44,7 +44,7 @@ namespace AlteDor
 				Padding = new Thickness(10,10,10,0),HorizontalOptions=LayoutOptions.FillAndExpand,
 				
 				BackgroundColor = Color.White,HeightRequest=550,Children={
-				label1,enSource,label2,enDestination,label3,enAmount,label4,enDescription,
+				lblSource,enSource,lblDestination,enDestination,lblAmount,enAmount,lblDescription,enDescription,
 				btnTransfer
 						}} }
 			};

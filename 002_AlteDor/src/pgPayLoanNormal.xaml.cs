@@ -13,8 +13,8 @@ namespace AlteDor
         private string _message = string.Empty;
         string DepositOwnerName = "";
         string AutomaticPaymentAccountNumber = string.Empty;
-        string name = "";
-        string dept = "";
+        string nameCaption = "";
+        string ownerName = "";
         public pgPayLoanNormal()
         {
             InitializeComponent();
@@ -27,12 +27,12 @@ namespace AlteDor
             stSelectOperation.BackgroundColor = App.RadioBackgroundColor;
             st_Main.BackgroundColor = App.TransparentBackgroundColor;
            
-            var menu_Click = new TapGestureRecognizer();
+            var tapGestureRecognizer = new TapGestureRecognizer();
             // One recognizer serves both bottom items. Menu_Clicked tells them apart by comparing
             // the sender.
-            menu_Click.Tapped += (s, e) => { this.Menu_Clicked(s, e); };
-            st1.GestureRecognizers.Add(menu_Click);
-            st3.GestureRecognizers.Add(menu_Click);
+            tapGestureRecognizer.Tapped += (s, e) => { this.Menu_Clicked(s, e); };
+            st1.GestureRecognizers.Add(tapGestureRecognizer);
+            st3.GestureRecognizers.Add(tapGestureRecognizer);
 
         }
 
@@ -72,11 +72,11 @@ namespace AlteDor
             {
                 // The number is copied into a local for each entry, so each action closes over its
                 // own deposit number.
-                string Depositeid2 = (item.depositNumber).ToString();
+                string depositNumber = (item.depositNumber).ToString();
 
                 config.Add(item.depositNumber, () =>
                 {
-                    ChangeLabelText(Depositeid2);
+                    ChangeLabelText(depositNumber);
                 });
             }
 
@@ -111,7 +111,7 @@ namespace AlteDor
             ViewModels.payLoanViewModel.DestinationLoanNumber = Result;
         }
 
-        #region Control Events
+        #region Validation
 
         bool CheckValidation(ref string message)
         {
@@ -190,7 +190,7 @@ namespace AlteDor
                     DepositOwnerName = App.depositOwnerName;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.ManualLoading(null);
                 CDialog.Toast(Acr.UserDialogs.ToastEvent.Error);
@@ -225,28 +225,28 @@ namespace AlteDor
 
         async void Menu_Clicked(object sender, EventArgs e)
         {
-            var sk = (StackLayout)sender;
+            var stack = (StackLayout)sender;
 
             // The tap feedback dims the item, then pulses its scale around the centre.
-            sk.Opacity = 0.2;
-            sk.FadeTo(0.8, 250);
-            sk.AnchorX = 0.48;
-            sk.AnchorY = 0.48;
-            await sk.ScaleTo(0.9, 30, Easing.Linear);
-            await sk.ScaleTo(1, 30, Easing.Linear);
+            stack.Opacity = 0.2;
+            stack.FadeTo(0.8, 250);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
 
-            if (sk == st1)
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", "پرداخت تسهیلات عادی", "تایید");
             }
 
-            if (sk == st3)
+            if (stack == st3)
             {
                 await Navigation.PopToRootAsync();
             }
             // The opacity is restored even after navigating to the root.
-            sk.Opacity = 1;
-            sk.FadeTo(1, 250);
+            stack.Opacity = 1;
+            stack.FadeTo(1, 250);
         }
 
         protected void btn_MyLoan_OnClick(object sender, EventArgs e)
@@ -287,7 +287,7 @@ namespace AlteDor
                     CDialog.ManualLoading(null);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 CDialog.ManualLoading(null);
             }
@@ -306,43 +306,40 @@ namespace AlteDor
                 {
                    // The loan detail is fetched again right before confirming. The result is not
                    // used in the code that follows.
-                   var _loanType = await new CRestWebService().GetWebLoanDetail(btn_Loan.Text);
+                   var detailFetched = await new CRestWebService().GetWebLoanDetail(btn_Loan.Text);
                     if (radio_btn_OtherLoan.IsChecked)
                     {
-                        name = "- نام : ";
-                        dept = lbl.Text;
+                        nameCaption = "- نام : ";
+                        ownerName = lbl.Text;
                     }
                     else
                     {
-                        name = "";
-                        dept = "";
+                        nameCaption = "";
+                        ownerName = "";
                     }
                     // The deposit caption is split on '-' and shown in reverse order, parts
                     // 3-2-1-0. A caption with fewer than four parts throws here, and this handler
                     // catches nothing.
-                    string[] add = btn_Refrence.Text.Split('-');
+                    string[] depositParts = btn_Refrence.Text.Split('-');
                     // The loan caption may carry extra text after a comma. Only the part before
                     // the first comma is shown and sent as the loan number.
-                    bool result = await DisplayAlert("تایید عملیات پرداخت", String.Format("{0}\n\n{1}{2}\n{3}{4}\n{5} {6}\n{7}{8}","کاربر گرامی : آیا پرداخت انجام شود ؟", name, dept, "- شماره تسهیلات : " , btn_Loan.Text.Split(',')[0], "- شماره سپرده  : ", add[3]+"-"+ add[2] + "-"+ add[1] +"-"+add[0], "- مبلغ : ", en_Amount.Text + "  ریال "), "تایید", "انصراف");
+                    bool result = await DisplayAlert("تایید عملیات پرداخت", String.Format("{0}\n\n{1}{2}\n{3}{4}\n{5} {6}\n{7}{8}","کاربر گرامی : آیا پرداخت انجام شود ؟", nameCaption, ownerName, "- شماره تسهیلات : " , btn_Loan.Text.Split(',')[0], "- شماره سپرده  : ", depositParts[3]+"-"+ depositParts[2] + "-"+ depositParts[1] +"-"+depositParts[0], "- مبلغ : ", en_Amount.Text + "  ریال "), "تایید", "انصراف");
                     if (result == true)
                     {
                         CDialog.ManualLoading("لطفا منتظر بمانید");
                         await Task.Delay(100);
-                        string refNumber;
-                        refNumber = "";
-                            var prefix = btn_Loan.Text;
-                            var splitprefix = prefix.Split(',')[0];
+                        var loanNumber = btn_Loan.Text.Split(',')[0];
                         // The thousands separators are removed before parsing. Text that is still
                         // not a decimal after this makes decimal.Parse throw inside an async void
                         // handler.
-                        var res = await DependencyService.Get<IRest>().PayLoan(decimal.Parse(en_Amount.Text.Replace(",", "")), btn_Refrence.Text, splitprefix);
+                        var res = await DependencyService.Get<IRest>().PayLoan(decimal.Parse(en_Amount.Text.Replace(",", "")), btn_Refrence.Text, loanNumber);
 
                         if (res)
                         {
                             
                             // The service message text is stored as the tracking number in the
                             // local log.
-                            var _Message = ViewModels.errorsViewModel.message.enContent;
+                            var trackingNumber = ViewModels.errorsViewModel.message.enContent;
 
                             var log = new Log();
                             using (var logs = new Logs())
@@ -357,14 +354,13 @@ namespace AlteDor
                                 log.Destination = btn_Loan.Text;
                                 log.Owner = DepositOwnerName;
                                 log.Price = en_Amount.Text.Replace(",", "");
-                                log.TrackingNumber = _Message;
+                                log.TrackingNumber = trackingNumber;
                                 log.ReferenceNumber = "";
                                 var zoneTime = DateTime.Now;
                                 // DateTime.Now is already local, so ToLocalTime leaves it
                                 // unchanged.
                                 var localZoneTime = zoneTime.ToLocalTime();
-                                var perCalPlus = localZoneTime.GregorianDateToPersian();
-                                log.Date = perCalPlus;
+                                log.Date = localZoneTime.GregorianDateToPersian();
                                 // Hour and minute are not zero-padded, so 9:05 is saved as "9:5".
                                 log.Time = localZoneTime.Hour.ToString() + ":" + localZoneTime.Minute.ToString();
                                 log.Status = "true";

@@ -102,10 +102,9 @@ namespace AlteDor
                     await Task.Delay(100);
 
                     // The "1" argument is passed as is; only the editor text varies per call.
-                    Task<bool> _task = new CRestWebService().SendComment("1", enComment.Text);
-                    var _bResult = await _task;
+                    var sent = await new CRestWebService().SendComment("1", enComment.Text);
 
-                    if (_bResult)
+                    if (sent)
                     {
                         await Task.Delay(100);
                         // The loading overlay is cleared on both result paths, and on an exception

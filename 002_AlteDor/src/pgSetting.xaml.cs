@@ -26,23 +26,21 @@ namespace AlteDor
             st_Main.BackgroundColor = App.TransparentBackgroundColor;
 
             slider.ValueChanged += slider_ValueChanged;
-            var _fontsize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
+            var fontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             IGetDpi getDpi = DependencyService.Get<IGetDpi>();
             var size = getDpi.getDpi();
-            _fontsize = _fontsize * size;
+            fontSize = fontSize * size;
 
             // Slider range is the scaled default size plus or minus 3 scaled units. Example:
             // default 14 at a factor of 2 gives 28, so the range is 22 to 34.
-            slider.Maximum = _fontsize + (float)3 * size;
-            slider.Minimum = _fontsize - (float)3 * size;
+            slider.Maximum = fontSize + 3 * size;
+            slider.Minimum = fontSize - 3 * size;
 
-            var _screenHeight = App.ScreenHeight;
-
-            using (var _settings = new Settings())
+            using (var settings = new Settings())
             {
                 // Maximum and Minimum are set before the stored value, so Value is checked against
                 // the font range rather than the default 0 to 1.
-                slider.Value = _settings.Setting_SelectFont();
+                slider.Value = settings.Setting_SelectFont();
             }
 
             btn_Default.Clicked += btn_Default_Clicked;
@@ -75,14 +73,14 @@ namespace AlteDor
 
         void btn_Default_Clicked(object sender, EventArgs e)
         {
-            var _fontsize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
+            var fontSize = Device.GetNamedSize(NamedSize.Small, typeof(Label));
             IGetDpi getDpi = DependencyService.Get<IGetDpi>();
             var size = getDpi.getDpi();
-            _fontsize = _fontsize * size;
+            fontSize = fontSize * size;
 
             // Same scaled default the constructor centres the range on, so it always lies inside
             // the slider range.
-            slider.Value = _fontsize;
+            slider.Value = fontSize;
 
         }
 
@@ -105,14 +103,14 @@ namespace AlteDor
             bool answer = await DisplayAlert("توجه", "برای مشاهده تغییرات، برنامه را مجددا باز کنید", "تایید", "انصراف");
             if (answer)
             {
-                using (var _Settings = new Settings())
+                using (var settings = new Settings())
                 {
                     // The value must be saved before Close, since the app shuts down straight
                     // after and only a fresh start applies it.
-                    _Settings.Setting_Update_Font(slider.Value);
+                    settings.Setting_Update_Font(slider.Value);
 
-                    ICloseApp getClose = DependencyService.Get<ICloseApp>();
-                    getClose.Close();
+                    ICloseApp closeApp = DependencyService.Get<ICloseApp>();
+                    closeApp.Close();
                 }
             }
         }

@@ -31,30 +31,30 @@ namespace AlteDor
         async void Menu_Clicked(object sender, EventArgs e)
         {
 
-            var stl = (StackLayout)sender;
-            stl.Opacity = 0.2;
+            var stack = (StackLayout)sender;
+            stack.Opacity = 0.2;
             // Not awaited, so the fade runs alongside the scale pulse instead of delaying it.
-            stl.FadeTo(0.8, 250);
+            stack.FadeTo(0.8, 250);
 
             // Anchors slightly off centre, so the 0.9 shrink pulls the item toward its upper left.
-            stl.AnchorX = 0.48;
-            stl.AnchorY = 0.48;
-            await stl.ScaleTo(0.9, 30, Easing.Linear);
-            await stl.ScaleTo(1, 30, Easing.Linear);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
 
 
             // Compared by reference, so only the exact st1 and st3 instances pick an action.
-            if (stl == st1)
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", "پیگیری تراکنش ها در این صفحه قابل انجام است ", "تایید");
             }
-            else if (stl == st3)
+            else if (stack == st3)
             {
                 await this.Navigation.PopToRootAsync();
             }
             // Restores full opacity after the alert closes or the navigation completes.
-            stl.Opacity = 1;
-            stl.FadeTo(1, 250);
+            stack.Opacity = 1;
+            stack.FadeTo(1, 250);
 
         }
 

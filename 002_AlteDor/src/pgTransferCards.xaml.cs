@@ -47,7 +47,7 @@ namespace AlteDor
                 sheetConfig.Title = "کارت های  من";
                 sheetConfig.SetDestructive("انصراف");
                 sheetConfig.SetCancel("انتخاب");
-                var cardsList = new List<Card>();
+                List<Card> cardsList;
                 using (var accessor = new Cards())
                 {
                     // The source card is excluded by its number without dashes, so it cannot be
@@ -67,7 +67,7 @@ namespace AlteDor
             else if (radio_btn_OtherCards.IsChecked == true)
             {
                 sheetConfig.Title = "کارت های  دیگران";
-                var list = new List<OtherCard>();
+                List<OtherCard> list;
                 using (var accessor = new OtherCards())
                 {
                     list = accessor.OtherCard_SelectAll();
@@ -143,28 +143,28 @@ namespace AlteDor
         {
             // Only StackLayouts are attached to this handler. st1 shows help and st3 returns to
             // the root page.
-            var obj = (StackLayout)sender;
-            obj.Opacity = 0.2;
+            var stack = (StackLayout)sender;
+            stack.Opacity = 0.2;
             // The fade is not awaited, so it runs alongside the scale pulse.
-            obj.FadeTo(0.8,250);
-            obj.AnchorX = 0.48;
-            obj.AnchorY = 0.48;
-            await obj.ScaleTo(0.9, 30, Easing.Linear);
-            await obj.ScaleTo(1, 30, Easing.Linear);
-            if (obj == st1)
+            stack.FadeTo(0.8,250);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
+            await stack.ScaleTo(0.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", "انتقال", "تایید");
             }
-            else if (obj == st3)
+            else if (stack == st3)
             {
                 await Navigation.PopToRootAsync();
             }
-            obj.Opacity = 1;
-            obj.FadeTo(1);
+            stack.Opacity = 1;
+            stack.FadeTo(1);
         }
         #endregion
 
-        #region btn_OtherCards_OnClick
+        #region radio_btn_OtherCards_Click
         void radio_btn_OtherCards_Click(object sender, EventArgs e)
         {
             radio_btn_MyCards.IsChecked = false;
@@ -175,7 +175,7 @@ namespace AlteDor
         }
         #endregion
 
-        #region btn_MyCards_OnClick
+        #region radio_btn_MyCards_Click
         void radio_btn_MyCards_Click(object sender, EventArgs e)
         {
             radio_btn_MyCards.IsChecked = true;
@@ -232,37 +232,36 @@ namespace AlteDor
                         var result = await new CRestWebService().CardTransfer(decimal.Parse(en_Amount.Text.Replace(",", "")), btn_DestinationCardNo.Text.Replace("-", ""), ViewModels.transferCardsViewModel.ExpDate, lbl_CardsNumber.Text.Replace("-", ""), en_InternetPin.Text, ViewModels.transferCardsViewModel.CVV2);
                         if (result)
                         {
-                            var LogInfo = new Log();
+                            var log = new Log();
                             // After a successful call, the text in the errors view model is stored
                             // as the tracking number.
-                            var Message = ViewModels.errorsViewModel.message.enContent;
+                            var trackingNumber = ViewModels.errorsViewModel.message.enContent;
                             using (var accessor = new Logs())
                             {
-                                LogInfo.Type = (int)LogType.CardTransfer;
-                                LogInfo.TransactionNumber = "";
-                                LogInfo.Source = lbl_CardsNumber.Text;
-                                LogInfo.Destination = btn_DestinationCardNo.Text;
-                                LogInfo.Owner = "";
-                                LogInfo.Price = en_Amount.Text.Replace(",", "");
-                                LogInfo.TrackingNumber = Message;
-                                LogInfo.ReferenceNumber = "";
-                                var Dt = DateTime.Now;
+                                log.Type = (int)LogType.CardTransfer;
+                                log.TransactionNumber = "";
+                                log.Source = lbl_CardsNumber.Text;
+                                log.Destination = btn_DestinationCardNo.Text;
+                                log.Owner = "";
+                                log.Price = en_Amount.Text.Replace(",", "");
+                                log.TrackingNumber = trackingNumber;
+                                log.ReferenceNumber = "";
+                                var now = DateTime.Now;
                                 // Now is already local time, so ToLocalTime leaves the value
                                 // unchanged before the Persian date conversion.
-                                var localTime = Dt.ToLocalTime();
-                                var iranTime = PerCalPlus.GregorianDateToPersian(localTime);
-                                LogInfo.Date = iranTime;
+                                var localTime = now.ToLocalTime();
+                                log.Date = PerCalPlus.GregorianDateToPersian(localTime);
                                 // Hour and minute are not zero-padded, so 9:05 is stored as "9:5".
-                                LogInfo.Time = (localTime.Hour).ToString() + ":" + (localTime.Minute).ToString();
-                                LogInfo.Status = "true";
-                                LogInfo.Description = "";
+                                log.Time = (localTime.Hour).ToString() + ":" + (localTime.Minute).ToString();
+                                log.Status = "true";
+                                log.Description = "";
 
 
-                                accessor.Log_Insert(LogInfo);
+                                accessor.Log_Insert(log);
                             }
                             // The log page opens before the loading dialog is closed, and the
                             // short delay lets the navigation begin first.
-                            await Navigation.PushAsync(new pgLog(LogInfo,Title));
+                            await Navigation.PushAsync(new pgLog(log,Title));
                             await Task.Delay(100);
 
                             CDialog.ManualLoading(null);

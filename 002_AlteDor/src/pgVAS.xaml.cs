@@ -10,7 +10,7 @@ namespace AlteDor
     /// </summary>
     public class pgVAS : ContentPage
     {
-        #region Fileds
+        #region Fields
         StackLayout stCharj;
         StackLayout st_buttom;
         StackLayout st1;
@@ -38,29 +38,29 @@ namespace AlteDor
         {
             // Only StackLayouts carry this recognizer, so the cast holds for every tap routed
             // here.
-            StackLayout sts = (StackLayout)sender;
-            sts.Opacity = 0.2;
+            StackLayout stack = (StackLayout)sender;
+            stack.Opacity = 0.2;
             // Not awaited, so the fade runs alongside the scale pulse below.
-            sts.FadeTo(0.8, 250);
-            sts.AnchorX = 0.48;
-            sts.AnchorY = 0.48;
+            stack.FadeTo(0.8, 250);
+            stack.AnchorX = 0.48;
+            stack.AnchorY = 0.48;
             // Scale down then back, 30 ms each, gives a short press pulse around an anchor near
             // the centre.
-            await sts.ScaleTo(.9, 30, Easing.Linear);
-            await sts.ScaleTo(1, 30, Easing.Linear);
+            await stack.ScaleTo(.9, 30, Easing.Linear);
+            await stack.ScaleTo(1, 30, Easing.Linear);
 
-            if (sts == st1)
+            if (stack == st1)
             {
                 await DisplayAlert("راهنما", "خدمات ارزش افزوده از قبیل خرید شارژ تلفن همراه و پرداخت قبوض از طریق این صفحه قابل انجام است", "تایید");
             }
-            else if (sts == st3)
+            else if (stack == st3)
             {
                 // Leaves the whole navigation stack, not just this page.
                 await Navigation.PopToRootAsync();
             }
             // Restores full opacity after the help alert closes or the pop returns.
-            sts.Opacity = 1;
-            sts.FadeTo(1, 250);
+            stack.Opacity = 1;
+            stack.FadeTo(1, 250);
 
         }
         public void  charj_Click(object sender, EventArgs e)

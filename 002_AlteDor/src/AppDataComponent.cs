@@ -102,21 +102,21 @@ namespace AlteDor
         /// <summary>
         /// P_Type is not used; this overload returns the same result as the one-argument version.
         /// </summary>
-        public string GetErrorMessage(string P_ErrorMessgae, string P_Type)
+        public string GetErrorMessage(string P_ErrorMessage, string P_Type)
         {
             // Returns the first entry whose key contains the argument, in dictionary enumeration
             // order. With no match, FirstOrDefault yields a default pair, so the result is null.
             // An empty argument matches every key and returns whichever entry comes first. A null
             // argument makes Contains throw.
-            return lst_Error.Where(row => row.Key.Contains(P_ErrorMessgae)).FirstOrDefault().Value;
+            return lst_Error.Where(row => row.Key.Contains(P_ErrorMessage)).FirstOrDefault().Value;
         }
 
-        public string GetErrorMessage(string P_ErrorMessgae)
+        public string GetErrorMessage(string P_ErrorMessage)
         {
             // Example: "insufficientfunds" is contained in both
             // payloaninsufficientfundswsexception and normaltransferinsufficientfundswsexception,
             // so the message returned depends on which entry is enumerated first.
-            return lst_Error.Where(row => row.Key.Contains(P_ErrorMessgae)).FirstOrDefault().Value;
+            return lst_Error.Where(row => row.Key.Contains(P_ErrorMessage)).FirstOrDefault().Value;
         }
     }
     /// <summary>

@@ -20,13 +20,13 @@ namespace AlteDor
 
         /// <summary>
         /// Reads the whole table and filters in memory; gives null when no bank has Code equal to
-        /// FirstDigit.
+        /// cardPrefix.
         /// </summary>
-        public Bank Bank_Select(int FirstDigit)
+        public Bank Bank_Select(int cardPrefix)
         {
             IEnumerable<Bank> banks = App.db.DBConn.Table<Bank>().ToList();
 
-            return banks.Where(row => row.Code == FirstDigit).FirstOrDefault();
+            return banks.Where(row => row.Code == cardPrefix).FirstOrDefault();
         }
 
         // Asynchronous methods.

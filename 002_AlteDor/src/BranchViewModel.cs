@@ -165,9 +165,9 @@ namespace AlteDor
         /// Copies the source's Items into a new collection and keeps a copy as lst_Main. The rows
         /// themselves are shared references, not clones.
         /// </summary>
-        public BranchViewModel(BranchViewModel lst_BranchViewModel)
+        public BranchViewModel(BranchViewModel source)
         {
-            Items = new ObservableCollection<BranchViewModel>(lst_BranchViewModel.Items);
+            Items = new ObservableCollection<BranchViewModel>(source.Items);
             lst_Main = Items.ToList();
         }
 

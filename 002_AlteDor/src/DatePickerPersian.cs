@@ -196,8 +196,8 @@ namespace AlteDor
             if (e.SelectedItem != null)
             {
                 Day day = (Day)e.SelectedItem;
-                // Day codes equal their list index, so the code is passed straight to sort.
-                this.sort(this.yearDefault - startYear + 1, this.monthDefault, day.code);
+                // Day codes equal their list index, so the code is passed straight to centerLists.
+                this.centerLists(this.yearDefault - startYear + 1, this.monthDefault, day.code);
                 if (!day.name.Equals(""))
                 {
                     this.dayDefault = day.code;
@@ -213,7 +213,7 @@ namespace AlteDor
             if (e.SelectedItem != null)
             {
                 Month month = (Month)e.SelectedItem;
-                this.sort(this.yearDefault - startYear + 1, month.code, dayDefault);
+                this.centerLists(this.yearDefault - startYear + 1, month.code, dayDefault);
                 if (!month.name.Equals(""))
                 {
                     this.monthDefault = month.code;
@@ -231,7 +231,7 @@ namespace AlteDor
                 Year year = (Year)e.SelectedItem;
                 // Year code is converted to a list index here, but yearDefault is then taken from
                 // the name, which the blank rows lack and so skip.
-                this.sort(year.code - startYear + 1, this.monthDefault, dayDefault);
+                this.centerLists(year.code - startYear + 1, this.monthDefault, dayDefault);
                 if (!year.name.Equals(""))
                 {
                     this.yearDefault = int.Parse(year.name);
@@ -253,13 +253,12 @@ namespace AlteDor
             // three defaults.
             string[] array = PerCalPlus.GregorianDateToPersian(date).Split('/');
             this.headerText = PerCalPlus.GregorianDateToPersianLong(date);
-            this.headerText.Split('-');
             this.yearDefault = int.Parse(array[0]);
             this.monthDefault = int.Parse(array[1]);
             this.dayDefault = int.Parse(array[2]);
             this.headerText = this.dayDefault.ToString() + " - " + months[this.monthDefault].name + " - " + this.yearDefault.ToString();
             // Years run from startYear to 1400, or to the starting date's year when that is later;
-            // a date before startYear gives a negative index in sort.
+            // a date before startYear gives a negative index in centerLists.
             this.setupYear(Math.Max(1400, this.yearDefault));
             // First six Persian months have 31 days and the rest 30, so the day list is sized from
             // the month.
@@ -448,7 +447,7 @@ namespace AlteDor
             base.Children.Add(pickerLayout);
             // Centres all three lists on the starting date before handlers are attached, so this
             // initial scroll runs with no selection handlers yet attached.
-            this.sort(this.yearDefault - startYear + 1, this.monthDefault, this.dayDefault);
+            this.centerLists(this.yearDefault - startYear + 1, this.monthDefault, this.dayDefault);
             this.yearList.ItemSelected += this.yearList_ItemSelected;
             this.monthList.ItemSelected += this.monthList_ItemSelected;
             this.dayList.ItemSelected += this.dayList_ItemSelected;
@@ -463,7 +462,7 @@ namespace AlteDor
         /// Takes list indexes, not values; y must already be offset by startYear, m and d equal
         /// their codes.
         /// </summary>
-        public void sort(int y, int m, int d)
+        public void centerLists(int y, int m, int d)
         {
             this.yearList.ScrollTo(this.years[y], ScrollToPosition.Center, false);
             this.monthList.ScrollTo(DatePickerPersian.months[m], ScrollToPosition.Center, false);
@@ -483,7 +482,7 @@ namespace AlteDor
             this.header.Text = this.dayDefault.ToString() + " - " + months[this.monthDefault].name + " - " + this.yearDefault.ToString();
             if (!text.Equals(this.header.Text))
             {
-                this.sort(this.yearDefault - startYear + 1, this.monthDefault, this.dayDefault);
+                this.centerLists(this.yearDefault - startYear + 1, this.monthDefault, this.dayDefault);
                 // A 31-day month needs 33 rows (blank, 1..31, blank); removing index 31 drops the
                 // trailing blank of a 30-day list before day 31 and a new blank are added.
                 if (this.monthDefault <= 6 && this.dayViewModel.items.Count() != 33)

@@ -25,7 +25,7 @@ namespace AlteDor
         public static string CustomerCode = "";
 
         bool menuIsClicked = false;
-        public int stck = 0;
+        public int pendingItem = 0;
 
 
         string _message = string.Empty;
@@ -63,7 +63,7 @@ namespace AlteDor
             btn_Login.BackgroundColor = App.COLOR_BLUE;
 
             BindingContext = ViewModels.appViewModel;
-            this.Appearing += pgLogin_Appearing;
+            this.Appearing += pgMain_Appearing;
             ChangeGrid();
 
             // stack click event
@@ -344,10 +344,10 @@ namespace AlteDor
             sessionId = yaghout.get()[0];
             if (stack == st1)
             {
-                // menuIsClicked and stck record which protected item was tapped before sign-in, so
+                // menuIsClicked and pendingItem record which protected item was tapped before sign-in, so
                 // Login_Click can open that page once sign-in succeeds.
                 menuIsClicked = true;
-                stck = 1;
+                pendingItem = 1;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
                     if (!string.IsNullOrEmpty(sessionId))
@@ -388,7 +388,7 @@ namespace AlteDor
             else if (stack == st2)
             {
                 menuIsClicked = true;
-                stck = 2;
+                pendingItem = 2;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
                     if (!string.IsNullOrEmpty(sessionId))
@@ -425,7 +425,7 @@ namespace AlteDor
                 // signed in.
                 pgCards.BelroroCardsVisible = true;
                 menuIsClicked = true;
-                stck = 3;
+                pendingItem = 3;
                 if (ViewModels.appViewModel.LoginStatus)
 
                 {
@@ -464,7 +464,7 @@ namespace AlteDor
             else if (stack == st6)
             {
                 menuIsClicked = true;
-                stck = 6;
+                pendingItem = 6;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
                     if (!string.IsNullOrEmpty(sessionId))
@@ -503,7 +503,7 @@ namespace AlteDor
             else if (stack == st9)
             {
                 menuIsClicked = true;
-                stck = 9;
+                pendingItem = 9;
                 if (ViewModels.appViewModel.LoginStatus)
                 {
                     if (!string.IsNullOrEmpty(sessionId))
@@ -528,7 +528,7 @@ namespace AlteDor
             else if (stack == st11)//tracking
             {
                 menuIsClicked = true;
-                stck = 11;
+                pendingItem = 11;
                 await this.Navigation.PushAsync(new pgTracking());
             }
             else if (stack == st12)//core informe
@@ -657,7 +657,7 @@ namespace AlteDor
                             // Resumes the item tapped before sign-in. Case 3 opens
                             // CardsPageNonBelroro, not CardsPage. Case 7 is never set by
                             // Menu_Clicked in this file. Other values only close the loader.
-                            switch (this.stck)
+                            switch (this.pendingItem)
                             {
                                 case 1://گرفتن وام
                                     if (await new CRestWebService().GetLoans())
@@ -730,7 +730,7 @@ namespace AlteDor
 
                         // The pending menu choice is cleared after a successful login, whether or
                         // not a page was opened.
-                        stck = 0;
+                        pendingItem = 0;
                         menuIsClicked = false;
                     }
                     else
@@ -755,7 +755,7 @@ namespace AlteDor
         /// On every appearance it reloads the connection setting and the customer code from local
         /// storage, then collapses the grid when the user is not signed in.
         /// </summary>
-        private void pgLogin_Appearing(object sender, EventArgs e)
+        private void pgMain_Appearing(object sender, EventArgs e)
         {
             using (var setting = new Settings())
             {

@@ -138,12 +138,12 @@ namespace AlteDor
             this.InsertAll(rows);
         }
 
-        public void Setting_Update_Font(double d)
+        public void Setting_Update_Font(double fontSize)
         {
             Setting setting = new Setting();
             setting.SettingID = 1;
             setting.SettingName = "font";
-            setting.Value = d.ToString();
+            setting.Value = fontSize.ToString();
             this.Update(setting);
         }
 
@@ -188,13 +188,13 @@ namespace AlteDor
             this.Update(setting);
         }
 
-        public void Setting_Update_CustomerCode(string d)
+        public void Setting_Update_CustomerCode(string customerCode)
         {
             Setting setting = new Setting();
             setting.SettingID = 6;
             setting.SettingName = "CustomerCode";
-            // ToString on a string returns the same string, and a null d throws here.
-            setting.Value = d.ToString();
+            // ToString on a string returns the same string, and a null customerCode throws here.
+            setting.Value = customerCode.ToString();
             this.Update(setting);
         }
 

@@ -32,11 +32,11 @@ namespace AlteDor
         }
         
 
-        public List<SimChargeType> Charity_FilterForeignTitle(string foreignTitle)
+        public List<SimChargeType> SimChargeType_FilterForeignTitle(string foreignTitle)
         {
             return App.db.DBConn.Table<SimChargeType>().Where(v => v.ForeignTitle == foreignTitle).ToList();
         }
-        public List<SimChargeType> Charity_FilterTitle(string title)
+        public List<SimChargeType> SimChargeType_FilterTitle(string title)
         {
             return App.db.DBConn.Table<SimChargeType>().Where(v => v.Title== title).ToList();
         }

@@ -99,8 +99,8 @@ namespace AlteDor.Tests
             Type(Find<AdvEntry>(main, "usernameEntry"), username);
             Type(Find<AdvEntry>(main, "passwordEntry"), password);
             Click(Find<Button>(main, "btn_Login"));
-            // and until the login has opened the page of the tile that asked for it (it then clears stck)
-            AppFixture.WaitFor(() => ViewModels.appViewModel.LoginStatus && main.stck == 0, 20);
+            // and until the login has opened the page of the tile that asked for it (it then clears pendingItem)
+            AppFixture.WaitFor(() => ViewModels.appViewModel.LoginStatus && main.pendingItem == 0, 20);
         }
     }
 }

@@ -59,7 +59,7 @@ namespace AlteDor.Mobile
                 {
                     Id = item.Id,
                     IsIncoming = item.IsIncoming,
-                    MessagDateTime = item.MessagDateTime,
+                    MessageDateTime = item.MessagDateTime,
                     Title = GlobalConfigs.Configs.AppTitle,
                     Text = item.Text
                 };
@@ -73,7 +73,7 @@ namespace AlteDor.Mobile
                 {
                     Id = msg.Id,
                     IsIncoming = msg.IsIncoming,
-                    MessagDateTime = msg.MessagDateTime,
+                    MessageDateTime = msg.MessagDateTime,
                     Title = GlobalConfigs.Configs.AppTitle,
                     Text = msg.Text
                 };
@@ -102,7 +102,7 @@ namespace AlteDor.Mobile
     {
         public int Id { get; set; }
         public bool IsIncoming { get; set; }
-        public DateTime MessagDateTime { get; set; }
+        public DateTime MessageDateTime { get; set; }
         public string Text { get; set; }
     }
 }
